@@ -1,0 +1,85 @@
+using UnityEngine;
+
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
+
+[ExecuteInEditMode]
+public class WorldMap_PlaceZ : MonoBehaviour
+{
+    /// <summary>
+    /// Screen Y values from 18 to 25 map onto Z values from 0 to 1; objects outside this Y band get
+    /// Z values outside 0..1.
+    /// </summary>
+    public static RangeF K_YRANGE = new RangeF(18, 25);
+    public static RangeF K_ZRANGE = new RangeF( 0, 1);
+
+   	public bool InvertSort;
+	public float AdditionalZPush;
+
+	////////////////////////////////////////////////////////////////////////////
+	private float X { get { return this.transform.position.x; } }
+	////////////////////////////////////////////////////////////////////////////
+	private float Y { get { return this.transform.position.y; } }
+	////////////////////////////////////////////////////////////////////////////
+	private float Z { get { return this.transform.position.z; } }
+
+	////////////////////////////////////////////////////////////////////////////
+	////////////////////////////////////////////////////////////////////////////
+	////////////////////////////////////////////////////////////////////////////
+
+	void Start()
+	{
+		// Runs only while editing in the editor, so depth is baked into the scene; in play mode or
+		// in a build the component disables itself and Z stays as saved.
+		if(!Application.isEditor || Application.isPlaying)
+		{
+			this.enabled = false;
+		}
+	}
+
+	////////////////////////////////////////////////////////////////////////////
+	////////////////////////////////////////////////////////////////////////////
+	////////////////////////////////////////////////////////////////////////////
+
+	void Update()
+	{
+		// Not clamped: Y below 18 gives a negative percent and Y above 25 gives more than 1.
+		// Example: Y of 21.5 gives 0.5.
+		float percentZRange = K_YRANGE.GetPercentOfRangeAtValue(this.Y);
+		
+		// Inverting mirrors the percent around the band, so higher objects get the larger Z
+		// instead of lower ones.
+		if(this.InvertSort)
+		{
+			// Above the band, 1.3 becomes -0.3, mirroring the overshoot below zero so it keeps
+			// extending past the inverted end.
+			if(percentZRange > 1)
+			{
+				percentZRange--;
+				percentZRange *= -1;
+			}
+			else if(percentZRange < 0)
+			{
+				// Below the band, -0.2 becomes 1.2, the mirror of the overshoot past the top.
+				percentZRange *= -1;
+				percentZRange++;
+			}
+			else
+			{
+				percentZRange = 1.0f - percentZRange;
+			}
+		}
+
+		float newZ = K_ZRANGE.GetValueAtPercentOfRange(percentZRange);
+
+		// Only Z is rewritten each frame; X and Y stay wherever the object was placed, and the
+		// extra push offsets the computed depth.
+		this.transform.position = new Vector3(this.X, this.Y, newZ + this.AdditionalZPush);
+	}
+}
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
+////////////////////////////////////////////////////////////////////////////
