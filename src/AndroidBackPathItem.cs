@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One step of the path the Android back button walks back along: the world map or a level. The
+/// path is a stack; entering a level from the map pushes the map, leaving a level for the map
+/// pushes the level.
+/// </summary>
+public class AndroidBackPathItem
+{
+    public readonly string LevelID;
+
+    public bool IsWorldMap
+    {
+        get { return LevelID == null; }
+    }
+
+    static readonly Stack<AndroidBackPathItem> s_path = new Stack<AndroidBackPathItem>();
+
+    AndroidBackPathItem(string levelID)
+    {
+        LevelID = levelID;
+    }
+
+    public static int Count
+    {
+        get { return s_path.Count; }
+    }
+
+    public static void AddLevel(string levelID)
+    {
+        s_path.Push(new AndroidBackPathItem(levelID));
+    }
+
+    public static void AddWorldMap()
+    {
+        s_path.Push(new AndroidBackPathItem(null));
+    }
+
+    /// <summary>
+    /// Starts the path afresh: inside a level the way back is the world map, on the map there is
+    /// nothing behind it.
+    /// </summary>
+    public static void ResetAndInitStack()
+    {
+        s_path.Clear();
+        if (Game.InLevelOrHome)
+        {
+            AddWorldMap();
+        }
+    }
+
+    public static void AndroidBackButtonPressed()
+    {
+        // An open menu with its own back handling (dragon book, discoveries) takes the press.
+        if (Game.NumAndroidBackButtonHandlersShowing > 0)
+        {
+            return;
+        }
+
+        // The press is used up here, so a simulated press is not seen again next frame.
+        ConsoleCommands.TEST_SimulateAndroidBackButtonPress = false;
+
+        if (Game.IsChangingScenes)
+        {
+            return;
+        }
+
+        // An open dialog takes the press first: it closes if it allows it, else the press is
+        // ignored.
+        GuiManager.ModalDialog dialog = GuiManager.CurrentDialog;
+        if (dialog != null)
+        {
+            if (dialog.CloseOnBackButton)
+            {
+                dialog.Dismiss();
+            }
+            return;
+        }
+
+        if (s_path.Count == 0)
+        {
+            if (Game.InLevelOrHome)
+            {
+                Game.Instance.Request_LoadWorldMap();
+            }
+            else
+            {
+                Game.Instance.Quit();
+            }
+            return;
+        }
+
+        AndroidBackPathItem item = s_path.Pop();
+        Debug.Log("[Back] to " + (item.IsWorldMap ? "world map" : item.LevelID));
+        if (item.IsWorldMap)
+        {
+            Game.Instance.Request_LoadWorldMap();
+        }
+        else
+        {
+            WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(item.LevelID, false);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using BrataRen.Framework.Core.EventSystem;
+using BrataRen.Framework.Services.GameBackend.Common;
+using BrataRen.Framework.Services.GameBackend.LiveEvent;
+using BrataRen.MergeDragons.Server;
+
+namespace BrataRen.Framework.Services.GameBackend
+{
+	/// <summary>
+	/// The game backend service: signs the device's player in when it starts and then dispatches
+	/// "ggevent-gbs-auth-success"; hands out the backend modules by type.
+	/// </summary>
+	public class GameBackendService : AbstractService
+	{
+		public const string AUTH_SUCCESS_EVENT = "ggevent-gbs-auth-success";
+
+		// The device's own id, kept in local storage so the same player signs in on every launch.
+		private const string k_deviceIdKey = "gbs_device_id";
+
+		private readonly Dictionary<Type, object> m_modules = new Dictionary<Type, object>();
+
+		public GameBackendService() : base("GameBackendService")
+		{
+			m_modules[typeof(CommonGBSModule)] = new CommonGBSModule();
+			m_modules[typeof(LiveEventGBSModule)] = new LiveEventGBSModule();
+			m_modules[typeof(MDSocialGBSModule)] = GameBackend.MDSocialModule;
+		}
+
+		public bool IsAvailable
+		{
+			get { return GameBackend.IsAvailable; }
+		}
+
+		public T GetModule<T>() where T : class
+		{
+			object module;
+			return m_modules.TryGetValue(typeof(T), out module) ? (T)module : null;
+		}
+
+		public override void Start()
+		{
+			string deviceId = PlayerPrefs.GetString(k_deviceIdKey, string.Empty);
+			if (string.IsNullOrEmpty(deviceId))
+			{
+				deviceId = Guid.NewGuid().ToString("N");
+				PlayerPrefs.SetString(k_deviceIdKey, deviceId);
+				PlayerPrefs.Save();
+			}
+
+			GameBackend.SignIn(deviceId,
+				() => {
+					logger.Info("Signed in as " + GameBackend.PlayerId);
+					EventDispatcher.DispatchEvent(AUTH_SUCCESS_EVENT);
+				},
+				(GameBackendServiceException i_error) => {
+					logger.Info("Sign-in failed, backend features are off: " + i_error.Message);
+				});
+		}
+	}
+}

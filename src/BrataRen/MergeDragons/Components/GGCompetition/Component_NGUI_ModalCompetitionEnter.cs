@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace BrataRen.MergeDragons.Components.GGCompetition
+{
+	/// <summary>
+	/// Dialog of a competition the player has entered, shown beside its leaderboard.
+	/// </summary>
+	public class Component_NGUI_ModalCompetitionEnter : MonoBehaviour
+	{
+		public void Show()
+		{
+			gameObject.SetActive(true);
+			Debug.Log("[Modal] CompetitionEnter");
+		}
+
+		/// <summary>
+		/// Plays the competition's level again.
+		/// </summary>
+		public void PlayPressed()
+		{
+			gameObject.SetActive(false);
+			WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(Singleton<GGEventManager>.Instance.GetCompetitionDefinition().GetLevelId(), true);
+		}
+
+		public void ClosePressed()
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace BrataRen.MergeDragons.Components
+{
+	/// <summary>
+	/// Dragon sleeping: how much work the camp's dragons can do before they sleep, from the stars
+	/// earned (the mastery level).
+	/// </summary>
+	public class GGDragonSleepingController : MonoBehaviour
+	{
+		private bool m_inHome;
+		private int m_workCapacity;
+		private string m_bestHomeLevelId = string.Empty;
+
+		public void Init(bool inHome)
+		{
+			m_inHome = inHome;
+			m_workCapacity = SleepingTimeData.GetBaseWorkCapacityAtStarCount(LevelDataManager.TotalStarsEarned, MergeDragonsAppConfig.GetWorkCapacityVariant());
+			Debug.Log("[Sleep] " + (inHome ? "camp " + m_bestHomeLevelId : "world map") + ": work capacity " + m_workCapacity);
+		}
+
+		/// <summary>
+		/// Takes the home just entered as the one the sleep state is kept for.
+		/// </summary>
+		public void RefreshBestHomeSaveData()
+		{
+			m_bestHomeLevelId = Game.Instance.CurrentLevel.ID;
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+namespace BrataRen.MergeDragons
+{
+    /// <summary>
+    /// The scene of a friend's camp: the camp's board built from the camp map and the friend's
+    /// saved camp, to look at.
+    /// </summary>
+    public class GGCamp : MonoBehaviour
+    {
+        public const string k_campLevelID = "Level_Home";
+
+        public GGUserModel Owner;
+        public GGFriendCamp CampData;
+
+        public void LoadCamp(GGUserModel user, GGFriendCamp campData)
+        {
+            Owner = user;
+            CampData = campData;
+
+            LevelMap map = LevelMap.Load(k_campLevelID);
+            Board board = Singleton<Board>.Instance;
+            if (map != null)
+            {
+                board.Build(map);
+            }
+
+            SaveData_Level save = string.IsNullOrEmpty(campData.HomeSaveData) ? null : JsonUtility.FromJson<SaveData_Level>(campData.HomeSaveData);
+            if (save != null && map != null)
+            {
+                board.RestoreFromSaveData(save);
+            }
+
+            Debug.Log("[Camp] Visiting " + user.CampName + ": " + board.GetAllObjects().Count + " objects, " + board.GetHealedCellCount() + " healed cells");
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// HUD button of a timed bundle offer; it shows while an offer is running and opens it.
+/// </summary>
+public class Component_NGUI_ManualTimedOffer : MonoBehaviour
+{
+	/// <summary>
+	/// The running offer, null when there is none.
+	/// </summary>
+	public static BundleData CurrentOffer = null;
+
+	public GameObject m_button;
+
+	public void Init()
+	{
+		m_button.SetActive(CurrentOffer != null);
+	}
+
+	public void OnPressed()
+	{
+		if (Game.InWorld)
+		{
+			Singleton<WorldMap_UIEventHandler>.Instance.ShowTimedBundle(CurrentOffer);
+		}
+		else
+		{
+			Singleton<InLevel_UIEventHandler>.Instance.ShowTimedBundle(CurrentOffer);
+		}
+	}
+}

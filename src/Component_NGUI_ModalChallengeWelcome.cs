@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Welcome dialog of a competition the player has not entered yet, listing its leaderboard
+/// rewards.
+/// </summary>
+public class Component_NGUI_ModalChallengeWelcome : MonoBehaviour
+{
+	public UILabel m_rewardsLabel;
+
+	private string[] m_leaderboardRewards;
+
+	public void Init(string[] leaderboardRewards)
+	{
+		m_leaderboardRewards = leaderboardRewards;
+		m_rewardsLabel.text = string.Join(", ", leaderboardRewards);
+		gameObject.SetActive(true);
+		Debug.Log("[Modal] ChallengeWelcome: rewards " + m_rewardsLabel.text);
+	}
+
+	public void ClosePressed()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog for collecting the daily pass gems.
+/// </summary>
+public class Component_NGUI_ModalCollectDailyGems : MonoBehaviour
+{
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Camp popup telling the player that event rewards are doubled, with the reward tiers.
+/// </summary>
+public class Component_NGUI_ModalLiveEvent_DoubleItems : MonoBehaviour
+{
+	public UILabel m_titleLabel;
+
+	private string[] m_rewardIds;
+	private int[] m_tierSegments;
+	private int m_eventProgress;
+
+	/// <summary>
+	/// The transition on this dialog's own object.
+	/// </summary>
+	public Component_NGUI_UITransition transitioner
+	{
+		get
+		{
+			Component_NGUI_UITransition t = GetComponent<Component_NGUI_UITransition>();
+			if (t == null)
+			{
+				t = gameObject.AddComponent<Component_NGUI_UITransition>();
+			}
+			return t;
+		}
+	}
+
+	public void InitDoubleItems(string eventName, string[] rewardIds, int[] tierSegments, int eventProgress)
+	{
+		m_rewardIds = rewardIds;
+		m_tierSegments = tierSegments;
+		m_eventProgress = eventProgress;
+		m_titleLabel.text = eventName;
+		Debug.Log("[Modal] LiveEvent_DoubleItems: " + eventName + ", progress " + eventProgress + ", rewards " + string.Join(", ", rewardIds));
+	}
+
+	public void OnOkayPressed()
+	{
+		transitioner.Hide();
+	}
+}

@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// An object of the game world made from a prefab of PrefabDB: it stands in a board cell, or is
+/// shown as an icon in the HUD. Its definition is the MatchObjectDefinition of its prefab name.
+/// </summary>
+public class DrawnObject : MonoBehaviour
+{
+    public string m_prefabName;
+    public BoardCell Cell;
+
+    LootBundle m_customLootBundle;
+
+    static readonly List<DrawnObject> s_allObjects = new List<DrawnObject>();
+
+    public MatchObjectDefinition Definition
+    {
+        get
+        {
+            MatchObjectDefinition definition;
+            MatchObjectDefinition.Definitions.TryGetValue(m_prefabName, out definition);
+            return definition;
+        }
+    }
+
+    public GameObject Root
+    {
+        get { return gameObject; }
+    }
+
+    /// <summary>
+    /// The loot the object releases when it is opened; an object holding loot is a loot orb.
+    /// </summary>
+    public LootBundle CustomLootBundle
+    {
+        get { return m_customLootBundle; }
+        set
+        {
+            m_customLootBundle = value;
+            if (value != null && GetComponent<LootOrb>() == null)
+            {
+                gameObject.AddComponent<LootOrb>();
+            }
+        }
+    }
+
+    public bool HasCustomLoot
+    {
+        get { return m_customLootBundle != null && m_customLootBundle.Count > 0; }
+    }
+
+    public static List<DrawnObject> AllObjects
+    {
+        get { return s_allObjects; }
+    }
+
+    void Awake()
+    {
+        s_allObjects.Add(this);
+    }
+
+    void OnDestroy()
+    {
+        s_allObjects.Remove(this);
+    }
+
+    /// <summary>
+    /// Creates an object from a prefab in a free cell of the board, with the impact particle on it.
+    /// Returns null when the board has no free cell.
+    /// </summary>
+    public static DrawnObject CreateInFreeCell(GameObject prefab, GameObject impactParticlePrefab = null, bool playImpactParticle = true, bool nearCameraCenter = true, bool countAsDiscovery = true)
+    {
+        Board board = Singleton<Board>.Instance;
+        BoardCell cell = board.GetFreeCell(nearCameraCenter);
+        if (cell == null)
+        {
+            GuiManager.ErrorMessage("No free cell on the board for " + prefab.name);
+            return null;
+        }
+
+        DrawnObject obj = Create(prefab, cell);
+        LevelUtils.Stats.ObjectsCreated++;
+        if (playImpactParticle && impactParticlePrefab != null)
+        {
+            ParticleManager.Spawn(impactParticlePrefab, cell.WorldPosition);
+        }
+        if (countAsDiscovery)
+        {
+            Menu_ItemsDiscovered.TryItemDiscovered(obj);
+        }
+        if (Singleton<InLevel_UIEventHandler>.Exists)
+        {
+            Menu_DragonBook.TryUpdateDragonBookPIP(obj);
+        }
+        UpdateGoals(obj, true);
+        return obj;
+    }
+
+    /// <summary>
+    /// The level's goals follow the board: a made object counts for its "make" goals, and the
+    /// "have" goals are counted again.
+    /// </summary>
+    static void UpdateGoals(DrawnObject obj, bool created)
+    {
+        if (!GoalManager.GoalProgressionEnabled || Game.Instance == null || Game.Instance.CurrentLevel == null)
+        {
+            return;
+        }
+        bool hasHaveGoal = false;
+        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
+        {
+            if (goal.ObjectID != obj.m_prefabName)
+            {
+                continue;
+            }
+            if (goal.Type == Goal.k_typeMakeObject && created)
+            {
+                goal.SetProgress(goal.Progress + 1, true);
+            }
+            else if (goal.Type == Goal.k_typeHaveObject)
+            {
+                hasHaveGoal = true;
+            }
+        }
+        if (hasHaveGoal)
+        {
+            GoalManager.HomeLoaded_RefreshHaveObjectGoals();
+        }
+    }
+
+    /// <summary>
+    /// Creates an object from a prefab in the given cell.
+    /// </summary>
+    public static DrawnObject Create(GameObject prefab, BoardCell cell)
+    {
+        DrawnObject obj = Instantiate(prefab);
+        Singleton<Board>.Instance.Place(obj, cell);
+        Debug.Log("[Board] " + obj.m_prefabName + " created at (" + cell.X + "," + cell.Y + ")");
+        return obj;
+    }
+
+    static DrawnObject Instantiate(GameObject prefab)
+    {
+        GameObject clone = (GameObject)Object.Instantiate(prefab);
+        clone.name = prefab.name;
+        DrawnObject obj = clone.GetComponent<DrawnObject>();
+        if (obj == null)
+        {
+            obj = clone.AddComponent<DrawnObject>();
+        }
+        obj.m_prefabName = prefab.name;
+        return obj;
+    }
+
+    /// <summary>
+    /// Shows a prefab as an icon in an NGUI icon widget: the object is made under the widget and
+    /// handed to it.
+    /// </summary>
+    public static DrawnObject CreateIcon_ForNGUI(GameObject prefab, Component_NGUI_DrawnObjectIcon icon)
+    {
+        DrawnObject obj = Instantiate(prefab);
+        // An icon is only a picture: it is no dragon of the level.
+        Monster monster = obj.GetComponent<Monster>();
+        if (monster != null)
+        {
+            DestroyImmediate(monster);
+        }
+        obj.transform.parent = icon.transform;
+        obj.transform.localPosition = Vector3.zero;
+        icon.DrawnObj = obj;
+        return obj;
+    }
+
+    /// <summary>
+    /// Takes the object off the board and destroys it.
+    /// </summary>
+    public void DestroyDrawnObject()
+    {
+        if (Cell != null)
+        {
+            Singleton<Board>.Instance.Remove(this);
+            LevelUtils.Stats.ObjectsDestroyed++;
+        }
+        Destroy(gameObject);
+        UpdateGoals(this, false);
+    }
+
+    public void DestroyDrawnObject_UI_Icon()
+    {
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// Forgets the objects of the scene that was left.
+    /// </summary>
+    public static void SceneChangeCleanup()
+    {
+        s_allObjects.RemoveAll(o => o == null);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Why currency was earned (for the economy records).
+/// </summary>
+public enum EnumEconEarnType
+{
+	CRM_CODE_REDEEM,
+}

@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Game-wide helpers: random numbers over UnityEngine.Random, enum parsing, prefab creation,
+/// logging and clean-up between scenes.
+/// </summary>
+public static class Globals
+{
+    public static bool Initialized { get; private set; }
+
+    public static void Init()
+    {
+        Initialized = true;
+        LogUnityMessage("Globals initialized on " + Application.platform);
+    }
+
+    public static void LogUnityMessage(string message)
+    {
+        Debug.Log("[Game] " + message);
+    }
+
+    /// <summary>
+    /// A random float from min to max (both inclusive, as UnityEngine.Random.Range for floats).
+    /// </summary>
+    public static float Random(float min, float max)
+    {
+        return UnityEngine.Random.Range(min, max);
+    }
+
+    /// <summary>
+    /// A random int from min to max, both inclusive.
+    /// </summary>
+    public static int RandomInt(int min, int max)
+    {
+        return UnityEngine.Random.Range(min, max + 1);
+    }
+
+    public static T GetEnumValue<T>(string name) where T : struct
+    {
+        return (T)Enum.Parse(typeof(T), name);
+    }
+
+    public static GameObject CreateFromPrefab(string prefabName)
+    {
+        return Object.Instantiate(PrefabDB.GetPrefab(prefabName));
+    }
+
+    /// <summary>
+    /// Creates a UI particle effect at the given UI object, beside it under the same parent.
+    /// </summary>
+    public static GameObject CreateUIParticles(string prefabName, GameObject atObject)
+    {
+        GameObject particles = CreateFromPrefab(prefabName);
+        particles.transform.parent = atObject.transform.parent;
+        particles.transform.position = atObject.transform.position;
+        return particles;
+    }
+
+    public static void GarbageCollect()
+    {
+        GC.Collect();
+    }
+
+    public static void SendFeedbackEmail_Negative()
+    {
+        LogUnityMessage("Opening the feedback email");
+        Application.OpenURL("mailto:feedback@example.com?subject=Feedback");
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Colours of the floating info texts.
+/// </summary>
+public enum InfoTextColorID
+{
+    Green
+}

@@ -1,0 +1,123 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's touches after the scene's own updates: a drag pans the camera (when dragging is
+/// allowed), a tap picks what is under it (OnClick to the tapped world map object, the object of
+/// a board cell).
+/// </summary>
+public static class InputManager
+{
+    /// <summary>
+    /// Screen pixels a touch must move before it is a drag rather than a tap.
+    /// </summary>
+    const float k_dragThresholdPixels = 12f;
+
+    public static bool allowDrag = true;
+
+    static Vector3 s_lastMousePosition;
+    static Vector3 s_pressPosition;
+    static bool s_pressed;
+    static bool s_dragging;
+
+    public static void LateUpdate_PlayingState()
+    {
+        Vector3 tap;
+        if (!UpdateTouch(out tap))
+        {
+            return;
+        }
+        Camera camera = Camera.main;
+        if (camera == null || !Singleton<Board>.Exists)
+        {
+            return;
+        }
+        BoardCell cell = Singleton<Board>.Instance.GetCellAtWorldPosition(camera.ScreenToWorldPoint(tap));
+        if (cell == null || cell.Occupant == null)
+        {
+            return;
+        }
+        Debug.Log("[Input] Tapped " + cell.Occupant.m_prefabName + " at (" + cell.X + "," + cell.Y + ")");
+        if (Singleton<InLevel_UIEventHandler>.Exists && cell.Occupant.Definition != null)
+        {
+            Singleton<InLevel_UIEventHandler>.Instance.ForceObjectInfoOpenAndShowInfo(cell.Occupant.Definition);
+        }
+    }
+
+    public static void LateUpdate_WorldMap()
+    {
+        Vector3 tap;
+        if (!UpdateTouch(out tap))
+        {
+            return;
+        }
+        Camera camera = Camera.main;
+        if (camera == null)
+        {
+            return;
+        }
+        Collider2D collider = Physics2D.OverlapPoint(camera.ScreenToWorldPoint(tap));
+        if (collider != null)
+        {
+            // As NGUI's touch handling does: the tapped object gets OnClick (a map location
+            // selects its level).
+            collider.gameObject.SendMessage("OnClick");
+        }
+    }
+
+    public static void FinalUpdate()
+    {
+        s_lastMousePosition = Input.mousePosition;
+    }
+
+    /// <summary>
+    /// Follows the touch; true with its screen position when a tap ends this frame.
+    /// </summary>
+    static bool UpdateTouch(out Vector3 tap)
+    {
+        tap = Vector3.zero;
+        Vector3 mouse = Input.mousePosition;
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            s_pressed = true;
+            s_dragging = false;
+            s_pressPosition = mouse;
+            s_lastMousePosition = mouse;
+        }
+
+        if (s_pressed && Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0))
+        {
+            if (!s_dragging && (mouse - s_pressPosition).magnitude > k_dragThresholdPixels)
+            {
+                s_dragging = true;
+            }
+            if (s_dragging && allowDrag && Game.IsChangingScenes == false)
+            {
+                Camera camera = Camera.main;
+                if (camera != null)
+                {
+                    Vector3 worldDelta = camera.ScreenToWorldPoint(s_lastMousePosition) - camera.ScreenToWorldPoint(mouse);
+                    worldDelta.z = 0f;
+                    CameraManager.Instance.DragBy(worldDelta);
+                }
+            }
+        }
+
+        if (Input.GetMouseButtonUp(0))
+        {
+            bool wasTap = !s_dragging;
+            if (s_dragging)
+            {
+                CameraManager.Instance.ReleaseDrag();
+            }
+            s_pressed = false;
+            s_dragging = false;
+            if (wasTap && !Game.IsChangingScenes)
+            {
+                tap = mouse;
+                return true;
+            }
+        }
+        return false;
+    }
+}

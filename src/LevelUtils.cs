@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// Ends levels and keeps the statistics of the level being played.
+/// </summary>
+public static class LevelUtils
+{
+    public class LevelStats
+    {
+        public float TimePlayed;
+        public int ObjectsCreated;
+        public int ObjectsDestroyed;
+
+        public void Reset()
+        {
+            TimePlayed = 0f;
+            ObjectsCreated = 0;
+            ObjectsDestroyed = 0;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0:0}s played, {1} objects created, {2} removed", TimePlayed, ObjectsCreated, ObjectsDestroyed);
+        }
+    }
+
+    public static readonly LevelStats Stats = new LevelStats();
+
+    /// <summary>
+    /// Records how a level ended. A win counts in the level's data: one more win, ever completed,
+    /// no exits pending, its progress reward sent to the camp; the first win is remembered for the
+    /// world map's reveal.
+    /// </summary>
+    public static void EndLevel(Level level, EnumLevelEndStatus status)
+    {
+        if (status == EnumLevelEndStatus.WIN)
+        {
+            if (!level.Data.EverCompleted)
+            {
+                Game.Instance.m_levelIDJustCompletedForFirstTime = level.ID;
+            }
+            Game.Instance.m_levelJustWon = level.ID;
+            level.Data.TimesWon++;
+            level.Data.EverCompleted = true;
+            level.Data.TimesExitedWithoutEnd = 0;
+
+            // The level's progress reward goes to the camp; the world map tells the player.
+            level.Data.RewardPrefabNameEarned = level.Data.ProgressRewardPrefabName ?? string.Empty;
+            if (level.Data.RewardPrefabNameEarned != string.Empty)
+            {
+                SaveLoad.AddItemToSavedBringHomeRewards(level.Data.RewardPrefabNameEarned);
+            }
+        }
+        Debug.Log("[Level] End " + level.ID + ": " + status + ", " + level.Points + " points, " + Stats);
+    }
+}

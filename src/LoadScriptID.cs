@@ -1,0 +1,35 @@
+/// <summary>
+/// The steps of the start-up data load, as LoadScript reports them.
+/// </summary>
+public enum LoadScriptID
+{
+    ABTest,
+    Globals,
+    TomeTips,
+    PrimeTilesets,
+    Currencies,
+    LootTables,
+    MatchRecipes,
+    MatchObjectDefinitions,
+    ProjectileDefinitions,
+    MonsterDefinitions,
+    EnemyDefinitions,
+    EnemyScenarioDefinitions,
+    LevelData,
+    BuildMenu_ItemDefinitions,
+    ShopMenu_ItemDefinitions,
+    Goals,
+    Shouts,
+    RetentionChests,
+    MatchRecipeCleanup,
+    SleepingTimeData,
+    CinematicsData,
+    Billing,
+    LoadPlayerData,
+    LoadAllOwnedMonsters,
+    LoadTutorial,
+    LoadObjectDefState,
+    LoadInnerMetrics,
+    LoadSettings,
+    Events,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog for renaming a dragon.
+/// </summary>
+public class Modal_SetDragonName : MonoBehaviour
+{
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A dragon: the monster part of a drawn object whose definition is a monster definition.
+/// Monsters lists every dragon of the level being played.
+/// </summary>
+public class Monster : MonoBehaviour, IComparable<Monster>
+{
+    public static List<Monster> Monsters = new List<Monster>();
+
+    public string FirstName = string.Empty;
+    public bool Summoned;
+    public string m_currentLevelID = string.Empty;
+    /// <summary>
+    /// Set once the player has seen this dragon in the dragon book.
+    /// </summary>
+    public bool m_seenInDragonBook;
+
+    public DrawnObject DrawnObj
+    {
+        get { return GetComponent<DrawnObject>(); }
+    }
+
+    public MonsterDefinition MonsterDef
+    {
+        get
+        {
+            MonsterDefinition definition;
+            MonsterDefinition.Definitions.TryGetValue(DrawnObj.m_prefabName, out definition);
+            return definition;
+        }
+    }
+
+    /// <summary>
+    /// A dragon's power is its level in its chain.
+    /// </summary>
+    public int Power
+    {
+        get { return DrawnObj.Definition.ChainPosition; }
+    }
+
+    void Awake()
+    {
+        Monsters.Add(this);
+        if (Game.Instance != null && Game.Instance.CurrentLevel != null)
+        {
+            m_currentLevelID = Game.Instance.CurrentLevel.ID;
+        }
+    }
+
+    void OnDestroy()
+    {
+        Monsters.Remove(this);
+    }
+
+    public static int TotalDragonPower
+    {
+        get
+        {
+            int power = 0;
+            foreach (Monster monster in Monsters)
+            {
+                power += monster.Power;
+            }
+            return power;
+        }
+    }
+
+    /// <summary>
+    /// How many dragon kinds the player has discovered.
+    /// </summary>
+    public static int GetTotalDragonsDiscovered()
+    {
+        int count = 0;
+        foreach (MatchObjectDefinition definition in MatchObjectDefinition.Definitions.Values)
+        {
+            if (definition.IsAMonsterDef
+                && definition.m_discoveryState != DiscoveryItemStateID.Unknown
+                && definition.m_discoveryState != DiscoveryItemStateID.Undiscovered)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// Dragons made by merging that the player has not seen in the dragon book yet.
+    /// </summary>
+    public static int CountMergesForDragonBookPIP()
+    {
+        int count = 0;
+        foreach (Monster monster in Monsters)
+        {
+            if (!monster.Summoned && !monster.m_seenInDragonBook)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// Every dragon of the loaded level now belongs to it.
+    /// </summary>
+    public static void LevelLoadComplete()
+    {
+        Monsters.RemoveAll(m => m == null);
+        foreach (Monster monster in Monsters)
+        {
+            monster.m_currentLevelID = Game.Instance.CurrentLevel.ID;
+        }
+    }
+
+    public static void Monster_SceneChangeCleanup()
+    {
+        Monsters.RemoveAll(m => m == null);
+    }
+
+    /// <summary>
+    /// Dragon book order: the definitions' book order, then name.
+    /// </summary>
+    public int CompareTo(Monster other)
+    {
+        int order = DrawnObj.Definition.CollectionBookSortOrder.CompareTo(other.DrawnObj.Definition.CollectionBookSortOrder);
+        if (order != 0)
+        {
+            return order;
+        }
+        return string.Compare(FirstName, other.FirstName, StringComparison.Ordinal);
+    }
+}

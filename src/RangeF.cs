@@ -1,0 +1,24 @@
+/// <summary>
+/// A float range from Min to Max, with linear mapping between values and percents (not clamped).
+/// </summary>
+public class RangeF
+{
+    public float Min;
+    public float Max;
+
+    public RangeF(float min, float max)
+    {
+        Min = min;
+        Max = max;
+    }
+
+    public float GetPercentOfRangeAtValue(float value)
+    {
+        return (value - Min) / (Max - Min);
+    }
+
+    public float GetValueAtPercentOfRange(float percent)
+    {
+        return Min + percent * (Max - Min);
+    }
+}

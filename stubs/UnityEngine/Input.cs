@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine.Input: keys and mouse set by the host, each for the next frame only.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> s_keyUp = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_keyDown = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_keyHeld = new HashSet<KeyCode>();
+        private static readonly HashSet<int> s_mouseDown = new HashSet<int>();
+        private static readonly HashSet<int> s_mouseUp = new HashSet<int>();
+        private static readonly HashSet<int> s_mouseHeld = new HashSet<int>();
+        // Inputs given by the host before a frame become visible during that frame.
+        private static readonly List<System.Action> s_pending = new List<System.Action>();
+
+        public static Vector3 mousePosition { get; private set; }
+
+        public static bool GetKeyUp(KeyCode key) { return s_keyUp.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_keyDown.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_keyHeld.Contains(key); }
+        public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
+        public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
+
+        public static void SimulateKeyUp(KeyCode key)
+        {
+            s_pending.Add(() => s_keyUp.Add(key));
+        }
+
+        public static void SimulateKeyDown(KeyCode key)
+        {
+            s_pending.Add(() => { s_keyDown.Add(key); s_keyHeld.Add(key); });
+        }
+
+        public static void SimulateMouseButtonDown(int button, Vector3 screenPosition)
+        {
+            s_pending.Add(() => { s_mouseDown.Add(button); s_mouseHeld.Add(button); mousePosition = screenPosition; });
+        }
+
+        public static void SimulateMouseButtonUp(int button, Vector3 screenPosition)
+        {
+            s_pending.Add(() => { s_mouseUp.Add(button); mousePosition = screenPosition; });
+        }
+
+        // Called by the frame loop at the start of a frame: the inputs given since the last frame apply now.
+        internal static void BeginFrame()
+        {
+            foreach (System.Action a in s_pending)
+            {
+                a();
+            }
+            s_pending.Clear();
+        }
+
+        // Called by the frame loop at the end of a frame: one-frame inputs are over.
+        internal static void EndFrame()
+        {
+            s_keyUp.Clear();
+            s_keyDown.Clear();
+            s_keyHeld.Clear();
+            s_mouseDown.Clear();
+            s_mouseUp.Clear();
+            s_mouseHeld.Clear();
+        }
+
+        internal static void Clear()
+        {
+            EndFrame();
+            s_pending.Clear();
+            mousePosition = Vector3.zero;
+        }
+    }
+}

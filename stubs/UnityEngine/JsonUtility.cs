@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.JsonUtility, handed on to Newtonsoft.Json (public fields and properties).
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        public static T FromJson<T>(string json)
+        {
+            return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        public static string ToJson(object obj)
+        {
+            return JsonConvert.SerializeObject(obj);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.SceneManagement.SceneManager: loads the scenes the host registered with EngineHost.RegisterScene.
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            Engine.RequestSceneLoad(sceneName);
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            Engine.RequestSceneLoad(Engine.SceneName(sceneBuildIndex));
+        }
+
+        public static Scene GetActiveScene()
+        {
+            Scene scene = new Scene();
+            scene.name = Engine.ActiveSceneName;
+            scene.buildIndex = Engine.SceneIndex(Engine.ActiveSceneName);
+            return scene;
+        }
+    }
+}
