@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The board of the level being played: a grid of cells built from the level's map (one world unit
-/// per cell, cell (0,0) at the world origin), its fog areas, and the objects standing in its
-/// cells.
+/// The board of the level being played: cells built from the level's map (one world unit per
+/// cell, cell (0,0) at the origin), its fog areas and the objects standing in the cells.
 /// </summary>
 public class Board : Singleton<Board>
 {
@@ -12,35 +11,17 @@ public class Board : Singleton<Board>
 
     BoardCell[,] m_cells = new BoardCell[0, 0];
 
-    public int Width
-    {
-        get { return m_cells.GetLength(0); }
-    }
-
-    public int Height
-    {
-        get { return m_cells.GetLength(1); }
-    }
-
-    /// <summary>
-    /// Builds the cells and fog areas of a map. Objects are added afterwards.
-    /// </summary>
     public void Build(LevelMap map)
     {
         foreach (Component_FogArea area in m_fogMap.m_fogAreas)
         {
-            if (area != null)
-            {
-                Destroy(area.gameObject);
-            }
+            Destroy(area.gameObject);
         }
         m_fogMap = new FogMap();
         m_cells = new BoardCell[map.Width, map.Height];
-
         for (int row = 0; row < map.Height; row++)
         {
             string line = map.Rows[row];
-            int y = map.Height - 1 - row;
             for (int x = 0; x < line.Length; x++)
             {
                 char c = line[x];
@@ -48,22 +29,19 @@ public class Board : Singleton<Board>
                 {
                     continue;
                 }
-                BoardCell cell = new BoardCell(x, y);
+                BoardCell cell = new BoardCell(x, map.Height - 1 - row);
                 cell.IsHealed = (c == 'H');
                 if ((c >= '1' && c <= '9') || (c >= 'A' && c <= 'C'))
                 {
                     cell.FogArea = GetOrCreateFogArea(c);
                     cell.FogArea.m_cells.Add(cell);
                 }
-                m_cells[x, y] = cell;
+                m_cells[cell.X, cell.Y] = cell;
             }
         }
     }
 
-    /// <summary>
-    /// Puts back a saved board: healed cells, cleared fog and the objects with their dragons'
-    /// names.
-    /// </summary>
+    /// <summary>Puts back a saved board: healed cells, cleared fog, the objects and their dragons' names.</summary>
     public void RestoreFromSaveData(SaveData_Level save)
     {
         foreach (BoardCell cell in AllCells)
@@ -85,8 +63,7 @@ public class Board : Singleton<Board>
             {
                 continue;
             }
-            DrawnObject obj = DrawnObject.Create(PrefabDB.GetPrefab(saved.m_prefabName), cell);
-            Monster monster = obj.GetComponent<Monster>();
+            Monster monster = DrawnObject.Create(PrefabDB.GetPrefab(saved.m_prefabName), cell).GetComponent<Monster>();
             if (monster != null)
             {
                 monster.FirstName = saved.m_firstName;
@@ -97,14 +74,13 @@ public class Board : Singleton<Board>
 
     Component_FogArea GetOrCreateFogArea(char c)
     {
-        string areaID = c.ToString();
-        Component_FogArea area = m_fogMap.GetArea(areaID);
+        Component_FogArea area = m_fogMap.GetArea(c.ToString());
         if (area == null)
         {
-            GameObject areaObject = new GameObject("FogArea_" + areaID);
+            GameObject areaObject = new GameObject("FogArea_" + c);
             areaObject.transform.parent = transform;
             area = areaObject.AddComponent<Component_FogArea>();
-            area.m_areaID = areaID;
+            area.m_areaID = c.ToString();
             area.m_premiumIndex = (c >= 'A' && c <= 'C') ? (c - 'A' + 1) : 0;
             m_fogMap.m_fogAreas.Add(area);
         }
@@ -113,7 +89,7 @@ public class Board : Singleton<Board>
 
     public BoardCell GetCell(int x, int y)
     {
-        if (x < 0 || y < 0 || x >= Width || y >= Height)
+        if (x < 0 || y < 0 || x >= m_cells.GetLength(0) || y >= m_cells.GetLength(1))
         {
             return null;
         }
@@ -139,9 +115,6 @@ public class Board : Singleton<Board>
         }
     }
 
-    /// <summary>
-    /// The objects standing in the board's cells.
-    /// </summary>
     public List<DrawnObject> GetAllObjects()
     {
         List<DrawnObject> objects = new List<DrawnObject>();
@@ -155,9 +128,7 @@ public class Board : Singleton<Board>
         return objects;
     }
 
-    /// <summary>
-    /// Healed land out of the fog.
-    /// </summary>
+    /// <summary>Healed land out of the fog.</summary>
     public int GetHealedCellCount()
     {
         int count = 0;
@@ -171,32 +142,26 @@ public class Board : Singleton<Board>
         return count;
     }
 
-    /// <summary>
-    /// A free cell: the one nearest the camera's centre, or the first in row order.
-    /// Null when the board is full.
-    /// </summary>
+    /// <summary>The free cell nearest the camera's centre, or the first from the top; null when full.</summary>
     public BoardCell GetFreeCell(bool nearCameraCenter)
     {
-        Camera camera = Camera.main;
-        Vector3 centre = (nearCameraCenter && camera != null) ? camera.transform.position : Vector3.zero;
+        Camera camera = nearCameraCenter ? Camera.main : null;
         BoardCell best = null;
         float bestDistance = float.MaxValue;
-        for (int y = Height - 1; y >= 0; y--)
+        for (int y = m_cells.GetLength(1) - 1; y >= 0; y--)
         {
-            for (int x = 0; x < Width; x++)
+            for (int x = 0; x < m_cells.GetLength(0); x++)
             {
                 BoardCell cell = m_cells[x, y];
                 if (cell == null || !cell.IsFree)
                 {
                     continue;
                 }
-                if (!nearCameraCenter || camera == null)
+                if (camera == null)
                 {
                     return cell;
                 }
-                float dx = x - centre.x;
-                float dy = y - centre.y;
-                float distance = dx * dx + dy * dy;
+                float distance = (cell.WorldPosition - new Vector3(camera.transform.position.x, camera.transform.position.y, 0f)).magnitude;
                 if (distance < bestDistance)
                 {
                     bestDistance = distance;
@@ -209,10 +174,7 @@ public class Board : Singleton<Board>
 
     public void Place(DrawnObject obj, BoardCell cell)
     {
-        if (obj.Cell != null && obj.Cell.Occupant == obj)
-        {
-            obj.Cell.Occupant = null;
-        }
+        Remove(obj);
         cell.Occupant = obj;
         obj.Cell = cell;
         obj.transform.position = cell.WorldPosition;

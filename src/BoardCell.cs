@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// One cell of the board: dead or healed land, maybe under fog, holding at most one object.
-/// </summary>
+/// <summary>A board cell: dead or healed land, maybe under fog, holding at most one object.</summary>
 public class BoardCell
 {
     public readonly int X;
@@ -22,9 +20,6 @@ public class BoardCell
         get { return FogArea != null && FogArea.IsFogged; }
     }
 
-    /// <summary>
-    /// A cell an object can be put in: not under fog and empty.
-    /// </summary>
     public bool IsFree
     {
         get { return !IsFogged && Occupant == null; }

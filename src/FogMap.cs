@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// The fog areas of the board. The premium lands are the fog areas bought with gems.
-/// </summary>
+/// <summary>The fog areas of the board; the premium lands 1 to 3 are bought with gems.</summary>
 public class FogMap
 {
     public readonly List<Component_FogArea> m_fogAreas = new List<Component_FogArea>();
@@ -22,30 +20,14 @@ public class FogMap
         return GetFoggedPremiumArea(3);
     }
 
-    /// <summary>
-    /// The premium land of that number while it is still fogged, else null.
-    /// </summary>
+    // The premium land of that number while still fogged, else null.
     Component_FogArea GetFoggedPremiumArea(int premiumIndex)
     {
-        foreach (Component_FogArea area in m_fogAreas)
-        {
-            if (area.m_premiumIndex == premiumIndex && area.IsFogged)
-            {
-                return area;
-            }
-        }
-        return null;
+        return m_fogAreas.Find(a => a.m_premiumIndex == premiumIndex && a.IsFogged);
     }
 
     public Component_FogArea GetArea(string areaID)
     {
-        foreach (Component_FogArea area in m_fogAreas)
-        {
-            if (area.m_areaID == areaID)
-            {
-                return area;
-            }
-        }
-        return null;
+        return m_fogAreas.Find(a => a.m_areaID == areaID);
     }
 }

@@ -1,25 +1,21 @@
-using BrataRen.MergeDragons;
 using System.Collections.Generic;
+using BrataRen.MergeDragons;
 using UnityEngine;
 
 /// <summary>
-/// The level (or camp) being played: its data, board, state and points. Level.Load builds it from
-/// the level's map (LevelMap) and its save; Game drives it through Update.
+/// The level (or camp) being played: its data, board, state and points. Load builds it from the
+/// level's map (LevelMap) and its save; Game drives it through Update.
 /// </summary>
 public class Level
 {
-    /// <summary>
-    /// Seconds the win or defeat banner shows before the level moves on.
-    /// </summary>
+    /// <summary>Seconds the win or defeat banner shows before the level moves on.</summary>
     public const float k_endBannerSeconds = 2f;
 
     public readonly string ID;
     public readonly LevelData Data;
     public int Points;
     public bool RewardsSavedToFile;
-    /// <summary>
-    /// Whatever pauses the level while it is open (dialogs, menus).
-    /// </summary>
+    /// <summary>What pauses the level while open (dialogs).</summary>
     public readonly List<object> ActivePausers = new List<object>();
 
     LevelStateID m_state = LevelStateID.Loading;
@@ -37,31 +33,23 @@ public class Level
         get { return m_state; }
     }
 
-    #region Loading and saving
-
     /// <summary>
-    /// Builds the level's board from its map and its save (a save of another map version is not
-    /// used) and makes it the current level. Null when the level has no data or no map.
+    /// Builds the board from the level's map and its save (if made for the current map version) and
+    /// makes it the current level; null when the level has no data or no map.
     /// </summary>
     public static Level Load(string levelID)
     {
         LevelData data;
-        if (!LevelDataManager.LevelData.TryGetValue(levelID, out data))
-        {
-            Debug.LogError("[Level] No level data for " + levelID);
-            return null;
-        }
         LevelMap map = LevelMap.Load(levelID);
-        if (map == null)
+        if (!LevelDataManager.LevelData.TryGetValue(levelID, out data) || map == null)
         {
-            Debug.LogError("[Level] No map for " + levelID);
+            Debug.LogError("[Level] No level data or map for " + levelID);
             return null;
         }
 
         Level level = new Level(levelID, data);
         Board board = Singleton<Board>.Instance;
         board.Build(map);
-
         SaveData_Level save = data.Saves ? GGSaveLoad.LoadLevel(levelID) : null;
         if (save != null && save.m_mapVersion == data.MapVersion)
         {
@@ -72,27 +60,20 @@ public class Level
         {
             foreach (LevelMap.StartObject start in map.Objects)
             {
-                BoardCell cell = board.GetCell(start.X, start.Y);
-                if (cell != null && cell.IsFree)
-                {
-                    DrawnObject.Create(PrefabDB.GetPrefab(start.PrefabName), cell);
-                }
+                DrawnObject.Create(PrefabDB.GetPrefab(start.PrefabName), board.GetCell(start.X, start.Y));
             }
         }
-
         if (data.IsAHomeArea)
         {
             PlaceBringHomeRewards(board);
         }
 
         Game.Instance.CurrentLevel = level;
-        Debug.Log("[Level] Loaded " + levelID + " (" + board.Width + "x" + board.Height + ", " + board.GetAllObjects().Count + " objects" + (save != null ? ", from save" : "") + ")");
+        Debug.Log("[Level] Loaded " + levelID + " (" + board.GetAllObjects().Count + " objects" + (save != null ? ", from save" : "") + ")");
         return level;
     }
 
-    /// <summary>
-    /// The rewards brought home from levels arrive in the camp's free cells.
-    /// </summary>
+    // The rewards brought home from levels arrive in the camp's free cells; what does not fit waits.
     static void PlaceBringHomeRewards(Board board)
     {
         SaveData_BringHome waiting = GGSaveLoad.LoadBringHomeData();
@@ -114,7 +95,6 @@ public class Level
         GGSaveLoad.ClearBringHomeData();
         if (stillWaiting.m_drawnObjectsData.Count > 0)
         {
-            // What did not fit waits for the next visit.
             Debug.Log("[Level] No free camp cells for " + stillWaiting.m_drawnObjectsData.Count + " brought-home rewards; they wait");
             GGSaveLoad.SaveBringHomeData(stillWaiting);
         }
@@ -123,10 +103,7 @@ public class Level
     public SaveData_Level GetSaveDataObject()
     {
         Board board = Singleton<Board>.Instance;
-        SaveData_Level save = new SaveData_Level();
-        save.m_levelID = ID;
-        save.m_mapVersion = Data.MapVersion;
-        save.m_points = Points;
+        SaveData_Level save = new SaveData_Level { m_levelID = ID, m_mapVersion = Data.MapVersion, m_points = Points };
         foreach (BoardCell cell in board.AllCells)
         {
             if (cell.IsHealed)
@@ -143,17 +120,15 @@ public class Level
         }
         foreach (DrawnObject obj in board.GetAllObjects())
         {
-            SaveData_LevelObject saved = new SaveData_LevelObject();
-            saved.m_prefabName = obj.m_prefabName;
-            saved.m_x = obj.Cell.X;
-            saved.m_y = obj.Cell.Y;
             Monster monster = obj.GetComponent<Monster>();
-            if (monster != null)
+            save.m_objects.Add(new SaveData_LevelObject
             {
-                saved.m_firstName = monster.FirstName;
-                saved.m_summoned = monster.Summoned;
-            }
-            save.m_objects.Add(saved);
+                m_prefabName = obj.m_prefabName,
+                m_x = obj.Cell.X,
+                m_y = obj.Cell.Y,
+                m_firstName = monster != null ? monster.FirstName : string.Empty,
+                m_summoned = monster != null && monster.Summoned,
+            });
         }
         return save;
     }
@@ -163,18 +138,13 @@ public class Level
         return GGSaveLoad.LoadLevel(levelID) != null;
     }
 
-    /// <summary>
-    /// The map version the level's save was made with, or -1 without a save.
-    /// </summary>
+    /// <summary>The map version of the level's save, -1 without one.</summary>
     public static int GetSaveFileMapVersion_IfSaveExists(string levelID)
     {
         SaveData_Level save = GGSaveLoad.LoadLevel(levelID);
         return save != null ? save.m_mapVersion : -1;
     }
 
-    /// <summary>
-    /// The version of the level's current map (its level data's).
-    /// </summary>
     public static int GetMostCurrentMapVersionNumber(string levelID)
     {
         return LevelDataManager.LevelData[levelID].MapVersion;
@@ -186,19 +156,12 @@ public class Level
         Debug.Log("[Level] Save of " + levelID + " deleted");
     }
 
-    #endregion
-
-    #region Playing
-
     public void LoadComplete_StartPlaying()
     {
         SetState(LevelStateID.Playing);
     }
 
-    /// <summary>
-    /// Starts the level's music and shows the level's start tip (the tome tip with the level's
-    /// ID) the first time. True when the tip showed.
-    /// </summary>
+    /// <summary>Starts the music and shows, once, the tome tip of the level's ID; true when it showed.</summary>
     public bool ShowLevelStartTipAndStartMusic()
     {
         Singleton<MusicManager>.Instance.StartTrack();
@@ -221,20 +184,23 @@ public class Level
         m_stateStartTime = Time.time;
         m_endFlowStarted = false;
         Debug.Log("[Level] " + ID + " " + state);
+        if (state != LevelStateID.Complete && state != LevelStateID.Defeat)
+        {
+            return;
+        }
 
+        LevelUtils.EndLevel(this, state == LevelStateID.Complete ? EnumLevelEndStatus.WIN : EnumLevelEndStatus.DEFEAT);
+        // A finished level starts afresh next time; a camp is never deleted.
+        Game.Instance.DeleteCurrentLevel = !Data.IsAHomeArea;
+        InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
         if (state == LevelStateID.Complete)
         {
-            LevelUtils.EndLevel(this, EnumLevelEndStatus.WIN);
-            // A finished level starts fresh next time; a camp is never deleted.
-            Game.Instance.DeleteCurrentLevel = !Data.IsAHomeArea;
-            Singleton<InLevel_UIEventHandler>.Instance.HideNonLevelWinUI();
-            Singleton<InLevel_UIEventHandler>.Instance.Headline_LevelCompleteBanner.SetActive(true);
+            hud.HideNonLevelWinUI();
+            hud.Headline_LevelCompleteBanner.SetActive(true);
         }
-        else if (state == LevelStateID.Defeat)
+        else
         {
-            LevelUtils.EndLevel(this, EnumLevelEndStatus.DEFEAT);
-            Game.Instance.DeleteCurrentLevel = !Data.IsAHomeArea;
-            Singleton<InLevel_UIEventHandler>.Instance.Headline_Defeat.SetActive(true);
+            hud.Headline_Defeat.SetActive(true);
         }
     }
 
@@ -263,36 +229,20 @@ public class Level
         }
     }
 
-    /// <summary>
-    /// The level is won when the board holds the amount of the completion object its data asks
-    /// for.
-    /// </summary>
+    // Won when the board holds the amount of the completion object the level data asks for.
     bool IsWinConditionMet()
     {
         if (!Data.HasWinCondition || string.IsNullOrEmpty(Data.LevelCompletion_PrefabName))
         {
             return false;
         }
-        int count = 0;
-        foreach (DrawnObject obj in Singleton<Board>.Instance.GetAllObjects())
-        {
-            if (obj.m_prefabName == Data.LevelCompletion_PrefabName)
-            {
-                count++;
-            }
-        }
-        return count >= Data.LevelCompletion_PrefabAmount;
+        return Singleton<Board>.Instance.GetAllObjects().FindAll(o => o.m_prefabName == Data.LevelCompletion_PrefabName).Count >= Data.LevelCompletion_PrefabAmount;
     }
 
-    /// <summary>
-    /// The bring-home rewards are chosen (or there were none): the level is over and the player
-    /// goes back to the world map.
-    /// </summary>
+    /// <summary>The bring-home rewards are chosen (or there were none): back to the world map.</summary>
     public void BringHomeMenuDone()
     {
         Debug.Log("[Level] " + ID + " rewards done, " + Points + " points");
         Game.Instance.Request_LoadWorldMap();
     }
-
-    #endregion
 }

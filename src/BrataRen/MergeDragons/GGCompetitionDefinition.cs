@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace BrataRen.MergeDragons
 {
-    /// <summary>
-    /// A competition: a live event (custom data event_type "competition") whose players are ranked
-    /// on a leaderboard by their score in its level.
-    /// </summary>
+    /// <summary>A live event of custom data event_type "competition": players ranked on a leaderboard.</summary>
     public class GGCompetitionDefinition
     {
         public const string k_eventType = "competition";
@@ -19,18 +16,19 @@ namespace BrataRen.MergeDragons
             Finished
         }
 
+        /// <summary>The custom data JSON as the backend sent it.</summary>
+        public readonly string CustomData;
         readonly DateTime m_start;
         readonly DateTime m_end;
         readonly string m_eventId;
         readonly GGCompetitionEventData m_eventData;
-        readonly string m_customData;
 
         public GGCompetitionDefinition(LiveEventRO liveEventRo)
         {
-            m_start = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(liveEventRo.StartDateTimestamp);
-            m_end = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(liveEventRo.EndDateTimestamp);
+            m_start = DateTimeOffset.FromUnixTimeSeconds(liveEventRo.StartDateTimestamp).UtcDateTime;
+            m_end = DateTimeOffset.FromUnixTimeSeconds(liveEventRo.EndDateTimestamp).UtcDateTime;
             m_eventId = liveEventRo.Name;
-            m_customData = liveEventRo.CustomData;
+            CustomData = liveEventRo.CustomData;
             m_eventData = JsonUtility.FromJson<GGCompetitionEventData>(liveEventRo.CustomData);
         }
 
@@ -49,27 +47,9 @@ namespace BrataRen.MergeDragons
             return m_eventData;
         }
 
-        /// <summary>
-        /// The custom data as the backend sent it (JSON).
-        /// </summary>
-        public string GetEventDataJson()
-        {
-            return m_customData;
-        }
-
-        public DateTime GetEventEndTime()
-        {
-            return m_end;
-        }
-
         public TimeSpan GetTimeUntilEventStarts()
         {
             return m_start - ServerNow();
-        }
-
-        public TimeSpan GetTimeUntilEventEnds()
-        {
-            return m_end - ServerNow();
         }
 
         public CompetitionState GetCompetitionState()
@@ -78,11 +58,7 @@ namespace BrataRen.MergeDragons
             {
                 return CompetitionState.Countdown;
             }
-            if (GetTimeUntilEventEnds() > TimeSpan.Zero)
-            {
-                return CompetitionState.Live;
-            }
-            return CompetitionState.Finished;
+            return m_end > ServerNow() ? CompetitionState.Live : CompetitionState.Finished;
         }
 
         static DateTime ServerNow()
@@ -95,11 +71,8 @@ namespace BrataRen.MergeDragons
     public class GGCompetitionEventData
     {
         public string level_name = string.Empty;
-        public string event_type = string.Empty;
         public string leaderboard_key = string.Empty;
-        /// <summary>
-        /// The reward prefab of each leaderboard place, first place first.
-        /// </summary>
+        /// <summary>The reward prefab of each leaderboard place, first place first.</summary>
         public string[] leaderboard_rewards = new string[0];
     }
 }

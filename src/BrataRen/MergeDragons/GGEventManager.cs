@@ -7,9 +7,8 @@ using UnityEngine;
 namespace BrataRen.MergeDragons
 {
     /// <summary>
-    /// Live events and competitions: loads the current one from the backend's live event module,
-    /// keeps the player's save data of each event (SaveData_Event, saved with the player data) and
-    /// answers what the HUDs ask about them.
+    /// Loads the current live event or competition from the backend, keeps the player's
+    /// SaveData_Event of each (saved with the player data) and answers the HUDs about them.
     /// </summary>
     public class GGEventManager : Singleton<GGEventManager>
     {
@@ -22,16 +21,9 @@ namespace BrataRen.MergeDragons
 
         void Awake()
         {
-            // Events are kept for the whole run.
             DontDestroyOnLoad(gameObject);
         }
 
-        #region Loading
-
-        /// <summary>
-        /// Asks the backend for the current live event. IsEventLoaded tells when the answer (or the
-        /// failure) is in.
-        /// </summary>
         public void Init()
         {
             m_eventLoaded = false;
@@ -51,25 +43,23 @@ namespace BrataRen.MergeDragons
             m_eventLoaded = true;
             m_currentEvent = null;
             m_currentCompetition = null;
-
             if (liveEvent == null)
             {
                 Debug.Log("[Event] No live event");
                 return;
             }
 
-            GGEventCustomData customData = JsonUtility.FromJson<GGEventCustomData>(liveEvent.CustomData);
             SaveData_Event save;
-            if (customData.event_type == GGCompetitionDefinition.k_eventType)
+            if (JsonUtility.FromJson<GGEventCustomData>(liveEvent.CustomData).event_type == GGCompetitionDefinition.k_eventType)
             {
                 m_currentCompetition = new GGCompetitionDefinition(liveEvent);
-                save = GetOrCreateSaveData(liveEvent.Name, GGCompetitionDefinition.k_eventType, m_currentCompetition.GetLevelId());
+                save = GetSaveDataForCompetition();
                 Debug.Log("[Event] Competition " + liveEvent.Name + " (" + m_currentCompetition.GetCompetitionState() + ")");
             }
             else
             {
                 m_currentEvent = new GGEventDefinition(liveEvent);
-                save = GetOrCreateSaveData(liveEvent.Name, string.Empty, m_currentEvent.GetLevelId());
+                save = GetEventSaveDataForCurrentEvent();
                 save.m_rewardIds = m_currentEvent.GetRewardsIds();
                 save.m_rewardTierSegments = m_currentEvent.GetRewardTierSegments();
                 Debug.Log("[Event] Live event " + liveEvent.Name + " (" + m_currentEvent.GetEventState() + ")");
@@ -85,9 +75,7 @@ namespace BrataRen.MergeDragons
             Debug.Log("[Event] Live event not loaded: " + error);
         }
 
-        /// <summary>
-        /// After a failed load, the events are asked for again once the backend is back.
-        /// </summary>
+        // After a failed load the event is asked for again once the backend is back.
         void ReloadIfBackendIsBack()
         {
             if (m_loadFailed && !m_loading && BackendAvailable)
@@ -101,8 +89,6 @@ namespace BrataRen.MergeDragons
             get { return GGServices.GetGameBackendService().IsAvailable; }
         }
 
-        #endregion
-
         #region Save data
 
         public List<SaveData_Event> GetAllEventSaveData()
@@ -115,35 +101,18 @@ namespace BrataRen.MergeDragons
             m_eventSaveData = saveData ?? new List<SaveData_Event>();
         }
 
-        SaveData_Event FindSaveData(string eventId)
-        {
-            foreach (SaveData_Event save in m_eventSaveData)
-            {
-                if (save.m_eventId == eventId)
-                {
-                    return save;
-                }
-            }
-            return null;
-        }
-
         SaveData_Event GetOrCreateSaveData(string eventId, string eventType, string levelId)
         {
-            SaveData_Event save = FindSaveData(eventId);
+            SaveData_Event save = m_eventSaveData.Find(s => s.m_eventId == eventId);
             if (save == null)
             {
-                save = new SaveData_Event();
-                save.m_eventId = eventId;
-                save.m_eventType = eventType;
-                save.m_levelId = levelId;
+                save = new SaveData_Event { m_eventId = eventId, m_eventType = eventType, m_levelId = levelId };
                 m_eventSaveData.Add(save);
             }
             return save;
         }
 
-        /// <summary>
-        /// The save data of the current live event (a blank one when there is no event).
-        /// </summary>
+        /// <summary>The current live event's save data (a blank one without an event).</summary>
         public SaveData_Event GetEventSaveDataForCurrentEvent()
         {
             if (m_currentEvent == null)
@@ -158,24 +127,14 @@ namespace BrataRen.MergeDragons
             return GetOrCreateSaveData(m_currentCompetition.GetEventName(), GGCompetitionDefinition.k_eventType, m_currentCompetition.GetLevelId());
         }
 
-        /// <summary>
-        /// The save data of an event level: the current event's when it is that level, else the
-        /// last saved event of that level.
-        /// </summary>
+        // The current event's save when it plays that level, else the last saved event of that level.
         SaveData_Event FindSaveDataForLevel(string levelId)
         {
             if (m_currentEvent != null && m_currentEvent.GetLevelId() == levelId)
             {
                 return GetEventSaveDataForCurrentEvent();
             }
-            for (int i = m_eventSaveData.Count - 1; i >= 0; i--)
-            {
-                if (m_eventSaveData[i].m_levelId == levelId)
-                {
-                    return m_eventSaveData[i];
-                }
-            }
-            return null;
+            return m_eventSaveData.FindLast(s => s.m_levelId == levelId);
         }
 
         static void Save()
@@ -188,6 +147,12 @@ namespace BrataRen.MergeDragons
             return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)GGServices.GetTimerService().RemoteLocalTimeDelta;
         }
 
+        bool HasUnfinishedSaveData(string eventType)
+        {
+            long now = NowEpochSeconds();
+            return m_eventSaveData.Exists(s => s.m_eventType == eventType && s.m_eventEndTime > now);
+        }
+
         #endregion
 
         #region Live event
@@ -197,19 +162,14 @@ namespace BrataRen.MergeDragons
             return m_currentEvent;
         }
 
-        /// <summary>
-        /// An event is on (counting down or live) and the backend can be reached.
-        /// </summary>
+        /// <summary>An event counts down or is live, and the backend can be reached.</summary>
         public bool DoesCurrentAndActiveEventExist()
         {
             ReloadIfBackendIsBack();
             return m_currentEvent != null && m_currentEvent.GetEventState() != GGEventDefinition.EventState.Finished && BackendAvailable;
         }
 
-        /// <summary>
-        /// The backend can't be reached while an event the player knows of has not ended: the
-        /// button shows as offline.
-        /// </summary>
+        /// <summary>The backend is down while an event the player knows of has not ended.</summary>
         public bool ShouldShowEventButtonOffline()
         {
             if (BackendAvailable)
@@ -223,35 +183,18 @@ namespace BrataRen.MergeDragons
             return HasUnfinishedSaveData(string.Empty);
         }
 
-        bool HasUnfinishedSaveData(string eventType)
-        {
-            long now = NowEpochSeconds();
-            foreach (SaveData_Event save in m_eventSaveData)
-            {
-                if (save.m_eventType == eventType && save.m_eventEndTime > now)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public int GetCurrentEventCurrency()
         {
             return GetEventSaveDataForCurrentEvent().m_eventCurrency;
         }
 
-        /// <summary>
-        /// The player confirmed the event: it is entered and its level loads.
-        /// </summary>
         public void EnterEvent()
         {
             if (m_currentEvent == null)
             {
                 return;
             }
-            SaveData_Event save = GetEventSaveDataForCurrentEvent();
-            save.m_entered = true;
+            GetEventSaveDataForCurrentEvent().m_entered = true;
             Save();
             GGAnalyticsHelper.SendEventFunnelEvent(m_currentEvent.GetEventName(), "confirm");
             WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(m_currentEvent.GetLevelId(), true);
@@ -265,12 +208,7 @@ namespace BrataRen.MergeDragons
 
         public void SetLevelToTeaserShown(string levelId)
         {
-            SaveData_Event save = FindSaveDataForLevel(levelId);
-            if (save != null)
-            {
-                save.m_teaserShown = true;
-                Save();
-            }
+            SetFlag(levelId, s => s.m_teaserShown = true);
         }
 
         public bool HasEventStartPromoBeenShown(string levelId)
@@ -281,12 +219,7 @@ namespace BrataRen.MergeDragons
 
         public void SetEventStartPromoShown(string levelId)
         {
-            SaveData_Event save = FindSaveDataForLevel(levelId);
-            if (save != null)
-            {
-                save.m_startPromoShown = true;
-                Save();
-            }
+            SetFlag(levelId, s => s.m_startPromoShown = true);
         }
 
         public bool HasEventBeenStarted(string levelId)
@@ -297,17 +230,20 @@ namespace BrataRen.MergeDragons
 
         public void AddLevelToStartedList(string levelId)
         {
+            SetFlag(levelId, s => s.m_levelStarted = true);
+        }
+
+        void SetFlag(string levelId, Action<SaveData_Event> set)
+        {
             SaveData_Event save = FindSaveDataForLevel(levelId);
             if (save != null)
             {
-                save.m_levelStarted = true;
+                set(save);
                 Save();
             }
         }
 
-        /// <summary>
-        /// Shows the progress in the current event on the event modal of the level HUD.
-        /// </summary>
+        /// <summary>Shows the player's progress in the current event on the level HUD's event modal.</summary>
         public void RefreshEventUI()
         {
             if (m_currentEvent == null || !Singleton<InLevel_UIEventHandler>.Exists)
@@ -315,33 +251,26 @@ namespace BrataRen.MergeDragons
                 return;
             }
             GGEventProgress progress = m_currentEvent.GetEventProgress(GetCurrentEventCurrency());
-            if (progress == null)
+            if (progress != null)
             {
-                return;
+                Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.SetProgress(Mathf.Min(progress.level, m_currentEvent.GetMaxLevel() - 1), progress.progressInCurrentTier, progress.pointsInCurrentTier);
             }
-            Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.SetProgress(Mathf.Min(progress.level, m_currentEvent.GetMaxLevel() - 1), progress.progressInCurrentTier, progress.pointsInCurrentTier);
         }
 
-        /// <summary>
-        /// The event's timed offer: the gem pack sold during events.
-        /// </summary>
         public PremiumCurrencyPackDefinition GetCurrentOffer()
         {
             return PremiumCurrencyPackDefinition.GetTimedEventOffer();
         }
 
-        /// <summary>
-        /// Identifies one run of the current event for its timed offer (bought once per run).
-        /// </summary>
+        /// <summary>One run of the current event; its timed offer is bought once per run.</summary>
         public string GetUniqueEventIdForTimedOffer()
         {
             return m_currentEvent.GetEventName() + "_" + m_currentEvent.GetEventEndTimeEpoch();
         }
 
         /// <summary>
-        /// Shows the event-over popup of an ended event the player took part in, once, on the map
-        /// or in a level other than an event's (which shows its own end dialog). True when shown.
-        /// For a competition the player entered, the competition-over modal opens instead.
+        /// Shows, once, the over popup of an ended event the player took part in (not inside an event
+        /// level, which has its own end dialog), or the over modal of an entered, ended competition.
         /// </summary>
         public bool CheckForEventOverPopup()
         {
@@ -349,63 +278,58 @@ namespace BrataRen.MergeDragons
             {
                 return false;
             }
-
-            long now = NowEpochSeconds();
-            foreach (SaveData_Event save in m_eventSaveData)
+            bool onMap = global::Game.InWorld && Singleton<WorldMap_UIEventHandler>.Exists;
+            bool inLevel = global::Game.InLevelOrHome && Singleton<InLevel_UIEventHandler>.Exists;
+            if (!onMap && !inLevel)
             {
-                if (save.m_eventType != string.Empty || save.m_eventOverPopupShown || save.m_eventEndTime > now)
-                {
-                    continue;
-                }
-                if (!save.m_levelStarted && save.m_eventCurrency <= 0)
-                {
-                    continue;
-                }
-                if (global::Game.InWorld && Singleton<WorldMap_UIEventHandler>.Exists)
-                {
-                    save.m_eventOverPopupShown = true;
-                    Save();
-                    Singleton<WorldMap_UIEventHandler>.Instance.ShowEventOverPopup(save);
-                    return true;
-                }
-                if (global::Game.InLevelOrHome && Singleton<InLevel_UIEventHandler>.Exists)
-                {
-                    save.m_eventOverPopupShown = true;
-                    Save();
-                    Singleton<InLevel_UIEventHandler>.Instance.ShowEventOverPopup(save);
-                    return true;
-                }
                 return false;
             }
 
-            if (m_currentCompetition != null && m_currentCompetition.GetCompetitionState() == GGCompetitionDefinition.CompetitionState.Finished)
+            long now = NowEpochSeconds();
+            SaveData_Event ended = m_eventSaveData.Find(s => s.m_eventType == string.Empty && !s.m_eventOverPopupShown
+                && s.m_eventEndTime <= now && (s.m_levelStarted || s.m_eventCurrency > 0));
+            if (ended != null)
             {
-                SaveData_Event save = GetSaveDataForCompetition();
-                if (save.m_entered && !save.m_eventOverPopupShown)
+                ended.m_eventOverPopupShown = true;
+                Save();
+                if (onMap)
                 {
-                    save.m_eventOverPopupShown = true;
-                    Save();
-                    string leaderboardId = m_currentCompetition.GetEventData().leaderboard_key;
-                    string eventData = m_currentCompetition.GetEventDataJson();
-                    Action onSuccess = () => Debug.Log("[Event] Competition " + save.m_eventId + " rewards collected");
-                    if (global::Game.InWorld && Singleton<WorldMap_UIEventHandler>.Exists)
-                    {
-                        Singleton<WorldMap_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, eventData, onSuccess);
-                        return true;
-                    }
-                    if (Singleton<InLevel_UIEventHandler>.Exists)
-                    {
-                        Singleton<InLevel_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, eventData, onSuccess);
-                        return true;
-                    }
+                    Singleton<WorldMap_UIEventHandler>.Instance.ShowEventOverPopup(ended);
                 }
+                else
+                {
+                    Singleton<InLevel_UIEventHandler>.Instance.ShowEventOverPopup(ended);
+                }
+                return true;
             }
-            return false;
+
+            if (m_currentCompetition == null || m_currentCompetition.GetCompetitionState() != GGCompetitionDefinition.CompetitionState.Finished)
+            {
+                return false;
+            }
+            SaveData_Event save = GetSaveDataForCompetition();
+            if (!save.m_entered || save.m_eventOverPopupShown)
+            {
+                return false;
+            }
+            save.m_eventOverPopupShown = true;
+            Save();
+            string leaderboardId = m_currentCompetition.GetEventData().leaderboard_key;
+            Action onSuccess = () => Debug.Log("[Event] Competition " + save.m_eventId + " rewards collected");
+            if (onMap)
+            {
+                Singleton<WorldMap_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, onSuccess);
+            }
+            else
+            {
+                Singleton<InLevel_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, onSuccess);
+            }
+            return true;
         }
 
         /// <summary>
-        /// In the camp, once per ended event whose over popup the player has seen: the event's
-        /// reward items the player reached are shown again as now in the camp.
+        /// In the camp, once per ended event whose over popup was seen, shows the reward items the
+        /// player reached again.
         /// </summary>
         public void CheckToShowEventDoublePopup()
         {
@@ -414,16 +338,13 @@ namespace BrataRen.MergeDragons
                 return;
             }
             long now = NowEpochSeconds();
-            foreach (SaveData_Event save in m_eventSaveData)
+            SaveData_Event save = m_eventSaveData.Find(s => s.m_eventType == string.Empty && s.m_eventEndTime <= now
+                && s.m_eventOverPopupShown && !s.m_doubleItemsPopupShown && s.m_eventCurrency > 0);
+            if (save != null)
             {
-                if (save.m_eventType == string.Empty && save.m_eventEndTime <= now && save.m_eventOverPopupShown
-                    && !save.m_doubleItemsPopupShown && save.m_eventCurrency > 0)
-                {
-                    save.m_doubleItemsPopupShown = true;
-                    Save();
-                    Singleton<InLevel_UIEventHandler>.Instance.ShowEventDoublePopup(save.m_eventId, save.m_rewardIds, save.m_rewardTierSegments, save.m_eventCurrency);
-                    return;
-                }
+                save.m_doubleItemsPopupShown = true;
+                Save();
+                Singleton<InLevel_UIEventHandler>.Instance.ShowEventDoublePopup(save.m_eventId, save.m_rewardIds, save.m_rewardTierSegments, save.m_eventCurrency);
             }
         }
 
@@ -453,6 +374,18 @@ namespace BrataRen.MergeDragons
                 return m_currentCompetition.GetCompetitionState() != GGCompetitionDefinition.CompetitionState.Finished;
             }
             return HasUnfinishedSaveData(GGCompetitionDefinition.k_eventType);
+        }
+
+        public void EnterCompetition()
+        {
+            if (m_currentCompetition == null)
+            {
+                return;
+            }
+            GetSaveDataForCompetition().m_entered = true;
+            Save();
+            GGAnalyticsHelper.SendEventFunnelEvent(m_currentCompetition.GetEventName(), "confirm");
+            WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(m_currentCompetition.GetLevelId(), true);
         }
 
         public bool HasPlayerEnteredCurrentCompetitionEvent()

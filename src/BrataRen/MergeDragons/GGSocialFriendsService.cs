@@ -309,8 +309,7 @@ namespace BrataRen.MergeDragons
                     List<GGUserModel> blockedPlayersList = ConvertFriendPlayerProfileListROToUserModelList(i_response.BlockedPlayersList);
 
                     // The cached lists are copies, so a caller changing the returned lists does
-                    // not change the cache. An empty or missing backend list is cached as an empty
-                    // list, but the callback still gets null for it.
+                    // not change the cache.
                     activeFriendsListLocalCopy = (activeFriendsList != null) ? new List<GGUserModel>(activeFriendsList) : new List<GGUserModel>();
                     hiddenFriendsListLocalCopy = (hiddenFriendsList != null) ? new List<GGUserModel>(hiddenFriendsList) : new List<GGUserModel>();
                     blockedPlayersListLocalCopy = (blockedPlayersList != null) ? new List<GGUserModel>(blockedPlayersList) : new List<GGUserModel>();
@@ -933,11 +932,9 @@ namespace BrataRen.MergeDragons
 
         private static List<GGUserModel> ConvertFriendPlayerProfileListROToUserModelList(List<FriendPlayerProfileRO> i_playerProfileROList)
         {
-            List<GGUserModel> userModelList = null;
+            List<GGUserModel> userModelList = new List<GGUserModel>();
             if (i_playerProfileROList != null && i_playerProfileROList.Count > 0)
             {
-                userModelList = new List<GGUserModel>();
-
                 foreach (FriendPlayerProfileRO friendPlayerProfileRO in i_playerProfileROList)
                 {
                     // Entries without profile data are skipped, so the result can be shorter than

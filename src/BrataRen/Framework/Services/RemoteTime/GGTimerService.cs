@@ -31,7 +31,8 @@ namespace BrataRen.Framework.Services.RemoteTime
 			GameBackend.GameBackend.Call("GetServerTime", null,
 				(JObject i_answer) => {
 					long serverTime = (long)i_answer["ServerTime"];
-					RemoteLocalTimeDelta = Math.Round((serverTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 1000.0);
+					long deltaSeconds = (long)Math.Round((serverTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 1000.0);
+					RemoteLocalTimeDelta = deltaSeconds;
 					logger.Info("Remote time updated, server minus local: " + RemoteLocalTimeDelta + " s");
 					if (RemoteTimeUpdated != null)
 					{
