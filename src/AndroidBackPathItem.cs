@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// One step of the path the Android back button walks back along: the world map or a level. The
-/// path is a stack; entering a level from the map pushes the map, leaving a level for the map
-/// pushes the level.
-/// </summary>
+/// <summary>The path the back button walks back along (a stack of world map and level steps).</summary>
 public class AndroidBackPathItem
 {
     public readonly string LevelID;
@@ -22,11 +18,6 @@ public class AndroidBackPathItem
         LevelID = levelID;
     }
 
-    public static int Count
-    {
-        get { return s_path.Count; }
-    }
-
     public static void AddLevel(string levelID)
     {
         s_path.Push(new AndroidBackPathItem(levelID));
@@ -37,10 +28,7 @@ public class AndroidBackPathItem
         s_path.Push(new AndroidBackPathItem(null));
     }
 
-    /// <summary>
-    /// Starts the path afresh: inside a level the way back is the world map, on the map there is
-    /// nothing behind it.
-    /// </summary>
+    /// <summary>Starts the path afresh: in a level the way back is the world map.</summary>
     public static void ResetAndInitStack()
     {
         s_path.Clear();

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A help arrow bouncing over a HUD button until the player has used that button. Disabling a type
-/// hides its arrows and keeps them hidden.
-/// </summary>
+/// <summary>A help arrow over a HUD button until the player used it; a disabled type stays hidden.</summary>
 public class BouncingArrow : MonoBehaviour
 {
     public HelpArrowTypeID m_type;
@@ -42,9 +39,7 @@ public class BouncingArrow : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The arrows of the scene being left go with it.
-    /// </summary>
+    /// <summary>The arrows of the scene being left go with it.</summary>
     public static void SceneExitCleanup()
     {
         s_arrows.Clear();

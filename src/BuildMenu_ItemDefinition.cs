@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// What the camp's build menu sells, read from the _Data_BuildMenu table: the object, its price
-/// and the currency it is paid in, in menu order.
-/// </summary>
+/// <summary>The camp build menu's items in order (_Data_BuildMenu): object, price, currency.</summary>
 public class BuildMenu_ItemDefinition
 {
-    public const string k_table = "_Data_BuildMenu";
-
     public static List<BuildMenu_ItemDefinition> Definitions = new List<BuildMenu_ItemDefinition>();
 
     public string ObjectID;
@@ -18,14 +13,10 @@ public class BuildMenu_ItemDefinition
     public static void Init_LoadDefinitions()
     {
         Definitions = new List<BuildMenu_ItemDefinition>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_BuildMenu");
         for (int i = 0; i < table.NumRows; i++)
         {
-            BuildMenu_ItemDefinition def = new BuildMenu_ItemDefinition();
-            def.ObjectID = table.GetString(i, "Object");
-            def.Cost = table.GetInt(i, "Cost");
-            def.Currency = Globals.GetEnumValue<CurrencyID>(table.GetString(i, "Currency"));
-            Definitions.Add(def);
+            Definitions.Add(new BuildMenu_ItemDefinition() { ObjectID = table.GetString(i, "Object"), Cost = table.GetInt(i, "Cost"), Currency = Globals.GetEnumValue<CurrencyID>(table.GetString(i, "Currency")) });
         }
         Debug.Log("[BuildMenu_ItemDefinition] " + Definitions.Count + " build menu items");
     }

@@ -1,6 +1,4 @@
-/// <summary>
-/// How AudioManager picks the clip of a sound bundle.
-/// </summary>
+/// <summary>How AudioManager picks the clip of a sound bundle.</summary>
 public enum BundlePlayTypeID
 {
     Random

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Moves the main camera: drags by the player, swoops to a point, following an object, with the
-/// drag carrying on for a moment after release, kept inside the scene's bounds.
-/// </summary>
+/// <summary>Moves the main camera: drags, swoops, following an object, residual drag, within bounds.</summary>
 public class CameraManager : Singleton<CameraManager>
 {
-    /// <summary>
-    /// Seconds a released drag keeps moving, per scene.
-    /// </summary>
+    /// <summary>Seconds a released drag keeps moving, per scene.</summary>
     public static Dictionary<SceneID, float> s_residualDragTimesPerScene = new Dictionary<SceneID, float>
     {
         { SceneID.Scene_WorldMap, 0.4f },
@@ -53,15 +48,7 @@ public class CameraManager : Singleton<CameraManager>
         }
     }
 
-    public Vector3 Position
-    {
-        get { return CameraTransform.position; }
-    }
-
-    /// <summary>
-    /// Glides the camera so the point (x, y) shows at the screen centre moved by the pixel offsets,
-    /// zooming to zoom when it is not 0, after a delay in seconds.
-    /// </summary>
+    /// <summary>Glides to (x, y) shifted by screen pixels, zooming unless zoom is 0, after a delay.</summary>
     public void SwoopTo(float x, float y, float zoom = 0f, int pixelOffsetX = 0, int pixelOffsetY = 0, float delay = 0f)
     {
         float unitsPerPixel = WorldUnitsPerPixel();
@@ -73,18 +60,14 @@ public class CameraManager : Singleton<CameraManager>
         m_residualTimeLeft = 0f;
     }
 
-    /// <summary>
-    /// Keeps the camera on an object until the player drags or it is gone.
-    /// </summary>
+    /// <summary>Keeps the camera on an object until the player drags or it is gone.</summary>
     public void SetFollowTarget(DrawnObject target)
     {
         m_followTarget = target;
         m_swooping = false;
     }
 
-    /// <summary>
-    /// Moves the camera by a drag of the player, in world units.
-    /// </summary>
+    /// <summary>Moves the camera by a drag of the player, in world units.</summary>
     public void DragBy(Vector3 worldDelta)
     {
         if (isLocked)
@@ -101,9 +84,7 @@ public class CameraManager : Singleton<CameraManager>
         m_dragVelocity = Time.deltaTime > 0f ? worldDelta / Time.deltaTime : Vector3.zero;
     }
 
-    /// <summary>
-    /// The drag ended: the camera carries on for the scene's residual drag time.
-    /// </summary>
+    /// <summary>The drag ended: the camera carries on for the scene's residual drag time.</summary>
     public void ReleaseDrag()
     {
         m_residualTimeLeft = residualDragTime;

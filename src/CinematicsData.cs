@@ -1,34 +1,23 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The cinematics' lines, read from the _Data_Cinematics table: per cinematic, its lines in step
-/// order, each "Speaker: text".
-/// </summary>
-public class CinematicsData
+/// <summary>The cinematics' lines in order, "Speaker: text", by cinematic (_Data_Cinematics).</summary>
+public static class CinematicsData
 {
-    public const string k_table = "_Data_Cinematics";
-
-    public static Dictionary<string, CinematicsData> Cinematics = new Dictionary<string, CinematicsData>();
-
-    public string ID;
-    public List<string> Lines = new List<string>();
+    public static Dictionary<string, List<string>> Cinematics = new Dictionary<string, List<string>>();
 
     public static void LoadData()
     {
-        Cinematics = new Dictionary<string, CinematicsData>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        Cinematics = new Dictionary<string, List<string>>();
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_Cinematics");
         for (int i = 0; i < table.NumRows; i++)
         {
             string id = table.GetString(i, "ID");
-            CinematicsData cinematic;
-            if (!Cinematics.TryGetValue(id, out cinematic))
+            if (!Cinematics.ContainsKey(id))
             {
-                cinematic = new CinematicsData();
-                cinematic.ID = id;
-                Cinematics.Add(id, cinematic);
+                Cinematics.Add(id, new List<string>());
             }
-            cinematic.Lines.Add(table.GetString(i, "Speaker") + ": " + table.GetString(i, "Text"));
+            Cinematics[id].Add(table.GetString(i, "Speaker") + ": " + table.GetString(i, "Text"));
         }
         Debug.Log("[CinematicsData] " + Cinematics.Count + " cinematics");
     }

@@ -1,9 +1,7 @@
 using BrataRen.MergeDragons;
 using UnityEngine;
 
-/// <summary>
-/// The alarm clock bonus object of the camp. A new one takes the next alarm clock on offer.
-/// </summary>
+/// <summary>The alarm clock bonus object of the camp. A new one takes the next alarm clock on offer.</summary>
 public class Component_AlarmBonus : MonoBehaviour
 {
     public GGAlarmClock alarmClock;

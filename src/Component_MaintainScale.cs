@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Keeps its object at one scale, whatever else changes it.
-/// </summary>
+/// <summary>Keeps its object at one scale, whatever else changes it.</summary>
 public class Component_MaintainScale : MonoBehaviour
 {
     Vector3 m_scale;

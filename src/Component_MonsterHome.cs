@@ -2,10 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A dragon home of the camp. It counts the time its dragons have rested, one second at a time, in
-/// a coroutine that application suspension can end; Application_UnSuspended starts it again.
-/// </summary>
+/// <summary>A camp dragon home counting its dragons' rest in a coroutine that suspension can end.</summary>
 public class Component_MonsterHome : MonoBehaviour
 {
     public float m_restedSeconds;

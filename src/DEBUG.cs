@@ -1,10 +1,8 @@
-/// <summary>
-/// Debug switches, set from the debug menus of the map and level HUDs. All off in a normal run.
-/// </summary>
+/// <summary>Debug switches of the map and level debug menus; all off in a normal run.</summary>
 public static class DEBUG
 {
-    public static bool CameraDebugCoordsEnabled = false;
-    public static bool CameraDebugStateEnabled = false;
-    public static bool SkipApplicationPauseEventInEditor = false;
-    public static bool UnlockAllLevels = false;
+    public static bool CameraDebugCoordsEnabled;
+    public static bool CameraDebugStateEnabled;
+    public static bool SkipApplicationPauseEventInEditor;
+    public static bool UnlockAllLevels;
 }

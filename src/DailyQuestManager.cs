@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The daily quests: each day the player enters the camp, three quests are picked at random from
-/// the _Data_DailyQuests table (text, object, count, gem reward); the day's picks and progress are
-/// kept and saved with the player data.
-/// </summary>
+/// <summary>Daily quests: on the first camp visit of a day, three are picked from _Data_DailyQuests.</summary>
 public class DailyQuestManager
 {
-    public const int k_questsPerDay = 3;
-    private const string k_dayFormat = "yyyy-MM-dd";
+    private const int k_questsPerDay = 3;
 
     private readonly List<DailyQuest> m_allQuests = new List<DailyQuest>();
     private string m_day = string.Empty;
@@ -21,13 +16,7 @@ public class DailyQuestManager
     {
         for (int i = 0; i < table.NumRows; i++)
         {
-            DailyQuest quest = new DailyQuest();
-            quest.ID = table.GetString(i, "ID");
-            quest.Text = table.GetString(i, "Text");
-            quest.ObjectID = table.GetString(i, "Object");
-            quest.TargetCount = table.GetInt(i, "Count", 1);
-            quest.RewardGems = table.GetInt(i, "RewardGems");
-            m_allQuests.Add(quest);
+            m_allQuests.Add(new DailyQuest() { ID = table.GetString(i, "ID"), Text = table.GetString(i, "Text"), ObjectID = table.GetString(i, "Object"), TargetCount = table.GetInt(i, "Count", 1), RewardGems = table.GetInt(i, "RewardGems") });
         }
     }
 
@@ -37,20 +26,14 @@ public class DailyQuestManager
         for (int i = 0; i < saveData.m_questIDs.Count; i++)
         {
             DailyQuest quest = m_allQuests.Find(q => q.ID == saveData.m_questIDs[i]);
-            if (quest != null)
-            {
-                quest.Progress = i < saveData.m_progress.Count ? saveData.m_progress[i] : 0;
-                CurrentQuests.Add(quest);
-            }
+            quest.Progress = saveData.m_progress[i];
+            CurrentQuests.Add(quest);
         }
     }
 
-    /// <summary>
-    /// On a new day the previous quests end and three new ones are picked.
-    /// </summary>
     public void OnEnterCamp()
     {
-        string today = DateTime.Now.ToString(k_dayFormat);
+        string today = DateTime.Now.ToString("yyyy-MM-dd");
         if (m_day != today)
         {
             m_day = today;
@@ -63,27 +46,17 @@ public class DailyQuestManager
                 quest.Progress = 0;
                 CurrentQuests.Add(quest);
             }
-            Debug.Log("[DailyQuests] New quests for " + m_day + ": " + string.Join(", ", CurrentQuests.ConvertAll(q => q.ID)));
         }
-        else
-        {
-            Debug.Log("[DailyQuests] Quests for " + m_day + ": " + string.Join(", ", CurrentQuests.ConvertAll(q => q.ID + " " + q.Progress + "/" + q.TargetCount)));
-        }
+        Debug.Log("[DailyQuests] " + m_day + ": " + string.Join(", ", CurrentQuests.ConvertAll(q => q.ID + " " + q.Progress + "/" + q.TargetCount)));
     }
 
     public DailyQuestSaveData GetSaveDataObject()
     {
-        DailyQuestSaveData data = new DailyQuestSaveData();
-        data.m_day = m_day;
-        data.m_questIDs = CurrentQuests.ConvertAll(q => q.ID);
-        data.m_progress = CurrentQuests.ConvertAll(q => q.Progress);
-        return data;
+        return new DailyQuestSaveData() { m_day = m_day, m_questIDs = CurrentQuests.ConvertAll(q => q.ID), m_progress = CurrentQuests.ConvertAll(q => q.Progress) };
     }
 }
 
-/// <summary>
-/// One daily quest: make TargetCount of an object for a gem reward.
-/// </summary>
+/// <summary>Make TargetCount of an object for a gem reward.</summary>
 public class DailyQuest
 {
     public string ID;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The day's quests as saved in the player data: the day they were picked (yyyy-MM-dd), their IDs
-/// and the progress on each.
-/// </summary>
+/// <summary>The day's quests as saved: the day (yyyy-MM-dd), their IDs and progress.</summary>
 [Serializable]
 public class DailyQuestSaveData
 {

@@ -1,22 +1,17 @@
 using UnityEngine;
 
-/// <summary>
-/// The in-game developer console. The HUD's console button raises ShowConsoleButtonPressed; the
-/// console opens on the next frame it runs and clears the flag.
-/// </summary>
-public class DeveloperConsole : MonoBehaviour
+/// <summary>The developer console; the HUD's console button asks it to open.</summary>
+public static class DeveloperConsole
 {
-    public static bool ShowConsoleButtonPressed = false;
+    private static bool s_pressed;
 
-    public bool IsShowing = false;
-
-    void Update()
+    public static bool ShowConsoleButtonPressed
     {
-        if (ShowConsoleButtonPressed)
+        get { return s_pressed; }
+        set
         {
-            ShowConsoleButtonPressed = false;
-            IsShowing = !IsShowing;
-            Debug.Log("[DeveloperConsole] " + (IsShowing ? "shown" : "hidden"));
+            s_pressed = value;
+            Debug.Log("[DeveloperConsole] Console button pressed: " + value);
         }
     }
 }

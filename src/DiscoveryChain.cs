@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// A merge chain: its object definitions in chain order, built from the match object
-/// definitions and keyed by the chain's English name.
-/// </summary>
+/// <summary>A merge chain's definitions in chain order, keyed by the chain's English name.</summary>
 public class DiscoveryChain
 {
     public static Dictionary<string, DiscoveryChain> DiscoveryChains = new Dictionary<string, DiscoveryChain>();
 
-    public string EnglishChainName;
     public List<MatchObjectDefinition> Chain = new List<MatchObjectDefinition>();
 
     public int ChainSize
@@ -21,18 +17,14 @@ public class DiscoveryChain
         DiscoveryChains = new Dictionary<string, DiscoveryChain>();
         foreach (MatchObjectDefinition def in definitions)
         {
-            if (!def.HasChain)
+            if (def.HasChain)
             {
-                continue;
+                if (!DiscoveryChains.ContainsKey(def.EnglishChainName))
+                {
+                    DiscoveryChains.Add(def.EnglishChainName, new DiscoveryChain());
+                }
+                DiscoveryChains[def.EnglishChainName].Chain.Add(def);
             }
-            DiscoveryChain chain;
-            if (!DiscoveryChains.TryGetValue(def.EnglishChainName, out chain))
-            {
-                chain = new DiscoveryChain();
-                chain.EnglishChainName = def.EnglishChainName;
-                DiscoveryChains.Add(def.EnglishChainName, chain);
-            }
-            chain.Chain.Add(def);
         }
         foreach (DiscoveryChain chain in DiscoveryChains.Values)
         {

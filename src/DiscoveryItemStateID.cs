@@ -1,6 +1,4 @@
-/// <summary>
-/// Discovery state of a match object definition for the discovery menu.
-/// </summary>
+/// <summary>Discovery state of a match object definition.</summary>
 public enum DiscoveryItemStateID
 {
     Unknown,

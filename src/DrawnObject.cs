@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An object of the game world made from a prefab of PrefabDB: it stands in a board cell, or is
-/// shown as an icon in the HUD. Its definition is the MatchObjectDefinition of its prefab name.
+/// An object made from a PrefabDB prefab: it stands in a board cell or shows as a HUD icon. Its
+/// definition is the MatchObjectDefinition of its prefab name.
 /// </summary>
 public class DrawnObject : MonoBehaviour
 {
@@ -29,16 +29,14 @@ public class DrawnObject : MonoBehaviour
         get { return gameObject; }
     }
 
-    /// <summary>
-    /// The loot the object releases when it is opened; an object holding loot is a loot orb.
-    /// </summary>
+    /// <summary>The loot packed inside the object; an object holding loot is a loot orb.</summary>
     public LootBundle CustomLootBundle
     {
         get { return m_customLootBundle; }
         set
         {
             m_customLootBundle = value;
-            if (value != null && GetComponent<LootOrb>() == null)
+            if (GetComponent<LootOrb>() == null)
             {
                 gameObject.AddComponent<LootOrb>();
             }
@@ -48,11 +46,6 @@ public class DrawnObject : MonoBehaviour
     public bool HasCustomLoot
     {
         get { return m_customLootBundle != null && m_customLootBundle.Count > 0; }
-    }
-
-    public static List<DrawnObject> AllObjects
-    {
-        get { return s_allObjects; }
     }
 
     void Awake()
@@ -65,20 +58,15 @@ public class DrawnObject : MonoBehaviour
         s_allObjects.Remove(this);
     }
 
-    /// <summary>
-    /// Creates an object from a prefab in a free cell of the board, with the impact particle on it.
-    /// Returns null when the board has no free cell.
-    /// </summary>
+    /// <summary>Makes an object in a free cell with the impact particle on it; null when the board is full.</summary>
     public static DrawnObject CreateInFreeCell(GameObject prefab, GameObject impactParticlePrefab = null, bool playImpactParticle = true, bool nearCameraCenter = true, bool countAsDiscovery = true)
     {
-        Board board = Singleton<Board>.Instance;
-        BoardCell cell = board.GetFreeCell(nearCameraCenter);
+        BoardCell cell = Singleton<Board>.Instance.GetFreeCell(nearCameraCenter);
         if (cell == null)
         {
             GuiManager.ErrorMessage("No free cell on the board for " + prefab.name);
             return null;
         }
-
         DrawnObject obj = Create(prefab, cell);
         LevelUtils.Stats.ObjectsCreated++;
         if (playImpactParticle && impactParticlePrefab != null)
@@ -97,41 +85,28 @@ public class DrawnObject : MonoBehaviour
         return obj;
     }
 
-    /// <summary>
-    /// The level's goals follow the board: a made object counts for its "make" goals, and the
-    /// "have" goals are counted again.
-    /// </summary>
+    // The level's goals follow the board: a made object counts for its "make" goals, "have" goals are recounted.
     static void UpdateGoals(DrawnObject obj, bool created)
     {
         if (!GoalManager.GoalProgressionEnabled || Game.Instance == null || Game.Instance.CurrentLevel == null)
         {
             return;
         }
-        bool hasHaveGoal = false;
+        bool recountHaveGoals = false;
         foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
         {
-            if (goal.ObjectID != obj.m_prefabName)
-            {
-                continue;
-            }
-            if (goal.Type == Goal.k_typeMakeObject && created)
+            if (goal.ObjectID == obj.m_prefabName && goal.Type == Goal.k_typeMakeObject && created)
             {
                 goal.SetProgress(goal.Progress + 1, true);
             }
-            else if (goal.Type == Goal.k_typeHaveObject)
-            {
-                hasHaveGoal = true;
-            }
+            recountHaveGoals |= goal.ObjectID == obj.m_prefabName && goal.Type == Goal.k_typeHaveObject;
         }
-        if (hasHaveGoal)
+        if (recountHaveGoals)
         {
             GoalManager.HomeLoaded_RefreshHaveObjectGoals();
         }
     }
 
-    /// <summary>
-    /// Creates an object from a prefab in the given cell.
-    /// </summary>
     public static DrawnObject Create(GameObject prefab, BoardCell cell)
     {
         DrawnObject obj = Instantiate(prefab);
@@ -144,23 +119,16 @@ public class DrawnObject : MonoBehaviour
     {
         GameObject clone = (GameObject)Object.Instantiate(prefab);
         clone.name = prefab.name;
-        DrawnObject obj = clone.GetComponent<DrawnObject>();
-        if (obj == null)
-        {
-            obj = clone.AddComponent<DrawnObject>();
-        }
+        DrawnObject obj = clone.GetComponent<DrawnObject>() ?? clone.AddComponent<DrawnObject>();
         obj.m_prefabName = prefab.name;
         return obj;
     }
 
-    /// <summary>
-    /// Shows a prefab as an icon in an NGUI icon widget: the object is made under the widget and
-    /// handed to it.
-    /// </summary>
+    /// <summary>Shows a prefab in an NGUI icon widget: made under the widget and handed to it.</summary>
     public static DrawnObject CreateIcon_ForNGUI(GameObject prefab, Component_NGUI_DrawnObjectIcon icon)
     {
         DrawnObject obj = Instantiate(prefab);
-        // An icon is only a picture: it is no dragon of the level.
+        // An icon is only a picture, not a dragon of the level.
         Monster monster = obj.GetComponent<Monster>();
         if (monster != null)
         {
@@ -172,9 +140,6 @@ public class DrawnObject : MonoBehaviour
         return obj;
     }
 
-    /// <summary>
-    /// Takes the object off the board and destroys it.
-    /// </summary>
     public void DestroyDrawnObject()
     {
         if (Cell != null)
@@ -191,9 +156,7 @@ public class DrawnObject : MonoBehaviour
         Destroy(gameObject);
     }
 
-    /// <summary>
-    /// Forgets the objects of the scene that was left.
-    /// </summary>
+    /// <summary>Forgets the objects of the scene that was left.</summary>
     public static void SceneChangeCleanup()
     {
         s_allObjects.RemoveAll(o => o == null);

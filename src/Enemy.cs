@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// An enemy of a level (a zomblin). Enemies lists those of the level being played.
-/// </summary>
+/// <summary>An enemy of a level (a zomblin). Enemies lists those of the level being played.</summary>
 public class Enemy : MonoBehaviour
 {
     public static readonly List<Enemy> Enemies = new List<Enemy>();

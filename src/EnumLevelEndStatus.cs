@@ -1,6 +1,4 @@
-/// <summary>
-/// Why a level ended, as LevelUtils.EndLevel records it.
-/// </summary>
+/// <summary>Why a level ended, as LevelUtils.EndLevel records it.</summary>
 public enum EnumLevelEndStatus
 {
     WIN,

@@ -1,42 +1,33 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
-/// <summary>
-/// One data table, read from the text asset Resources/&lt;name&gt;: tab-separated, the first row
-/// holds the column names and every later non-empty row is one record. Loaders read the cells by
-/// row index and column name; a missing column or cell reads as empty.
-/// </summary>
+/// <summary>A tab-separated table from Resources/&lt;name&gt; (first row: column names); missing cells read empty.</summary>
 public class ExcelTextDatabase
 {
-    public readonly string Name;
-
-    private readonly Dictionary<string, int> m_columnIndex = new Dictionary<string, int>();
+    private readonly Dictionary<string, int> m_columns = new Dictionary<string, int>();
     private readonly List<string[]> m_rows = new List<string[]>();
 
     public ExcelTextDatabase(string name)
     {
-        Name = name;
-
         TextAsset asset = Resources.Load<TextAsset>(name);
         if (asset == null)
         {
             Debug.LogError("[ExcelTextDatabase] Table not found: " + name);
             return;
         }
-
         string[] lines = asset.text.Replace("\r", string.Empty).Split('\n');
         string[] header = lines[0].Split('\t');
         for (int i = 0; i < header.Length; i++)
         {
-            m_columnIndex[header[i].Trim()] = i;
+            m_columns[header[i]] = i;
         }
         for (int i = 1; i < lines.Length; i++)
         {
-            if (lines[i].Trim().Length == 0)
+            if (lines[i].Trim().Length > 0)
             {
-                continue;
+                m_rows.Add(lines[i].Split('\t'));
             }
-            m_rows.Add(lines[i].Split('\t'));
         }
     }
 
@@ -48,7 +39,7 @@ public class ExcelTextDatabase
     public string GetString(int row, string column)
     {
         int index;
-        if (!m_columnIndex.TryGetValue(column, out index) || index >= m_rows[row].Length)
+        if (!m_columns.TryGetValue(column, out index) || index >= m_rows[row].Length)
         {
             return string.Empty;
         }
@@ -61,24 +52,21 @@ public class ExcelTextDatabase
         return int.TryParse(GetString(row, column), out value) ? value : defaultValue;
     }
 
-    public float GetFloat(int row, string column, float defaultValue = 0f)
+    public float GetFloat(int row, string column)
     {
         float value;
-        return float.TryParse(GetString(row, column), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        float.TryParse(GetString(row, column), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        return value;
     }
 
-    /// <summary>
-    /// "true", "yes" and "1" (any case) read as true; anything else, and an empty cell, as false.
-    /// </summary>
+    /// <summary>"true" or "1" read as true.</summary>
     public bool GetBool(int row, string column)
     {
         string value = GetString(row, column).ToLowerInvariant();
-        return value == "true" || value == "yes" || value == "1";
+        return value == "true" || value == "1";
     }
 
-    /// <summary>
-    /// A comma-separated cell as a list of its trimmed, non-empty items.
-    /// </summary>
+    /// <summary>A comma-separated cell as its non-empty items.</summary>
     public List<string> GetList(int row, string column)
     {
         List<string> items = new List<string>();

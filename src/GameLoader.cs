@@ -1,16 +1,13 @@
 using UnityEngine;
 
-/// <summary>
-/// The loading screen of the first scene: the splash with its progress bar while the game data
-/// loads. Once Game reports the data loaded, it loads the world map (once).
-/// </summary>
+/// <summary>The start scene's loading screen; loads the world map once the game data is loaded.</summary>
 public class GameLoader : Singleton<GameLoader>
 {
     public GameObject SplashScreen;
     public UISprite ProgressBar;
     public UILabel LoadingLabel;
 
-    private bool m_worldMapRequested = false;
+    private bool m_worldMapRequested;
 
     public void ShowSplashAndProgressBar()
     {
@@ -22,7 +19,6 @@ public class GameLoader : Singleton<GameLoader>
     public void TryShowDebugLoadText(string text)
     {
         LoadingLabel.text = text;
-        Debug.Log("[GameLoader] Loading: " + text);
     }
 
     public void SetProgress(float progress)

@@ -1,6 +1,4 @@
-/// <summary>
-/// The game's top-level state. The first value is the state at start-up, while data loads.
-/// </summary>
+/// <summary>The game's top-level state; the first value is the state while data loads.</summary>
 public enum GameStateID
 {
     InitializingLoad,

@@ -1,7 +1,4 @@
-/// <summary>
-/// Game tips shown once, at the moment the feature they explain first appears. Each value is also
-/// the ID of its tip in the tome tip table.
-/// </summary>
+/// <summary>Game tips shown once; each value is also its tome tip's ID.</summary>
 public enum GameTipTypeID
 {
     Tip_DragonBook,

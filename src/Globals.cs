@@ -2,17 +2,11 @@ using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-/// <summary>
-/// Game-wide helpers: random numbers over UnityEngine.Random, enum parsing, prefab creation,
-/// logging and clean-up between scenes.
-/// </summary>
+/// <summary>Game-wide helpers: random numbers, enum parsing, prefab creation, logging.</summary>
 public static class Globals
 {
-    public static bool Initialized { get; private set; }
-
     public static void Init()
     {
-        Initialized = true;
         LogUnityMessage("Globals initialized on " + Application.platform);
     }
 
@@ -21,17 +15,12 @@ public static class Globals
         Debug.Log("[Game] " + message);
     }
 
-    /// <summary>
-    /// A random float from min to max (both inclusive, as UnityEngine.Random.Range for floats).
-    /// </summary>
     public static float Random(float min, float max)
     {
         return UnityEngine.Random.Range(min, max);
     }
 
-    /// <summary>
-    /// A random int from min to max, both inclusive.
-    /// </summary>
+    /// <summary>min to max, both inclusive.</summary>
     public static int RandomInt(int min, int max)
     {
         return UnityEngine.Random.Range(min, max + 1);
@@ -47,9 +36,7 @@ public static class Globals
         return Object.Instantiate(PrefabDB.GetPrefab(prefabName));
     }
 
-    /// <summary>
-    /// Creates a UI particle effect at the given UI object, beside it under the same parent.
-    /// </summary>
+    /// <summary>A UI particle effect at the given UI object, under its parent.</summary>
     public static GameObject CreateUIParticles(string prefabName, GameObject atObject)
     {
         GameObject particles = CreateFromPrefab(prefabName);

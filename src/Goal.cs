@@ -1,25 +1,14 @@
 using UnityEngine;
 
-/// <summary>
-/// One star goal of a level, read from the _Data_Goals table: make or keep TargetCount objects of
-/// one kind ("HaveObject": that many on the board; "MakeObject": that many made), with the texts
-/// the goal panel shows and the gem price to skip it. Progress reaching the target completes it,
-/// with the HUD's feedback when it belongs to the level being played.
-/// </summary>
+/// <summary>A star goal from _Data_Goals: have ("HaveObject") or make ("MakeObject") TargetCount of ObjectID.</summary>
 public class Goal
 {
     public const string k_typeHaveObject = "HaveObject";
     public const string k_typeMakeObject = "MakeObject";
-
-    /// <summary>
-    /// Seconds before the HUD plays the goal-complete feedback.
-    /// </summary>
-    public const float k_completeFeedbackDelay = 0.5f;
+    private const float k_completeFeedbackDelay = 0.5f;
 
     public LevelData OwnerLevel;
-    /// <summary>
-    /// The goal's button on the HUD (its index in the level's ActiveStarGoals).
-    /// </summary>
+    /// <summary>Its goal button (index in ActiveStarGoals).</summary>
     public int UIIndex;
     public string Type;
     public string ObjectID;
@@ -28,7 +17,6 @@ public class Goal
     public string Text;
     public string HelpText;
     public int SkipCostGems;
-
     public int Progress;
     public bool Complete;
 
@@ -47,67 +35,47 @@ public class Goal
         get { return Game.Instance.CurrentLevel != null && Game.Instance.CurrentLevel.Data == OwnerLevel; }
     }
 
-    /// <summary>
-    /// Sets the goal's count. Reaching the target completes it; with playFeedback, and while the
-    /// goal's level is being played, the HUD shows the progress or the completion.
-    /// </summary>
+    /// <summary>Reaching the target completes it; with playFeedback in its level the HUD shows it.</summary>
     public void SetProgress(int progress, bool playFeedback)
     {
         if (Complete)
         {
             return;
         }
-
         bool progressed = progress > Progress;
         Progress = progress;
-        if (Progress >= TargetCount)
+        if (Progress < TargetCount)
         {
-            MarkComplete(playFeedback);
+            if (progressed && playFeedback && IsInCurrentLevel)
+            {
+                Singleton<InLevel_UIEventHandler>.Instance.GoalProgressedButNotComplete(UIIndex, true, this);
+            }
+            return;
         }
-        else if (progressed && playFeedback && IsInCurrentLevel)
+        Complete = true;
+        OwnerLevel.StarsEarned = Mathf.Max(OwnerLevel.StarsEarned, OwnerLevel.GoalsCompleteInAllChains);
+        Debug.Log("[Goal] Complete: " + Title + " (" + OwnerLevel.LevelID + ")");
+        if (playFeedback && IsInCurrentLevel)
         {
-            Singleton<InLevel_UIEventHandler>.Instance.GoalProgressedButNotComplete(UIIndex, true, this);
+            Singleton<InLevel_UIEventHandler>.Instance.CompleteGoal(UIIndex, this, k_completeFeedbackDelay);
+        }
+        // The camp re-tallies its stars itself after the feedback.
+        if (!OwnerLevel.IsAHomeArea)
+        {
+            LevelDataManager.ReTallyNumStarsEarned(false);
         }
     }
 
-    /// <summary>
-    /// Completes the goal at once (paid for with gems by the HUD).
-    /// </summary>
     public void Skip()
     {
         Debug.Log("[Goal] Skipped: " + Title);
         SetProgress(TargetCount, true);
     }
 
-    /// <summary>
-    /// Drops the level's goal reward into a free cell of the board.
-    /// </summary>
+    /// <summary>Drops the level's goal reward into a free cell.</summary>
     public void DropReward()
     {
         Debug.Log("[Goal] Reward dropped: " + OwnerLevel.GoalRewardPrefab);
         DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(OwnerLevel.GoalRewardPrefab), PrefabDB.GetPrefab("ParticleRoot_ShopBuyImpact"));
-    }
-
-    public void ResetProgress()
-    {
-        Progress = 0;
-        Complete = false;
-    }
-
-    private void MarkComplete(bool playFeedback)
-    {
-        Complete = true;
-        OwnerLevel.StarsEarned = Mathf.Max(OwnerLevel.StarsEarned, OwnerLevel.GoalsCompleteInAllChains);
-        Debug.Log("[Goal] Complete: " + Title + " (" + OwnerLevel.LevelID + ")");
-
-        if (playFeedback && IsInCurrentLevel)
-        {
-            Singleton<InLevel_UIEventHandler>.Instance.CompleteGoal(UIIndex, this, k_completeFeedbackDelay);
-        }
-        // The camp re-tallies its stars itself once the feedback has played.
-        if (!OwnerLevel.IsAHomeArea)
-        {
-            LevelDataManager.ReTallyNumStarsEarned(false);
-        }
     }
 }

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Builds every level's star goals from the _Data_Goals table (with the saved progress), keeps
-/// goal progression switched off while a level loads, recounts the camp's "have object" goals and
-/// fills the HUD's goal panel.
-/// </summary>
+/// <summary>Builds the levels' star goals from _Data_Goals with saved progress; fills the HUD's goal panel.</summary>
 public static class GoalManager
 {
-    public const string k_table = "_Data_Goals";
-
+    /// <summary>Off while a level loads.</summary>
     public static bool GoalProgressionEnabled = true;
 
     public static void LoadGoals()
@@ -18,31 +13,19 @@ public static class GoalManager
         {
             level.ActiveStarGoals = new List<Goal>();
         }
-
-        int count = 0;
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_Goals");
         for (int i = 0; i < table.NumRows; i++)
         {
             LevelData level = LevelDataManager.LevelData[table.GetString(i, "Level")];
-            Goal goal = new Goal();
-            goal.OwnerLevel = level;
-            goal.UIIndex = level.ActiveStarGoals.Count;
-            goal.Type = table.GetString(i, "Type");
-            goal.ObjectID = table.GetString(i, "Object");
-            goal.TargetCount = table.GetInt(i, "Count", 1);
-            goal.Title = table.GetString(i, "Title");
-            goal.Text = table.GetString(i, "Text");
-            goal.HelpText = table.GetString(i, "Help");
-            goal.SkipCostGems = table.GetInt(i, "SkipCost");
+            Goal goal = new Goal() { OwnerLevel = level, UIIndex = level.ActiveStarGoals.Count, Type = table.GetString(i, "Type"), ObjectID = table.GetString(i, "Object"), TargetCount = table.GetInt(i, "Count", 1), Title = table.GetString(i, "Title"), Text = table.GetString(i, "Text"), HelpText = table.GetString(i, "Help"), SkipCostGems = table.GetInt(i, "SkipCost") };
             if (goal.UIIndex < level.SavedGoalProgress.Count)
             {
                 goal.Progress = level.SavedGoalProgress[goal.UIIndex];
                 goal.Complete = goal.Progress >= goal.TargetCount;
             }
             level.ActiveStarGoals.Add(goal);
-            count++;
         }
-        Debug.Log("[GoalManager] " + count + " goals loaded");
+        Debug.Log("[GoalManager] " + table.NumRows + " goals");
     }
 
     public static void DisableGoalProgression()
@@ -55,52 +38,33 @@ public static class GoalManager
         GoalProgressionEnabled = true;
     }
 
-    /// <summary>
-    /// Recounts the current level's "have object" goals from the objects in the board's cells. Feedback
-    /// plays only while goal progression is on.
-    /// </summary>
+    /// <summary>Recounts the current level's "have object" goals from the board's cells.</summary>
     public static void HomeLoaded_RefreshHaveObjectGoals()
     {
-        LevelData level = Game.Instance.CurrentLevel.Data;
         List<DrawnObject> objects = Singleton<Board>.Instance.GetAllObjects();
-        foreach (Goal goal in level.ActiveStarGoals)
+        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
         {
-            if (goal.Type != Goal.k_typeHaveObject)
+            if (goal.Type == Goal.k_typeHaveObject)
             {
-                continue;
+                goal.SetProgress(objects.FindAll(obj => obj.m_prefabName == goal.ObjectID).Count, GoalProgressionEnabled);
             }
-            int have = 0;
-            foreach (DrawnObject obj in objects)
-            {
-                if (obj.m_prefabName == goal.ObjectID)
-                {
-                    have++;
-                }
-            }
-            goal.SetProgress(have, GoalProgressionEnabled);
         }
     }
 
-    /// <summary>
-    /// The current level starts over: its goals lose their progress.
-    /// </summary>
     public static void ResetCurrentGoals()
     {
         foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
         {
-            goal.ResetProgress();
+            goal.Progress = 0;
+            goal.Complete = false;
         }
     }
 
-    /// <summary>
-    /// Fills the level HUD's goal panel with the goal at this index.
-    /// </summary>
     public static void SetGoalInfoPanelTextAndState(int index)
     {
         InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
         LevelData level = Game.Instance.CurrentLevel.Data;
         Goal goal = level.ActiveStarGoals[index];
-
         hud.Universal_Goals_GoalTitle.text = goal.Title;
         hud.Universal_Goals_ObjectiveCount.text = goal.CountLabelText;
         hud.Universal_Goals_GoalText.text = goal.Text;
@@ -114,7 +78,6 @@ public static class GoalManager
         }
         hud.SkipQuestPanel.SetActive(goal.CanPayToSkip);
         hud.SkipQuestCostLabel.text = goal.SkipCostGems.ToString();
-
-        Debug.Log("[GoalManager] Goal panel " + index + ": " + goal.Title + " " + goal.CountLabelText + (goal.Complete ? " (complete)" : string.Empty));
+        Debug.Log("[GoalManager] Goal panel " + index + ": " + goal.Title + " " + goal.CountLabelText);
     }
 }

@@ -1,7 +1,4 @@
-/// <summary>
-/// Shows the optional HUD buttons that have something to offer and hides them all when the level
-/// is won. The discoveries button shows while new discoveries wait to be looked at.
-/// </summary>
+/// <summary>The optional HUD buttons: discoveries shows while new discoveries wait; all hide on a win.</summary>
 public class HUDButtonSpotManager : Singleton<HUDButtonSpotManager>
 {
     public void UpdateButtonVisibility()

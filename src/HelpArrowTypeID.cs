@@ -1,6 +1,4 @@
-/// <summary>
-/// The bouncing help arrows that point the player at a HUD button.
-/// </summary>
+/// <summary>The bouncing help arrows that point the player at a HUD button.</summary>
 public enum HelpArrowTypeID
 {
     DragonBook,

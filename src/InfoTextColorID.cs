@@ -1,6 +1,4 @@
-/// <summary>
-/// Colours of the floating info texts.
-/// </summary>
+/// <summary>Colours of the floating info texts.</summary>
 public enum InfoTextColorID
 {
     Green

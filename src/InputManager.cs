@@ -1,15 +1,9 @@
 using UnityEngine;
 
-/// <summary>
-/// The player's touches after the scene's own updates: a drag pans the camera (when dragging is
-/// allowed), a tap picks what is under it (OnClick to the tapped world map object, the object of
-/// a board cell).
-/// </summary>
+/// <summary>Touches: a drag pans the camera, a tap sends OnClick on the map or picks a board object.</summary>
 public static class InputManager
 {
-    /// <summary>
-    /// Screen pixels a touch must move before it is a drag rather than a tap.
-    /// </summary>
+    /// <summary>Screen pixels a touch must move before it is a drag rather than a tap.</summary>
     const float k_dragThresholdPixels = 12f;
 
     public static bool allowDrag = true;
@@ -69,9 +63,7 @@ public static class InputManager
         s_lastMousePosition = Input.mousePosition;
     }
 
-    /// <summary>
-    /// Follows the touch; true with its screen position when a tap ends this frame.
-    /// </summary>
+    /// <summary>Follows the touch; true with its screen position when a tap ends this frame.</summary>
     static bool UpdateTouch(out Vector3 tap)
     {
         tap = Vector3.zero;

@@ -1,91 +1,58 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// One level of the _Data_Levels table (a map level, the camp, an event level or a challenge)
-/// with the player's progress on it. LevelDataManager loads and keeps them; the progress fields
-/// are saved through LevelProgressSaveData.
-/// </summary>
+/// <summary>One level of _Data_Levels (map level, camp, event or challenge) with the player's progress on it.</summary>
 public class LevelData
 {
-    public const string k_typeLevel = "Level";
-    public const string k_typeHome = "Home";
-    public const string k_typeEventResourceCollection = "Event_ResourceCollection";
-    public const string k_typeEventScorePuzzle = "Event_ScorePuzzle";
-    public const string k_typeChallenge = "Challenge";
-    public const string k_typeTest = "Test";
-
-    // ---- from the table
     public string LevelID;
+    /// <summary>Level, Home, Event_ResourceCollection, Event_ScorePuzzle, Challenge or Test.</summary>
     public string Type;
     public List<LevelData> Children = new List<LevelData>();
     public List<LevelData> Parents = new List<LevelData>();
     public bool IsSecret;
     public int EnergyCost;
-    /// <summary>
-    /// The type of the zomblin tower that winning this level hits ("camp", "levelrewards",
-    /// "star", "kala"); empty when none.
-    /// </summary>
+    /// <summary>Type of the zomblin tower a win hits ("camp", "levelrewards", "star", "kala"), or empty.</summary>
     public string ZomblinTowerID;
     public int MapVersion;
     public bool Saves;
     public string LevelBanner;
-    /// <summary>
-    /// The object to make to win the level, and how many; empty when the level has no win
-    /// condition.
-    /// </summary>
+    /// <summary>Object and count to make to win; empty name when none.</summary>
     public string LevelCompletion_PrefabName;
     public int LevelCompletion_PrefabAmount;
-    /// <summary>
-    /// The object dropped when a star goal is completed; null when the level gives none.
-    /// </summary>
+    /// <summary>Dropped when a star goal completes; null when none.</summary>
     public string GoalRewardPrefab;
     public bool HasPickAndChooseRewards;
-    /// <summary>
-    /// The reward the player earns for winning the level (RewardPrefabNameEarned takes it on a
-    /// win); empty when none.
-    /// </summary>
+    /// <summary>Reward for a win (RewardPrefabNameEarned takes it), or empty.</summary>
     public string ProgressRewardPrefabName;
-    /// <summary>
-    /// For a map level: the ID of its challenge version; empty when it has none.
-    /// </summary>
+    /// <summary>The ID of this map level's challenge version, or empty.</summary>
     public string ChallengeLevelID;
     internal ChallengeV2Data m_challengeData;
 
-    // ---- the player's progress
     public bool EverCompleted;
     public int TimesWon;
     public int TimesExitedWithoutEnd;
     public string RewardPrefabNameEarned = string.Empty;
-    /// <summary>
-    /// Best number of star goals completed at once.
-    /// </summary>
+    /// <summary>Best number of star goals complete.</summary>
     public int StarsEarned;
-    /// <summary>
-    /// The camp's stats, set the first time the camp is saved; null until then.
-    /// </summary>
+    /// <summary>The camp's stats, null until it is first saved.</summary>
     public LevelHomeStats HomeStats;
-    /// <summary>
-    /// The level's star goals in goal-button order, built by GoalManager.LoadGoals.
-    /// </summary>
+    /// <summary>Star goals in goal-button order (GoalManager.LoadGoals).</summary>
     public List<Goal> ActiveStarGoals = new List<Goal>();
-    /// <summary>
-    /// Saved goal progress waiting for GoalManager.LoadGoals to build the goals.
-    /// </summary>
+    /// <summary>Saved goal progress, read by GoalManager.LoadGoals.</summary>
     public List<int> SavedGoalProgress = new List<int>();
 
     public bool IsAHomeArea
     {
-        get { return Type == k_typeHome; }
+        get { return Type == "Home"; }
     }
 
     public bool IsEventLevel_Type1_ResourceCollection
     {
-        get { return Type == k_typeEventResourceCollection; }
+        get { return Type == "Event_ResourceCollection"; }
     }
 
     public bool IsEventLevel_Type2_ScorePuzzle
     {
-        get { return Type == k_typeEventScorePuzzle; }
+        get { return Type == "Event_ScorePuzzle"; }
     }
 
     public bool IsEventLevel
@@ -95,26 +62,21 @@ public class LevelData
 
     public bool IsChallenge
     {
-        get { return Type == k_typeChallenge; }
+        get { return Type == "Challenge"; }
     }
 
     public bool IsTest
     {
-        get { return Type == k_typeTest; }
+        get { return Type == "Test"; }
     }
 
-    /// <summary>
-    /// An away level: anything played away from the camp except event levels.
-    /// </summary>
+    /// <summary>Played away from the camp, not an event.</summary>
     public bool IsALevel
     {
         get { return !IsAHomeArea && !IsEventLevel; }
     }
 
-    /// <summary>
-    /// Levels with a location on the world map: map levels, the camp and test levels. Event and
-    /// challenge levels are entered from their buttons and locations instead.
-    /// </summary>
+    /// <summary>Has a world map location (not an event or challenge level).</summary>
     public bool IsOnWorldMap
     {
         get { return !IsEventLevel && !IsChallenge; }
@@ -130,25 +92,12 @@ public class LevelData
         get { return LevelCompletion_PrefabName != string.Empty; }
     }
 
-    /// <summary>
-    /// A level with no parent is open from the start; any other opens once one of its parents has
-    /// been completed (or with the debug unlock-all switch).
-    /// </summary>
+    /// <summary>Open with no parent, once a parent is completed, or with DEBUG.UnlockAllLevels.</summary>
     public bool IsUnlocked
     {
-        get
-        {
-            if (DEBUG.UnlockAllLevels || Parents.Count == 0)
-            {
-                return true;
-            }
-            return Parents.Exists(parent => parent.EverCompleted);
-        }
+        get { return DEBUG.UnlockAllLevels || Parents.Count == 0 || Parents.Exists(parent => parent.EverCompleted); }
     }
 
-    /// <summary>
-    /// Star goals complete right now (for the camp, its star tally).
-    /// </summary>
     public int GoalsCompleteInAllChains
     {
         get { return ActiveStarGoals.FindAll(goal => goal.Complete).Count; }
@@ -159,9 +108,6 @@ public class LevelData
         return m_challengeData;
     }
 
-    /// <summary>
-    /// Back to a player who never played the level.
-    /// </summary>
     public void ResetProgress()
     {
         EverCompleted = false;
@@ -171,25 +117,18 @@ public class LevelData
         StarsEarned = 0;
         HomeStats = null;
         SavedGoalProgress = new List<int>();
-        foreach (Goal goal in ActiveStarGoals)
-        {
-            goal.ResetProgress();
-        }
     }
 }
 
-/// <summary>
-/// A challenge level's rules: its time limit in seconds and its victory reward (an object ID).
-/// </summary>
+/// <summary>A challenge level's time limit (seconds) and victory reward (object ID).</summary>
 public class ChallengeV2Data
 {
     public int TimeLimit;
     public string Reward;
 }
 
-/// <summary>
-/// The camp's stats from its last save: its score and its star goals complete.
-/// </summary>
+/// <summary>The camp's score and star goals complete at its last save.</summary>
+[System.Serializable]
 public class LevelHomeStats
 {
     public int Points;

@@ -1,59 +1,34 @@
 using System.Collections.Generic;
-using UnityEngine;
+using System.Linq;
 using BrataRen.MergeDragons;
+using UnityEngine;
 
-/// <summary>
-/// Every level of the _Data_Levels table by ID, with the player's progress on each (read back
-/// through GGSaveLoad.LoadLevelProgress), the star totals and mastery level-up tracking.
-/// </summary>
+/// <summary>Every level of _Data_Levels by ID with the saved progress, star totals and mastery level-ups.</summary>
 public static class LevelDataManager
 {
-    public const string k_table = "_Data_Levels";
-
     public static Dictionary<string, global::LevelData> LevelData = new Dictionary<string, global::LevelData>();
 
-    /// <summary>
-    /// Set when the stars earned reach a new mastery level away from the camp; the world map
-    /// shows the level-up popup and clears it.
-    /// </summary>
-    public static bool AwaitingMasteryUpgradePopup = false;
+    /// <summary>A new mastery level was reached away from the camp; the world map shows it.</summary>
+    public static bool AwaitingMasteryUpgradePopup;
 
-    private static List<global::LevelData> s_levelsInTableOrder = new List<global::LevelData>();
+    private static List<global::LevelData> s_levels = new List<global::LevelData>();
     private static int s_talliedStars;
 
     public static int TotalStarsEarned
     {
-        get
-        {
-            int stars = 0;
-            foreach (global::LevelData level in s_levelsInTableOrder)
-            {
-                stars += level.StarsEarned;
-            }
-            return stars;
-        }
+        get { return s_levels.Sum(level => level.StarsEarned); }
     }
 
     public static int TotalStarsPossible
     {
-        get
-        {
-            int stars = 0;
-            foreach (global::LevelData level in s_levelsInTableOrder)
-            {
-                stars += level.ActiveStarGoals.Count;
-            }
-            return stars;
-        }
+        get { return s_levels.Sum(level => level.ActiveStarGoals.Count); }
     }
 
     public static void LoadLevelData()
     {
         LevelData = new Dictionary<string, global::LevelData>();
-        s_levelsInTableOrder = new List<global::LevelData>();
-        AwaitingMasteryUpgradePopup = false;
-
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        s_levels = new List<global::LevelData>();
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_Levels");
         for (int i = 0; i < table.NumRows; i++)
         {
             global::LevelData level = new global::LevelData();
@@ -63,126 +38,95 @@ public static class LevelDataManager
             level.EnergyCost = table.GetInt(i, "EnergyCost");
             level.ZomblinTowerID = table.GetString(i, "ZomblinTower");
             level.MapVersion = table.GetInt(i, "MapVersion", 1);
-            level.Saves = table.GetBool(i, "Saves");
+            level.Saves = !table.GetBool(i, "NoSave");
             level.LevelBanner = table.GetString(i, "Banner");
             level.LevelCompletion_PrefabName = table.GetString(i, "WinObject");
-            level.LevelCompletion_PrefabAmount = table.GetInt(i, "WinCount");
+            level.LevelCompletion_PrefabAmount = table.GetInt(i, "WinCount", 1);
             string goalReward = table.GetString(i, "GoalReward");
             level.GoalRewardPrefab = goalReward == string.Empty ? null : goalReward;
-            level.HasPickAndChooseRewards = table.GetBool(i, "PickAndChooseRewards");
+            level.HasPickAndChooseRewards = table.GetBool(i, "PickAndChoose");
             level.ProgressRewardPrefabName = table.GetString(i, "ProgressReward");
             level.ChallengeLevelID = table.GetString(i, "ChallengeLevel");
             if (level.IsChallenge)
             {
-                level.m_challengeData = new ChallengeV2Data()
-                {
-                    TimeLimit = table.GetInt(i, "TimeLimit"),
-                    Reward = table.GetString(i, "ChallengeReward"),
-                };
+                level.m_challengeData = new ChallengeV2Data() { TimeLimit = table.GetInt(i, "TimeLimit"), Reward = table.GetString(i, "ChallengeReward") };
             }
             LevelData.Add(level.LevelID, level);
-            s_levelsInTableOrder.Add(level);
+            s_levels.Add(level);
         }
-
-        // Children are linked once every level exists, so a child may come later in the table.
         for (int i = 0; i < table.NumRows; i++)
         {
-            global::LevelData level = s_levelsInTableOrder[i];
             foreach (string childID in table.GetList(i, "Children"))
             {
-                global::LevelData child = LevelData[childID];
-                level.Children.Add(child);
-                child.Parents.Add(level);
+                s_levels[i].Children.Add(LevelData[childID]);
+                LevelData[childID].Parents.Add(s_levels[i]);
             }
         }
-
         ApplySaveData(GGSaveLoad.LoadLevelProgress());
-        s_talliedStars = TotalStarsEarned;
-        Debug.Log("[LevelDataManager] " + LevelData.Count + " levels loaded, " + GetNumLevelsWon() + " won");
+        Debug.Log("[LevelDataManager] " + LevelData.Count + " levels, " + GetNumLevelsWon() + " won");
     }
 
-    /// <summary>
-    /// Forgets all progress and reads it again from the save (after a cloud save was taken over).
-    /// </summary>
+    /// <summary>Forgets all progress and reads it again from the save.</summary>
     public static void ReloadFromSave()
     {
-        foreach (global::LevelData level in s_levelsInTableOrder)
-        {
-            level.ResetProgress();
-        }
+        s_levels.ForEach(level => level.ResetProgress());
         ApplySaveData(GGSaveLoad.LoadLevelProgress());
-        AwaitingMasteryUpgradePopup = false;
-        s_talliedStars = TotalStarsEarned;
-        Debug.Log("[LevelDataManager] Progress reloaded from save, " + GetNumLevelsWon() + " levels won");
+        Debug.Log("[LevelDataManager] Progress reloaded, " + GetNumLevelsWon() + " levels won");
     }
 
     private static void ApplySaveData(LevelProgressSaveData data)
     {
-        if (data == null)
-        {
-            return;
-        }
-        foreach (LevelProgressEntry entry in data.m_levels)
+        AwaitingMasteryUpgradePopup = false;
+        foreach (LevelProgressEntry entry in data == null ? new List<LevelProgressEntry>() : data.m_levels)
         {
             global::LevelData level;
-            if (!LevelData.TryGetValue(entry.m_levelID, out level))
+            if (LevelData.TryGetValue(entry.m_levelID, out level))
             {
-                continue;
+                level.EverCompleted = entry.m_everCompleted;
+                level.TimesWon = entry.m_timesWon;
+                level.TimesExitedWithoutEnd = entry.m_timesExitedWithoutEnd;
+                level.RewardPrefabNameEarned = entry.m_rewardPrefabNameEarned ?? string.Empty;
+                level.StarsEarned = entry.m_starsEarned;
+                level.SavedGoalProgress = entry.m_goalProgress ?? new List<int>();
+                level.HomeStats = entry.m_homeStats;
             }
-            level.EverCompleted = entry.m_everCompleted;
-            level.TimesWon = entry.m_timesWon;
-            level.TimesExitedWithoutEnd = entry.m_timesExitedWithoutEnd;
-            level.RewardPrefabNameEarned = entry.m_rewardPrefabNameEarned ?? string.Empty;
-            level.StarsEarned = entry.m_starsEarned;
-            level.SavedGoalProgress = new List<int>(entry.m_goalProgress);
-            level.HomeStats = entry.m_hasHomeStats ? new LevelHomeStats() { Points = entry.m_homePoints, GoalsComplete = entry.m_homeGoalsComplete } : null;
         }
+        s_talliedStars = TotalStarsEarned;
     }
 
     public static LevelProgressSaveData GetSaveDataObject()
     {
         LevelProgressSaveData data = new LevelProgressSaveData();
-        foreach (global::LevelData level in s_levelsInTableOrder)
+        foreach (global::LevelData level in s_levels)
         {
-            LevelProgressEntry entry = new LevelProgressEntry();
-            entry.m_levelID = level.LevelID;
-            entry.m_everCompleted = level.EverCompleted;
-            entry.m_timesWon = level.TimesWon;
-            entry.m_timesExitedWithoutEnd = level.TimesExitedWithoutEnd;
-            entry.m_rewardPrefabNameEarned = level.RewardPrefabNameEarned;
-            entry.m_starsEarned = level.StarsEarned;
-            entry.m_goalProgress = level.ActiveStarGoals.Count > 0 ? level.ActiveStarGoals.ConvertAll(goal => goal.Progress) : new List<int>(level.SavedGoalProgress);
-            entry.m_hasHomeStats = level.HomeStats != null;
-            if (level.HomeStats != null)
+            data.m_levels.Add(new LevelProgressEntry()
             {
-                entry.m_homePoints = level.HomeStats.Points;
-                entry.m_homeGoalsComplete = level.HomeStats.GoalsComplete;
-            }
-            data.m_levels.Add(entry);
+                m_levelID = level.LevelID,
+                m_everCompleted = level.EverCompleted,
+                m_timesWon = level.TimesWon,
+                m_timesExitedWithoutEnd = level.TimesExitedWithoutEnd,
+                m_rewardPrefabNameEarned = level.RewardPrefabNameEarned,
+                m_starsEarned = level.StarsEarned,
+                m_goalProgress = level.ActiveStarGoals.Count > 0 ? level.ActiveStarGoals.ConvertAll(goal => goal.Progress) : level.SavedGoalProgress,
+                m_homeStats = level.HomeStats,
+            });
         }
         return data;
     }
 
-    /// <summary>
-    /// Away levels won at least once.
-    /// </summary>
+    /// <summary>Away levels won at least once.</summary>
     public static int GetNumLevelsWon()
     {
-        return s_levelsInTableOrder.FindAll(level => level.IsALevel && level.TimesWon > 0).Count;
+        return s_levels.FindAll(level => level.IsALevel && level.TimesWon > 0).Count;
     }
 
-    /// <summary>
-    /// Counts the stars again. When they reach a new mastery level, the level-up popup shows at
-    /// once in the camp if showLevelUpNow (with the new dragon sleeping feature on), or else
-    /// waits for the world map.
-    /// </summary>
+    /// <summary>On a new mastery level: the level-up popup now in the camp (showLevelUpNow), else on the world map.</summary>
     public static void ReTallyNumStarsEarned(bool showLevelUpNow)
     {
         int masteryBefore = SleepingTimeData.GetMasteryLevelFromStarCount(s_talliedStars);
         s_talliedStars = TotalStarsEarned;
         int masteryNow = SleepingTimeData.GetMasteryLevelFromStarCount(s_talliedStars);
-        Debug.Log("[LevelDataManager] Stars earned: " + s_talliedStars + " of " + TotalStarsPossible + ", mastery level " + masteryNow);
-
+        Debug.Log("[LevelDataManager] Stars: " + s_talliedStars + "/" + TotalStarsPossible + ", mastery level " + masteryNow);
         if (masteryNow > masteryBefore)
         {
             if (showLevelUpNow && Game.InAHomeArea && MergeDragonsAppConfig.IS_NEW_DRAGON_SLEEPING_ACTIVE)
@@ -196,39 +140,27 @@ public static class LevelDataManager
         }
     }
 
-    /// <summary>
-    /// Called after the camp was saved: the camp's stats take its current score and goals, and
-    /// the level progress is saved with them.
-    /// </summary>
+    /// <summary>After the camp was saved: its stats take its score and goals, and the progress is saved.</summary>
     public static void SaveFileJustUpdated()
     {
         Level level = Game.Instance.CurrentLevel;
         if (level != null && level.Data.IsAHomeArea)
         {
-            if (level.Data.HomeStats == null)
-            {
-                level.Data.HomeStats = new LevelHomeStats();
-            }
-            level.Data.HomeStats.Points = level.Points;
-            level.Data.HomeStats.GoalsComplete = level.Data.GoalsCompleteInAllChains;
+            level.Data.HomeStats = new LevelHomeStats() { Points = level.Points, GoalsComplete = level.Data.GoalsCompleteInAllChains };
         }
         GGSaveLoad.SaveLevelProgress(GetSaveDataObject());
     }
 
-    /// <summary>
-    /// Level rewards open once every level that hits a "levelrewards" tower has been completed.
-    /// </summary>
+    /// <summary>Level rewards open once every level hitting a "levelrewards" tower is completed.</summary>
     public static bool UnlockedRewardsYet()
     {
-        List<global::LevelData> rewardLevels = s_levelsInTableOrder.FindAll(level => level.ZomblinTowerID == "levelrewards");
+        List<global::LevelData> rewardLevels = s_levels.FindAll(level => level.ZomblinTowerID == "levelrewards");
         return rewardLevels.Count > 0 && rewardLevels.TrueForAll(level => level.EverCompleted);
     }
 
-    /// <summary>
-    /// The index-th level (in table order) whose win hits a tower of the given type.
-    /// </summary>
+    /// <summary>The index-th level (table order) whose win hits a tower of this type.</summary>
     public static global::LevelData GetLevelThatDestroysZomblinTowerOfTypeAtIndex(string towerType, int index)
     {
-        return s_levelsInTableOrder.FindAll(level => level.ZomblinTowerID == towerType)[index];
+        return s_levels.FindAll(level => level.ZomblinTowerID == towerType)[index];
     }
 }

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The layout of a level's board, read from Resources/Levels/&lt;LevelID&gt;.txt. Tab-separated
-/// lines: "Row ....HH11A" (top row first) and "Object PrefabName x y" for the
-/// objects a fresh board starts with. Row characters: '.' dead land, 'H' healed land, '1'-'9' land
-/// under fog area n, 'A'/'B'/'C' land under premium fog 1/2/3, '#' no cell.
-/// </summary>
+/// <summary>A level's board layout from Resources/Levels/&lt;LevelID&gt;.txt: "Row" lines (top first; '.' dead, 'H' healed, '1'-'9' fog area, 'A'-'C' premium land, '#' none) and "Object prefab x y" lines.</summary>
 public class LevelMap
 {
     public class StartObject
@@ -38,9 +33,7 @@ public class LevelMap
         get { return Rows.Count; }
     }
 
-    /// <summary>
-    /// The map of a level, or null when the level has none.
-    /// </summary>
+    /// <summary>The map of a level, or null when the level has none.</summary>
     public static LevelMap Load(string levelID)
     {
         TextAsset asset = Resources.Load<TextAsset>("Levels/" + levelID);

@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The player's progress on every level, as saved (LevelDataManager.GetSaveDataObject) and read
-/// back (LevelDataManager.LoadLevelData and ReloadFromSave).
-/// </summary>
+/// <summary>The player's progress on every level (LevelDataManager.GetSaveDataObject).</summary>
 [Serializable]
 public class LevelProgressSaveData
 {
     public List<LevelProgressEntry> m_levels = new List<LevelProgressEntry>();
 }
 
-/// <summary>
-/// One level's progress.
-/// </summary>
 [Serializable]
 public class LevelProgressEntry
 {
@@ -24,7 +18,6 @@ public class LevelProgressEntry
     public string m_rewardPrefabNameEarned = string.Empty;
     public int m_starsEarned;
     public List<int> m_goalProgress = new List<int>();
-    public bool m_hasHomeStats;
-    public int m_homePoints;
-    public int m_homeGoalsComplete;
+    /// <summary>The camp's stats; null when never saved.</summary>
+    public LevelHomeStats m_homeStats;
 }

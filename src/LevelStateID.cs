@@ -1,6 +1,4 @@
-/// <summary>
-/// The state of the level being played. Loading lasts until Level.LoadComplete_StartPlaying.
-/// </summary>
+/// <summary>The state of the level being played. Loading lasts until Level.LoadComplete_StartPlaying.</summary>
 public enum LevelStateID
 {
     Loading,

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Ends levels and keeps the statistics of the level being played.
-/// </summary>
+/// <summary>Ends levels and keeps the statistics of the level being played.</summary>
 public static class LevelUtils
 {
     public class LevelStats
@@ -26,11 +24,7 @@ public static class LevelUtils
 
     public static readonly LevelStats Stats = new LevelStats();
 
-    /// <summary>
-    /// Records how a level ended. A win counts in the level's data: one more win, ever completed,
-    /// no exits pending, its progress reward sent to the camp; the first win is remembered for the
-    /// world map's reveal.
-    /// </summary>
+    /// <summary>Records a level's end; a win counts in its data, sends its progress reward home and marks a first win for the map.</summary>
     public static void EndLevel(Level level, EnumLevelEndStatus status)
     {
         if (status == EnumLevelEndStatus.WIN)

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Progress of the start-up data load: each finished step adds Game.k_loadProgressInc (times the
-/// step's share) to Game.m_loadProgress, shows it on the loading screen and logs it.
-/// </summary>
+/// <summary>Start-up load progress: each step adds Game.k_loadProgressInc times its share, shown and logged.</summary>
 public static class LoadScript
 {
     public static void IncLoadProgress(LoadScriptID id, float steps = 1f)
@@ -13,9 +10,6 @@ public static class LoadScript
         Debug.Log("[Load] " + id + " " + Mathf.FloorToInt(Game.Instance.m_loadProgress * 100f) + "%");
     }
 
-    /// <summary>
-    /// Called once all data is loaded: the bar is full.
-    /// </summary>
     public static void CleanUpAfterLoad()
     {
         Game.Instance.m_loadProgress = 1f;

@@ -1,6 +1,4 @@
-/// <summary>
-/// The steps of the start-up data load, as LoadScript reports them.
-/// </summary>
+/// <summary>The steps of the start-up data load.</summary>
 public enum LoadScriptID
 {
     ABTest,

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The prefabs an object releases as loot, in order.
-/// </summary>
+/// <summary>The prefabs an object releases as loot, in order.</summary>
 public class LootBundle
 {
     readonly List<GameObject> m_prefabs = new List<GameObject>();

@@ -1,42 +1,27 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Predefined loot bundles (fixed contents, such as a treasure chest's), read from the
-/// _Data_LootLists table: one row per object of a bundle, with how many of it.
-/// </summary>
-public class LootListDefinition
+/// <summary>Predefined loot bundles (_Data_LootLists): each bundle's objects, one entry per object.</summary>
+public static class LootListDefinition
 {
-    public const string k_table = "_Data_LootLists";
-
-    public static Dictionary<string, LootListDefinition> PredefinedBundles = new Dictionary<string, LootListDefinition>();
-
-    public string ID;
-    /// <summary>
-    /// The bundle's objects, one entry per object (an object counted 3 times appears 3 times).
-    /// </summary>
-    public List<string> ObjectIDs = new List<string>();
+    public static Dictionary<string, List<string>> PredefinedBundles = new Dictionary<string, List<string>>();
 
     public static void LoadPredefinedBundles()
     {
-        PredefinedBundles = new Dictionary<string, LootListDefinition>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        PredefinedBundles = new Dictionary<string, List<string>>();
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_LootLists");
         for (int i = 0; i < table.NumRows; i++)
         {
             string id = table.GetString(i, "Bundle");
-            LootListDefinition bundle;
-            if (!PredefinedBundles.TryGetValue(id, out bundle))
+            if (!PredefinedBundles.ContainsKey(id))
             {
-                bundle = new LootListDefinition();
-                bundle.ID = id;
-                PredefinedBundles.Add(id, bundle);
+                PredefinedBundles.Add(id, new List<string>());
             }
-            int count = table.GetInt(i, "Count", 1);
-            for (int n = 0; n < count; n++)
+            for (int n = table.GetInt(i, "Count", 1); n > 0; n--)
             {
-                bundle.ObjectIDs.Add(table.GetString(i, "Object"));
+                PredefinedBundles[id].Add(table.GetString(i, "Object"));
             }
         }
-        Debug.Log("[LootListDefinition] " + PredefinedBundles.Count + " predefined bundles");
+        Debug.Log("[LootListDefinition] " + PredefinedBundles.Count + " bundles");
     }
 }

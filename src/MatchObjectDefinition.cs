@@ -1,31 +1,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// One kind of object on the board (its ID is also its prefab's name), read from the
-/// _Data_MatchObjects table: name, merge chain and position in it, dragon book order. The player's
-/// discovery state of each kind is kept here too (saved through SaveData_ObjectDefState).
-/// </summary>
+/// <summary>A kind of board object (ID = prefab name) from _Data_MatchObjects, with the player's discovery state.</summary>
 public class MatchObjectDefinition
 {
-    public const string k_table = "_Data_MatchObjects";
-
-    /// <summary>
-    /// Rows read per call of LoadMatchObjectDefs, so the loading screen moves on between batches.
-    /// </summary>
-    public const int k_rowsPerLoadStep = 25;
+    private const int k_rowsPerLoadStep = 25;
 
     public static Dictionary<string, MatchObjectDefinition> Definitions = new Dictionary<string, MatchObjectDefinition>();
 
     private static ExcelTextDatabase s_loadingTable;
-    private static int s_nextRowToLoad;
+    private static int s_nextRow;
 
     public string ID;
     public string Name;
     public string EnglishChainName;
-    /// <summary>
-    /// 1-based position in the chain; 0 when the object belongs to no chain.
-    /// </summary>
+    /// <summary>1-based; 0 outside any chain.</summary>
     public int ChainPosition;
     public int CollectionBookSortOrder;
     public DiscoveryItemStateID m_discoveryState = DiscoveryItemStateID.Unknown;
@@ -50,21 +39,17 @@ public class MatchObjectDefinition
         get { return MonsterDefinition.Definitions.ContainsKey(ID); }
     }
 
-    /// <summary>
-    /// Reads the next batch of rows. While rows remain, loadState is StillLoading so the caller
-    /// calls again next frame; progressDelta is the share of the table this call read.
-    /// </summary>
+    /// <summary>Reads a batch of rows per call (StillLoading until done); progressDelta is the share read.</summary>
     public static void LoadMatchObjectDefs(ref DataLoadStateID loadState, ref float progressDelta)
     {
         if (s_loadingTable == null)
         {
             Definitions = new Dictionary<string, MatchObjectDefinition>();
-            s_loadingTable = new ExcelTextDatabase(k_table);
-            s_nextRowToLoad = 0;
+            s_loadingTable = new ExcelTextDatabase("_Data_MatchObjects");
+            s_nextRow = 0;
         }
-
-        int end = Mathf.Min(s_nextRowToLoad + k_rowsPerLoadStep, s_loadingTable.NumRows);
-        for (int i = s_nextRowToLoad; i < end; i++)
+        int end = Mathf.Min(s_nextRow + k_rowsPerLoadStep, s_loadingTable.NumRows);
+        for (int i = s_nextRow; i < end; i++)
         {
             MatchObjectDefinition def = new MatchObjectDefinition();
             def.ID = s_loadingTable.GetString(i, "ID");
@@ -74,24 +59,19 @@ public class MatchObjectDefinition
             def.CollectionBookSortOrder = s_loadingTable.GetInt(i, "SortOrder");
             Definitions[def.ID] = def;
         }
-
-        progressDelta = s_loadingTable.NumRows == 0 ? 1f : (end - s_nextRowToLoad) / (float)s_loadingTable.NumRows;
-        s_nextRowToLoad = end;
-        loadState = s_nextRowToLoad < s_loadingTable.NumRows ? DataLoadStateID.StillLoading : DataLoadStateID.AllDataLoaded;
-
+        progressDelta = (end - s_nextRow) / (float)Mathf.Max(1, s_loadingTable.NumRows);
+        s_nextRow = end;
+        loadState = s_nextRow < s_loadingTable.NumRows ? DataLoadStateID.StillLoading : DataLoadStateID.AllDataLoaded;
         if (loadState == DataLoadStateID.AllDataLoaded)
         {
             DiscoveryChain.BuildChains(Definitions.Values);
-            Debug.Log("[MatchObjectDefinition] " + Definitions.Count + " object definitions, " + DiscoveryChain.DiscoveryChains.Count + " chains");
+            Debug.Log("[MatchObjectDefinition] " + Definitions.Count + " objects, " + DiscoveryChain.DiscoveryChains.Count + " chains");
         }
     }
 
-    /// <summary>
-    /// Drops the table read during loading, once every loader is done.
-    /// </summary>
+    /// <summary>Drops the table read while loading.</summary>
     public static void CleanUpAfterLoad()
     {
         s_loadingTable = null;
-        s_nextRowToLoad = 0;
     }
 }

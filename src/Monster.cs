@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A dragon: the monster part of a drawn object whose definition is a monster definition.
-/// Monsters lists every dragon of the level being played.
-/// </summary>
+/// <summary>The dragon part of a drawn object; Monsters lists the dragons of the level played.</summary>
 public class Monster : MonoBehaviour, IComparable<Monster>
 {
     public static List<Monster> Monsters = new List<Monster>();
@@ -13,9 +10,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
     public string FirstName = string.Empty;
     public bool Summoned;
     public string m_currentLevelID = string.Empty;
-    /// <summary>
-    /// Set once the player has seen this dragon in the dragon book.
-    /// </summary>
+    /// <summary>Set once the player has seen this dragon in the dragon book.</summary>
     public bool m_seenInDragonBook;
 
     public DrawnObject DrawnObj
@@ -33,9 +28,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         }
     }
 
-    /// <summary>
-    /// A dragon's power is its level in its chain.
-    /// </summary>
+    /// <summary>A dragon's power is its level in its chain.</summary>
     public int Power
     {
         get { return DrawnObj.Definition.ChainPosition; }
@@ -68,9 +61,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         }
     }
 
-    /// <summary>
-    /// How many dragon kinds the player has discovered.
-    /// </summary>
+    /// <summary>How many dragon kinds the player has discovered.</summary>
     public static int GetTotalDragonsDiscovered()
     {
         int count = 0;
@@ -86,9 +77,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         return count;
     }
 
-    /// <summary>
-    /// Dragons made by merging that the player has not seen in the dragon book yet.
-    /// </summary>
+    /// <summary>Dragons made by merging that the player has not seen in the dragon book yet.</summary>
     public static int CountMergesForDragonBookPIP()
     {
         int count = 0;
@@ -102,9 +91,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         return count;
     }
 
-    /// <summary>
-    /// Every dragon of the loaded level now belongs to it.
-    /// </summary>
+    /// <summary>Every dragon of the loaded level now belongs to it.</summary>
     public static void LevelLoadComplete()
     {
         Monsters.RemoveAll(m => m == null);
@@ -119,9 +106,7 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         Monsters.RemoveAll(m => m == null);
     }
 
-    /// <summary>
-    /// Dragon book order: the definitions' book order, then name.
-    /// </summary>
+    /// <summary>Dragon book order: the definitions' book order, then name.</summary>
     public int CompareTo(Monster other)
     {
         int order = DrawnObj.Definition.CollectionBookSortOrder.CompareTo(other.DrawnObj.Definition.CollectionBookSortOrder);

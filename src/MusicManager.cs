@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Plays the music track of where the player is: the world map, the camp, an event or a level.
-/// </summary>
+/// <summary>Plays the music track of where the player is: the world map, the camp, an event or a level.</summary>
 public class MusicManager : Singleton<MusicManager>
 {
     public string CurrentTrack = string.Empty;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Plays one-shot particle effects: an effect is made from its prefab and removed after its
-/// lifetime.
-/// </summary>
+/// <summary>One-shot particle effects, removed after their lifetime.</summary>
 public static class ParticleManager
 {
     public const float k_defaultLifetime = 1.5f;
@@ -22,9 +19,7 @@ public static class ParticleManager
         return effect;
     }
 
-    /// <summary>
-    /// Effects still playing when the scene changes are removed.
-    /// </summary>
+    /// <summary>Effects still playing when the scene changes are removed.</summary>
     public static void SceneChangeCleanup()
     {
         foreach (GameObject effect in s_effects)

@@ -4,12 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-/// <summary>
-/// The game's prefabs by name. Each is a blank placeholder object carrying the components the
-/// game takes from it: a DrawnObject (and Monster, Component_AlarmBonus) for the names of object
-/// definitions, the scroll item of the NGUI scroll item prefabs. The templates live under one
-/// inactive root kept across scenes, so they never run; Instantiate gives a live copy.
-/// </summary>
+/// <summary>Prefabs by name: blank objects with the components taken from them, kept under an inactive root.</summary>
 public static class PrefabDB
 {
     static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
@@ -66,10 +61,7 @@ public static class PrefabDB
         return prefab;
     }
 
-    /// <summary>
-    /// Gives a component's unset public component fields a child object of their own, as the
-    /// prefab's hierarchy would.
-    /// </summary>
+    /// <summary>Gives unset public component fields a child object of their own, as a prefab's hierarchy would.</summary>
     static void WireParts(Component component, int depth)
     {
         if (depth == 0)

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Projectiles (what dragons and enemies shoot), read from the _Data_Projectiles table.
-/// </summary>
+/// <summary>Projectiles (_Data_Projectiles).</summary>
 public class ProjectileDefinition
 {
-    public const string k_table = "_Data_Projectiles";
-
     public static Dictionary<string, ProjectileDefinition> Definitions = new Dictionary<string, ProjectileDefinition>();
 
     public string ID;
@@ -17,15 +13,12 @@ public class ProjectileDefinition
     public static void LoadProjectileDefinitions()
     {
         Definitions = new Dictionary<string, ProjectileDefinition>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_Projectiles");
         for (int i = 0; i < table.NumRows; i++)
         {
-            ProjectileDefinition def = new ProjectileDefinition();
-            def.ID = table.GetString(i, "ID");
-            def.Speed = table.GetFloat(i, "Speed");
-            def.Damage = table.GetInt(i, "Damage");
+            ProjectileDefinition def = new ProjectileDefinition() { ID = table.GetString(i, "ID"), Speed = table.GetFloat(i, "Speed"), Damage = table.GetInt(i, "Damage") };
             Definitions[def.ID] = def;
         }
-        Debug.Log("[ProjectileDefinition] " + Definitions.Count + " projectile definitions");
+        Debug.Log("[ProjectileDefinition] " + Definitions.Count + " projectiles");
     }
 }

@@ -1,6 +1,4 @@
-/// <summary>
-/// A float range from Min to Max, with linear mapping between values and percents (not clamped).
-/// </summary>
+/// <summary>A float range with linear value/percent mapping (not clamped).</summary>
 public class RangeF
 {
     public float Min;

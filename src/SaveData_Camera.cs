@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Where the camera looked and how far it was zoomed.
-/// </summary>
+/// <summary>Where the camera looked and how far it was zoomed.</summary>
 [Serializable]
 public class SaveData_Camera
 {

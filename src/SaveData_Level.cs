@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The saved state of a level or the camp: its board (healed cells, cleared fog, objects) and
-/// points, for the map version it was saved with.
-/// </summary>
+/// <summary>The saved board (healed cells, cleared fog, objects) and points of a level or the camp.</summary>
 [Serializable]
 public class SaveData_Level
 {
     public string m_levelID = string.Empty;
     public int m_mapVersion;
     public int m_points;
-    /// <summary>
-    /// Cells healed since the map's start, as "x,y".
-    /// </summary>
+    /// <summary>Cells healed since the map's start, as "x,y".</summary>
     public List<string> m_healedCells = new List<string>();
     public List<string> m_clearedFogAreas = new List<string>();
     public List<SaveData_LevelObject> m_objects = new List<SaveData_LevelObject>();

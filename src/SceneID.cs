@@ -1,8 +1,4 @@
-/// <summary>
-/// The Unity scenes, by their scene names (Game parses the active scene's name into this).
-/// SCENE_SWITCH is the value while a scene change is under way, and the value at start-up, when
-/// the loading scene (Scene_Start) is showing.
-/// </summary>
+/// <summary>The scenes by name; SCENE_SWITCH while a scene change runs and in the start scene.</summary>
 public enum SceneID
 {
     SCENE_SWITCH,

@@ -1,19 +1,15 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Shouts: the short cheers shown over the board, by category, read from the _Data_Shouts table.
-/// </summary>
+/// <summary>The cheers shown over the board, by category (_Data_Shouts).</summary>
 public static class Shouts
 {
-    public const string k_table = "_Data_Shouts";
-
     public static Dictionary<string, List<string>> ShoutsByCategory = new Dictionary<string, List<string>>();
 
     public static void LoadShouts()
     {
         ShoutsByCategory = new Dictionary<string, List<string>>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_Shouts");
         for (int i = 0; i < table.NumRows; i++)
         {
             string category = table.GetString(i, "Category");

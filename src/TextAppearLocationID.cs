@@ -1,6 +1,4 @@
-/// <summary>
-/// Where a floating text appears relative to the object it belongs to.
-/// </summary>
+/// <summary>Where a floating text appears relative to the object it belongs to.</summary>
 public enum TextAppearLocationID
 {
     Above,

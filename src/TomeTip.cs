@@ -1,44 +1,28 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The tome tips (tutorial dialogs), read from the _Data_TomeTips table: title, text, and the
-/// level after whose first win the world map shows the tip. TipsShownBefore is the player's
-/// tutorial progress (saved through SaveData_Tutorial).
-/// </summary>
+/// <summary>Tome tips (tutorial dialogs) from _Data_TomeTips; TipsShownBefore is saved in SaveData_Tutorial.</summary>
 public class TomeTip
 {
-    public const string k_table = "_Data_TomeTips";
-
     public static Dictionary<string, TomeTip> Tips = new Dictionary<string, TomeTip>();
     public static List<string> TipsShownBefore = new List<string>();
 
     public string ID;
     public string Title;
     public string Text;
-    /// <summary>
-    /// The level whose first win shows this tip on the world map; empty when none.
-    /// </summary>
+    /// <summary>The level whose first win shows the tip on the world map, or empty.</summary>
     public string m_showInWorldMapAfterLevel;
 
-    /// <summary>
-    /// Reads the whole table in one call: loadState stays AllDataLoaded and progressDelta 1.
-    /// </summary>
+    /// <summary>Reads the whole table in one call.</summary>
     public static void LoadTips(ref DataLoadStateID loadState, ref float progressDelta)
     {
         Tips = new Dictionary<string, TomeTip>();
-        ExcelTextDatabase table = new ExcelTextDatabase(k_table);
+        ExcelTextDatabase table = new ExcelTextDatabase("_Data_TomeTips");
         for (int i = 0; i < table.NumRows; i++)
         {
-            TomeTip tip = new TomeTip();
-            tip.ID = table.GetString(i, "ID");
-            tip.Title = table.GetString(i, "Title");
-            tip.Text = table.GetString(i, "Text");
-            tip.m_showInWorldMapAfterLevel = table.GetString(i, "ShowInWorldMapAfterLevel");
+            TomeTip tip = new TomeTip() { ID = table.GetString(i, "ID"), Title = table.GetString(i, "Title"), Text = table.GetString(i, "Text"), m_showInWorldMapAfterLevel = table.GetString(i, "ShowInWorldMapAfterLevel") };
             Tips[tip.ID] = tip;
         }
-        loadState = DataLoadStateID.AllDataLoaded;
-        progressDelta = 1f;
         Debug.Log("[TomeTip] " + Tips.Count + " tips");
     }
 
@@ -49,9 +33,7 @@ public class TomeTip
 
     public static SaveData_Tutorial GetSaveDataObject()
     {
-        SaveData_Tutorial data = new SaveData_Tutorial();
-        data.m_tipsShownBefore = new List<string>(TipsShownBefore);
-        return data;
+        return new SaveData_Tutorial() { m_tipsShownBefore = new List<string>(TipsShownBefore) };
     }
 
     public static void ResetAllProgress()
@@ -59,10 +41,7 @@ public class TomeTip
         TipsShownBefore = new List<string>();
     }
 
-    /// <summary>
-    /// Shows the tip in the tome tip dialog of the HUD on screen (world map or level) and marks it
-    /// as shown.
-    /// </summary>
+    /// <summary>Shows the tip in the tome tip dialog of the HUD on screen and marks it shown.</summary>
     public static void ShowDialog(string tipID)
     {
         TomeTip tip = Tips[tipID];
@@ -71,7 +50,6 @@ public class TomeTip
             TipsShownBefore.Add(tipID);
         }
         Debug.Log("[TomeTip] " + tip.ID + ": " + tip.Title + " - " + tip.Text);
-
         if (Singleton<WorldMap_UIEventHandler>.Exists)
         {
             Singleton<WorldMap_UIEventHandler>.Instance.TomeTipWindowComponent.Show(tip);
@@ -82,15 +60,12 @@ public class TomeTip
         }
     }
 
-    /// <summary>
-    /// Shows a game tip the first time only.
-    /// </summary>
+    /// <summary>Shows a game tip the first time only.</summary>
     public static void ShowGameTip(GameTipTypeID tipType)
     {
-        string tipID = tipType.ToString();
-        if (!TipsShownBefore.Contains(tipID))
+        if (!TipsShownBefore.Contains(tipType.ToString()))
         {
-            ShowDialog(tipID);
+            ShowDialog(tipType.ToString());
         }
     }
 }

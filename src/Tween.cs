@@ -1,18 +1,13 @@
 using UnityEngine;
 
-/// <summary>
-/// The game's tweens (moves, scale punches, camera shake), run by LeanTween. The name tells what a
-/// tween is for.
-/// </summary>
+/// <summary>The game's tweens, run by LeanTween.</summary>
 public static class Tween
 {
     const float k_punchScale = 1.25f;
     const float k_shakeSeconds = 0.3f;
     const float k_shakeDistance = 0.15f;
 
-    /// <summary>
-    /// Moves an object to (x, y) in the given seconds, easing in and out or at an even speed.
-    /// </summary>
+    /// <summary>Moves an object to (x, y) in the given seconds, easing in and out or at an even speed.</summary>
     public static LTDescr MoveTo(GameObject obj, string tweenName, bool easeInOut, float time, float x, float y)
     {
         LTDescr tween = LeanTween.move(obj, new Vector3(x, y, obj.transform.position.z), time)
@@ -20,9 +15,7 @@ public static class Tween
         return tween;
     }
 
-    /// <summary>
-    /// Makes an object swell and settle back to its scale, after a delay.
-    /// </summary>
+    /// <summary>Makes an object swell and settle back to its scale, after a delay.</summary>
     public static LTDescr PunchScale(GameObject obj, string tweenName, float delay = 0f, float time = 0.5f)
     {
         Vector3 scale = obj.transform.localScale;
@@ -30,9 +23,7 @@ public static class Tween
         return LeanTween.scale(obj, scale, time * 0.5f).setDelay(delay + time * 0.5f).setEase(LeanTweenType.easeInQuad);
     }
 
-    /// <summary>
-    /// Shakes the main camera briefly and puts it back.
-    /// </summary>
+    /// <summary>Shakes the main camera briefly and puts it back.</summary>
     public static void ShakeCamera()
     {
         Camera camera = Camera.main;

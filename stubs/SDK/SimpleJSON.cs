@@ -1,5 +1,4 @@
-// Stand-in for the SimpleJSON library namespace. The game names it in a using line only, so it holds
-// nothing but a marker that makes the namespace exist for the game's assembly.
+// Stand-in for the SimpleJSON library: only a using line names it; the marker makes it exist.
 namespace SimpleJSON
 {
     internal static class NamespaceMarker

@@ -1,9 +1,7 @@
-// Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend
-// requests, gifts, blocks, camp data), live events, the registered A/B test, application settings
-// and server time. Static and in memory; JSON strings in and out, none of the game's types.
-// A run or test fills it through AddPlayer, MakeFriends, SetCurrentLiveEvent, SetRegisteredABTest,
-// SetAppSettings and ServerTimeOffsetSeconds, and may act as any player through Send.
-// Errors are answered as {"Error": "...", "Code": n}; Code 503 while Available is false.
+// Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend requests,
+// gifts, blocks, camp data), the live event, the registered A/B test, app settings and server time.
+// Static and in memory, JSON in and out. A run or test fills it through AddPlayer, MakeFriends and the
+// Set* calls, and may act as any player through Send. Errors answer {"Error": "...", "Code": n}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,665 +10,414 @@ using Newtonsoft.Json.Linq;
 
 namespace Stubs.Servers
 {
-    public static class GameBackendServer
-    {
-        // Friend request and gift states.
-        public const int k_statusPending = 0;
-        public const int k_statusAccepted = 1;
-        public const int k_statusDeclined = 2;
+	public static class GameBackendServer
+	{
+		// Friend request / gift status; a response type of 1 accepts, anything else declines.
+		public const int k_pending = 0, k_accepted = 1, k_declined = 2;
+		// Friend list entry status; ProfileType of a profile seen by the player asking: 0 other, 1 friend.
+		public const int k_friendActive = 1, k_friendBlocked = 3;
 
-        // Response type of RespondFriendRequest / RespondGiftRequest(Bulk): 1 accepts, any other
-        // value declines.
-        public const int k_responseAccept = 1;
+		private class Player
+		{
+			public string Id, DeviceId, Tag, Name = "", CampName = "", PictureUrl = "", BestLevelId = "", HomeSaveData, MonstersSaveData;
+			public int StarCount, DragonPower, Score, DragonsDiscovered;
+			public bool SocialEnabled;
+		}
 
-        // Friend status on friend list entries.
-        public const int k_friendStatusActive = 1;
-        public const int k_friendStatusHidden = 2;
-        public const int k_friendStatusBlocked = 3;
+		// A friend request or a gift (Item is the gift id or the friend source).
+		private class Request
+		{
+			public string Key, From, To, Item;
+			public int Status;
+		}
 
-        // ProfileType of a profile, as seen by the player asking.
-        public const int k_profileTypeOther = 0;
-        public const int k_profileTypeFriend = 1;
+		private static readonly Dictionary<string, Player> s_players = new Dictionary<string, Player>();
+		private static readonly HashSet<string> s_friendships = new HashSet<string>();	// "a|b", a < b
+		private static readonly HashSet<string> s_blocks = new HashSet<string>();		// "blocker|blocked"
+		private static readonly List<Request> s_friendRequests = new List<Request>();
+		private static readonly List<Request> s_gifts = new List<Request>();
+		private static readonly Dictionary<string, string> s_appSettings = new Dictionary<string, string>();
+		private static string s_liveEvent, s_abTest;
+		private static int s_nextId;
+		private static Random s_random = new Random(0);
 
-        private const string k_tagChars = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
+		/// <summary>False simulates the backend being down: every call then answers error 503.</summary>
+		public static bool Available = true;
 
-        private class Player
-        {
-            public string PlayerId;
-            public string DeviceId;
-            public string PlayerTag;
-            public string PlayerName = string.Empty;
-            public string CampName = string.Empty;
-            public string ProfilePictureURL = string.Empty;
-            public int StarCount;
-            public int DragonPower;
-            public int Score;
-            public int DragonsDiscovered;
-            public string BestLevelId = string.Empty;
-            public string HomeSaveData;
-            public string MonstersSaveData;
-            public bool SocialEnabled;
-        }
+		/// <summary>Server time minus real time, in seconds.</summary>
+		public static double ServerTimeOffsetSeconds;
 
-        private class FriendRequest
-        {
-            public string Key;
-            public string From;
-            public string To;
-            public string Source;
-            public int Status;
-        }
+		public static void Reset()
+		{
+			s_players.Clear();
+			s_friendships.Clear();
+			s_blocks.Clear();
+			s_friendRequests.Clear();
+			s_gifts.Clear();
+			s_appSettings.Clear();
+			s_liveEvent = s_abTest = null;
+			s_nextId = 0;
+			s_random = new Random(0);
+			Available = true;
+			ServerTimeOffsetSeconds = 0;
+		}
 
-        private class Gift
-        {
-            public string Key;
-            public string From;
-            public string To;
-            public string GiftId;
-            public int Status;
-        }
+		/// <summary>
+		/// Adds a player from JSON with any of PlayerId, PlayerTag, PlayerName, CampName, ProfilePictureURL,
+		/// MetaProfile {StarCount, DragonPower, Score, DragonsDiscovered, BestLevelId}, HomeSaveData,
+		/// MonstersSaveData, SocialEnabled (default true). Returns the player id.
+		/// </summary>
+		public static string AddPlayer(string i_playerJson)
+		{
+			JObject json = JObject.Parse(i_playerJson);
+			Player player = new Player
+			{
+				Id = (string)json["PlayerId"] ?? NewId("player"),
+				Tag = ((string)json["PlayerTag"] ?? NewTag()).ToUpperInvariant(),
+				Name = (string)json["PlayerName"] ?? "",
+				CampName = (string)json["CampName"] ?? "",
+				PictureUrl = (string)json["ProfilePictureURL"] ?? "",
+				HomeSaveData = (string)json["HomeSaveData"],
+				MonstersSaveData = (string)json["MonstersSaveData"],
+				SocialEnabled = (bool?)json["SocialEnabled"] ?? true
+			};
+			SetMetaProfile(player, json["MetaProfile"] as JObject);
+			s_players[player.Id] = player;
+			return player.Id;
+		}
 
-        private static readonly Dictionary<string, Player> s_players = new Dictionary<string, Player>();
-        private static readonly HashSet<string> s_friendships = new HashSet<string>();     // "a|b", a < b
-        private static readonly HashSet<string> s_hidden = new HashSet<string>();          // "owner|friend"
-        private static readonly HashSet<string> s_blocks = new HashSet<string>();          // "blocker|blocked"
-        private static readonly List<FriendRequest> s_friendRequests = new List<FriendRequest>();
-        private static readonly List<Gift> s_gifts = new List<Gift>();
-        private static readonly Dictionary<string, string> s_appSettings = new Dictionary<string, string>();
-        private static string s_currentLiveEvent;
-        private static string s_registeredABTest;
-        private static int s_nextId;
-        private static Random s_random = new Random(0);
+		public static void MakeFriends(string i_playerA, string i_playerB)
+		{
+			s_friendships.Add(PairKey(i_playerA, i_playerB));
+		}
 
-        /// <summary>False simulates the backend being down: every call then answers an error.</summary>
-        public static bool Available = true;
+		/// <summary>The current live event (the game's LiveEventRO as JSON); null for none.</summary>
+		public static void SetCurrentLiveEvent(string i_json)
+		{
+			s_liveEvent = i_json;
+		}
 
-        /// <summary>Server time minus real time, in seconds.</summary>
-        public static double ServerTimeOffsetSeconds;
+		/// <summary>The registered A/B test: {"TestName", "VariantName", "VariantData": {key: value}}; null for none.</summary>
+		public static void SetRegisteredABTest(string i_json)
+		{
+			s_abTest = i_json;
+		}
 
-        public static void Reset()
-        {
-            s_players.Clear();
-            s_friendships.Clear();
-            s_hidden.Clear();
-            s_blocks.Clear();
-            s_friendRequests.Clear();
-            s_gifts.Clear();
-            s_appSettings.Clear();
-            s_currentLiveEvent = null;
-            s_registeredABTest = null;
-            s_nextId = 0;
-            s_random = new Random(0);
-            Available = true;
-            ServerTimeOffsetSeconds = 0;
-        }
+		/// <summary>An application's settings: {"CurrentVersion", "ForceUpdate"}.</summary>
+		public static void SetAppSettings(string i_appId, string i_json)
+		{
+			s_appSettings[i_appId] = i_json;
+		}
 
-        #region Run / test set-up
+		/// <summary>Signs in the device's player, created on its first sign-in. Answers {"PlayerId", "PlayerTag"}.</summary>
+		public static string SignIn(string i_deviceId)
+		{
+			if (!Available)
+			{
+				return Error("Service unavailable", 503);
+			}
+			Player player = s_players.Values.FirstOrDefault(p => p.DeviceId == i_deviceId);
+			if (player == null)
+			{
+				player = new Player { Id = NewId("player"), Tag = NewTag(), DeviceId = i_deviceId };
+				s_players[player.Id] = player;
+			}
+			return Answer("PlayerId", player.Id, "PlayerTag", player.Tag);
+		}
 
-        /// <summary>
-        /// Adds a player from JSON with any of: PlayerId, PlayerTag, PlayerName, CampName,
-        /// ProfilePictureURL, MetaProfile {StarCount, DragonPower, Score, DragonsDiscovered,
-        /// BestLevelId}, HomeSaveData, MonstersSaveData, SocialEnabled (default true). Missing id
-        /// and tag are generated. Returns the player id.
-        /// </summary>
-        public static string AddPlayer(string i_playerJson)
-        {
-            JObject json = JObject.Parse(i_playerJson);
-            Player player = new Player();
-            player.PlayerId = (string)json["PlayerId"] ?? NewId("player");
-            player.PlayerTag = ((string)json["PlayerTag"] ?? NewTag()).ToUpperInvariant();
-            player.PlayerName = (string)json["PlayerName"] ?? string.Empty;
-            player.CampName = (string)json["CampName"] ?? string.Empty;
-            player.ProfilePictureURL = (string)json["ProfilePictureURL"] ?? string.Empty;
-            player.HomeSaveData = (string)json["HomeSaveData"];
-            player.MonstersSaveData = (string)json["MonstersSaveData"];
-            player.SocialEnabled = (bool?)json["SocialEnabled"] ?? true;
-            if (json["MetaProfile"] is JObject meta)
-            {
-                SetMetaProfile(player, meta);
-            }
-            s_players[player.PlayerId] = player;
-            return player.PlayerId;
-        }
+		/// <summary>
+		/// Answers one call of i_playerId. GetServerTime, GetApplicationSettings, GetCurrentLiveEvent and
+		/// GetRegisteredABTest need no player; the social calls answer 401 for an unknown one.
+		/// </summary>
+		public static string Send(string i_operation, string i_playerId, string i_requestJson)
+		{
+			if (!Available)
+			{
+				return Error("Service unavailable", 503);
+			}
+			JObject request = JObject.Parse(string.IsNullOrEmpty(i_requestJson) ? "{}" : i_requestJson);
+			switch (i_operation)
+			{
+				case "GetServerTime":
+					return Answer("ServerTime", DateTimeOffset.UtcNow.AddSeconds(ServerTimeOffsetSeconds).ToUnixTimeMilliseconds());
+				case "GetApplicationSettings":
+					string settings;
+					string appId = (string)request["AppId"] ?? "";
+					return s_appSettings.TryGetValue(appId, out settings) ? settings : Error("No settings for application " + appId, 404);
+				case "GetCurrentLiveEvent":
+					return Answer("LiveEvent", s_liveEvent != null ? JToken.Parse(s_liveEvent) : null);
+				case "GetRegisteredABTest":
+					return Answer("Test", s_abTest != null ? JToken.Parse(s_abTest) : null);
+			}
 
-        /// <summary>The stored player as JSON (its profile as the game sees it, plus PlayerId,
-        /// HomeSaveData, MonstersSaveData, SocialEnabled), or null.</summary>
-        public static string GetPlayer(string i_playerId)
-        {
-            Player player = Find(i_playerId);
-            if (player == null)
-            {
-                return null;
-            }
-            JObject json = Profile(player, null);
-            json["PlayerId"] = player.PlayerId;
-            json["HomeSaveData"] = player.HomeSaveData;
-            json["MonstersSaveData"] = player.MonstersSaveData;
-            json["SocialEnabled"] = player.SocialEnabled;
-            return json.ToString(Formatting.None);
-        }
+			Player me = Find(i_playerId);
+			if (me == null)
+			{
+				return Error("Not signed in", 401);
+			}
+			Player other = Find((string)(request["PlayerID"] ?? request["TargetPlayerID"] ?? request["RecipientPlayerID"]));
+			switch (i_operation)
+			{
+				case "EnableSocialModuleForPlayer":
+					me.SocialEnabled = true;
+					return Answer("PlayerProfile", Profile(me, me));
+				case "UpdatePlayerMetaProfile":
+					SetMetaProfile(me, request["MetaProfile"] as JObject);
+					return Answer("PlayerProfile", Profile(me, me));
+				case "UpdatePlayerProfileCampData":
+					me.CampName = (string)request["CampName"] ?? "";
+					me.PictureUrl = (string)request["ProfilePictureURL"] ?? "";
+					return Answer("PlayerProfile", Profile(me, me));
+				case "GetFriendLists":
+					return GetFriendLists(me, request);
+				case "GetGiftLists":
+					return Answer("ReceivedGiftsList", Flag(request, "FetchReceivedGifts") ? GiftList(me, g => g.To == me.Id && g.Status == k_pending, g => g.From) : null,
+						"SentGiftsList", Flag(request, "FetchSentGifts") ? GiftList(me, g => g.From == me.Id, g => g.To) : null);
+				case "GetFriendRequests":
+					return Answer("ActiveFriendRequestsList", new JArray(s_friendRequests.Where(r => r.To == me.Id && r.Status == k_pending).Select(r => new JObject
+						{
+							["RequesterPlayerProfile"] = Profile(Find(r.From), me),
+							["RequestKey"] = r.Key,
+							["FriendSource"] = r.Item,
+							["RequestStatus"] = r.Status
+						})),
+						"ActiveSentFriendRequestsIDList", new JArray(s_friendRequests.Where(r => r.From == me.Id && r.Status == k_pending).Select(r => r.To).Distinct()));
+				case "SendGift":
+					if (other == null || IsBlocked(me.Id, other.Id))
+					{
+						return Error("Cannot send a gift to that player", other == null ? 404 : 403);
+					}
+					Request gift = new Request { Key = NewId("gift"), From = me.Id, To = other.Id, Item = (string)request["GiftID"] };
+					s_gifts.Add(gift);
+					return Answer("GiftKey", gift.Key);
+				case "RespondGiftRequest":
+				{
+					Request pending = s_gifts.FirstOrDefault(g => g.Key == (string)request["GiftKey"] && g.To == me.Id && g.Status == k_pending);
+					if (pending == null)
+					{
+						return Error("No pending gift " + request["GiftKey"], 404);
+					}
+					pending.Status = Response(request) == k_accepted ? k_accepted : k_declined;
+					return Answer("GiftKey", pending.Key, "ResponseType", Response(request));
+				}
+				case "RespondGiftRequestBulk":
+					List<Request> gifts = s_gifts.Where(g => g.To == me.Id && g.Status == k_pending).ToList();
+					gifts.ForEach(g => g.Status = Response(request) == k_accepted ? k_accepted : k_declined);
+					return Answer("GiftKeys", new JArray(gifts.Select(g => g.Key)), "ResponseType", Response(request));
+				case "SendFriendRequest":
+					return SendFriendRequest(me, other, (string)request["FriendSource"]);
+				case "RespondFriendRequest":
+					return RespondFriendRequest(me, (string)request["RequestKey"], Response(request));
+				case "GetPlayerProfileByTag":
+					string tag = ((string)request["PlayerTag"] ?? "").ToUpperInvariant();
+					Player tagged = s_players.Values.FirstOrDefault(p => p.Tag == tag && p.SocialEnabled);
+					return tagged != null ? Answer("PlayerProfile", Profile(tagged, me)) : Error("No player with tag " + tag, 404);
+				case "GetPlayerProfileByIDList":
+					return Answer("PlayerProfiles", new JArray(((request["PlayerIDs"] as JArray) ?? new JArray())
+						.Select(id => Find((string)id)).Where(p => p != null).Select(p => Profile(p, me))));
+				case "GetRandomFriendSuggestions":
+					return GetRandomFriendSuggestions(me, (int?)request["Count"] ?? 0);
+				case "GetPlayerCampData":
+					return other != null ? Answer("PlayerHomeSaveData", other.HomeSaveData, "PlayerMonstersSaveData", other.MonstersSaveData) : Error("Unknown player", 404);
+				case "BlockPlayer":
+					if (other == null)
+					{
+						return Error("Unknown player", 404);
+					}
+					// Blocking ends the friendship and drops the pending requests between the two.
+					s_blocks.Add(me.Id + "|" + other.Id);
+					s_friendships.Remove(PairKey(me.Id, other.Id));
+					s_friendRequests.RemoveAll(r => r.Status == k_pending && IsBetween(r, me.Id, other.Id));
+					return "{}";
+				case "UnblockPlayer":
+					return s_blocks.Remove(me.Id + "|" + (string)request["PlayerID"]) ? "{}" : Error("Player is not blocked", 400);
+			}
+			return Error("Unknown operation " + i_operation, 400);
+		}
 
-        /// <summary>The id of the player signed in from that device, or null.</summary>
-        public static string GetPlayerIdForDevice(string i_deviceId)
-        {
-            Player player = s_players.Values.FirstOrDefault(p => p.DeviceId == i_deviceId);
-            return player != null ? player.PlayerId : null;
-        }
+		private static string GetFriendLists(Player i_me, JObject i_request)
+		{
+			// Nothing hides a friend, so the hidden list is always empty.
+			JArray active = new JArray(FriendsOf(i_me.Id).Select(f => new JObject
+			{
+				["ProfileData"] = Profile(f, i_me),
+				["Source"] = s_friendRequests.Where(r => r.Status == k_accepted && IsBetween(r, i_me.Id, f.Id)).Select(r => r.Item).LastOrDefault(),
+				["Status"] = k_friendActive
+			}));
+			JArray blocked = new JArray(s_blocks.Where(k => k.StartsWith(i_me.Id + "|", StringComparison.Ordinal))
+				.Select(k => Find(k.Substring(i_me.Id.Length + 1))).Where(p => p != null)
+				.Select(p => new JObject { ["ProfileData"] = Profile(p, i_me), ["Status"] = k_friendBlocked }));
+			return Answer("ActiveFriendsList", Flag(i_request, "FetchActiveFriends") ? active : null,
+				"HiddenFriendsList", Flag(i_request, "FetchHiddenFriends") ? new JArray() : null,
+				"BlockedPlayersList", Flag(i_request, "FetchBlockedPlayers") ? blocked : null);
+		}
 
-        public static void MakeFriends(string i_playerA, string i_playerB)
-        {
-            s_friendships.Add(PairKey(i_playerA, i_playerB));
-        }
+		private static JArray GiftList(Player i_me, Func<Request, bool> i_filter, Func<Request, string> i_participant)
+		{
+			return new JArray(s_gifts.Where(i_filter).Select(g => new JObject
+			{
+				["ParticipantPlayerProfile"] = Profile(Find(i_participant(g)), i_me),
+				["RequestKey"] = g.Key,
+				["GiftID"] = g.Item
+			}));
+		}
 
-        /// <summary>Puts i_friendId on i_playerId's hidden friends list.</summary>
-        public static void HideFriend(string i_playerId, string i_friendId)
-        {
-            s_hidden.Add(i_playerId + "|" + i_friendId);
-        }
+		private static string SendFriendRequest(Player i_me, Player i_target, string i_source)
+		{
+			if (i_target == null || i_target == i_me || AreFriends(i_me.Id, i_target.Id) || IsBlocked(i_me.Id, i_target.Id))
+			{
+				return Error("Cannot send a friend request to that player", i_target == null ? 404 : 409);
+			}
+			Request request = s_friendRequests.FirstOrDefault(r => r.From == i_me.Id && r.To == i_target.Id && r.Status == k_pending);
+			if (request == null)
+			{
+				request = new Request { Key = NewId("friendrequest"), From = i_me.Id, To = i_target.Id, Item = i_source };
+				s_friendRequests.Add(request);
+			}
+			return Answer("SendFriendRequest", new JObject { ["RequestKey"] = request.Key, ["Source"] = request.Item, ["Status"] = request.Status });
+		}
 
-        /// <summary>The current live event as the game reads it (LiveEventRO JSON); null for none.</summary>
-        public static void SetCurrentLiveEvent(string i_liveEventJson)
-        {
-            s_currentLiveEvent = i_liveEventJson;
-        }
+		private static string RespondFriendRequest(Player i_me, string i_key, int i_responseType)
+		{
+			Request request = s_friendRequests.FirstOrDefault(r => r.Key == i_key && r.To == i_me.Id && r.Status == k_pending);
+			if (request == null)
+			{
+				return Error("No pending friend request " + i_key, 404);
+			}
+			request.Status = i_responseType == k_accepted ? k_accepted : k_declined;
+			if (request.Status == k_accepted)
+			{
+				s_friendships.Add(PairKey(request.From, request.To));
+				// A pending request the other way round is settled by the friendship too.
+				s_friendRequests.Where(r => r.From == request.To && r.To == request.From && r.Status == k_pending).ToList().ForEach(r => r.Status = k_accepted);
+			}
+			return Answer("RequestKey", request.Key);
+		}
 
-        /// <summary>The A/B test the players are registered to (JSON with TestName, VariantName,
-        /// VariantData {key: value}); null for none.</summary>
-        public static void SetRegisteredABTest(string i_testJson)
-        {
-            s_registeredABTest = i_testJson;
-        }
+		// Up to i_count random social players that are not the asker, a friend, blocked or in a pending request with them.
+		private static string GetRandomFriendSuggestions(Player i_me, int i_count)
+		{
+			List<Player> candidates = s_players.Values.Where(p => p.SocialEnabled && p != i_me && !AreFriends(i_me.Id, p.Id) && !IsBlocked(i_me.Id, p.Id)
+				&& !s_friendRequests.Any(r => r.Status == k_pending && IsBetween(r, i_me.Id, p.Id))).OrderBy(p => p.Id, StringComparer.Ordinal).ToList();
+			JArray suggestions = new JArray();
+			while (suggestions.Count < i_count && candidates.Count > 0)
+			{
+				int index = s_random.Next(candidates.Count);
+				suggestions.Add(Profile(candidates[index], i_me));
+				candidates.RemoveAt(index);
+			}
+			return Answer("RandomFriendSuggestions", suggestions);
+		}
 
-        /// <summary>Settings of one application (JSON with CurrentVersion, ForceUpdate).</summary>
-        public static void SetAppSettings(string i_appId, string i_settingsJson)
-        {
-            s_appSettings[i_appId] = i_settingsJson;
-        }
+		private static JObject Profile(Player i_player, Player i_viewer)
+		{
+			if (i_player == null)
+			{
+				return null;
+			}
+			return new JObject
+			{
+				["GGClientID"] = i_player.Id,
+				["PlayerTag"] = i_player.Tag,
+				["PlayerName"] = i_player.Name,
+				["CampName"] = i_player.CampName,
+				["ProfilePictureURL"] = i_player.PictureUrl,
+				["MetaProfile"] = new JObject
+				{
+					["StarCount"] = i_player.StarCount,
+					["DragonPower"] = i_player.DragonPower,
+					["Score"] = i_player.Score,
+					["DragonsDiscovered"] = i_player.DragonsDiscovered,
+					["BestLevelId"] = i_player.BestLevelId
+				},
+				["ProfileType"] = AreFriends(i_viewer.Id, i_player.Id) ? 1 : 0
+			};
+		}
 
-        #endregion
+		private static void SetMetaProfile(Player i_player, JObject i_meta)
+		{
+			if (i_meta != null)
+			{
+				i_player.StarCount = (int?)i_meta["StarCount"] ?? 0;
+				i_player.DragonPower = (int?)i_meta["DragonPower"] ?? 0;
+				i_player.Score = (int?)i_meta["Score"] ?? 0;
+				i_player.DragonsDiscovered = (int?)i_meta["DragonsDiscovered"] ?? 0;
+				i_player.BestLevelId = (string)i_meta["BestLevelId"] ?? "";
+			}
+		}
 
-        #region Calls from the game
+		private static IEnumerable<Player> FriendsOf(string i_id)
+		{
+			return s_friendships.Select(k => k.Split('|')).Where(p => p.Contains(i_id)).Select(p => Find(p[0] == i_id ? p[1] : p[0])).Where(p => p != null);
+		}
 
-        /// <summary>
-        /// Signs in the player of a device, creating the player on the first sign-in. Answers
-        /// {"PlayerId", "PlayerTag"}.
-        /// </summary>
-        public static string SignIn(string i_deviceId)
-        {
-            if (!Available)
-            {
-                return Error("Service unavailable", 503);
-            }
-            if (string.IsNullOrEmpty(i_deviceId))
-            {
-                return Error("Missing device id", 400);
-            }
-            Player player = s_players.Values.FirstOrDefault(p => p.DeviceId == i_deviceId);
-            if (player == null)
-            {
-                player = new Player();
-                player.PlayerId = NewId("player");
-                player.PlayerTag = NewTag();
-                player.DeviceId = i_deviceId;
-                s_players[player.PlayerId] = player;
-            }
-            return new JObject { ["PlayerId"] = player.PlayerId, ["PlayerTag"] = player.PlayerTag }.ToString(Formatting.None);
-        }
+		private static bool AreFriends(string i_a, string i_b)
+		{
+			return s_friendships.Contains(PairKey(i_a, i_b));
+		}
 
-        /// <summary>
-        /// Answers one call of i_playerId (null for the calls that need no player: GetServerTime,
-        /// GetApplicationSettings, GetCurrentLiveEvent, GetRegisteredABTest).
-        /// </summary>
-        public static string Send(string i_operation, string i_playerId, string i_requestJson)
-        {
-            if (!Available)
-            {
-                return Error("Service unavailable", 503);
-            }
-            JObject request = string.IsNullOrEmpty(i_requestJson) ? new JObject() : JObject.Parse(i_requestJson);
+		private static bool IsBlocked(string i_a, string i_b)
+		{
+			return s_blocks.Contains(i_a + "|" + i_b) || s_blocks.Contains(i_b + "|" + i_a);
+		}
 
-            switch (i_operation)
-            {
-                case "GetServerTime":
-                    return new JObject { ["ServerTime"] = DateTimeOffset.UtcNow.AddSeconds(ServerTimeOffsetSeconds).ToUnixTimeMilliseconds() }.ToString(Formatting.None);
-                case "GetApplicationSettings":
-                    {
-                        string settings;
-                        string appId = (string)request["AppId"] ?? string.Empty;
-                        return s_appSettings.TryGetValue(appId, out settings) ? settings : Error("No settings for application " + appId, 404);
-                    }
-                case "GetCurrentLiveEvent":
-                    return new JObject { ["LiveEvent"] = s_currentLiveEvent != null ? JToken.Parse(s_currentLiveEvent) : JValue.CreateNull() }.ToString(Formatting.None);
-                case "GetRegisteredABTest":
-                    return new JObject { ["Test"] = s_registeredABTest != null ? JToken.Parse(s_registeredABTest) : JValue.CreateNull() }.ToString(Formatting.None);
-            }
+		private static bool IsBetween(Request i_request, string i_a, string i_b)
+		{
+			return (i_request.From == i_a && i_request.To == i_b) || (i_request.From == i_b && i_request.To == i_a);
+		}
 
-            Player me = Find(i_playerId);
-            if (me == null)
-            {
-                return Error("Not signed in", 401);
-            }
+		private static string PairKey(string i_a, string i_b)
+		{
+			return string.CompareOrdinal(i_a, i_b) < 0 ? i_a + "|" + i_b : i_b + "|" + i_a;
+		}
 
-            switch (i_operation)
-            {
-                case "EnableSocialModuleForPlayer":
-                    me.SocialEnabled = true;
-                    return ProfileAnswer(me);
-                case "UpdatePlayerMetaProfile":
-                    if (request["MetaProfile"] is JObject meta)
-                    {
-                        SetMetaProfile(me, meta);
-                    }
-                    return ProfileAnswer(me);
-                case "UpdatePlayerProfileCampData":
-                    me.CampName = (string)request["CampName"] ?? string.Empty;
-                    me.ProfilePictureURL = (string)request["ProfilePictureURL"] ?? string.Empty;
-                    return ProfileAnswer(me);
-                case "GetFriendLists":
-                    return GetFriendLists(me, request);
-                case "GetGiftLists":
-                    return GetGiftLists(me, request);
-                case "GetFriendRequests":
-                    return GetFriendRequests(me);
-                case "SendGift":
-                    return SendGift(me, request);
-                case "RespondGiftRequest":
-                    return RespondGiftRequest(me, request);
-                case "RespondGiftRequestBulk":
-                    return RespondGiftRequestBulk(me, request);
-                case "SendFriendRequest":
-                    return SendFriendRequest(me, request);
-                case "RespondFriendRequest":
-                    return RespondFriendRequest(me, request);
-                case "GetPlayerProfileByTag":
-                    {
-                        string tag = ((string)request["PlayerTag"] ?? string.Empty).ToUpperInvariant();
-                        Player found = s_players.Values.FirstOrDefault(p => p.PlayerTag == tag && p.SocialEnabled);
-                        if (found == null)
-                        {
-                            return Error("No player with tag " + tag, 404);
-                        }
-                        return new JObject { ["PlayerProfile"] = Profile(found, me) }.ToString(Formatting.None);
-                    }
-                case "GetPlayerProfileByIDList":
-                    {
-                        JArray profiles = new JArray();
-                        foreach (JToken id in (request["PlayerIDs"] as JArray) ?? new JArray())
-                        {
-                            Player found = Find((string)id);
-                            if (found != null)
-                            {
-                                profiles.Add(Profile(found, me));
-                            }
-                        }
-                        return new JObject { ["PlayerProfiles"] = profiles }.ToString(Formatting.None);
-                    }
-                case "GetRandomFriendSuggestions":
-                    return GetRandomFriendSuggestions(me, request);
-                case "GetPlayerCampData":
-                    {
-                        Player found = Find((string)request["PlayerID"]);
-                        if (found == null)
-                        {
-                            return Error("Unknown player", 404);
-                        }
-                        return new JObject { ["PlayerHomeSaveData"] = found.HomeSaveData, ["PlayerMonstersSaveData"] = found.MonstersSaveData }.ToString(Formatting.None);
-                    }
-                case "BlockPlayer":
-                    {
-                        Player found = Find((string)request["PlayerID"]);
-                        if (found == null)
-                        {
-                            return Error("Unknown player", 404);
-                        }
-                        // Blocking ends the friendship and drops the pending requests between the two.
-                        s_blocks.Add(me.PlayerId + "|" + found.PlayerId);
-                        s_friendships.Remove(PairKey(me.PlayerId, found.PlayerId));
-                        s_friendRequests.RemoveAll(r => r.Status == k_statusPending && IsBetween(r.From, r.To, me.PlayerId, found.PlayerId));
-                        return "{}";
-                    }
-                case "UnblockPlayer":
-                    {
-                        if (!s_blocks.Remove(me.PlayerId + "|" + (string)request["PlayerID"]))
-                        {
-                            return Error("Player is not blocked", 400);
-                        }
-                        return "{}";
-                    }
-            }
-            return Error("Unknown operation " + i_operation, 400);
-        }
+		private static bool Flag(JObject i_request, string i_name)
+		{
+			return (bool?)i_request[i_name] ?? false;
+		}
 
-        #endregion
+		private static int Response(JObject i_request)
+		{
+			return (int?)i_request["ResponseType"] ?? 0;
+		}
 
-        #region Social module
+		private static Player Find(string i_id)
+		{
+			Player player;
+			return i_id != null && s_players.TryGetValue(i_id, out player) ? player : null;
+		}
 
-        private static string GetFriendLists(Player i_me, JObject i_request)
-        {
-            JArray active = new JArray();
-            JArray hidden = new JArray();
-            JArray blocked = new JArray();
-            foreach (Player friend in FriendsOf(i_me.PlayerId))
-            {
-                bool isHidden = s_hidden.Contains(i_me.PlayerId + "|" + friend.PlayerId);
-                JObject entry = new JObject
-                {
-                    ["ProfileData"] = Profile(friend, i_me),
-                    ["Source"] = FriendSource(i_me.PlayerId, friend.PlayerId),
-                    ["Status"] = isHidden ? k_friendStatusHidden : k_friendStatusActive
-                };
-                (isHidden ? hidden : active).Add(entry);
-            }
-            foreach (string key in s_blocks.Where(k => k.StartsWith(i_me.PlayerId + "|", StringComparison.Ordinal)))
-            {
-                Player other = Find(key.Substring(i_me.PlayerId.Length + 1));
-                if (other != null)
-                {
-                    blocked.Add(new JObject { ["ProfileData"] = Profile(other, i_me), ["Source"] = null, ["Status"] = k_friendStatusBlocked });
-                }
-            }
+		private static string NewId(string i_prefix)
+		{
+			return i_prefix + "-" + (++s_nextId);
+		}
 
-            JObject answer = new JObject();
-            answer["ActiveFriendsList"] = Flag(i_request, "FetchActiveFriends") ? active : null;
-            answer["HiddenFriendsList"] = Flag(i_request, "FetchHiddenFriends") ? hidden : null;
-            answer["BlockedPlayersList"] = Flag(i_request, "FetchBlockedPlayers") ? blocked : null;
-            return answer.ToString(Formatting.None);
-        }
+		// 8 characters, without the easily confused 0/O and 1/I.
+		private static string NewTag()
+		{
+			string tag;
+			do
+			{
+				tag = new string(Enumerable.Range(0, 8).Select(i => "ABCDEFGHJKLMNPQRSTUVWXYZ23456789"[s_random.Next(32)]).ToArray());
+			}
+			while (s_players.Values.Any(p => p.Tag == tag));
+			return tag;
+		}
 
-        private static string GetGiftLists(Player i_me, JObject i_request)
-        {
-            JObject answer = new JObject();
-            if (Flag(i_request, "FetchReceivedGifts"))
-            {
-                answer["ReceivedGiftsList"] = new JArray(s_gifts.Where(g => g.To == i_me.PlayerId && g.Status == k_statusPending)
-                    .Select(g => GiftEntry(g, g.From, i_me)));
-            }
-            if (Flag(i_request, "FetchSentGifts"))
-            {
-                answer["SentGiftsList"] = new JArray(s_gifts.Where(g => g.From == i_me.PlayerId)
-                    .Select(g => GiftEntry(g, g.To, i_me)));
-            }
-            return answer.ToString(Formatting.None);
-        }
+		// A JSON object of name/value pairs.
+		private static string Answer(params object[] i_pairs)
+		{
+			JObject answer = new JObject();
+			for (int i = 0; i < i_pairs.Length; i += 2)
+			{
+				answer[(string)i_pairs[i]] = i_pairs[i + 1] as JToken ?? (i_pairs[i + 1] == null ? JValue.CreateNull() : JToken.FromObject(i_pairs[i + 1]));
+			}
+			return answer.ToString(Formatting.None);
+		}
 
-        private static JObject GiftEntry(Gift i_gift, string i_participantId, Player i_me)
-        {
-            Player participant = Find(i_participantId);
-            return new JObject
-            {
-                ["ParticipantPlayerProfile"] = participant != null ? Profile(participant, i_me) : null,
-                ["RequestKey"] = i_gift.Key,
-                ["GiftID"] = i_gift.GiftId
-            };
-        }
-
-        private static string GetFriendRequests(Player i_me)
-        {
-            JArray received = new JArray();
-            foreach (FriendRequest request in s_friendRequests.Where(r => r.To == i_me.PlayerId && r.Status == k_statusPending))
-            {
-                Player requester = Find(request.From);
-                received.Add(new JObject
-                {
-                    ["RequesterPlayerProfile"] = requester != null ? Profile(requester, i_me) : null,
-                    ["RequestKey"] = request.Key,
-                    ["FriendSource"] = request.Source,
-                    ["RequestStatus"] = request.Status
-                });
-            }
-            JArray sentIds = new JArray(s_friendRequests.Where(r => r.From == i_me.PlayerId && r.Status == k_statusPending).Select(r => r.To).Distinct());
-            return new JObject { ["ActiveFriendRequestsList"] = received, ["ActiveSentFriendRequestsIDList"] = sentIds }.ToString(Formatting.None);
-        }
-
-        private static string SendGift(Player i_me, JObject i_request)
-        {
-            Player recipient = Find((string)i_request["RecipientPlayerID"]);
-            if (recipient == null)
-            {
-                return Error("Unknown player", 404);
-            }
-            if (IsBlockedEitherWay(i_me.PlayerId, recipient.PlayerId))
-            {
-                return Error("Player is blocked", 403);
-            }
-            Gift gift = new Gift
-            {
-                Key = NewId("gift"),
-                From = i_me.PlayerId,
-                To = recipient.PlayerId,
-                GiftId = (string)i_request["GiftID"],
-                Status = k_statusPending
-            };
-            s_gifts.Add(gift);
-            return new JObject { ["GiftKey"] = gift.Key }.ToString(Formatting.None);
-        }
-
-        private static string RespondGiftRequest(Player i_me, JObject i_request)
-        {
-            string key = (string)i_request["GiftKey"];
-            int responseType = (int?)i_request["ResponseType"] ?? 0;
-            Gift gift = s_gifts.FirstOrDefault(g => g.Key == key && g.To == i_me.PlayerId && g.Status == k_statusPending);
-            if (gift == null)
-            {
-                return Error("No pending gift " + key, 404);
-            }
-            gift.Status = responseType == k_responseAccept ? k_statusAccepted : k_statusDeclined;
-            return new JObject { ["GiftKey"] = gift.Key, ["ResponseType"] = responseType }.ToString(Formatting.None);
-        }
-
-        private static string RespondGiftRequestBulk(Player i_me, JObject i_request)
-        {
-            int responseType = (int?)i_request["ResponseType"] ?? 0;
-            JArray keys = new JArray();
-            foreach (Gift gift in s_gifts.Where(g => g.To == i_me.PlayerId && g.Status == k_statusPending))
-            {
-                gift.Status = responseType == k_responseAccept ? k_statusAccepted : k_statusDeclined;
-                keys.Add(gift.Key);
-            }
-            return new JObject { ["GiftKeys"] = keys, ["ResponseType"] = responseType }.ToString(Formatting.None);
-        }
-
-        private static string SendFriendRequest(Player i_me, JObject i_request)
-        {
-            Player target = Find((string)i_request["TargetPlayerID"]);
-            if (target == null)
-            {
-                return Error("Unknown player", 404);
-            }
-            if (target.PlayerId == i_me.PlayerId)
-            {
-                return Error("Cannot befriend yourself", 400);
-            }
-            if (AreFriends(i_me.PlayerId, target.PlayerId))
-            {
-                return Error("Already friends", 409);
-            }
-            if (IsBlockedEitherWay(i_me.PlayerId, target.PlayerId))
-            {
-                return Error("Player is blocked", 403);
-            }
-            FriendRequest request = s_friendRequests.FirstOrDefault(r => r.From == i_me.PlayerId && r.To == target.PlayerId && r.Status == k_statusPending);
-            if (request == null)
-            {
-                request = new FriendRequest
-                {
-                    Key = NewId("friendrequest"),
-                    From = i_me.PlayerId,
-                    To = target.PlayerId,
-                    Source = (string)i_request["FriendSource"],
-                    Status = k_statusPending
-                };
-                s_friendRequests.Add(request);
-            }
-            return new JObject
-            {
-                ["SendFriendRequest"] = new JObject { ["RequestKey"] = request.Key, ["Source"] = request.Source, ["Status"] = request.Status }
-            }.ToString(Formatting.None);
-        }
-
-        private static string RespondFriendRequest(Player i_me, JObject i_request)
-        {
-            string key = (string)i_request["RequestKey"];
-            int responseType = (int?)i_request["ResponseType"] ?? 0;
-            FriendRequest request = s_friendRequests.FirstOrDefault(r => r.Key == key && r.To == i_me.PlayerId && r.Status == k_statusPending);
-            if (request == null)
-            {
-                return Error("No pending friend request " + key, 404);
-            }
-            if (responseType == k_responseAccept)
-            {
-                request.Status = k_statusAccepted;
-                s_friendships.Add(PairKey(request.From, request.To));
-                // A request the other way round is settled by the new friendship too.
-                foreach (FriendRequest reverse in s_friendRequests.Where(r => r.From == request.To && r.To == request.From && r.Status == k_statusPending))
-                {
-                    reverse.Status = k_statusAccepted;
-                }
-            }
-            else
-            {
-                request.Status = k_statusDeclined;
-            }
-            return new JObject { ["RequestKey"] = request.Key }.ToString(Formatting.None);
-        }
-
-        private static string GetRandomFriendSuggestions(Player i_me, JObject i_request)
-        {
-            int count = (int?)i_request["Count"] ?? 0;
-            List<Player> candidates = s_players.Values
-                .Where(p => p.SocialEnabled && p.PlayerId != i_me.PlayerId && !AreFriends(i_me.PlayerId, p.PlayerId)
-                    && !IsBlockedEitherWay(i_me.PlayerId, p.PlayerId)
-                    && !s_friendRequests.Any(r => r.Status == k_statusPending && IsBetween(r.From, r.To, i_me.PlayerId, p.PlayerId)))
-                .OrderBy(p => p.PlayerId, StringComparer.Ordinal)
-                .ToList();
-            JArray suggestions = new JArray();
-            while (suggestions.Count < count && candidates.Count > 0)
-            {
-                int index = s_random.Next(candidates.Count);
-                suggestions.Add(Profile(candidates[index], i_me));
-                candidates.RemoveAt(index);
-            }
-            return new JObject { ["RandomFriendSuggestions"] = suggestions }.ToString(Formatting.None);
-        }
-
-        #endregion
-
-        #region Helpers
-
-        private static JObject Profile(Player i_player, Player i_viewer)
-        {
-            return new JObject
-            {
-                ["GGClientID"] = i_player.PlayerId,
-                ["PlayerTag"] = i_player.PlayerTag,
-                ["PlayerName"] = i_player.PlayerName,
-                ["CampName"] = i_player.CampName,
-                ["ProfilePictureURL"] = i_player.ProfilePictureURL,
-                ["MetaProfile"] = new JObject
-                {
-                    ["StarCount"] = i_player.StarCount,
-                    ["DragonPower"] = i_player.DragonPower,
-                    ["Score"] = i_player.Score,
-                    ["DragonsDiscovered"] = i_player.DragonsDiscovered,
-                    ["BestLevelId"] = i_player.BestLevelId
-                },
-                ["ProfileType"] = i_viewer != null && AreFriends(i_viewer.PlayerId, i_player.PlayerId) ? k_profileTypeFriend : k_profileTypeOther
-            };
-        }
-
-        private static string ProfileAnswer(Player i_me)
-        {
-            return new JObject { ["PlayerProfile"] = Profile(i_me, i_me) }.ToString(Formatting.None);
-        }
-
-        private static void SetMetaProfile(Player i_player, JObject i_meta)
-        {
-            i_player.StarCount = (int?)i_meta["StarCount"] ?? 0;
-            i_player.DragonPower = (int?)i_meta["DragonPower"] ?? 0;
-            i_player.Score = (int?)i_meta["Score"] ?? 0;
-            i_player.DragonsDiscovered = (int?)i_meta["DragonsDiscovered"] ?? 0;
-            i_player.BestLevelId = (string)i_meta["BestLevelId"] ?? string.Empty;
-        }
-
-        private static IEnumerable<Player> FriendsOf(string i_playerId)
-        {
-            foreach (string key in s_friendships)
-            {
-                string[] pair = key.Split('|');
-                string other = pair[0] == i_playerId ? pair[1] : (pair[1] == i_playerId ? pair[0] : null);
-                Player friend = other != null ? Find(other) : null;
-                if (friend != null)
-                {
-                    yield return friend;
-                }
-            }
-        }
-
-        // The source of the request that made the friendship, if there was one.
-        private static string FriendSource(string i_playerA, string i_playerB)
-        {
-            FriendRequest request = s_friendRequests.LastOrDefault(r => r.Status == k_statusAccepted && IsBetween(r.From, r.To, i_playerA, i_playerB));
-            return request != null ? request.Source : null;
-        }
-
-        private static bool AreFriends(string i_playerA, string i_playerB)
-        {
-            return s_friendships.Contains(PairKey(i_playerA, i_playerB));
-        }
-
-        private static bool IsBlockedEitherWay(string i_playerA, string i_playerB)
-        {
-            return s_blocks.Contains(i_playerA + "|" + i_playerB) || s_blocks.Contains(i_playerB + "|" + i_playerA);
-        }
-
-        private static bool IsBetween(string i_from, string i_to, string i_playerA, string i_playerB)
-        {
-            return (i_from == i_playerA && i_to == i_playerB) || (i_from == i_playerB && i_to == i_playerA);
-        }
-
-        private static string PairKey(string i_playerA, string i_playerB)
-        {
-            return string.CompareOrdinal(i_playerA, i_playerB) < 0 ? i_playerA + "|" + i_playerB : i_playerB + "|" + i_playerA;
-        }
-
-        private static bool Flag(JObject i_request, string i_name)
-        {
-            return (bool?)i_request[i_name] ?? false;
-        }
-
-        private static Player Find(string i_playerId)
-        {
-            Player player;
-            return i_playerId != null && s_players.TryGetValue(i_playerId, out player) ? player : null;
-        }
-
-        private static string NewId(string i_prefix)
-        {
-            s_nextId++;
-            return i_prefix + "-" + s_nextId;
-        }
-
-        private static string NewTag()
-        {
-            string tag;
-            do
-            {
-                char[] chars = new char[8];
-                for (int i = 0; i < chars.Length; i++)
-                {
-                    chars[i] = k_tagChars[s_random.Next(k_tagChars.Length)];
-                }
-                tag = new string(chars);
-            }
-            while (s_players.Values.Any(p => p.PlayerTag == tag));
-            return tag;
-        }
-
-        private static string Error(string i_message, int i_code)
-        {
-            return new JObject { ["Error"] = i_message, ["Code"] = i_code }.ToString(Formatting.None);
-        }
-
-        #endregion
-    }
+		private static string Error(string i_message, int i_code)
+		{
+			return Answer("Error", i_message, "Code", i_code);
+		}
+	}
 }

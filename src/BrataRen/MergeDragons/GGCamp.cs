@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace BrataRen.MergeDragons
 {
-    /// <summary>
-    /// The scene of a friend's camp: the camp's board built from the camp map and the friend's
-    /// saved camp, to look at.
-    /// </summary>
+    /// <summary>A friend's camp built from the camp map and the friend's saved camp.</summary>
     public class GGCamp : MonoBehaviour
     {
         public const string k_campLevelID = "Level_Home";

@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace BrataRen.MergeDragons
 {
-    /// <summary>
-    /// The clock of a challenge level: it runs while the level plays; when it runs out the player
-    /// is offered more time for gems, and refusing it loses the level.
-    /// </summary>
+    /// <summary>A challenge level's clock; when it runs out, more time is offered for gems, else the level is lost.</summary>
     public class GGChallengeLevelController : Singleton<GGChallengeLevelController>
     {
         public enum TutorialState
@@ -51,9 +48,7 @@ namespace BrataRen.MergeDragons
             return k_timeAwardedSeconds;
         }
 
-        /// <summary>
-        /// The player bought more time: the gems are charged and the clock runs again.
-        /// </summary>
+        /// <summary>The player bought more time: the gems are charged and the clock runs again.</summary>
         public void OnExtraTimePurchased()
         {
             if (!Currencies.CanAfford(CurrencyID.Premium, k_timeBoostCostGems))
@@ -67,9 +62,7 @@ namespace BrataRen.MergeDragons
             Debug.Log("[Challenge] +" + k_timeAwardedSeconds + " seconds");
         }
 
-        /// <summary>
-        /// The player turned the extra time down: with the clock run out, the level is lost.
-        /// </summary>
+        /// <summary>The player turned the extra time down: with the clock run out, the level is lost.</summary>
         public void OnExtraTimeCancelled()
         {
             if (m_timeLeft <= 0f && global::Game.Instance.CurrentLevel != null)

@@ -2,9 +2,7 @@ using System;
 
 namespace BrataRen.MergeDragons
 {
-    /// <summary>
-    /// One dragon as the dragon book lists it: the player's own (with its Monster) or a friend's.
-    /// </summary>
+    /// <summary>One dragon as the dragon book lists it: the player's own (with its Monster) or a friend's.</summary>
     [Serializable]
     public class GGDragonInfo
     {

@@ -1,9 +1,6 @@
 namespace BrataRen.MergeDragons
 {
-    /// <summary>
-    /// A friend's camp as the backend keeps it: the camp's save (a SaveData_Level as JSON) and the
-    /// save of its dragons (JSON).
-    /// </summary>
+    /// <summary>A friend's camp save (SaveData_Level JSON) and dragons' save (JSON), from the backend.</summary>
     public class GGFriendCamp
     {
         public readonly string HomeSaveData;

@@ -2,11 +2,7 @@ using BrataRen.Framework.Services.GameBackend;
 
 namespace BrataRen.MergeDragons.Server
 {
-	/// <summary>
-	/// The game's social module on the backend (GameBackend.MDSocialModule): each method sends its
-	/// request for the signed-in player and calls the request's success or error callback with the
-	/// answer.
-	/// </summary>
+	/// <summary>The social module (GameBackend.MDSocialModule): sends each request, answers its success or error callback.</summary>
 	public class MDSocialGBSModule
 	{
 		public void EnableSocialModuleForPlayer(EnableSocialModuleForPlayerRequest i_request)
@@ -101,7 +97,7 @@ namespace BrataRen.MergeDragons.Server
 	}
 }
 
-// Named by a using line of Game.cs; the game's RPC answers are the typed responses of the modules.
+// Only a using line of Game.cs names this namespace.
 namespace BrataRen.MergeDragons.RpcResponseWrappers
 {
 }

@@ -5,9 +5,8 @@ using BrataRen.MergeDragons;
 namespace BrataRen.Framework.Services.ABTest
 {
 	/// <summary>
-	/// Asks the backend for the A/B test the player is registered to when it starts. With a test,
-	/// its settings are stored and loaded to the app context; without one, or when the backend
-	/// does not answer, the settings stored by an earlier launch are loaded instead.
+	/// Asks the backend for the player's A/B test when it starts; a test's settings are stored and put in
+	/// the app context, else (none, or no answer) those stored by an earlier launch are.
 	/// </summary>
 	public class GGABTestService : AbstractService
 	{
@@ -24,8 +23,7 @@ namespace BrataRen.Framework.Services.ABTest
 			m_loading = true;
 			GameBackend.GameBackend.Call("GetRegisteredABTest", null,
 				(JObject i_answer) => {
-					JToken test = i_answer["Test"];
-					m_registeredTest = (test == null || test.Type == JTokenType.Null) ? null : test.ToObject<RegisteredABTest>();
+					m_registeredTest = i_answer["Test"].Type == JTokenType.Null ? null : i_answer["Test"].ToObject<RegisteredABTest>();
 					m_loading = false;
 					m_loaded = true;
 					if (m_registeredTest != null)
@@ -35,13 +33,11 @@ namespace BrataRen.Framework.Services.ABTest
 					}
 					else
 					{
-						logger.Info("No A/B test registered");
 						GGABTestUtils.ReadPersistedABTestConfigToContext();
 					}
 				},
 				(GameBackendServiceException i_error) => {
 					m_loading = false;
-					logger.Info("A/B test registration failed: " + i_error.Message);
 					GGABTestUtils.ReadPersistedABTestConfigToContext();
 				});
 		}

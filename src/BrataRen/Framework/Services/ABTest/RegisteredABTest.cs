@@ -3,10 +3,7 @@ using Newtonsoft.Json;
 
 namespace BrataRen.Framework.Services.ABTest
 {
-	/// <summary>
-	/// The A/B test the player is registered to: its name, the variant drawn, and the variant's
-	/// settings by key.
-	/// </summary>
+	/// <summary>The A/B test the player is registered to, its variant and the variant's settings.</summary>
 	public class RegisteredABTest
 	{
 		public string TestName;

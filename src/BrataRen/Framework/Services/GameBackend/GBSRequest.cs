@@ -3,10 +3,7 @@ using Newtonsoft.Json;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>
-	/// Base of the requests sent through a backend module: the request's own fields are what is
-	/// sent; the success and error callbacks stay on the game side.
-	/// </summary>
+	/// <summary>Base of the module requests: their fields are sent, the callbacks stay on the game side.</summary>
 	public abstract class GBSRequest<TResponse>
 	{
 		[JsonIgnore]

@@ -8,9 +8,8 @@ using BrataRen.MergeDragons.Server;
 namespace BrataRen.Framework.Services.GameBackend
 {
 	/// <summary>
-	/// The game's connection to the backend: the signed-in player, whether the backend answers,
-	/// and the calls (each request goes out as JSON, each answer comes back as JSON and is handed
-	/// to the success or the error callback). The backend is the stand-in GameBackendServer.
+	/// The connection to the backend (the stand-in GameBackendServer): the signed-in player and the calls,
+	/// each sent as JSON and answered as JSON to the success or the error callback.
 	/// </summary>
 	public static class GameBackend
 	{
@@ -27,37 +26,24 @@ namespace BrataRen.Framework.Services.GameBackend
 
 		public static void SignIn(string i_deviceId, Action i_onSuccess, Action<GameBackendServiceException> i_onError)
 		{
-			JObject answer = JObject.Parse(GameBackendServer.SignIn(i_deviceId));
-			GameBackendServiceException error = ErrorOf(answer);
-			if (error != null)
-			{
-				PlayerId = null;
-				Debug.Log("[GameBackend] SignIn failed: " + error.Message);
-				if (i_onError != null)
-				{
-					i_onError(error);
-				}
-				return;
-			}
-			PlayerId = (string)answer["PlayerId"];
-			Debug.Log("[GameBackend] SignIn ok: player " + PlayerId + " tag " + (string)answer["PlayerTag"]);
-			if (i_onSuccess != null)
-			{
+			PlayerId = null;
+			Answer("SignIn", GameBackendServer.SignIn(i_deviceId), (JObject i_answer) => {
+				PlayerId = (string)i_answer["PlayerId"];
 				i_onSuccess();
-			}
+			}, i_onError);
 		}
 
-		/// <summary>
-		/// Sends one call for the signed-in player and hands the answer, read as TResponse, to
-		/// i_onSuccess, or the error to i_onError.
-		/// </summary>
 		public static void Call<TResponse>(string i_operation, object i_request, Action<TResponse> i_onSuccess, Action<GameBackendServiceException> i_onError)
 		{
-			string requestJson = JsonConvert.SerializeObject(i_request ?? new object());
-			JObject answer = JObject.Parse(GameBackendServer.Send(i_operation, PlayerId, requestJson));
-			GameBackendServiceException error = ErrorOf(answer);
-			if (error != null)
+			Answer(i_operation, GameBackendServer.Send(i_operation, PlayerId, JsonConvert.SerializeObject(i_request ?? new object())), i_onSuccess, i_onError);
+		}
+
+		private static void Answer<TResponse>(string i_operation, string i_answerJson, Action<TResponse> i_onSuccess, Action<GameBackendServiceException> i_onError)
+		{
+			JObject answer = JObject.Parse(i_answerJson);
+			if (answer["Error"] != null)
 			{
+				GameBackendServiceException error = new GameBackendServiceException((string)answer["Error"], (int)answer["Code"]);
 				Debug.Log("[GameBackend] " + i_operation + " failed: " + error.Message);
 				if (i_onError != null)
 				{
@@ -70,15 +56,6 @@ namespace BrataRen.Framework.Services.GameBackend
 			{
 				i_onSuccess(answer.ToObject<TResponse>());
 			}
-		}
-
-		private static GameBackendServiceException ErrorOf(JObject i_answer)
-		{
-			if (i_answer["Error"] == null)
-			{
-				return null;
-			}
-			return new GameBackendServiceException((string)i_answer["Error"], (int?)i_answer["Code"] ?? 0);
 		}
 	}
 }

@@ -8,15 +8,10 @@ using BrataRen.MergeDragons.Server;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>
-	/// The game backend service: signs the device's player in when it starts and then dispatches
-	/// "ggevent-gbs-auth-success"; hands out the backend modules by type.
-	/// </summary>
+	/// <summary>Signs the device's player in when it starts, then dispatches "ggevent-gbs-auth-success"; hands out the modules.</summary>
 	public class GameBackendService : AbstractService
 	{
-		public const string AUTH_SUCCESS_EVENT = "ggevent-gbs-auth-success";
-
-		// The device's own id, kept in local storage so the same player signs in on every launch.
+		// The device's id, kept locally so the same player signs in on every launch.
 		private const string k_deviceIdKey = "gbs_device_id";
 
 		private readonly Dictionary<Type, object> m_modules = new Dictionary<Type, object>();
@@ -48,15 +43,12 @@ namespace BrataRen.Framework.Services.GameBackend
 				PlayerPrefs.SetString(k_deviceIdKey, deviceId);
 				PlayerPrefs.Save();
 			}
-
 			GameBackend.SignIn(deviceId,
 				() => {
 					logger.Info("Signed in as " + GameBackend.PlayerId);
-					EventDispatcher.DispatchEvent(AUTH_SUCCESS_EVENT);
+					EventDispatcher.DispatchEvent("ggevent-gbs-auth-success");
 				},
-				(GameBackendServiceException i_error) => {
-					logger.Info("Sign-in failed, backend features are off: " + i_error.Message);
-				});
+				(GameBackendServiceException i_error) => logger.Info("Sign-in failed, backend features are off: " + i_error.Message));
 		}
 	}
 }

@@ -2,10 +2,7 @@ using System;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>
-	/// An error answered by the game backend, with its code (503 while the backend is unavailable,
-	/// 401 before sign-in, 404 for something unknown, 400/403/409 for a refused request).
-	/// </summary>
+	/// <summary>An error answered by the backend: 503 unavailable, 401 not signed in, 404 unknown, 400/403/409 refused.</summary>
 	public class GameBackendServiceException : Exception
 	{
 		public int ErrorCode { get; private set; }

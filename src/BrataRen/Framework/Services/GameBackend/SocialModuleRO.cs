@@ -2,10 +2,7 @@ using System.Collections.Generic;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>
-	/// A player's public profile as the social module sends it. GGClientID is the player id;
-	/// ProfileType tells how the player asking sees this one (0 other player, 1 friend).
-	/// </summary>
+	/// <summary>A player's profile: GGClientID is the player id, ProfileType 0 another player, 1 a friend.</summary>
 	public class PlayerProfileRO
 	{
 		public string GGClientID;
@@ -40,10 +37,7 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>
-	/// One entry of a friend list: the profile, the source the friendship came from, and its
-	/// status (1 active, 2 hidden, 3 blocked).
-	/// </summary>
+	/// <summary>A friend list entry: Source the friendship came from, Status 1 active, 3 blocked.</summary>
 	public class FriendPlayerProfileRO
 	{
 		public PlayerProfileRO ProfileData;
@@ -51,10 +45,7 @@ namespace BrataRen.Framework.Services.GameBackend
 		public int Status;
 	}
 
-	/// <summary>
-	/// A friend request received and not answered yet. RequestStatus: 0 pending, 1 accepted,
-	/// 2 declined.
-	/// </summary>
+	/// <summary>A friend request received and not answered yet; RequestStatus 0 pending, 1 accepted, 2 declined.</summary>
 	public class ActiveFriendRequestRO
 	{
 		public PlayerProfileRO RequesterPlayerProfile;
@@ -71,10 +62,7 @@ namespace BrataRen.Framework.Services.GameBackend
 		public int Status;
 	}
 
-	/// <summary>
-	/// A gift sent or received; ParticipantPlayerProfile is the other player (the sender of a
-	/// received gift, the recipient of a sent one).
-	/// </summary>
+	/// <summary>A gift sent or received; ParticipantPlayerProfile is the other player.</summary>
 	public class GiftRequestRO
 	{
 		public PlayerProfileRO ParticipantPlayerProfile;

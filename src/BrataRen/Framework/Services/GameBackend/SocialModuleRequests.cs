@@ -3,7 +3,9 @@ using System.Collections.Generic;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>Switches the social module on for the signed-in player.</summary>
+	// Requests of the social module (MDSocialGBSModule): their fields go to the backend. ResponseType 1
+	// accepts, anything else declines; a friend list or gift list not asked for comes back null.
+
 	public class EnableSocialModuleForPlayerRequest : GBSRequest<EnableSocialModuleForPlayerResponse>
 	{
 		public EnableSocialModuleForPlayerRequest(Action<EnableSocialModuleForPlayerResponse> i_onSuccess, Action<GameBackendServiceException> i_onError) : base(i_onSuccess, i_onError)
@@ -11,7 +13,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Replaces the signed-in player's game stats.</summary>
 	public class UpdatePlayerMetaProfileRequest : GBSRequest<UpdatePlayerMetaProfileResponse>
 	{
 		public PlayerMetaProfileRO MetaProfile;
@@ -22,7 +23,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Sets the signed-in player's camp name and picture.</summary>
 	public class UpdatePlayerProfileCampDataRequest : GBSRequest<UpdatePlayerProfileCampDataResponse>
 	{
 		public string CampName;
@@ -35,7 +35,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for the friend lists; a list not asked for comes back null.</summary>
 	public class GetFriendListsRequest : GBSRequest<GetFriendListsResponse>
 	{
 		public bool FetchActiveFriends;
@@ -50,7 +49,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for the gifts received and not answered yet, and the gifts sent.</summary>
 	public class GetGiftListsRequest : GBSRequest<GetGiftListsResponse>
 	{
 		public bool FetchReceivedGifts;
@@ -63,7 +61,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for the friend requests received and not answered yet, and the players asked by the signed-in one.</summary>
 	public class GetFriendRequestsRequest : GBSRequest<GetFriendRequestsResponse>
 	{
 		public GetFriendRequestsRequest(Action<GetFriendRequestsResponse> i_onSuccess, Action<GameBackendServiceException> i_onError) : base(i_onSuccess, i_onError)
@@ -71,7 +68,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Sends a gift to a player.</summary>
 	public class SendGiftRequest : GBSRequest<SendGiftResponse>
 	{
 		public string RecipientPlayerID;
@@ -84,7 +80,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Answers one received gift (ResponseType 1 accepts, anything else declines).</summary>
 	public class RespondGiftRequestRequest : GBSRequest<RespondGiftRequestResponse>
 	{
 		public string GiftKey;
@@ -97,7 +92,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Answers every received gift at once (ResponseType 1 accepts, anything else declines).</summary>
 	public class RespondGiftRequestBulkRequest : GBSRequest<RespondGiftRequestBulkResponse>
 	{
 		public int ResponseType;
@@ -108,7 +102,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks a player to become a friend.</summary>
 	public class SendFriendRequestRequest : GBSRequest<SendFriendRequestResponse>
 	{
 		public string TargetPlayerID;
@@ -121,7 +114,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Answers a received friend request (ResponseType 1 accepts, anything else declines).</summary>
 	public class RespondFriendRequestRequest : GBSRequest<RespondFriendRequestResponse>
 	{
 		public string RequestKey;
@@ -134,7 +126,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Looks a player up by tag.</summary>
 	public class GetPlayerProfileByTagGBSRequest : GBSRequest<GetPlayerProfileByTagGBSResponse>
 	{
 		public string PlayerTag;
@@ -145,7 +136,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for a player's camp save data.</summary>
 	public class GetPlayerCampDataRequest : GBSRequest<GetPlayerCampDataResponse>
 	{
 		public string PlayerID;
@@ -156,7 +146,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for the profiles of the given players.</summary>
 	public class GetPlayerProfileByIDListGBSRequest : GBSRequest<GetPlayerProfileByIDListGBSResponse>
 	{
 		public List<string> PlayerIDs;
@@ -167,7 +156,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Asks for up to Count random players who are not friends yet.</summary>
 	public class GetRandomFriendSuggestionsRequest : GBSRequest<GetRandomFriendSuggestionsResponse>
 	{
 		public int Count;
@@ -178,7 +166,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Blocks a player.</summary>
 	public class BlockPlayerRequest : GBSRequest<BlockPlayerResponse>
 	{
 		public string PlayerID;
@@ -189,7 +176,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		}
 	}
 
-	/// <summary>Lifts a block.</summary>
 	public class UnblockPlayerRequest : GBSRequest<UnblockPlayerResponse>
 	{
 		public string PlayerID;

@@ -4,16 +4,12 @@ using BrataRen.Framework.Services.GameBackend;
 
 namespace BrataRen.Framework.Services.RemoteTime
 {
-	/// <summary>
-	/// Keeps the difference between the backend's clock and the device's, so times the game
-	/// measures follow server time rather than the device clock.
-	/// </summary>
+	/// <summary>Keeps the backend's clock minus the device's, so the game's timers follow server time.</summary>
 	public class GGTimerService : AbstractService
 	{
 		/// <summary>Server time minus local time, in whole seconds; 0 until the backend answers.</summary>
 		public double RemoteLocalTimeDelta { get; private set; }
 
-		/// <summary>Called after each update of the remote time.</summary>
 		public event Action RemoteTimeUpdated;
 
 		public GGTimerService() : base("TimerService")
@@ -25,23 +21,19 @@ namespace BrataRen.Framework.Services.RemoteTime
 			UpdateRemoteTime();
 		}
 
-		/// <summary>Asks the backend for its time; on failure the last known difference stays.</summary>
+		/// <summary>Asks the backend for its time; on failure the last difference stays.</summary>
 		public void UpdateRemoteTime()
 		{
 			GameBackend.GameBackend.Call("GetServerTime", null,
 				(JObject i_answer) => {
-					long serverTime = (long)i_answer["ServerTime"];
-					long deltaSeconds = (long)Math.Round((serverTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 1000.0);
-					RemoteLocalTimeDelta = deltaSeconds;
-					logger.Info("Remote time updated, server minus local: " + RemoteLocalTimeDelta + " s");
+					RemoteLocalTimeDelta = (long)Math.Round(((long)i_answer["ServerTime"] - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 1000.0);
+					logger.Info("Server minus local time: " + RemoteLocalTimeDelta + " s");
 					if (RemoteTimeUpdated != null)
 					{
 						RemoteTimeUpdated();
 					}
 				},
-				(GameBackendServiceException i_error) => {
-					logger.Info("Remote time update failed, keeping " + RemoteLocalTimeDelta + " s: " + i_error.Message);
-				});
+				null);
 		}
 
 		public void RemoveAllListeners()

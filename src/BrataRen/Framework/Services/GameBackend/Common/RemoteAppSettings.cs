@@ -1,9 +1,6 @@
 namespace BrataRen.Framework.Services.GameBackend.Common
 {
-	/// <summary>
-	/// Application settings kept on the backend: the live store version and whether older versions
-	/// must update.
-	/// </summary>
+	/// <summary>The live store version and whether older versions must update.</summary>
 	public class RemoteAppSettings
 	{
 		public string CurrentVersion;

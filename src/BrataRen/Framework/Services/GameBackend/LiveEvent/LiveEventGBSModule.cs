@@ -3,24 +3,14 @@ using Newtonsoft.Json.Linq;
 
 namespace BrataRen.Framework.Services.GameBackend.LiveEvent
 {
-	/// <summary>
-	/// Backend calls of live events: the event running now.
-	/// </summary>
+	/// <summary>Backend calls of live events.</summary>
 	public class LiveEventGBSModule
 	{
-		/// <summary>
-		/// Hands the current live event to i_onSuccess, or null when there is none.
-		/// </summary>
+		/// <summary>Hands the live event running now to i_onSuccess, null when there is none.</summary>
 		public void GetCurrentLiveEvent(Action<LiveEventRO> i_onSuccess, Action<GameBackendServiceException> i_onError)
 		{
 			GameBackend.Call("GetCurrentLiveEvent", null,
-				(JObject i_answer) => {
-					JToken liveEvent = i_answer["LiveEvent"];
-					if (i_onSuccess != null)
-					{
-						i_onSuccess((liveEvent == null || liveEvent.Type == JTokenType.Null) ? null : liveEvent.ToObject<LiveEventRO>());
-					}
-				},
+				(JObject i_answer) => i_onSuccess(i_answer["LiveEvent"].Type == JTokenType.Null ? null : i_answer["LiveEvent"].ToObject<LiveEventRO>()),
 				i_onError);
 		}
 	}

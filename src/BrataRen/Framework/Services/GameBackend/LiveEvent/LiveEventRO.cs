@@ -2,10 +2,7 @@ using System.Collections.Generic;
 
 namespace BrataRen.Framework.Services.GameBackend.LiveEvent
 {
-	/// <summary>
-	/// A live event as the backend sends it. Timestamps are Unix seconds; CustomData is the
-	/// event's own JSON.
-	/// </summary>
+	/// <summary>A live event as the backend sends it: timestamps in Unix seconds, CustomData the event's own JSON.</summary>
 	public class LiveEventRO
 	{
 		public string Name;

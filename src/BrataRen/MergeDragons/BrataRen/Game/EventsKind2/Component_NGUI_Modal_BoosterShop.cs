@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace BrataRen.MergeDragons.BrataRen.Game.EventsKind2
 {
-	/// <summary>
-	/// Score puzzle dialog offering more of one booster (shovel, bomb, swapper).
-	/// </summary>
+	/// <summary>Score puzzle dialog offering more of one booster (shovel, bomb, swapper).</summary>
 	public class Component_NGUI_Modal_BoosterShop : MonoBehaviour
 	{
 		private GGBoosterType m_boosterType;

@@ -2,17 +2,10 @@ using UnityEngine;
 
 namespace BrataRen.MergeDragons.BrataRen.Game.EventsKind2
 {
-    /// <summary>
-    /// The boosters of a score puzzle level: the one the player has picked to use next.
-    /// </summary>
+    /// <summary>The booster the player picked to use next in a score puzzle level.</summary>
     public class GGBoostersController : Singleton<GGBoostersController>
     {
-        GGBoosterType? m_selectedBooster;
-
-        public GGBoosterType? SelectedBooster
-        {
-            get { return m_selectedBooster; }
-        }
+        public GGBoosterType? SelectedBooster;
 
         public void Init()
         {
@@ -20,14 +13,9 @@ namespace BrataRen.MergeDragons.BrataRen.Game.EventsKind2
             Debug.Log("[Boosters] Ready");
         }
 
-        public void SelectBooster(GGBoosterType booster)
-        {
-            m_selectedBooster = booster;
-        }
-
         public void DeselectBooster()
         {
-            m_selectedBooster = null;
+            SelectedBooster = null;
         }
     }
 }
