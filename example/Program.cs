@@ -1,15 +1,18 @@
 // The start: plays Unity's role for the game. It registers the scenes, loads the first one (Game and the
-// loading screen), runs the frame loop and feeds the commands of a script (a file named on the command line, or
+// loading screen) before the script's first command that is not a call or set (those before it fill the
+// stand-ins), runs the frame loop and feeds the commands of a script (a file named on the command line, or
 // standard input for -; with neither it runs ten seconds), then ends the run through OnApplicationQuit.
 //
 // Commands, one a line (a line starting with # is a comment):
 //   frames N | seconds S            run the frame loop
 //   key Escape                      a key released in the next frame
 //   click NAME                      a mouse click on the object named NAME, through the main camera
-//   call TYPE METHOD [ARGS...]      a method of the live TYPE object, or a static one (game or stand-in)
+//   call TYPE METHOD [ARGS...]      a method of the live TYPE object, or a static one (game or stand-in);
+//                                   a FIELD instead of METHOD shows its value; TYPE:NAME is the object named NAME (shown or hidden)
 //   set TYPE FIELD VALUE            a field or property of the live TYPE object, or a static one
 //   pause | resume | quit
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,7 +24,6 @@ public static class Program
     public static int Main(string[] args)
     {
         TextReader script = args.Length == 0 ? new StringReader("seconds 10") : args[0] == "-" ? Console.In : new StreamReader(args[0]);
-        Boot();
         string line;
         while ((line = script.ReadLine()) != null)
         {
@@ -30,12 +32,15 @@ public static class Program
                 return 0;
             }
         }
-        EngineHost.Quit();
+        Run("quit");
         return 0;
     }
 
+    static bool s_booted;
+
     public static void Boot()
     {
+        s_booted = true;
         Scenes.Register();
         SceneManager.LoadScene("Scene_Start");
         EngineHost.Frame();
@@ -57,13 +62,17 @@ public static class Program
             return true;
         }
         Debug.Log("> " + string.Join(" ", words));
+        if (!s_booted && words[0] != "call" && words[0] != "set")
+        {
+            Boot();
+        }
         switch (words[0])
         {
             case "frames": EngineHost.RunFrames(int.Parse(words[1])); break;
             case "seconds": EngineHost.RunSeconds(float.Parse(words[1])); break;
             case "key": Input.SimulateKeyUp((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineHost.Frame(); break;
             case "click": Click(words[1]); break;
-            case "call": Debug.Log("= " + Call(words[1], words[2], words.Skip(3).ToArray())); break;
+            case "call": Debug.Log("= " + Show(Call(words[1], words[2], words.Skip(3).ToArray()))); break;
             case "set": Set(words[1], words[2], words[3]); break;
             case "pause": EngineHost.Pause(true); break;
             case "resume": EngineHost.Pause(false); break;
@@ -83,15 +92,22 @@ public static class Program
                                      (world.y - camera.transform.position.y) / unitsPerPixel + Screen.height / 2f, 0f);
         Input.SimulateMouseButtonDown(0, screen);
         EngineHost.Frame();
+        Input.SimulateMouseButtonUp(0, screen);
+        EngineHost.Frame();
     }
 
     public static object Call(string typeName, string methodName, params string[] args)
     {
         Type type = FindType(typeName);
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
-            .First(m => m.Name == methodName && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+        if (method == null)
+        {
+            FieldInfo field = type.GetField(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            return field.GetValue(field.IsStatic ? null : Live(type, typeName));
+        }
         object[] values = method.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-        return method.Invoke(method.IsStatic ? null : Live(type), values);
+        return method.Invoke(method.IsStatic ? null : Live(type, typeName), values);
     }
 
     public static void Set(string typeName, string memberName, string value)
@@ -101,21 +117,36 @@ public static class Program
         FieldInfo field = type.GetField(memberName, flags);
         if (field != null)
         {
-            field.SetValue(field.IsStatic ? null : Live(type), Convert(value, field.FieldType));
+            field.SetValue(field.IsStatic ? null : Live(type, typeName), Convert(value, field.FieldType));
             return;
         }
         PropertyInfo property = type.GetProperty(memberName, flags);
-        property.SetValue(property.GetMethod.IsStatic ? null : Live(type), Convert(value, property.PropertyType));
+        property.SetValue(property.GetMethod.IsStatic ? null : Live(type, typeName), Convert(value, property.PropertyType));
     }
 
-    static object Live(Type type)
+    // Data (collections, save data) shows as JSON.
+    static object Show(object value)
     {
-        return type == typeof(Game) ? Game.Instance : (object)UnityEngine.Object.FindObjectOfType(type);
+        Type type = value == null ? typeof(string) : value.GetType();
+        return Attribute.IsDefined(type, typeof(SerializableAttribute)) && !type.IsPrimitive && !type.IsEnum && type != typeof(string) ? Newtonsoft.Json.JsonConvert.SerializeObject(value) : value;
+    }
+
+    static object Live(Type type, string typeName)
+    {
+        string name = typeName.Contains(':') ? typeName.Split(':')[1] : null;
+        return type == typeof(Game) ? Game.Instance : (object)UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => name == null || o.name == name)
+            ?? (name == null ? null : UnityEngine.Object.FindObjectsOfType<Transform>().SelectMany(Children).FirstOrDefault(t => t.name == name)?.GetComponent(type));
+    }
+
+    // A hidden object (e.g. a closed dialog) is reached by name through its live parent.
+    static IEnumerable<Transform> Children(Transform t)
+    {
+        return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => !c.gameObject.activeSelf);
     }
 
     static Type FindType(string name)
     {
-        return new[] { typeof(Game).Assembly, typeof(EngineHost).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == name);
+        return new[] { typeof(Game).Assembly, typeof(EngineHost).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == name.Split(':')[0]);
     }
 
     static object Convert(string value, Type type)
@@ -123,6 +154,11 @@ public static class Program
         if (type.IsEnum)
         {
             return Enum.Parse(type, value);
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+        {
+            // An object argument names a live object, or else a prefab.
+            return UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => o.name == value) ?? PrefabDB.GetPrefab(value);
         }
         return type == typeof(string) ? value : System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }

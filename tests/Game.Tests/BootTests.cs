@@ -1,5 +1,7 @@
+using BrataRen.MergeDragons;
 using Stubs.Servers;
 using UnityEngine;
+using I2.Loc;
 using Xunit;
 
 public class BootTests
@@ -10,11 +12,57 @@ public class BootTests
         Harness.Start();
 
         string log = Harness.Log.ToString();
-        Assert.Contains("[EventDispatcher] ggevent-gbs-auth-success", log);
-        Assert.Contains("[Load] CinematicsData", log);
+        Assert.True(log.Contains("[EventDispatcher] ggevent-gbs-auth-success"), log);
+        Assert.True(log.Contains("[Load] CinematicsData"), log);
+        Assert.True(GGServices.GetFriendService().IsSocialModuleEnabled());
+        Assert.Equal(50, Currencies.Amounts[CurrencyID.Premium]);
         Assert.True(Game.Instance.m_gameDataLoaded);
         Assert.Equal(SceneID.Scene_WorldMap, Game.Instance.m_currentScene);
         Assert.True(Singleton<WorldMapManager>.Exists);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ASecondStartBringsBackWhatTheFirstSaved()
+    {
+        string folder = Harness.NewSaveFolder();
+        Harness.Start(folder);
+        Currencies.Credit(CurrencyID.Premium, 25, EnumEconEarnType.CRM_CODE_REDEEM, null, null, null);
+        Singleton<WorldMapManager>.Instance.mostRecentLevelId = "Level_Start_2";
+        EngineHost.Quit();
+
+        Harness.Start(folder);
+
+        Assert.Equal(75, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal("Level_Start_2", Singleton<WorldMapManager>.Instance.mostRecentLevelId);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ANewerForcedVersionShowsTheUpdateDialogOnceAndOpensTheStore()
+    {
+        Harness.Start(null, () => GameBackendServer.SetAppSettings("mergedragonsa", "{\"CurrentVersion\":\"9.0.0\",\"ForceUpdate\":true}"),
+                      () => GuiManager.CurrentDialog != null);
+
+        Assert.Equal(ScriptLocalization.Script.Dialog_Update_NewVersion_Title, GuiManager.CurrentDialog.Title);
+        GuiManager.PressButton(0);
+        Assert.Contains("[GGUtils] Opening store page", Harness.Log.ToString());
+
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Assert.DoesNotContain(ScriptLocalization.Script.Dialog_Update_NewVersion_Title, GuiManager.CurrentDialog?.Title ?? "");
+    }
+
+    [Fact]
+    public void ReloadFromSaveTakesTheSavedStateBackAndReturnsToTheMap()
+    {
+        Harness.Start();
+        EngineHost.Pause(true);
+        Currencies.Charge(CurrencyID.Premium, 20);
+
+        Game.Instance.ReloadFromSave();
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+
+        Assert.Equal(50, Currencies.Amounts[CurrencyID.Premium]);
         Harness.NoErrors();
     }
 }

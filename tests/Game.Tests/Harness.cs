@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Stubs.Servers;
 using UnityEngine;
 using Xunit;
@@ -18,10 +22,11 @@ public static class Harness
         return folder;
     }
 
-    // Boots to the world map; a test that fills the stand-ins first passes that as prepare, and a second start passes the first's folder.
-    public static void Start(string saveFolder = null, Action prepare = null)
+    // Boots to the world map (or until a condition of the test's own); a test that fills the stand-ins first passes that as prepare, and a second start passes the first's folder.
+    public static void Start(string saveFolder = null, Action prepare = null, Func<bool> until = null)
     {
         EngineHost.Reset();
+        ResetStatics();
         GameBackendServer.Reset();
         CRMServer.Reset();
         CloudSaveServer.Reset();
@@ -36,7 +41,41 @@ public static class Harness
             prepare();
         }
         Program.Boot();
-        RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        RunUntil(until ?? (() => Game.GameState == GameStateID.WorldMap));
+    }
+
+    // Each start is a fresh process to the game: its static fields (and the collections they hold) go back to
+    // what they were before the first start.
+    static List<(FieldInfo field, object value, object[] items)> s_statics;
+
+    static void ResetStatics()
+    {
+        if (s_statics == null)
+        {
+            s_statics = typeof(Game).Assembly.GetTypes()
+                .Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsLiteral)
+                .Select(f => (f, f.GetValue(null), (f.GetValue(null) as IEnumerable)?.Cast<object>().ToArray()))
+                .ToList();
+        }
+        foreach ((FieldInfo field, object value, object[] items) in s_statics)
+        {
+            if (!field.IsInitOnly)
+            {
+                field.SetValue(null, value);
+            }
+            if (value is IList list && !list.IsFixedSize)
+            {
+                list.Clear();
+                Array.ForEach(items, item => list.Add(item));
+            }
+            else if (value is IDictionary dictionary)
+            {
+                dictionary.Clear();
+                Array.ForEach(items, item => dictionary.Add(((dynamic)item).Key, ((dynamic)item).Value));
+            }
+        }
     }
 
     public static void RunUntil(Func<bool> condition, int maxFrames = 3000)
