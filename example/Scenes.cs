@@ -54,19 +54,29 @@ public static class Scenes
         {
             handler.Location_Home = locations.Values.First(l => l.IsCamp);
             handler.EzrasLevel = locations.Values.First();
+            handler.CampLevelMarker = handler.Location_Home.gameObject;
         });
+        hud.ezraHud.genericBubble.gameObject.SetActive(false);
+        hud.CampLevelArrow.SetActive(false);
+        hud.ModalEditCamp.ProfilePics = Enumerable.Range(0, 10).Select(i => Build<Component_NGUI_CampProfilePic>(hud.ModalEditCamp.transform)).ToArray();
+        hud.ModalEditCamp.gameObject.SetActive(false);
+        BuildSettingsDialogs();
 
-        Build<WorldMapManager>(null, null, manager =>
+        WorldMapManager map = Build<WorldMapManager>(null, null, manager =>
         {
             manager.levelContainer = levelContainer;
-            manager.friendNodePrefab = Build<Component_NGUI_FriendNode>(prefabs).gameObject;
+            manager.friendNodePrefab = Build<Component_NGUI_FriendNode>(prefabs, null, node => node.framePrefab = Build<Component_NGUI_CampProfilePic>(prefabs, null, pic => pic.gameObject.AddComponent<UISprite>()).gameObject).gameObject;
             manager.campZomblinTowers = BuildTowers("camp");
             manager.chestZomblinTowers = BuildTowers("levelrewards");
             manager.starZomblinTowers = BuildTowers("star");
             manager.kalaZomblinTowers = BuildTowers("kala");
+            manager.levelLootChest = Build<Component_LevelLootChest_InWorld>(manager.transform, "LevelLootChest", c => c.gameObject.AddComponent<SpriteRenderer>());
+            // The map's bounds lie behind the nodes and towers (higher z), so a tap finds those first.
+            manager.transform.position = new Vector3(index - 1f, 0f, 1f);
             manager.boundsCollider = manager.gameObject.AddComponent<BoxCollider2D>();
             manager.boundsCollider.size = new Vector2(index * 2f + 10f, 20f);
         });
+        map.kalasShip.AddComponent<WorldMap_PlaceZ>();
     }
 
     // One tower per level that destroys a tower of this type, each tappable through its collider.
@@ -87,7 +97,60 @@ public static class Scenes
     {
         BuildCamera();
         Build<Board>(null);
-        Build<InLevel_UIEventHandler>(null);
+        InLevel_UIEventHandler hud = Build<InLevel_UIEventHandler>(null, null, handler =>
+        {
+            Wire(handler.gameObject.AddComponent<Component_ObjectInfoBar>(), 0);
+            // The HUD's three goal buttons (empty, full, new label) and their progress popups.
+            handler.GoalButtons_Empty = Objects(3);
+            handler.GoalButtons_Full = Objects(3);
+            handler.GoalStarNewLabels = Objects(3);
+            handler.GoalProgressPopups = Enumerable.Range(0, 3).Select(i => Build<Component_NGUI_GoalProgressPopup>(handler.transform, null, p => p.gameObject.AddComponent<UIWidget>())).ToArray();
+            handler.BoostArrows = Objects(1);
+        });
+        // The two menus show and hide themselves (their transition sits on their own object).
+        hud.Modal_DragonBook.m_transitioner = hud.Modal_DragonBook.gameObject.AddComponent<Component_NGUI_UITransition>();
+        hud.DiscoveryMenu.m_transitioner = hud.DiscoveryMenu.gameObject.AddComponent<Component_NGUI_UITransition>();
+        hud.Modal_DragonBook.gameObject.SetActive(false);
+        hud.DiscoveryMenu.gameObject.SetActive(false);
+        hud.EditCampProfile.ProfilePics = Enumerable.Range(0, 10).Select(i => Build<Component_NGUI_CampProfilePic>(hud.EditCampProfile.transform)).ToArray();
+        hud.EditCampProfile.gameObject.SetActive(false);
+        hud.FriendHub.gameObject.SetActive(false);
+        hud.FriendHub.InboxTab.gameObject.SetActive(false);
+        hud.FriendHub.FindFriendsTab.gameObject.SetActive(false);
+        hud.EventTimedOfferButton.AddComponent<UILabel>();
+        // The panels and dialogs the HUD opens start hidden, as in the scene.
+        Wire(hud.FogGoals_PremiumLand_InfoPanel.AddComponent<Component_NGUI_PremiumLand>(), 1);
+        foreach (GameObject part in new[] { hud.UberShop.gameObject, hud.ToWinPanel.gameObject, hud.ModalBuyTime.gameObject, hud.ModalChallengeExit.gameObject,
+            hud.ChallengeVictory.gameObject, hud.Component_NGUI_ModalChallengeIntro.gameObject, hud.BringHomeMenu_Container.gameObject, hud.Modal_BoosterShop.gameObject,
+            hud.Universal_Goals_InfoPanel, hud.FogGoals_InfoPanel, hud.FogGoals_PremiumLand_InfoPanel, hud.TimeUpBanner, hud.Headline_LevelCompleteBanner, hud.Headline_Defeat })
+        {
+            part.SetActive(false);
+        }
+    }
+
+    // The settings dialogs (battery, child mode) and the gem button child mode locks. Each dialog is built
+    // hidden, shown and hidden by the transition on its own object; the entry dialog opens the code dialog.
+    static void BuildSettingsDialogs()
+    {
+        GameObject dialogs = new GameObject("Dialogs");
+        dialogs.SetActive(false);
+        Build<Component_NGUI_PremiumPurchaseButton>(null);
+        Modal_ChildModeToggle code = Dialog<Modal_ChildModeToggle>(dialogs.transform);
+        Dialog<Modal_ChildModeEntry>(dialogs.transform).m_childModeToggleTransitioner = code.m_transitioner;
+        Dialog<Modal_Battery>(dialogs.transform);
+        dialogs.SetActive(true);
+    }
+
+    static T Dialog<T>(Transform parent) where T : Component
+    {
+        T dialog = Build<T>(parent, null, d => typeof(T).GetField("m_transitioner").SetValue(d, d.gameObject.AddComponent<Component_NGUI_UITransition>()));
+        dialog.gameObject.SetActive(false);
+        return dialog;
+    }
+
+    static GameObject[] Objects(int count)
+    {
+        return Enumerable.Range(0, count).Select(i => new GameObject("Item" + i)).ToArray();
     }
 
     static void BuildCamp()
@@ -139,7 +202,7 @@ public static class Scenes
             {
                 field.SetValue(component, IsSingleton(type) && UnityEngine.Object.FindObjectOfType(type) != null
                     ? UnityEngine.Object.FindObjectOfType(type)
-                    : NewComponent(Child(component, field.Name), type, depth));
+                    : NewComponent(Child(component, field.Name), type, field.Name.EndsWith("Prefab") ? -1 : depth));
             }
         }
     }
@@ -155,6 +218,8 @@ public static class Scenes
     static GameObject Child(Component owner, string name)
     {
         GameObject holder = new GameObject(name + "Holder");
+        // A prefab is wired in full under an inactive holder, as an asset: only its clones live.
+        holder.SetActive(!name.EndsWith("Prefab"));
         holder.transform.SetParent(owner.transform);
         GameObject go = new GameObject(name);
         go.transform.SetParent(holder.transform);

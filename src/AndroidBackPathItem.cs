@@ -66,6 +66,11 @@ public class AndroidBackPathItem
             return;
         }
 
+        // On the world map a world map step leads nowhere (left there by a level that ended).
+        while (s_path.Count > 0 && s_path.Peek().IsWorldMap && Game.InWorld)
+        {
+            s_path.Pop();
+        }
         if (s_path.Count == 0)
         {
             if (Game.InLevelOrHome)

@@ -39,6 +39,10 @@ public class Board : Singleton<Board>
                 m_cells[cell.X, cell.Y] = cell;
             }
         }
+        foreach (Goal goal in LevelDataManager.LevelData[map.LevelID].FogGoals)
+        {
+            m_fogMap.GetArea(goal.FogAreaID).m_fogGoal = goal;
+        }
     }
 
     /// <summary>Puts back a saved board: healed cells, cleared fog, the objects and their dragons' names.</summary>

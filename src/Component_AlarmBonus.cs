@@ -25,4 +25,13 @@ public class Component_AlarmBonus : MonoBehaviour
             alarmClock = GGAlarmClockManager.GetNextAlarmClock();
         }
     }
+
+    // Tapped on the board: the clock is offered for its time.
+    void OnClick()
+    {
+        if (alarmClock != null)
+        {
+            Singleton<InLevel_UIEventHandler>.Instance.ShowTimedBonusObjectOffer(alarmClock, alarmClock.timeout);
+        }
+    }
 }

@@ -14,19 +14,21 @@ public class Component_NGUI_FriendScrollItem : MonoBehaviour
 	public GameObject InviteSentLabel;
 
 	private GGUserModel _user;
-	private System.Action<GGUserModel> _onAddClicked;
+	// The row's buttons: add (or accept), gift, visit, block; a missing action leaves its button dead.
+	private System.Action<GGUserModel>[] _actions;
 
-	public void Init(GGUserModel user, bool hasInviteBeenSent = false, System.Action<GGUserModel> onAddClicked = null)
+	public void Init(GGUserModel user, bool hasInviteBeenSent = false, params System.Action<GGUserModel>[] actions)
 	{
 		_user = user;
-		_onAddClicked = onAddClicked;
+		_actions = actions;
+		name = user.PlayerTag;
 
 		CampNameLabel.text = user.CampName;
 		PlayerTagLabel.text = user.PlayerTag;
 		DragonPowerLabel.text = user.DragonPower.ToString();
 		ProfilePic.Init(user.ProfilePicUrl);
 
-		AddButton.SetActive(onAddClicked != null && !hasInviteBeenSent);
+		AddButton.SetActive(actions.Length > 0 && actions[0] != null && !hasInviteBeenSent);
 		InviteSentLabel.SetActive(hasInviteBeenSent);
 
 		Debug.Log(string.Format("[FriendScrollItem] {0} ({1}), dragon power {2}{3}", user.CampName, user.PlayerTag, user.DragonPower, hasInviteBeenSent ? ", invite sent" : string.Empty));
@@ -34,13 +36,39 @@ public class Component_NGUI_FriendScrollItem : MonoBehaviour
 
 	public void OnAddClicked()
 	{
-		if (_onAddClicked == null)
+		// An added player (or an answered request) leaves the list; the find-friends tab shows its
+		// come-back-soon message once every row is gone.
+		if (Act(0))
 		{
-			return;
+			gameObject.SetActive(false);
 		}
-		// An added player leaves the list; the find-friends tab shows its come-back-soon message
-		// once every row is gone.
-		_onAddClicked(_user);
-		gameObject.SetActive(false);
+	}
+
+	public void OnGiftClicked()
+	{
+		Act(1);
+	}
+
+	public void OnVisitClicked()
+	{
+		Act(2);
+	}
+
+	public void OnBlockClicked()
+	{
+		if (Act(3))
+		{
+			gameObject.SetActive(false);
+		}
+	}
+
+	private bool Act(int i_index)
+	{
+		if (_actions.Length <= i_index || _actions[i_index] == null)
+		{
+			return false;
+		}
+		_actions[i_index](_user);
+		return true;
 	}
 }

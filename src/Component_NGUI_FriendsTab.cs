@@ -56,7 +56,7 @@ public class Component_NGUI_FriendsTab : MonoBehaviour
 			scrollItem.gameObject.transform.parent = ScrollView.transform;
 			scrollItem.transform.localPosition = new Vector3(0, 155 - (i * 114), 0);
 			scrollItem.transform.localScale = 0.8f * Vector3.one;
-			scrollItem.Init(friends[i]);
+			scrollItem.Init(friends[i], false, null, SendGift, VisitCamp, BlockPlayer);
 			_friendScrollItems.Add(scrollItem);
 		}
 		ScrollView.ResetPosition();
@@ -71,5 +71,31 @@ public class Component_NGUI_FriendsTab : MonoBehaviour
 		int giftsLeft = friendService.GetNumberOfGiftsLeftToSend();
 		// With no gifts left the label counts down to the next gifting window instead.
 		GiftsLeftLabel.text = (giftsLeft > 0) ? string.Format(I2.Loc.ScriptLocalization.Script.Smart_Timed_Shop_Quantity_Left, giftsLeft) : friendService.GetFormattedGiftCooldown();
+		Debug.Log("[FriendsTab] Gifts: " + GiftsLeftLabel.text);
+	}
+
+	// A random gift; the service sends nothing while the player is in a cooldown.
+	private void SendGift(GGUserModel i_friend)
+	{
+		string giftId = GGGiftManager.GetRandomGift().rewardId;
+		GGServices.GetFriendService().SendGiftToUser(i_friend, new GGGiftModel(i_friend.PlayerID, giftId, string.Empty), () => {
+			Debug.Log("[FriendsTab] Sent " + giftId + " to " + i_friend.CampName);
+			RefreshGiftsLeftLabel();
+		}, ShowError);
+	}
+
+	private void VisitCamp(GGUserModel i_friend)
+	{
+		GGServices.GetFriendService().VisitCamp(i_friend, () => {}, ShowError);
+	}
+
+	private void BlockPlayer(GGUserModel i_player)
+	{
+		GGServices.GetFriendService().BlockPlayer(i_player, () => Debug.Log("[FriendsTab] Blocked " + i_player.CampName), ShowError);
+	}
+
+	public static void ShowError()
+	{
+		GuiManager.ShowModal_1Button(string.Empty, I2.Loc.ScriptLocalization.Script.Friend_Generic_Error, I2.Loc.ScriptLocalization.Script.Button_Okay, true, null);
 	}
 }

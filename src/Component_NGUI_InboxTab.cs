@@ -15,7 +15,10 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 
 	public Component_NGUI_FriendScrollItem FriendScrollItemPrefab;
 
+	private const int k_accept = 1;
+
 	private List<Component_NGUI_FriendScrollItem> _requestScrollItems = new List<Component_NGUI_FriendScrollItem>();
+	private List<GGGiftRequestModel> _gifts = new List<GGGiftRequestModel>();
 
 	public void ShowSpinner()
 	{
@@ -38,6 +41,7 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 			Destroy(scrollItem.gameObject);
 		}
 		_requestScrollItems = new List<Component_NGUI_FriendScrollItem>();
+		_gifts = new List<GGGiftRequestModel>();
 
 		// The service keeps null entries for requests it could not read; they get no row.
 		foreach (GGFriendRequestModel friendRequest in friendRequests)
@@ -45,7 +49,8 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 			if (friendRequest != null)
 			{
 				Debug.Log("[InboxTab] Friend request from " + friendRequest.From.CampName);
-				AddRow(friendRequest.From);
+				GGFriendRequestModel request = friendRequest;
+				AddRow(friendRequest.From, user => GGServices.GetFriendService().RespondFriendRequest(request, k_accept, key => Debug.Log("[InboxTab] Now friends with " + user.CampName), Component_NGUI_FriendsTab.ShowError));
 			}
 		}
 		foreach (GGGiftRequestModel giftRequest in giftRequests)
@@ -53,7 +58,9 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 			if (giftRequest != null)
 			{
 				Debug.Log("[InboxTab] Gift " + giftRequest.GiftID + " from " + giftRequest.From.CampName);
-				AddRow(giftRequest.From);
+				GGGiftRequestModel gift = giftRequest;
+				AddRow(giftRequest.From, user => GGServices.GetFriendService().RespondGiftRequest(new GGGiftModel(user.PlayerID, gift.GiftID, gift.RequestKey), k_accept, (key, type) => Collect(gift), Component_NGUI_FriendsTab.ShowError));
+				_gifts.Add(gift);
 			}
 		}
 		ScrollView.ResetPosition();
@@ -61,13 +68,26 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 		EmptyInboxMessage.SetActive(_requestScrollItems.Count == 0);
 	}
 
-	private void AddRow(GGUserModel sender)
+	// Accepts every waiting gift at once.
+	public void OnCollectAllClicked()
+	{
+		GGServices.GetFriendService().RespondGiftRequestBulk(k_accept, (keys, type) => _gifts.FindAll(g => keys.Contains(g.RequestKey)).ForEach(Collect), Component_NGUI_FriendsTab.ShowError);
+	}
+
+	// A collected gift (an object's prefab name) lands in a free cell of the camp.
+	private void Collect(GGGiftRequestModel i_gift)
+	{
+		Debug.Log("[InboxTab] Collected " + i_gift.GiftID + " from " + i_gift.From.CampName);
+		DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(i_gift.GiftID), null);
+	}
+
+	private void AddRow(GGUserModel sender, System.Action<GGUserModel> accept)
 	{
 		Component_NGUI_FriendScrollItem scrollItem = Instantiate(FriendScrollItemPrefab);
 		scrollItem.gameObject.transform.parent = ScrollView.transform;
 		scrollItem.transform.localPosition = new Vector3(0, 155 - (_requestScrollItems.Count * 114), 0);
 		scrollItem.transform.localScale = 0.8f * Vector3.one;
-		scrollItem.Init(sender);
+		scrollItem.Init(sender, false, accept);
 		_requestScrollItems.Add(scrollItem);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -93,7 +94,7 @@ public class DrawnObject : MonoBehaviour
             return;
         }
         bool recountHaveGoals = false;
-        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
+        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals.Concat(Game.Instance.CurrentLevel.Data.FogGoals))
         {
             if (goal.ObjectID == obj.m_prefabName && goal.Type == Goal.k_typeMakeObject && created)
             {

@@ -17,6 +17,8 @@ public class Goal
     public string Text;
     public string HelpText;
     public int SkipCostGems;
+    /// <summary>The fog area a fog goal clears; empty for a star goal.</summary>
+    public string FogAreaID = string.Empty;
     public int Progress;
     public bool Complete;
 
@@ -44,6 +46,15 @@ public class Goal
         }
         bool progressed = progress > Progress;
         Progress = progress;
+        if (FogAreaID != string.Empty)
+        {
+            Complete = Progress >= TargetCount && IsInCurrentLevel;
+            if (Complete)
+            {
+                Singleton<Board>.Instance.m_fogMap.GetArea(FogAreaID).Unfog();
+            }
+            return;
+        }
         if (Progress < TargetCount)
         {
             if (progressed && playFeedback && IsInCurrentLevel)
@@ -58,6 +69,8 @@ public class Goal
         if (playFeedback && IsInCurrentLevel)
         {
             Singleton<InLevel_UIEventHandler>.Instance.CompleteGoal(UIIndex, this, k_completeFeedbackDelay);
+            // The camp's star count rose: alarm clock bonuses may spawn.
+            BrataRen.MergeDragons.GGAlarmClockManager.OnStarCountUpdated();
         }
         // The camp re-tallies its stars itself after the feedback.
         if (!OwnerLevel.IsAHomeArea)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Builds the levels' star goals from _Data_Goals with saved progress; fills the HUD's goal panel.</summary>
@@ -12,12 +13,18 @@ public static class GoalManager
         foreach (LevelData level in LevelDataManager.LevelData.Values)
         {
             level.ActiveStarGoals = new List<Goal>();
+            level.FogGoals = new List<Goal>();
         }
         ExcelTextDatabase table = new ExcelTextDatabase("_Data_Goals");
         for (int i = 0; i < table.NumRows; i++)
         {
             LevelData level = LevelDataManager.LevelData[table.GetString(i, "Level")];
-            Goal goal = new Goal() { OwnerLevel = level, UIIndex = level.ActiveStarGoals.Count, Type = table.GetString(i, "Type"), ObjectID = table.GetString(i, "Object"), TargetCount = table.GetInt(i, "Count", 1), Title = table.GetString(i, "Title"), Text = table.GetString(i, "Text"), HelpText = table.GetString(i, "Help"), SkipCostGems = table.GetInt(i, "SkipCost") };
+            Goal goal = new Goal() { OwnerLevel = level, UIIndex = level.ActiveStarGoals.Count, Type = table.GetString(i, "Type"), ObjectID = table.GetString(i, "Object"), TargetCount = table.GetInt(i, "Count", 1), Title = table.GetString(i, "Title"), Text = table.GetString(i, "Text"), HelpText = table.GetString(i, "Help"), SkipCostGems = table.GetInt(i, "SkipCost"), FogAreaID = table.GetString(i, "Fog") };
+            if (goal.FogAreaID != string.Empty)
+            {
+                level.FogGoals.Add(goal);
+                continue;
+            }
             if (goal.UIIndex < level.SavedGoalProgress.Count)
             {
                 goal.Progress = level.SavedGoalProgress[goal.UIIndex];
@@ -38,11 +45,11 @@ public static class GoalManager
         GoalProgressionEnabled = true;
     }
 
-    /// <summary>Recounts the current level's "have object" goals from the board's cells.</summary>
+    /// <summary>Recounts the current level's "have object" goals (star and fog) from the board's cells.</summary>
     public static void HomeLoaded_RefreshHaveObjectGoals()
     {
         List<DrawnObject> objects = Singleton<Board>.Instance.GetAllObjects();
-        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals)
+        foreach (Goal goal in Game.Instance.CurrentLevel.Data.ActiveStarGoals.Concat(Game.Instance.CurrentLevel.Data.FogGoals))
         {
             if (goal.Type == Goal.k_typeHaveObject)
             {

@@ -585,7 +585,7 @@ public class InLevel_UIEventHandler
 			}
 			// The label shows the time left until the event ends, whenever an event exists, even
 			// if the button is hidden.
-			EventTimedOfferButton.GetComponentInChildren<UILabel>().text = GGEventDefinition.FormatTimeSpanWithUnits(eventDefinition.GetTimeUntilEventEnds());
+			EventTimedOfferButton.GetComponentInChildren<UILabel>(true).text = GGEventDefinition.FormatTimeSpanWithUnits(eventDefinition.GetTimeUntilEventEnds());
 		}
 		else
 		{
@@ -934,6 +934,7 @@ public class InLevel_UIEventHandler
 			return;
 		}
 
+		m_currentFogAreaForGoalPanel = fogArea;
 		FogGoals_GoalText.text         = fogArea.m_fogGoal.Text;
 		FogGoals_ObjectiveCount.text   = fogArea.m_fogGoal.CountLabelText;
 	}

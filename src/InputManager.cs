@@ -31,6 +31,7 @@ public static class InputManager
             return;
         }
         Debug.Log("[Input] Tapped " + cell.Occupant.m_prefabName + " at (" + cell.X + "," + cell.Y + ")");
+        cell.Occupant.SendMessage("OnClick");
         if (Singleton<InLevel_UIEventHandler>.Exists && cell.Occupant.Definition != null)
         {
             Singleton<InLevel_UIEventHandler>.Instance.ForceObjectInfoOpenAndShowInfo(cell.Occupant.Definition);

@@ -34,7 +34,7 @@ public class Level
     }
 
     /// <summary>
-    /// Builds the board from the level's map and its save (if made for the current map version) and
+    /// Builds the board from the level's map and its save (if made for the current map version, or a camp's) and
     /// makes it the current level; null when the level has no data or no map.
     /// </summary>
     public static Level Load(string levelID)
@@ -51,7 +51,7 @@ public class Level
         Board board = Singleton<Board>.Instance;
         board.Build(map);
         SaveData_Level save = data.Saves ? GGSaveLoad.LoadLevel(levelID) : null;
-        if (save != null && save.m_mapVersion == data.MapVersion)
+        if (save != null && (save.m_mapVersion == data.MapVersion || data.IsAHomeArea))
         {
             level.Points = save.m_points;
             board.RestoreFromSaveData(save);

@@ -37,6 +37,8 @@ public class LevelData
     public LevelHomeStats HomeStats;
     /// <summary>Star goals in goal-button order (GoalManager.LoadGoals).</summary>
     public List<Goal> ActiveStarGoals = new List<Goal>();
+    /// <summary>The goals that clear the fog areas (Goal.FogAreaID).</summary>
+    public List<Goal> FogGoals = new List<Goal>();
     /// <summary>Saved goal progress, read by GoalManager.LoadGoals.</summary>
     public List<int> SavedGoalProgress = new List<int>();
 

@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using BrataRen.MergeDragons;
 
@@ -21,6 +22,19 @@ public class Modal_TimedBonus : MonoBehaviour
 		gameObject.SetActive(true);
 		s_showing = this;
 		Debug.Log("[Modal] TimedBonus: " + alarmClock.id + ", -" + alarmClock.sleepReduction + " sleep, " + alarmClock.discount + "% off, " + m_timeLabel.text + " left");
+	}
+
+	/// <summary>
+	/// Buys the offered clock through the store; only a paid purchase gives it.
+	/// </summary>
+	public void BuyPressed()
+	{
+		JObject answer = JObject.Parse(AppStore.Purchase(m_alarmClock.iapId));
+		Debug.Log("[Modal] TimedBonus: purchase of " + m_alarmClock.iapId + " " + answer["status"] + " " + answer["error"]);
+		if ((string)answer["status"] == "purchased")
+		{
+			GGAlarmClockManager.OnPurchaseAlarm(m_alarmClock.iapId);
+		}
 	}
 
 	public void ClosePressed()

@@ -28,10 +28,9 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         }
     }
 
-    /// <summary>A dragon's power is its level in its chain.</summary>
     public int Power
     {
-        get { return DrawnObj.Definition.ChainPosition; }
+        get { return MonsterDef.Power; }
     }
 
     void Awake()

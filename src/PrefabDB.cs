@@ -61,7 +61,7 @@ public static class PrefabDB
         return prefab;
     }
 
-    /// <summary>Gives unset public component fields a child object of their own, as a prefab's hierarchy would.</summary>
+    /// <summary>Gives unset public component and GameObject fields a child object of their own, as a prefab's hierarchy would.</summary>
     static void WireParts(Component component, int depth)
     {
         if (depth == 0)
@@ -70,7 +70,8 @@ public static class PrefabDB
         }
         foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (!typeof(Component).IsAssignableFrom(field.FieldType) || field.FieldType.IsAbstract)
+            bool isObject = field.FieldType == typeof(GameObject);
+            if ((!isObject && !typeof(Component).IsAssignableFrom(field.FieldType)) || field.FieldType.IsAbstract)
             {
                 continue;
             }
@@ -80,6 +81,11 @@ public static class PrefabDB
             }
             GameObject part = new GameObject(field.Name);
             part.transform.parent = component.transform;
+            if (isObject)
+            {
+                field.SetValue(component, part);
+                continue;
+            }
             Component partComponent = field.FieldType == typeof(Transform) ? part.transform : part.AddComponent(field.FieldType);
             field.SetValue(component, partComponent);
             WireParts(partComponent, depth - 1);

@@ -513,6 +513,8 @@ public class WorldMap_UIEventHandler : Singleton<WorldMap_UIEventHandler>
 
 	public void ShowChallengeEventOverPopup(string leaderboardId, string eventData, Action onSuccess)
 	{
+		CompetitionOverModal.Init(leaderboardId, eventData, onSuccess);
+		CompetitionLeaderboardModal.Show(leaderboardId);
 	}
 
 	private void CheckToShowEventTeasers()
@@ -637,11 +639,16 @@ public class WorldMap_UIEventHandler : Singleton<WorldMap_UIEventHandler>
 			ShowEventTeaser(ScriptLocalization.Script.Competition_Dec_2017_Name, true, GGEventDefinition.FormatTimeSpan(currentEvent.GetTimeUntilEventStarts()), null, null, "ancient_games_teaser");
 			break;
 		case GGCompetitionDefinition.CompetitionState.Live:
-			// The welcome modal is initialised only for players who have not entered this
-			// competition yet; entered players get nothing from this click.
+			// Players who have not entered this competition yet see the welcome modal; entered
+			// players see the enter modal with the leaderboard.
 			if(!Singleton<GGEventManager>.Instance.HasPlayerEnteredCurrentCompetitionEvent())
 			{
 				CompetitionWelcome.Init(Singleton<GGEventManager>.Instance.GetCompetitionDefinition().GetEventData().leaderboard_rewards);
+			}
+			else
+			{
+				CompetitionEnterModal.Show();
+				CompetitionLeaderboardModal.Show(currentEvent.GetEventData().leaderboard_key);
 			}
 			break;
 		case GGCompetitionDefinition.CompetitionState.Finished:

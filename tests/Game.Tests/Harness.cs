@@ -75,6 +75,11 @@ public static class Harness
                 dictionary.Clear();
                 Array.ForEach(items, item => dictionary.Add(((dynamic)item).Key, ((dynamic)item).Value));
             }
+            else if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(HashSet<>))
+            {
+                ((dynamic)value).Clear();
+                Array.ForEach(items, item => ((dynamic)value).Add((dynamic)item));
+            }
         }
     }
 

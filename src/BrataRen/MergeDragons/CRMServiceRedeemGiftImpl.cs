@@ -42,19 +42,17 @@ namespace BrataRen.MergeDragons
 							case "merge_dragons_gem":
                                 isAnythingRedeemed = true;
 								redeemGems(i_redeemedGifts[i]);
-                                // Counts are assigned, not summed, so with two gem entries of 50
-                                // and 20 the popup shows 20 though 70 were credited.
-                                earnedGemCount = i_redeemedGifts[i].Amount;
+                                earnedGemCount += i_redeemedGifts[i].Amount;
 							break;
 							case "merge_dragons_coin":
                                 isAnythingRedeemed = true;
                                 redeemEmblems(i_redeemedGifts[i]);
-                                earnedEmblemCount = i_redeemedGifts[i].Amount;
+                                earnedEmblemCount += i_redeemedGifts[i].Amount;
 							break;
 							case "merge_dragons_stone":
                                 isAnythingRedeemed = true;
                                 redeemStones(i_redeemedGifts[i]);
-                                earnedStoneCount = i_redeemedGifts[i].Amount;
+                                earnedStoneCount += i_redeemedGifts[i].Amount;
 							break;
 							case "merge_dragons_gempack30day":
 								isAnythingRedeemed = true;
@@ -64,15 +62,13 @@ namespace BrataRen.MergeDragons
 							default:
 							break;
 						}
-
-						// Checked inside the loop, so the popup can show once per entry after the
-						// first granted one, each time with the counts so far.
-						if(isAnythingRedeemed)
-						{
-							GGUtils.ShowGemsAwardedPopup(earnedGemCount, earnedEmblemCount, earnedStoneCount, i_isGempack30DayEarned);
-						}
 					}
 				}
+			}
+
+			if(isAnythingRedeemed)
+			{
+				GGUtils.ShowGemsAwardedPopup(earnedGemCount, earnedEmblemCount, earnedStoneCount, i_isGempack30DayEarned);
 			}
 
 			return isAnythingRedeemed;

@@ -316,9 +316,8 @@ namespace BrataRen.MergeDragons
                 return string.Format(ScriptLocalization.Script.Time_Second_Unit, 0);
             }            
             // Days are folded into the hour count, e.g. 1 day 3 hours 10 minutes shows 27 hours
-            // and 10 minutes. A span of whole days with zero hours skips this branch and shows
-            // only minutes and seconds.
-            if (timeSpan.Hours > 0)
+            // and 10 minutes.
+            if (timeSpan.TotalHours >= 1)
             {
                 return string.Format("{0} {1}", string.Format(ScriptLocalization.Script.Time_Hour_Unit, timeSpan.Hours + timeSpan.Days*24), string.Format(ScriptLocalization.Script.Time_Minute_Unit, timeSpan.Minutes));
             }

@@ -133,10 +133,9 @@ namespace BrataRen.MergeDragons
             foreach (var entry in gachaEntries)
             {
                 total += entry.Weight;
-                // With >=, a roll of 0 always picks the first entry, and a roll equal to the
-                // running total stays with that entry; e.g. weights 5, 10, 5 take 0–5, 6–15 and
-                // 16–20.
-                if (total >= rand)
+                // Each entry takes as many rolls as its weight; e.g. weights 5, 10, 5 take 0–4,
+                // 5–14 and 15–19.
+                if (total > rand)
                 {
                     rewardId = entry.RewardId;
                     quantity = entry.Quantity;

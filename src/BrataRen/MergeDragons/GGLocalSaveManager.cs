@@ -48,7 +48,10 @@ namespace BrataRen.MergeDragons
 
 		public void Delete(string i_fileName)
 		{
-			File.Delete(FullPath(i_fileName));
+			if (Exists(i_fileName))
+			{
+				File.Delete(FullPath(i_fileName));
+			}
 		}
 
 		/// <summary>

@@ -440,7 +440,7 @@ namespace BrataRen.MergeDragons
 
 						// Keeps the local sent list current without refetching, so later checks
 						// against it see this gift right away.
-						sentGiftRequestListLocalCopy.Add(new GGGiftRequestModel(ownPlayer, i_user, string.Empty,i_gift.GiftId));
+						sentGiftRequestListLocalCopy.Add(new GGGiftRequestModel(i_user, ownPlayer, string.Empty,i_gift.GiftId));
 
                         //GiftRecipients are not being stored on server. Store it in the Local Player's prefs
                         if (giftSentDuringCooldownUserIDLocalPersistedList == null)
@@ -913,13 +913,9 @@ namespace BrataRen.MergeDragons
 
         private static List<GGUserModel> ConvertPlayerProfileROListToUserModelList(List<PlayerProfileRO> i_playerProfileROList)
         {
-            List<GGUserModel> userModelList = null;
-            // Null and empty input both give null, not an empty list, so every caller must handle
-            // a null result.
+            List<GGUserModel> userModelList = new List<GGUserModel>();
             if (i_playerProfileROList != null && i_playerProfileROList.Count > 0)
             {
-                userModelList = new List<GGUserModel>();
-
                 foreach (PlayerProfileRO playerProfileRO in i_playerProfileROList)
                 {
                     GGUserModel userModel = ConvertPlayerProfileROToUserModel(playerProfileRO);

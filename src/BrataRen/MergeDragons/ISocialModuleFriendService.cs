@@ -48,5 +48,17 @@ namespace BrataRen.MergeDragons
 		bool HasInviteBeenSent(GGUserModel user);
 
 		void GetFindFriendsList(int i_count, Action<List<GGUserModel>> i_successCallback, Action i_errorCallback);
+
+		void SendGiftToUser(GGUserModel i_user, GGGiftModel i_gift, Action i_successCallback, Action i_errorCallback);
+
+		void RespondGiftRequest(GGGiftModel i_gift, int i_responseType, Action<string, int> i_successCallback, Action i_errorCallback);
+
+		void RespondGiftRequestBulk(int i_responseType, Action<List<string>, int> i_successCallback, Action i_errorCallback);
+
+		void RespondFriendRequest(GGFriendRequestModel i_friendRequest, int i_responseType, Action<string> i_successCallback, Action i_errorCallback);
+
+		void BlockPlayer(GGUserModel i_userModel, Action i_successCallback, Action i_errorCallback);
+
+		void VisitCamp(GGUserModel i_user, Action i_successCallback, Action i_errorCallback);
 	}
 }

@@ -5,8 +5,8 @@ using BrataRen.MergeDragons;
 namespace BrataRen.Framework.Services.ABTest
 {
 	/// <summary>
-	/// Asks the backend for the player's A/B test when it starts; a test's settings are stored and put in
-	/// the app context, else (none, or no answer) those stored by an earlier launch are.
+	/// When it starts, puts the settings stored by earlier launches in the app context, then asks the backend
+	/// for the player's A/B test, whose settings are stored and put in the context.
 	/// </summary>
 	public class GGABTestService : AbstractService
 	{
@@ -21,6 +21,7 @@ namespace BrataRen.Framework.Services.ABTest
 		public override void Start()
 		{
 			m_loading = true;
+			GGABTestUtils.ReadPersistedABTestConfigToContext();
 			GameBackend.GameBackend.Call("GetRegisteredABTest", null,
 				(JObject i_answer) => {
 					m_registeredTest = i_answer["Test"].Type == JTokenType.Null ? null : i_answer["Test"].ToObject<RegisteredABTest>();
@@ -31,14 +32,9 @@ namespace BrataRen.Framework.Services.ABTest
 						logger.Info("Registered to A/B test " + m_registeredTest.TestName + ", variant " + m_registeredTest.VariantName);
 						GGABTestUtils.PersistAndLoadToContextABTestConfigOnRegisterSuccess();
 					}
-					else
-					{
-						GGABTestUtils.ReadPersistedABTestConfigToContext();
-					}
 				},
 				(GameBackendServiceException i_error) => {
 					m_loading = false;
-					GGABTestUtils.ReadPersistedABTestConfigToContext();
 				});
 		}
 

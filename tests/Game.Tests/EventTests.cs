@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BrataRen.MergeDragons;
+using Newtonsoft.Json;
+using Stubs.Servers;
+using UnityEngine;
+using Xunit;
+
+public class EventTests
+{
+    static readonly long Now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+    static string LiveEvent(long start, long end, int gachaThreshold = 40, int shopThreshold = 70, string name = "space_dust", object custom = null)
+    {
+        object tier = new { PrefabName = "Event_Space_Chest_1", Cost = 20, MinResource = 7, MaxResource = 7, MinRewards = 1, MaxRewards = 1,
+            Items = new[] { new { RewardId = "Life_Orb_3_Root", Quantity = 1, Weight = 0 }, new { RewardId = "Dragon_Tribal_0", Quantity = 2, Weight = 1 } } };
+        return JsonConvert.SerializeObject(new
+        {
+            Name = name, StartDateTimestamp = Now + start, EndDateTimestamp = Now + end,
+            CustomData = JsonConvert.SerializeObject(custom ?? new { level_name = "Level_Event_1", event_localized_name_key = "Event_Name_SpaceDust",
+                gacha_unlock_threshold = gachaThreshold, shop_unlock_threshold = shopThreshold }),
+            RewardData = new { Tiers = new[] { new { Tier = 10, RewardObjectID = "Dragon_Tribal_0" }, new { Tier = 25, RewardObjectID = "Life_Orb_3_Root" } } },
+            GachaData = new { GachaTierMap = new { small = tier, medium = tier, large = new { Cost = 500 } } },
+            CurrencyToPrefabNameDict = new Dictionary<int, string> { { 1, "Event_SpaceDust_1_Root" }, { 4, "Event_SpaceDust_2_Root" } }
+        });
+    }
+
+    static string Competition(long end)
+    {
+        return LiveEvent(-60, end, name: "games", custom: new { event_type = "competition", level_name = "Level_Event_ScorePuzzle_1", leaderboard_key = "games_board", leaderboard_rewards = new[] { "Dragon_Tribal_0" } });
+    }
+
+    static void StartWith(string liveEvent)
+    {
+        Harness.Start(null, () => GameBackendServer.SetCurrentLiveEvent(liveEvent));
+    }
+
+    static void Switch(string liveEvent)
+    {
+        GameBackendServer.SetCurrentLiveEvent(liveEvent);
+        GGEventManager.Instance.Init();
+    }
+
+    static int Count(string text)
+    {
+        return Harness.Log.ToString().Split(text).Length - 1;
+    }
+
+    static void EnterEventLevel()
+    {
+        Harness.Run("call Component_NGUI_ModalLiveEvent OnOkayPressed");
+        Harness.RunUntil(() => Game.InAnEventArea && Singleton<InLevel_UIEventHandler>.Instance.CountdownClock.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void CountdownShowsTheTeaserOnceOnItsOwnAndOnEachButtonClick()
+    {
+        StartWith(LiveEvent(3600 * 50, 3600 * 100));
+        Harness.Run("seconds 3");
+        Assert.Equal(1, Count("[Modal] EventEntry: Space Dust (teaser) starts in 2 days, 1 hours"));
+
+        Singleton<WorldMap_UIEventHandler>.Instance.EventButtonClicked();
+        Assert.Equal(2, Count("(teaser)"));
+        Assert.True(GGEventManager.Instance.HasEventBeenTeased("Level_Event_1"));
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(40, 70, true, false)]
+    [InlineData(45, 44, false, true)]
+    public void LiveEventShowsProgressCappedAtTheLastTierAndEntersTheEventLevel(int gachaThreshold, int shopThreshold, bool gachaOn, bool shopOn)
+    {
+        StartWith(LiveEvent(-60, 3600 * 5, gachaThreshold, shopThreshold));
+        Assert.Contains("[Modal] LiveEvent: Space Dust Event, ends in 4 hours, 59 minutes, tier 0 progress 0/10 toward Dragon_Tribal_0 (enter?)", Harness.Log.ToString());
+        GGEventManager.Instance.GetEventSaveDataForCurrentEvent().m_eventCurrency = 40;
+        Singleton<WorldMap_UIEventHandler>.Instance.EventButtonClicked();
+        Assert.Contains("tier 1 progress 15/15 toward Life_Orb_3_Root (enter?)", Harness.Log.ToString());
+
+        EnterEventLevel();
+
+        InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
+        Assert.True(GGEventManager.Instance.HasEventBeenStarted("Level_Event_1"));
+        Assert.Equal(gachaOn, hud.GachaButton.activeSelf);
+        Assert.Equal(shopOn, hud.UberShopButton.gameObject.activeSelf);
+        Assert.True(hud.EventTimedOfferButton.activeSelf);
+        Assert.Contains("[HUD] EventCountdown: 4 hours, 59 minutes", Harness.Log.ToString());
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(true, "This event is over. Thanks for playing!")]
+    [InlineData(false, "The event needs a connection. Please try again later.")]
+    public void EventLevelEndsOnAFinishedEventOrALostBackendAndGoesBackToTheMap(bool finished, string text)
+    {
+        StartWith(LiveEvent(-60, 3600));
+        EnterEventLevel();
+        if (finished)
+        {
+            Switch(LiveEvent(-60, -1));
+        }
+        else
+        {
+            GameBackendServer.Available = false;
+        }
+        Harness.Run("seconds 2");
+        Assert.Equal(text, GuiManager.CurrentDialog.Text);
+        GuiManager.PressButton(0);
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Harness.Run("seconds 3");
+
+        WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
+        Assert.Equal(finished ? 1 : 0, Count("[Modal] LiveEvent_EventOver: space_dust ended with 0 points"));
+        Assert.Equal(!finished, map.EventButton.GetIsOffline());
+        GameBackendServer.Available = true;
+        Harness.Run("seconds 2");
+        Assert.False(map.EventButton.GetIsOffline());
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void GachaGivesTheFreeSmallChestOncePerPeriodThenChargesGemsAfterTheConfirmation()
+    {
+        StartWith(LiveEvent(-60, 3600 * 24));
+        EnterEventLevel();
+        Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed");
+
+        DrawnObject chest = UnityEngine.Object.FindObjectsOfType<DrawnObject>().Single(o => o.m_prefabName == "Event_Space_Chest_1");
+        LootBundle loot = chest.CustomLootBundle;
+        Assert.Equal(new[] { "Event_SpaceDust_2_Root", "Event_SpaceDust_1_Root", "Event_SpaceDust_1_Root", "Event_SpaceDust_1_Root", "Dragon_Tribal_0", "Dragon_Tribal_0" },
+            Enumerable.Range(0, loot.Count).Select(i => loot.GetPrefabAtIndex(i).name));
+        Assert.Equal(50, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.StartsWith("Free in 2 hours, 59 minutes", GGGachaManager.GetGachaCountdownText());
+
+        GGGachaManager.TryPurchaseGacha(GGGachaManager.GachaLevel.Small, ok => { });
+        Assert.Equal("Buy Space Chest?", GuiManager.CurrentDialog.Text);
+        GuiManager.PressButton(0);
+        Assert.Equal(30, Currencies.Amounts[CurrencyID.Premium]);
+
+        GGGachaManager.TryPurchaseGacha(GGGachaManager.GachaLevel.Large, Assert.False);
+        Assert.Equal("Not Enough Gems", GuiManager.CurrentDialog.Title);
+        Assert.Equal(30, Currencies.Amounts[CurrencyID.Premium]);
+    }
+
+    [Fact]
+    public void CompetitionWelcomesEntersShowsTheLeaderboardAndEndsWithTheOverModalOnce()
+    {
+        StartWith(Competition(3600));
+        Singleton<WorldMap_UIEventHandler>.Instance.CompetitionEventButtonClicked();
+        Assert.Contains("[Modal] ChallengeWelcome: rewards Dragon_Tribal_0", Harness.Log.ToString());
+
+        Harness.Run("call Component_NGUI_ModalChallengeWelcome EnterPressed");
+        Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
+        Game.Instance.Request_LoadWorldMap();
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Assert.Contains("[Modal] CompetitionEnter\n[Modal] CompetitionLeaderboard: games_board", Harness.Log.ToString());
+
+        Switch(Competition(-1));
+        Harness.Run("seconds 3");
+        Assert.Equal(1, Count("[Modal] CompetitionOver: games_board"));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void CampShowsTheDoubleItemsPopupOnceForAnEndedEventWithPoints()
+    {
+        StartWith(LiveEvent(-60, 3600));
+        GGEventManager.Instance.GetEventSaveDataForCurrentEvent().m_eventCurrency = 12;
+        Switch(LiveEvent(-60, -1));
+        Harness.Run("seconds 2\ncall Game LoadLevel Level_Home\nseconds 3\ncall Game LoadLevel Level_Home\nseconds 3");
+
+        Assert.Equal(1, Count("[Modal] LiveEvent_EventOver: space_dust ended with 12 points"));
+        Assert.Equal(1, Count("[Modal] LiveEvent_DoubleItems: space_dust, progress 12, rewards Dragon_Tribal_0, Life_Orb_3_Root"));
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(-5, "0 seconds", "0s")]
+    [InlineData(5 * 60 + 3, "5 minutes, 3 seconds", "5m 3s")]
+    [InlineData(27 * 3600 + 600, "1 days, 3 hours", "27h 10m")]
+    [InlineData(24 * 3600 + 600, "1 days, 0 hours", "24h 10m")]
+    public void TimeTextsShowTheTwoLargestUnits(int seconds, string text, string withUnits)
+    {
+        Assert.Equal(text, GGEventDefinition.FormatTimeSpan(TimeSpan.FromSeconds(seconds)));
+        Assert.Equal(withUnits, GGEventDefinition.FormatTimeSpanWithUnits(TimeSpan.FromSeconds(seconds)));
+    }
+}

@@ -1,0 +1,285 @@
+using System.Collections.Generic;
+using System.Linq;
+using BrataRen.MergeDragons;
+using BrataRen.MergeDragons.BrataRen.Game.EventsKind2;
+using Stubs.Servers;
+using UnityEngine;
+using Xunit;
+
+public class HudTests
+{
+    static InLevel_UIEventHandler Hud => Singleton<InLevel_UIEventHandler>.Instance;
+    static string Log => Harness.Log.ToString();
+
+    static void Load(string levelID)
+    {
+        Game.Instance.LoadLevel(levelID);
+        Harness.RunUntil(() => Game.GameState == GameStateID.InLevel && Game.Instance.CurrentLevel.State == LevelStateID.Playing);
+    }
+
+    static DrawnObject Make(string prefabName) => DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(prefabName));
+
+    [Theory]
+    [InlineData("Level_Grasslands_1", "Grasslands 1", false)]
+    [InlineData("Level_Start_1", "Heal the land!", true)]
+    public void LevelReadyBeforeTheFirstWin(string levelID, string banner, bool startTip)
+    {
+        Harness.Start();
+        Load(levelID);
+        Assert.True(Hud.Obj_NormalLevel_ExitButton.activeSelf && Hud.ToWinGoalStar.activeSelf);
+        Assert.False(Hud.Obj_HomeArea_ExitToWorldButton.activeSelf || Hud.UberShopButton.gameObject.activeSelf || Hud.FriendHubButton.activeSelf);
+        Assert.False(Hud.Obj_DragonBookButton.activeSelf || Hud.StarTally_Obj.activeSelf || Hud.ObjectInfoBar_ShowHideButton.activeSelf);
+        Assert.Equal(banner, Hud.HeadlineGeneric_Label.text);
+        Assert.Equal(startTip, Log.Contains("[TomeTip] " + levelID));
+        Assert.Equal(!startTip, Log.Contains("[Ezra] Goal:"));
+
+        Hud.OnEzraButtonTapped();
+        Assert.True(Hud.ToWinPanel.gameObject.activeSelf);
+        Hud.DevConsoleButtonClicked();
+        Assert.True(DeveloperConsole.ShowConsoleButtonPressed);
+        Hud.Event_WorldMapButtonClicked();
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CampReadyOpensTheProfileEditorOrShowsTheFriendHubButton(bool profileSet)
+    {
+        Harness.Start();
+        TomeTip.TipsShownBefore.Add("SD_CampWelcome");
+        if (profileSet)
+        {
+            GGServices.GetFriendService().SetProfileInfo("Emberhold", "Profile_picture_1", () => { }, () => { });
+        }
+        LevelDataManager.LevelData["Level_Home"].ActiveStarGoals[0].Complete = true;
+        Load("Level_Home");
+        Assert.True(Hud.Obj_HomeArea_ExitToWorldButton.activeSelf && Hud.UberShopButton.gameObject.activeSelf && !Hud.ToWinGoalStar.activeSelf);
+        Assert.Equal(profileSet, Hud.FriendHubButton.activeSelf);
+        Assert.Equal(!profileSet, Hud.EditCampProfile.gameObject.activeSelf);
+        Assert.Equal("1", Hud.StarTally_Label.text);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void GoalPanelsAndProgressFeedbackAfterTheirWaits()
+    {
+        Harness.Start();
+        Load("Level_Home");
+        Hud.Goal1_InfoPanelToggle();
+        Hud.Goal2_InfoPanelToggle();
+        Assert.Equal("Fruit Grower", Hud.Universal_Goals_GoalTitle.text);
+        Make("Fruit_Pear");
+        Harness.Run("seconds 1");
+        Assert.DoesNotContain("[HUD] GoalProgress", Log);
+        Harness.Run("seconds 1");
+        Assert.Contains("[HUD] GoalProgress: 1/2", Log);
+        Assert.Equal("1/2", Hud.Universal_Goals_ObjectiveCount.text);
+        Hud.Goal2_InfoPanelToggle();
+        Assert.False(Hud.Universal_Goals_InfoPanel.activeSelf);
+
+        Make("Dragon_Tribal_1");
+        Harness.Run("seconds 1");
+        Assert.True(Hud.GoalButtons_Full[0].activeSelf);
+        Assert.False(Hud.GoalButtons_Empty[0].activeSelf || Log.Contains("Reward dropped"));
+        Harness.Run("seconds 4");
+        Assert.Contains("[Goal] Reward dropped: Magic_Coin_1_Root", Log);
+        Assert.Equal("1", Hud.StarTally_Label.text);
+        Hud.ShowGoalInfoPanel(1);
+        Hud.ShowToWinInfoPanel();
+        Assert.False(Hud.Universal_Goals_InfoPanel.activeSelf);
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(0, true)]
+    [InlineData(40, false)]
+    public void SkipQuestChargesGemsOrShowsTheDialog(int spentBefore, bool canPay)
+    {
+        Harness.Start();
+        Load("Level_Home");
+        Currencies.Charge(CurrencyID.Premium, spentBefore);
+        Hud.ShowGoalInfoPanel(1);
+        Hud.SkipQuest();
+        Assert.Equal(canPay, Game.Instance.CurrentLevel.Data.ActiveStarGoals[1].Complete);
+        Assert.Equal(canPay ? 35 : 10, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal(canPay, GuiManager.CurrentDialog == null);
+    }
+
+    [Fact]
+    public void FogPanelGoalAndPremiumLands()
+    {
+        Harness.Start();
+        Load("Level_Home");
+        FogMap fog = Singleton<Board>.Instance.m_fogMap;
+        Hud.TryShowFogGoalInfoPanel(fog.GetArea("2"));
+        Assert.Equal("Have 2 bananas.", Hud.FogGoals_GoalText.text);
+        Make("Fruit_Banana");
+        Hud.TryShowFogGoalInfoPanel(fog.GetArea("2"));
+        Assert.Equal("0/2", Hud.FogGoals_ObjectiveCount.text);
+        Hud.TryShowFogGoalInfoPanel(fog.GetArea("1"));
+        Assert.Equal("0/1", Hud.FogGoals_ObjectiveCount.text);
+        Make("Life_Orb_2_Root");
+        Assert.False(fog.GetArea("1").IsFogged);
+
+        Hud.CompletePremiumLandPurchase2();
+        Assert.Equal(new[] { true, true, false, true }, new[] { "2", "A", "B", "C" }.Select(id => fog.GetArea(id).IsFogged));
+        Hud.CompletePremiumLandPurchase();
+        Hud.CompletePremiumLandPurchase3();
+        Assert.False(fog.GetArea("A").IsFogged || fog.GetArea("C").IsFogged);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ChallengeExitChoicesShopTutorialAndVictory()
+    {
+        Harness.Start(null, () => GameBackendServer.SetRegisteredABTest("{\"TestName\":\"Hud\",\"VariantName\":\"A\",\"VariantData\":{\"challenge_levels_enabled\":\"true\"}}"));
+        Load("Level_Challenge_1");
+        Assert.True(Hud.Component_NGUI_ModalChallengeIntro.gameObject.activeSelf && Hud.UberShopButton.gameObject.activeSelf);
+        Singleton<GGChallengeLevelController>.Instance.ShopTutorialState = GGChallengeLevelController.TutorialState.ShowShopButton;
+        Hud.ShowChallengeLevelsShopTutorialBackground();
+
+        Hud.LevelOptionsButtonClicked();
+        Hud.ModalChallengeExit.OnShopClicked();
+        Assert.True(Hud.UberShop.gameObject.activeSelf);
+        Assert.False(Hud.ModalChallengeExit.gameObject.activeSelf || Hud.ModalChallengeLevelsShopTutorial.gameObject.activeSelf);
+        (Component_NGUI_TimedShopMenu.TimedShopCount, Component_NGUI_BuildMenu.BuildShopCount, Component_NGUI_ShopMenu.ShopCount, Component_NGUI_ShopMenu.EggShopCount) = (1, 2, 3, 4);
+        Hud.RefreshUberShop();
+        Assert.Equal("10", Hud.UberShopButton.m_pipLabel.text);
+
+        Hud.LevelOptionsButtonClicked();
+        Hud.ModalChallengeExit.OnBuyTimeClicked();
+        float timeLeft = Singleton<GGChallengeLevelController>.Instance.TimeLeftInSeconds;
+        Hud.ModalBuyTime.OnBuyPressed();
+        Assert.Equal(40, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal(timeLeft + 60f, Singleton<GGChallengeLevelController>.Instance.TimeLeftInSeconds);
+        Hud.LevelOptionsButtonClicked();
+        Hud.ModalChallengeExit.OnExitAnywayClicked();
+        Assert.Contains("[Modal] LevelOptions", Log);
+
+        Make("Life_Orb_3_Root");
+        Make("Life_Orb_3_Root");
+        Harness.RunUntil(() => Hud.ChallengeVictory.gameObject.activeSelf);
+        Assert.False(Hud.BringHomeMenu_Container.gameObject.activeSelf);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ScorePuzzleThresholdAndBoostersDoNotCarryOver()
+    {
+        Harness.Start();
+        Load("Level_Event_ScorePuzzle_1");
+        Assert.True(Hud.ScoreThreshold.activeSelf && Hud.HUD_BoosterBombButton.activeSelf && Singleton<GGBoostersController>.Instance.gameObject.activeSelf);
+        Assert.False(Hud.GoalButtons_Empty.Any(b => b.activeSelf) || Hud.ToWinGoalStar.activeSelf);
+        Hud.ShowBoosterShop(GGBoosterType.Bomb);
+        Assert.True(Hud.Modal_BoosterShop.gameObject.activeSelf);
+
+        Load("Level_Grasslands_1");
+        Assert.False(Hud.ScoreThreshold.activeSelf || Hud.HUD_BoosterBombButton.activeSelf);
+        Assert.False(Singleton<GGScorePuzzleLevelController>.Instance.gameObject.activeSelf || Singleton<GGBoostersController>.Instance.gameObject.activeSelf);
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData("Level_Grasslands_1", true)]
+    [InlineData("Level_Grasslands_2", false)]
+    public void LevelEndBringHomeMenu(string levelID, bool hasMenu)
+    {
+        Harness.Start();
+        Load(levelID);
+        Make("Life_Orb_3_Root");
+        Harness.Run("seconds 1");
+        Assert.True(Hud.Headline_LevelCompleteBanner.activeSelf);
+        Assert.False(Hud.UberShopButton.gameObject.activeSelf || Hud.Obj_NormalLevel_ExitButton.activeSelf || Hud.GoalButtons_Empty.Any(b => b.activeSelf));
+        Harness.RunUntil(() => Game.GameState != GameStateID.InLevel || Hud.BringHomeMenu_Container.gameObject.activeSelf);
+        Assert.Equal(hasMenu, Game.GameState == GameStateID.InLevel);
+        if (hasMenu)
+        {
+            Component_NGUI_BringHomeMenu.ToggleSelected(Singleton<Board>.Instance.GetAllObjects().First(o => o.m_prefabName == "Life_Orb_3_Root"));
+            Hud.DoneWithBringHomeMenuClicked();
+            Assert.Equal(1, Component_NGUI_LevelLootWorldButton.CurrentLevelRewardCount);
+            Assert.True(Game.Instance.CurrentLevel.RewardsSavedToFile);
+            Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+            Assert.Single(GGSaveLoad.LoadBringHomeData().m_drawnObjectsData, "Life_Orb_3_Root");
+        }
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void DragonBookFromPower5SortedReopensNearTheLastViewed()
+    {
+        Harness.Start();
+        Load("Level_Home");
+        Make("Dragon_Tribal_1");
+        Assert.False(Hud.Obj_DragonBookButton.activeSelf);
+        Make("Dragon_Friend_0");
+        Assert.True(Hud.Obj_DragonBookButton.activeSelf);
+        Assert.Equal("3", Hud.Label_DragonBook_PipCount.text);
+
+        Menu_DragonBook book = Hud.Modal_DragonBook;
+        Menu_DragonBook.DragonBookButtonPressed();
+        Harness.Run("frames 2");
+        Assert.Equal(new[] { "Dragon_Tribal_0", "Dragon_Tribal_1", "Dragon_Friend_0" }, book.m_grid.GetComponentsInChildren<ScrollItem_DragonBookDragon>().Select(i => i.m_drawnIcon_dragon.DrawnObj.m_prefabName));
+        book.m_grid.transform.localPosition = new Vector3(-book.m_grid.cellWidth, 0f, 0f);
+        Harness.Run("key Escape\nframes 2");
+        Assert.False(book.gameObject.activeSelf);
+        Assert.Equal(GameStateID.InLevel, Game.GameState);
+        Menu_DragonBook.DragonBookButtonPressed();
+        Harness.Run("frames 2");
+        Assert.Equal("Dragon_Tribal_1", book.m_centerOnChild.centeredObject.GetComponent<ScrollItem_DragonBookDragon>().m_drawnIcon_dragon.DrawnObj.m_prefabName);
+        book.CloseAndClear();
+
+        book.Show(new List<GGDragonInfo> { new GGDragonInfo { prefabName = "Dragon_Tribal_1" }, null }, 3, 1);
+        Assert.Single(book.m_grid.GetComponentsInChildren<ScrollItem_DragonBookDragon>());
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void FirstDiscoveryOnceAndItsChainMenuCentred()
+    {
+        Harness.Start();
+        Load("Level_Grasslands_1");
+        Make("Fruit_Banana");
+        Make("Fruit_Banana");
+        Make("Treasure_Chest");
+        Assert.Equal(new[] { "Fruit_Banana" }, Menu_ItemsDiscovered.NewDiscoveryList.Select(d => d.ID));
+        Assert.Single(Log.Split('\n'), l => l.StartsWith("[FloatingText] Discovered"));
+        Assert.True(Hud.DiscoveryHudButtonObj.activeSelf);
+
+        Hud.ForceObjectInfoOpenAndShowInfo(MatchObjectDefinition.Definitions["Fruit_Banana"]);
+        Hud.ObjectInfoActionButtonClicked();
+        Harness.Run("frames 3");
+        Menu_ItemsDiscovered menu = Hud.DiscoveryMenu;
+        ScrollItem_ItemDiscovered[] items = menu.m_grid.GetComponentsInChildren<ScrollItem_ItemDiscovered>();
+        Assert.Equal(7, items.Length);
+        Assert.Equal(items[2].gameObject, menu.m_centerOnChild.centeredObject);
+        Harness.Run("key Escape\nframes 2");
+        Assert.False(menu.gameObject.activeSelf);
+        Assert.Empty(menu.m_grid.GetComponentsInChildren<ScrollItem_ItemDiscovered>());
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void OtherHudDialogs()
+    {
+        Harness.Start();
+        Load("Level_Home");
+        Hud.ShowMasteryInfoPanel();
+        Hud.PlayFirstDragonAnimation();
+        Hud.PlayEzraFireworks();
+        Harness.Run("seconds 3");
+        Assert.Equal(6, Log.Split('\n').Count(l => l.StartsWith("[Audio] SFX_Bundle_EzraAppear_Fireworks")));
+        Make("Alarm_Bonus_0");
+        Harness.Run("frames 2");
+        Object.FindObjectOfType<Component_AlarmBonus>().SendMessage("OnClick");
+        Hud.ShowDailyPassConfirmation(PremiumCurrencyPackDefinition.Definitions[0]);
+        Hud.ShowTimedBundle(new BundleData { id = "bundle_1", secondsRemaining = 60 });
+        Hud.ShowProgressionDupeOffer(Make("Treasure_Chest"), PrefabDB.GetPrefab("Dragon_Tribal_1"));
+        foreach (string modal in new[] { "Mastery", "SetFirstDragonName", "TimedBonus: alarm_bonus_1", "DailyPassConfirm", "TimedBundle: bundle_1", "ProgressionDupeOffer: Treasure Chest holding Dragon_Tribal_1" })
+        {
+            Assert.Contains("[Modal] " + modal, Log);
+        }
+        Harness.NoErrors();
+    }
+}
