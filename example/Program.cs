@@ -134,7 +134,9 @@ public static class Program
     static object Live(Type type, string typeName)
     {
         string name = typeName.Contains(':') ? typeName.Split(':')[1] : null;
-        return type == typeof(Game) ? Game.Instance : (object)UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => name == null || o.name == name)
+        // Game and a plain class's GetInstance() (e.g. Context) are their live objects.
+        MethodInfo instance = type == typeof(Game) ? null : type.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static);
+        return type == typeof(Game) ? Game.Instance : instance != null ? instance.Invoke(null, null) : (object)UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => name == null || o.name == name)
             ?? (name == null ? null : UnityEngine.Object.FindObjectsOfType<Transform>().SelectMany(Children).FirstOrDefault(t => t.name == name)?.GetComponent(type));
     }
 
@@ -159,6 +161,11 @@ public static class Program
         {
             // An object argument names a live object, or else a prefab.
             return UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => o.name == value) ?? PrefabDB.GetPrefab(value);
+        }
+        bool flag;
+        if (type == typeof(object) && bool.TryParse(value, out flag))
+        {
+            return flag;
         }
         return type == typeof(string) ? value : System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }

@@ -63,6 +63,7 @@ public class Component_NGUI_FriendsTab : MonoBehaviour
 
 		NoFriendsMessage.SetActive(friends.Length == 0);
 		Debug.Log("[FriendsTab] Showing " + friends.Length + " friends");
+		RefreshGiftsLeftLabel();
 	}
 
 	public void RefreshGiftsLeftLabel()

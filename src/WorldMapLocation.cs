@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using BrataRen.MergeDragons;
 using UnityEngine;
 
-/// <summary>
-/// A level node on the world map. It holds a regular level and may hold a challenge level, which
-/// becomes the node's active level once the regular one is won. m_unlocks lists the nodes that
-/// completing this one opens (rebuilt from level data by WorldMapManager).
-/// </summary>
+/// <summary>A level node of the world map; its challenge level is the active one once the regular one is won.</summary>
 public class WorldMapLocation : MonoBehaviour
 {
 	public string m_levelID;
@@ -56,11 +52,7 @@ public class WorldMapLocation : MonoBehaviour
 		get { return m_regularLevelData.IsSecret; }
 	}
 
-	/// <summary>
-	/// Open as its level data says (a parent completed, or no parent). Secret levels are not
-	/// opened that way: they count as open once played. The V2 camp also stays locked until its
-	/// towers fall.
-	/// </summary>
+	/// <summary>Open as its level data says; a secret level once played; the V2 camp once its towers fall.</summary>
 	public bool Unlocked
 	{
 		get
@@ -95,11 +87,7 @@ public class WorldMapLocation : MonoBehaviour
 		UpdateElementVisibility();
 	}
 
-	/// <summary>
-	/// Closed levels are hidden (the locked V2 camp stays in view with its lock); an open one shows
-	/// whether it was won, whether it has a game in progress, and its goal stars once level quests
-	/// are unlocked.
-	/// </summary>
+	/// <summary>Closed levels are hidden (the locked V2 camp shows its lock).</summary>
 	public void UpdateElementVisibility()
 	{
 		gameObject.SetActive(Unlocked || (IsCamp && m_locked));

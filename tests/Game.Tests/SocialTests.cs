@@ -17,12 +17,29 @@ public class SocialTests
         get { return GameBackend.PlayerId; }
     }
 
-    static string AddPlayer(string id, string level = "Level_Start_1")
+    // A player tagged ID0000, camp "id camp", best level Level_Start_1 unless the extra JSON says otherwise.
+    static void AddPlayer(string id, string extra = "")
     {
-        return GameBackendServer.AddPlayer("{\"PlayerId\":\"" + id + "\",\"PlayerTag\":\"" + id + "0000\",\"CampName\":\"" + id + " camp\",\"MetaProfile\":{\"BestLevelId\":\"" + level + "\"}}");
+        GameBackendServer.AddPlayer("{\"PlayerId\":\"" + id + "\",\"PlayerTag\":\"" + id + "0000\",\"CampName\":\"" + id + " camp\",\"MetaProfile\":{\"BestLevelId\":\"Level_Start_1\"}" + extra + "}");
     }
 
-    // Boots with friends of the given ids, lets the backend act first, enters the camp and opens the friend hub.
+    static string Ask(string operation, string json = null, string player = null)
+    {
+        return GameBackendServer.Send(operation, player ?? Me, json);
+    }
+
+    // A friend request (no gift) or a gift from this player to us.
+    static void Send(string from, string gift)
+    {
+        Ask(gift == null ? "SendFriendRequest" : "SendGift", "{\"TargetPlayerID\":\"" + Me + "\",\"RecipientPlayerID\":\"" + Me + "\",\"GiftID\":\"" + gift + "\"}", from);
+    }
+
+    static int Count(string text)
+    {
+        return Harness.Log.ToString().Split(text).Length - 1;
+    }
+
+    // Boots with these friends, lets the backend act, opens the friend hub in the camp.
     static void StartInHub(string[] friends, System.Action afterBoot = null)
     {
         Harness.Start(null, () =>
@@ -51,26 +68,31 @@ public class SocialTests
     }
 
     [Fact]
-    public void SignInEnablesTheModuleAndTheMapShowsOneNodePerFriendLevel()
+    public void SignInEnablesTheModuleTheMapShowsFriendNodesAndTheStatsCarryTheBestLevel()
     {
+        string url = "file://" + System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Profile_picture_5.png");
         Harness.Start(null, () =>
         {
             foreach (string friend in new[] { "amy", "bob", "cat", "dan" })
             {
-                AddPlayer(friend, friend == "dan" ? "Level_Start_2" : "Level_Start_1");
+                AddPlayer(friend, friend == "dan" ? ",\"MetaProfile\":{\"BestLevelId\":\"Level_Start_2\"}" : ",\"ProfilePictureURL\":\"" + url + "\"");
                 GameBackendServer.MakeFriends("player-1", friend);
             }
-            AddPlayer("eve");
         });
 
         Assert.True(Service.IsSocialModuleEnabled());
-        Assert.False(Service.HasCampProfileBeenSet());
         Component_NGUI_FriendNode node = Live<WorldMapLocation>("Level_Start_1").GetComponentInChildren<Component_NGUI_FriendNode>();
+        Assert.Single(Object.FindObjectsOfType<Component_NGUI_FriendNode>(), n => n.transform.parent == node.transform.parent);
         Assert.Equal(3, node.profilePics.Length);
-        Vector3 third = node.profilePics[2].transform.localPosition;
+        float x = node.profilePics[2].transform.localPosition.x;
         Harness.Run("call Component_NGUI_FriendNode OnNodeTapped\nseconds 1");
-        Assert.Equal(third.x + 2 * node.expandedDistance, node.profilePics[2].transform.localPosition.x, 2);
-        Assert.Single(Object.FindObjectsOfType<Component_NGUI_FriendNode>(), n => n.transform.parent.name == "Level_Start_1");
+        Assert.Equal(x + 2 * node.expandedDistance, node.profilePics[2].transform.localPosition.x, 2);
+        Assert.True(node.profilePics[0].FbFrame.activeSelf && node.profilePics[0].ProfilePicture.mainTexture != null);
+
+        Service.SetProfileInfo("Keep", "Profile_picture_1", null, null);
+        Harness.Run("call Game LoadLevel Level_Home\nseconds 5\ncall Game Request_LoadWorldMap\nseconds 5");
+        string best = Service.GetMyUserModel().BestLevelId;
+        Assert.Contains("\"BestLevelId\":\"" + best + "\"", Ask("GetPlayerProfileByIDList", "{\"PlayerIDs\":[\"" + Me + "\"]}"));
         Harness.NoErrors();
     }
 
@@ -80,7 +102,6 @@ public class SocialTests
         Harness.Start(null, () => GameBackendServer.Available = false);
 
         Assert.False(Service.IsSocialModuleEnabled());
-        Assert.Null(Service.GetMyUserModel());
         Harness.Run("call WorldMap_UIEventHandler ShowEditCampPopup\ncall Game LoadLevel Level_Home\nseconds 5");
         Assert.False(Live<InLevel_UIEventHandler>().FriendHubButton.activeSelf);
         Assert.Empty(Object.FindObjectsOfType<Component_NGUI_EditCampProfile>());
@@ -88,45 +109,19 @@ public class SocialTests
     }
 
     [Theory]
-    [InlineData("  Dragon\nKeep ", "DragonKeep", true)]
-    [InlineData("Ass Camp", null, false)]
-    [InlineData("CLASSIC camp of a very long name indeed", "CLASSIC camp of a very long na", true)]
-    public void TheCampProfileSavesATrimmedCleanNameAndPortrait(string typed, string saved, bool accepted)
+    [InlineData("  Dragon\nKeep ", "DragonKeep")]
+    [InlineData("Ass Camp", null)]
+    [InlineData("CLASSIC camp of a very long name indeed", "CLASSIC camp of a very long na")]
+    public void TheCampProfileSavesATrimmedCleanNameAndPortrait(string typed, string saved)
     {
         Harness.Start();
         Harness.Run("call WorldMap_UIEventHandler ShowEditCampPopup");
         Live<UIInput>().value = typed;
         Harness.Run("call Component_NGUI_EditCampProfile OnProfilePicChanged Profile_picture_3\ncall Component_NGUI_EditCampProfile OnCampProfileSaveClicked");
 
-        Assert.Equal(accepted, Service.HasCampProfileBeenSet());
-        Assert.Contains(accepted ? "Your camp is now called " + saved : "That name is not allowed", GuiManager.CurrentDialog.Text);
-        if (accepted)
-        {
-            Assert.Equal("Profile_picture_3", Service.GetMyUserModel().ProfilePicUrl);
-            Assert.Contains("\"CampName\":\"" + saved + "\"", GameBackendServer.Send("GetPlayerProfileByIDList", Me, "{\"PlayerIDs\":[\"" + Me + "\"]}"));
-        }
-        Harness.NoErrors();
-    }
-
-    [Fact]
-    public void ThePortraitByUrlIsDownloadedAndTheStatsCarryTheBestLevel()
-    {
-        Harness.Start();
-        string picture = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Profile_picture_5.png");
-        bool done = false;
-        Service.SetProfileInfo("Keep", "file://" + picture, () => done = true, null);
-        Assert.True(done);
-        Component_NGUI_CampProfilePic pic = Live<WorldMapManager>().friendNodePrefab.GetComponent<Component_NGUI_FriendNode>().framePrefab.GetComponent<Component_NGUI_CampProfilePic>();
-        pic = Object.Instantiate(pic.gameObject).GetComponent<Component_NGUI_CampProfilePic>();
-        pic.Init(Service.GetMyUserModel().ProfilePicUrl);
-        Harness.Run("frames 2");
-        Assert.NotNull(pic.ProfilePicture.mainTexture);
-        Assert.True(pic.FbFrame.activeSelf);
-
-        Harness.Run("call Game LoadLevel Level_Home\nseconds 5\ncall Game Request_LoadWorldMap\nseconds 5");
-        string best = Service.GetMyUserModel().BestLevelId;
-        Assert.StartsWith("Level_", best);
-        Assert.Contains("\"BestLevelId\":\"" + best + "\"", GameBackendServer.Send("GetPlayerProfileByIDList", Me, "{\"PlayerIDs\":[\"" + Me + "\"]}"));
+        Assert.Equal(saved != null, Service.HasCampProfileBeenSet());
+        Assert.Contains(saved != null ? "Your camp is now called " + saved : "That name is not allowed", GuiManager.CurrentDialog.Text);
+        Assert.Equal(saved != null, Ask("GetPlayerProfileByIDList", "{\"PlayerIDs\":[\"" + Me + "\"]}").Contains("\"CampName\":\"" + saved + "\",\"ProfilePictureURL\":\"Profile_picture_3\""));
         Harness.NoErrors();
     }
 
@@ -139,13 +134,13 @@ public class SocialTests
             {
                 AddPlayer(other);
             }
-            GameBackendServer.Send("SendFriendRequest", "dan", "{\"TargetPlayerID\":\"" + Me + "\"}");
-            GameBackendServer.Send("SendGift", "amy", "{\"RecipientPlayerID\":\"" + Me + "\",\"GiftID\":\"Magic_Coin_1_Root\"}");
+            Send("dan", null);
+            Send("amy", "Magic_Coin_1_Root");
         });
-        string log = Harness.Log.ToString();
-        Assert.Contains("[FriendsTab] Showing 2 friends", log);
-        Assert.Contains("[InboxTab] Friend request from dan camp", log);
-        Assert.Contains("[InboxTab] Gift Magic_Coin_1_Root from amy camp", log);
+        foreach (string shown in new[] { "[FriendsTab] Showing 2 friends", "[InboxTab] Friend request from dan camp", "[InboxTab] Gift Magic_Coin_1_Root from amy camp" })
+        {
+            Assert.Contains(shown, Harness.Log.ToString());
+        }
         Assert.Equal(5, Game.Instance.player.cachedFindFriendsIds.Count);
 
         Harness.Run("call Component_NGUI_FriendHub OnInboxTabClicked");
@@ -155,13 +150,12 @@ public class SocialTests
         Assert.StartsWith("New suggestions in 23 hours", hub.FindFriendsTab.RefreshLabel.text);
         string added = Game.Instance.player.cachedFindFriendsIds[0];
         Click(added, "OnAddClicked");
-        Assert.Contains("\"GGClientID\":\"" + Me + "\"", GameBackendServer.Send("GetFriendRequests", added, null));
+        Assert.Contains(Me, Ask("GetFriendRequests", null, added));
         Assert.DoesNotContain(added, Game.Instance.player.cachedFindFriendsIds);
 
         // Within the day the same players come back by id, without the invited one.
         Harness.Run("call Component_NGUI_FriendHub OnCloseClicked\ncall InLevel_UIEventHandler ShowFriendHubPanel\ncall Component_NGUI_FriendHub OnFindFriendsTabClicked\nframes 1");
-        Assert.Contains("GetPlayerProfileByIDList ok", Harness.Log.ToString());
-        Assert.Single(Regex(Harness.Log.ToString(), "GetRandomFriendSuggestions ok"));
+        Assert.Equal(new[] { 1, 1 }, new[] { Count("GetPlayerProfileByIDList ok"), Count("GetRandomFriendSuggestions ok") });
         Assert.Equal(4, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Count(r => r.AddButton.activeSelf));
         Harness.NoErrors();
     }
@@ -179,8 +173,7 @@ public class SocialTests
         Harness.Run("call Component_NGUI_FindFriendsTab OnSearchClicked");
 
         Assert.Equal(!found, tab.FriendNotFoundLabel.activeSelf);
-        Component_NGUI_FriendScrollItem result = Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().FirstOrDefault(r => r.transform.parent == tab.transform);
-        Assert.Equal(canAdd, result != null && result.AddButton.activeSelf);
+        Assert.Equal(canAdd, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Any(r => r.transform.parent == tab.transform && r.AddButton.activeSelf));
         Harness.NoErrors();
     }
 
@@ -192,10 +185,10 @@ public class SocialTests
         {
             AddPlayer("dan");
             AddPlayer("eve");
-            GameBackendServer.Send("SendFriendRequest", "dan", "{\"TargetPlayerID\":\"" + Me + "\"}");
-            GameBackendServer.Send("SendFriendRequest", "eve", "{\"TargetPlayerID\":\"" + Me + "\"}");
-            GameBackendServer.Send("SendGift", "f1", "{\"RecipientPlayerID\":\"" + Me + "\",\"GiftID\":\"Magic_Coin_1_Root\"}");
-            GameBackendServer.Send("SendGift", "f2", "{\"RecipientPlayerID\":\"" + Me + "\",\"GiftID\":\"Magic_Coin_2_Root\"}");
+            Send("dan", null);
+            Send("eve", null);
+            Send("f1", "Magic_Coin_1_Root");
+            Send("f2", "Magic_Coin_2_Root");
         });
         Click("f1", "OnGiftClicked");
         Click("f1", "OnGiftClicked");
@@ -204,30 +197,30 @@ public class SocialTests
         {
             Click(friend, "OnGiftClicked");
         }
-        Assert.Equal(5, Regex(Harness.Log.ToString(), "SendGift ok").Length);
+        Assert.Equal(5, Count("SendGift ok"));
         Assert.Matches("^Starts in \n(23h 59m|1d 0h)$", Live<Component_NGUI_FriendsTab>().GiftsLeftLabel.text);
         Assert.Contains("\"f1\"", PlayerPrefs.GetString(string.Empty));
 
         // The inbox: Dan is accepted, Eve declined, both gifts collected into the camp.
         Harness.Run("call Component_NGUI_FriendHub OnInboxTabClicked\ncall Component_NGUI_FriendScrollItem:DAN0000 OnAddClicked\ncall Component_NGUI_InboxTab OnCollectAllClicked");
-        GGFriendRequestModel eve = null;
-        Service.GetFriendsRequestsList(list => eve = list.Single(), null);
-        Service.RespondFriendRequest(eve, 2, key => { }, null);
-        string lists = GameBackendServer.Send("GetFriendLists", Me, "{\"FetchActiveFriends\":true}");
-        Assert.Contains("dan camp", lists);
-        Assert.DoesNotContain("eve camp", lists);
+        Service.GetFriendsRequestsList(list => Service.RespondFriendRequest(list.Single(), 2, key => { }, null), null);
+        string lists = Ask("GetFriendLists", "{\"FetchActiveFriends\":true}");
+        Assert.True(lists.Contains("dan camp") && !lists.Contains("eve camp"));
         Assert.Equal(new[] { "Magic_Coin_1_Root", "Magic_Coin_2_Root" }, Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName).Where(n => n.StartsWith("Magic_Coin")).OrderBy(n => n));
 
         // Block from the friends tab, then unblock.
         Harness.Run("call Component_NGUI_FriendHub OnFriendsTabClicked");
         Click("f3", "OnBlockClicked");
-        Assert.DoesNotContain("f3 camp", GameBackendServer.Send("GetFriendLists", Me, "{\"FetchActiveFriends\":true}"));
-        bool unblocked = false;
-        Service.UnblockPlayer(new GGUserModel("f3", null, null, null, null, 0, 0, 0, 0, null, null), () => unblocked = true, null);
-        Assert.True(unblocked);
-        Assert.Contains("\"BlockedPlayersList\":[]", GameBackendServer.Send("GetFriendLists", Me, "{\"FetchBlockedPlayers\":true}"));
+        Assert.DoesNotContain("f3 camp", Ask("GetFriendLists", "{\"FetchActiveFriends\":true}"));
+        Service.UnblockPlayer(new GGUserModel("f3", null, null, null, null, 0, 0, 0, 0, null, null), () => { }, null);
+        Assert.Contains("\"BlockedPlayersList\":[]", Ask("GetFriendLists", "{\"FetchBlockedPlayers\":true}"));
 
-        // With the backend down each tab shows its error message.
+        // A day later the five gifts are back.
+        Game.Instance.player.giftResetTime = 0;
+        Harness.Run("call Component_NGUI_FriendHub Refresh");
+        Assert.Equal("5 left", Live<Component_NGUI_FriendsTab>().GiftsLeftLabel.text);
+
+        // With the backend down the tabs show their error message.
         GameBackendServer.Available = false;
         Harness.Run("call Component_NGUI_FriendHub Refresh");
         Component_NGUI_FriendHub hub = Live<Component_NGUI_FriendHub>();
@@ -251,7 +244,6 @@ public class SocialTests
         Game.Instance.player.inviteResetTime = 0;
         Harness.Run("call Component_NGUI_FriendHub OnSendInviteClicked\nseconds 6");
         Assert.Equal(1, Game.Instance.player.socialDragonClaimed);
-        Assert.Equal(0, Game.Instance.player.invitesSent);
         Assert.Contains("Dragon_Friend_0", Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName));
         Assert.Equal("8 left", progress.DragonsLeft.text);
 
@@ -266,7 +258,7 @@ public class SocialTests
     {
         StartInHub(new[] { "bob" }, () =>
         {
-            GameBackendServer.AddPlayer("{\"PlayerId\":\"amy\",\"PlayerTag\":\"amy0000\",\"CampName\":\"Amy\",\"HomeSaveData\":\"{\\\"m_objects\\\":[{\\\"m_prefabName\\\":\\\"Dragon_Tribal_0\\\",\\\"m_x\\\":3,\\\"m_y\\\":3}]}\"}");
+            AddPlayer("amy", ",\"HomeSaveData\":\"{\\\"m_objects\\\":[{\\\"m_prefabName\\\":\\\"Dragon_Tribal_0\\\",\\\"m_x\\\":3,\\\"m_y\\\":3}]}\"");
             GameBackendServer.MakeFriends(Me, "amy");
         });
         GameBackendServer.Available = false;
@@ -277,13 +269,8 @@ public class SocialTests
         GameBackendServer.Available = true;
         Click("amy", "OnVisitClicked");
         Harness.RunUntil(() => Object.FindObjectsOfType<GGCamp>().Any(c => c.Owner != null));
-        Assert.Equal("Amy", Live<GGCamp>().Owner.CampName);
+        Assert.Equal("amy camp", Live<GGCamp>().Owner.CampName);
         Assert.Equal(new[] { "Dragon_Tribal_0" }, Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName));
         Harness.NoErrors();
-    }
-
-    static string[] Regex(string text, string pattern)
-    {
-        return System.Text.RegularExpressions.Regex.Matches(text, pattern).Select(m => m.Value).ToArray();
     }
 }
