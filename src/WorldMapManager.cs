@@ -670,6 +670,10 @@ public class WorldMapManager : Singleton<WorldMapManager>
 	{
 		TryShowProgressRewardOrRatingsDialog_AndClearLevelJustWonID();
 
+		LevelData completedLevel = LevelDataManager.LevelData[levelId];
+		if (Game.WorldMapV2 && completedLevel.HasZomblinTower)
+			ShootZomblinTowerPulse(completedLevel.ZomblinTowerID);
+
 		WorldMapLocation completedLocation = GetLocationForLevelID(levelId);
 		// A level that unlocks nothing clears the pending ID at once, since no reveal follows.
 		if (completedLocation.m_unlocks == null || completedLocation.m_unlocks.Count == 0)

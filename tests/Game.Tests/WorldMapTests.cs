@@ -141,6 +141,20 @@ public class WorldMapTests
     }
 
     [Fact]
+    public void AFirstWinOfATowerLevelOnTheV2MapPulsesItsTowerLive()
+    {
+        Start(true, "Level_Grasslands_2");
+        Assert.True(WorldMapManager.TryEnterLevelAndChargeProperEnergyCost("Level_Grasslands_2", true));
+        Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
+        Game.Instance.LevelCompleted();
+        ToMap();
+        Harness.Run("seconds 4");
+
+        Assert.True(Map.starZomblinTowers[0].isActive && !Map.starZomblinTowers[1].isActive);
+        Harness.NoErrors();
+    }
+
+    [Fact]
     public void HudDialogsShowTheirFiguresAndRateModalNotOverAnother()
     {
         Harness.Start(null, () =>
