@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Camp popup telling the player that event rewards are doubled, with the reward tiers.
 /// </summary>
+[RequireComponent(typeof(Component_NGUI_UITransition))]
 public class Component_NGUI_ModalLiveEvent_DoubleItems : MonoBehaviour
 {
 	public UILabel m_titleLabel;
@@ -16,15 +17,7 @@ public class Component_NGUI_ModalLiveEvent_DoubleItems : MonoBehaviour
 	/// </summary>
 	public Component_NGUI_UITransition transitioner
 	{
-		get
-		{
-			Component_NGUI_UITransition t = GetComponent<Component_NGUI_UITransition>();
-			if (t == null)
-			{
-				t = gameObject.AddComponent<Component_NGUI_UITransition>();
-			}
-			return t;
-		}
+		get { return GetComponent<Component_NGUI_UITransition>(); }
 	}
 
 	public void InitDoubleItems(string eventName, string[] rewardIds, int[] tierSegments, int eventProgress)

@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Popup shown once a live event the player took part in has ended.
 /// </summary>
+[RequireComponent(typeof(Component_NGUI_UITransition))]
 public class Component_NGUI_ModalLiveEvent_EventOver : MonoBehaviour
 {
 	public UILabel m_scoreLabel;
@@ -14,15 +15,7 @@ public class Component_NGUI_ModalLiveEvent_EventOver : MonoBehaviour
 	/// </summary>
 	public Component_NGUI_UITransition transitioner
 	{
-		get
-		{
-			Component_NGUI_UITransition t = GetComponent<Component_NGUI_UITransition>();
-			if (t == null)
-			{
-				t = gameObject.AddComponent<Component_NGUI_UITransition>();
-			}
-			return t;
-		}
+		get { return GetComponent<Component_NGUI_UITransition>(); }
 	}
 
 	public void InitEventEnd(SaveData_Event eventSaveData)
