@@ -190,7 +190,7 @@ public static class Scenes
         {
             Type type = field.FieldType;
             UnityEngine.Object current = field.GetValue(component) as UnityEngine.Object;
-            if (current != null || field.IsInitOnly || depth >= k_maxWiringDepth)
+            if (current != null || depth >= k_maxWiringDepth)
             {
                 continue;
             }

@@ -7,16 +7,9 @@ using UnityEngine;
 /// </summary>
 public static class Billing
 {
-	private static List<string> s_ownedProductIds = new List<string>();
-
-	public static IList<string> OwnedProductIds
-	{
-		get { return s_ownedProductIds.AsReadOnly(); }
-	}
-
 	public static void Initialize()
 	{
-		s_ownedProductIds = JsonConvert.DeserializeObject<List<string>>(AppStore.GetPurchases());
-		Debug.Log("[Billing] Initialized, " + s_ownedProductIds.Count + " purchase(s) restored");
+		List<string> owned = JsonConvert.DeserializeObject<List<string>>(AppStore.GetPurchases());
+		Debug.Log("[Billing] Initialized, " + owned.Count + " purchase(s) restored");
 	}
 }

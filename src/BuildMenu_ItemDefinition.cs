@@ -1,23 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The camp build menu's items in order (_Data_BuildMenu): object, price, currency.</summary>
+/// <summary>The camp build menu's items (_Data_BuildMenu): nothing in this port reads their rows, so loading counts them.</summary>
 public class BuildMenu_ItemDefinition
 {
-    public static List<BuildMenu_ItemDefinition> Definitions = new List<BuildMenu_ItemDefinition>();
-
-    public string ObjectID;
-    public int Cost;
-    public CurrencyID Currency;
-
     public static void Init_LoadDefinitions()
     {
-        Definitions = new List<BuildMenu_ItemDefinition>();
-        ExcelTextDatabase table = new ExcelTextDatabase("_Data_BuildMenu");
-        for (int i = 0; i < table.NumRows; i++)
-        {
-            Definitions.Add(new BuildMenu_ItemDefinition() { ObjectID = table.GetString(i, "Object"), Cost = table.GetInt(i, "Cost"), Currency = Globals.GetEnumValue<CurrencyID>(table.GetString(i, "Currency")) });
-        }
-        Debug.Log("[BuildMenu_ItemDefinition] " + Definitions.Count + " build menu items");
+        Debug.Log("[BuildMenu_ItemDefinition] " + new ExcelTextDatabase("_Data_BuildMenu").NumRows + " build menu items");
     }
 }

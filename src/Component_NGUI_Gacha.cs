@@ -10,12 +10,10 @@ public class Component_NGUI_Gacha : MonoBehaviour
 	public UILabel m_freeLabel;
 
 	private string m_resourceId;
-	private LiveEventGachaRO m_gachaDefinition;
 
 	public void Init(string resourceId, LiveEventGachaRO gachaDefinition)
 	{
 		m_resourceId = resourceId;
-		m_gachaDefinition = gachaDefinition;
 	}
 
 	public void Show()

@@ -8,11 +8,8 @@ public class Component_NGUI_ModalChallengeIntro : MonoBehaviour
 	public UILabel m_titleLabel;
 	public UILabel m_timeLabel;
 
-	private LevelData m_levelData;
-
 	public void Init(LevelData levelData)
 	{
-		m_levelData = levelData;
 		m_titleLabel.text = levelData.LevelBanner;
 		m_timeLabel.text = levelData.GetChallengeV2Data().TimeLimit.ToString();
 		Debug.Log("[Modal] ChallengeIntro: " + levelData.LevelID + ", time limit " + m_timeLabel.text);

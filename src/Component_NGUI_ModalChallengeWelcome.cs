@@ -8,11 +8,8 @@ public class Component_NGUI_ModalChallengeWelcome : MonoBehaviour
 {
 	public UILabel m_rewardsLabel;
 
-	private string[] m_leaderboardRewards;
-
 	public void Init(string[] leaderboardRewards)
 	{
-		m_leaderboardRewards = leaderboardRewards;
 		m_rewardsLabel.text = string.Join(", ", leaderboardRewards);
 		gameObject.SetActive(true);
 		Debug.Log("[Modal] ChallengeWelcome: rewards " + m_rewardsLabel.text);

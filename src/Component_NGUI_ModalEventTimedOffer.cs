@@ -7,13 +7,8 @@ public class Component_NGUI_ModalEventTimedOffer : MonoBehaviour
 {
 	public UILabel m_costLabel;
 
-	private PremiumCurrencyPackDefinition m_offer;
-	private string m_resourceId;
-
 	public void Show(PremiumCurrencyPackDefinition offer, string resourceId, string localizedCost)
 	{
-		m_offer = offer;
-		m_resourceId = resourceId;
 		m_costLabel.text = localizedCost;
 		gameObject.SetActive(true);
 		Debug.Log("[Modal] EventTimedOffer: " + offer.ProductID + " (" + offer.Gems + " gems) for " + localizedCost + ", event currency " + resourceId);

@@ -15,18 +15,14 @@ public class Component_NGUI_ModalLiveEvent : MonoBehaviour
 	public UISprite m_progressFill;
 	public GameObject m_confirmButton;
 
-	private string m_resourceId;
 	private string[] m_rewardIds;
-	private int[] m_tierSegments;
 	private int m_level;
 	private Action m_onConfirm;
 	private Action m_onCancel;
 
 	public void Init(string eventName, long ticksUntilEnd, string resourceId, string[] rewardIds, int[] tierSegments)
 	{
-		m_resourceId = resourceId;
 		m_rewardIds = rewardIds;
-		m_tierSegments = tierSegments;
 		m_titleLabel.text = string.Format(ScriptLocalization.Script.Event_Title, eventName);
 		m_timeLabel.text = GGEventDefinition.FormatTimeSpan(new TimeSpan(ticksUntilEnd));
 	}

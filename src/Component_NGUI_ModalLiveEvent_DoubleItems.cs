@@ -8,10 +8,6 @@ public class Component_NGUI_ModalLiveEvent_DoubleItems : MonoBehaviour
 {
 	public UILabel m_titleLabel;
 
-	private string[] m_rewardIds;
-	private int[] m_tierSegments;
-	private int m_eventProgress;
-
 	/// <summary>
 	/// The transition on this dialog's own object.
 	/// </summary>
@@ -22,9 +18,6 @@ public class Component_NGUI_ModalLiveEvent_DoubleItems : MonoBehaviour
 
 	public void InitDoubleItems(string eventName, string[] rewardIds, int[] tierSegments, int eventProgress)
 	{
-		m_rewardIds = rewardIds;
-		m_tierSegments = tierSegments;
-		m_eventProgress = eventProgress;
 		m_titleLabel.text = eventName;
 		Debug.Log("[Modal] LiveEvent_DoubleItems: " + eventName + ", progress " + eventProgress + ", rewards " + string.Join(", ", rewardIds));
 	}

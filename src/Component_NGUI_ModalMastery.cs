@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Dragon mastery dialog: the mastery level, stars toward the next one and the dragons' work
-/// capacity; on a level-up it shows the capacity before and after. Shown through the transition
-/// on its own object.
+/// capacity (before and after, on a level-up).
 /// </summary>
 [RequireComponent(typeof(Component_NGUI_UITransition))]
 public class Component_NGUI_ModalMastery : MonoBehaviour

@@ -8,11 +8,8 @@ public class Component_NGUI_PremiumLand : MonoBehaviour
 	public GameObject m_buyButton;
 	public GameObject m_completeStamp;
 
-	private string m_premiumLandId;
-
 	public void ShowForPremiumLandId(string premiumLandId, bool isGoalComplete)
 	{
-		m_premiumLandId = premiumLandId;
 		m_buyButton.SetActive(!isGoalComplete);
 		m_completeStamp.SetActive(isGoalComplete);
 		gameObject.SetActive(true);

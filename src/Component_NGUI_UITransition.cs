@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Component_NGUI_UITransition : MonoBehaviour
 {
-	public bool IsShowing
-	{
-		get { return gameObject.activeSelf; }
-	}
-
 	public void Show(bool playSound = true)
 	{
 		Debug.Log("[UI] Show " + name);

@@ -16,7 +16,7 @@ public class DailyQuestManager
     {
         for (int i = 0; i < table.NumRows; i++)
         {
-            m_allQuests.Add(new DailyQuest() { ID = table.GetString(i, "ID"), Text = table.GetString(i, "Text"), ObjectID = table.GetString(i, "Object"), TargetCount = table.GetInt(i, "Count", 1), RewardGems = table.GetInt(i, "RewardGems") });
+            m_allQuests.Add(new DailyQuest() { ID = table.GetString(i, "ID"), TargetCount = table.GetInt(i, "Count", 1) });
         }
     }
 
@@ -56,13 +56,10 @@ public class DailyQuestManager
     }
 }
 
-/// <summary>Make TargetCount of an object for a gem reward.</summary>
+/// <summary>A daily quest: how many to make, and how many are made.</summary>
 public class DailyQuest
 {
     public string ID;
-    public string Text;
-    public string ObjectID;
     public int TargetCount;
-    public int RewardGems;
     public int Progress;
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -12,8 +11,6 @@ public class DrawnObject : MonoBehaviour
     public BoardCell Cell;
 
     LootBundle m_customLootBundle;
-
-    static readonly List<DrawnObject> s_allObjects = new List<DrawnObject>();
 
     public MatchObjectDefinition Definition
     {
@@ -47,16 +44,6 @@ public class DrawnObject : MonoBehaviour
     public bool HasCustomLoot
     {
         get { return m_customLootBundle != null && m_customLootBundle.Count > 0; }
-    }
-
-    void Awake()
-    {
-        s_allObjects.Add(this);
-    }
-
-    void OnDestroy()
-    {
-        s_allObjects.Remove(this);
     }
 
     /// <summary>Makes an object in a free cell with the impact particle on it; null when the board is full.</summary>
@@ -157,9 +144,8 @@ public class DrawnObject : MonoBehaviour
         Destroy(gameObject);
     }
 
-    /// <summary>Forgets the objects of the scene that was left.</summary>
+    /// <summary>The scene's objects go with it; no list of them is kept here.</summary>
     public static void SceneChangeCleanup()
     {
-        s_allObjects.RemoveAll(o => o == null);
     }
 }

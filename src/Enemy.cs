@@ -1,23 +1,7 @@
-using System.Collections.Generic;
-using UnityEngine;
-
-/// <summary>An enemy of a level (a zomblin). Enemies lists those of the level being played.</summary>
-public class Enemy : MonoBehaviour
+/// <summary>An enemy of a level (a zomblin); no level of this port spawns one, so a scene change leaves none behind.</summary>
+public static class Enemy
 {
-    public static readonly List<Enemy> Enemies = new List<Enemy>();
-
-    void Awake()
-    {
-        Enemies.Add(this);
-    }
-
-    void OnDestroy()
-    {
-        Enemies.Remove(this);
-    }
-
     public static void Enemy_SceneChangeCleanup()
     {
-        Enemies.RemoveAll(e => e == null);
     }
 }

@@ -4,8 +4,7 @@ using I2.Loc;
 using UnityEngine;
 
 /// <summary>
-/// The modal dialogs. Each keeps its title, text, buttons and callbacks and logs "[Dialog] title:
-/// text" when it opens; the first open one shows, and PressButton closes it and runs that button's
+/// The modal dialogs: the first open one shows; PressButton closes it and runs that button's
 /// callback. A dialog open in a level pauses it.
 /// </summary>
 public class GuiManager : Singleton<GuiManager>
@@ -20,10 +19,7 @@ public class GuiManager : Singleton<GuiManager>
         public string[] ButtonLabels;
         public Action[] ButtonCallbacks;
         public Action OnClosed;
-        public string TextureName;
-        public bool ShowCloseButton;
         public bool CloseOnBackButton;
-        public bool IsOpen;
         internal bool OpenedDuringSceneChange;
         internal bool CountedOnWorldMap;
 
@@ -51,7 +47,6 @@ public class GuiManager : Singleton<GuiManager>
 
         void Close()
         {
-            IsOpen = false;
             s_dialogs.Remove(this);
             if (CountedOnWorldMap && Game.NumModalsShowingOnWorldMap > 0)
             {
@@ -85,8 +80,6 @@ public class GuiManager : Singleton<GuiManager>
             Text = text,
             ButtonLabels = new string[] { buttonText ?? ScriptLocalization.Script.Button_Okay },
             ButtonCallbacks = new Action[] { callback },
-            TextureName = textureName,
-            ShowCloseButton = showCloseButton,
             CloseOnBackButton = true,
         });
     }
@@ -105,7 +98,6 @@ public class GuiManager : Singleton<GuiManager>
             ButtonLabels = new string[] { button1Text, button2Text },
             ButtonCallbacks = new Action[] { button1Callback, button2Callback },
             OnClosed = closeCallback,
-            ShowCloseButton = closeCallback != null,
             CloseOnBackButton = closeOnBackButton,
         });
     }
@@ -120,15 +112,12 @@ public class GuiManager : Singleton<GuiManager>
             ButtonLabels = new string[] { cost + " " + currency, ScriptLocalization.Script.Button_Cancel },
             ButtonCallbacks = new Action[] { confirmCallback, cancelCallback },
             OnClosed = cancelCallback,
-            TextureName = textureName,
-            ShowCloseButton = showCloseButton,
             CloseOnBackButton = closeOnBackButton,
         });
     }
 
     static ModalDialog Open(ModalDialog dialog)
     {
-        dialog.IsOpen = true;
         dialog.OpenedDuringSceneChange = Game.IsChangingScenes;
         s_dialogs.Add(dialog);
         if (Game.InWorld)
@@ -168,12 +157,11 @@ public class GuiManager : Singleton<GuiManager>
     {
         foreach (ModalDialog dialog in s_dialogs.ToArray())
         {
-            dialog.IsOpen = dialog.OpenedDuringSceneChange;
-            dialog.OpenedDuringSceneChange = false;
-            if (!dialog.IsOpen)
+            if (!dialog.OpenedDuringSceneChange)
             {
                 s_dialogs.Remove(dialog);
             }
+            dialog.OpenedDuringSceneChange = false;
         }
     }
 }

@@ -16,7 +16,6 @@ public static class InnerMetrics
 		long now = DateTime.UtcNow.Ticks;
 		s_data = i_data ?? new SaveData_InnerMetrics { m_firstSessionTime = now };
 		s_data.m_sessionCount++;
-		s_data.m_lastSessionTime = now;
 		Debug.Log("[InnerMetrics] Session " + s_data.m_sessionCount + ", first on " + new DateTime(s_data.m_firstSessionTime).ToString("u"));
 	}
 

@@ -33,7 +33,7 @@ public class LevelData
     public string RewardPrefabNameEarned = string.Empty;
     /// <summary>Best number of star goals complete.</summary>
     public int StarsEarned;
-    /// <summary>The camp's stats, null until it is first saved.</summary>
+    /// <summary>Null until the camp is first saved.</summary>
     public LevelHomeStats HomeStats;
     /// <summary>Star goals in goal-button order (GoalManager.LoadGoals).</summary>
     public List<Goal> ActiveStarGoals = new List<Goal>();
@@ -129,10 +129,8 @@ public class ChallengeV2Data
     public string Reward;
 }
 
-/// <summary>The camp's score and star goals complete at its last save.</summary>
+/// <summary>Marks a camp that has been saved at least once.</summary>
 [System.Serializable]
 public class LevelHomeStats
 {
-    public int Points;
-    public int GoalsComplete;
 }

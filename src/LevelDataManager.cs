@@ -140,13 +140,13 @@ public static class LevelDataManager
         }
     }
 
-    /// <summary>After the camp was saved: its stats take its score and goals, and the progress is saved.</summary>
+    /// <summary>After the camp was saved: it is marked saved, and the progress is saved.</summary>
     public static void SaveFileJustUpdated()
     {
         Level level = Game.Instance.CurrentLevel;
         if (level != null && level.Data.IsAHomeArea)
         {
-            level.Data.HomeStats = new LevelHomeStats() { Points = level.Points, GoalsComplete = level.Data.GoalsCompleteInAllChains };
+            level.Data.HomeStats = new LevelHomeStats();
         }
         GGSaveLoad.SaveLevelProgress(GetSaveDataObject());
     }

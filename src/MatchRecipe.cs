@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Merge recipes (_Data_MatchRecipes), keyed by input: InputCount inputs make OutputCount outputs.</summary>
+/// <summary>Merge recipes (_Data_MatchRecipes), keyed by input: what merging the input makes.</summary>
 public class MatchRecipe
 {
     public static Dictionary<string, MatchRecipe> Recipes = new Dictionary<string, MatchRecipe>();
 
     public string InputID;
-    public int InputCount;
     public string OutputID;
-    public int OutputCount;
 
     public static void LoadRecipes()
     {
@@ -17,7 +15,7 @@ public class MatchRecipe
         ExcelTextDatabase table = new ExcelTextDatabase("_Data_MatchRecipes");
         for (int i = 0; i < table.NumRows; i++)
         {
-            MatchRecipe recipe = new MatchRecipe() { InputID = table.GetString(i, "Input"), InputCount = table.GetInt(i, "InputCount", 3), OutputID = table.GetString(i, "Output"), OutputCount = table.GetInt(i, "OutputCount", 1) };
+            MatchRecipe recipe = new MatchRecipe() { InputID = table.GetString(i, "Input"), OutputID = table.GetString(i, "Output") };
             Recipes[recipe.InputID] = recipe;
         }
         Debug.Log("[MatchRecipe] " + Recipes.Count + " recipes");

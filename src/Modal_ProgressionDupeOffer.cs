@@ -5,13 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Modal_ProgressionDupeOffer : MonoBehaviour
 {
-	private DrawnObject m_glassCase;
-	private GameObject m_itemInsideCase;
-
 	public void Show(DrawnObject glassCase, GameObject itemInsideCase)
 	{
-		m_glassCase = glassCase;
-		m_itemInsideCase = itemInsideCase;
 		gameObject.SetActive(true);
 		Debug.Log("[Modal] ProgressionDupeOffer: " + glassCase.Definition.Name + " holding " + itemInsideCase.name);
 	}

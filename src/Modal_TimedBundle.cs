@@ -7,11 +7,8 @@ public class Modal_TimedBundle : MonoBehaviour
 {
 	public UILabel m_itemsLabel;
 
-	private BundleData m_bundle;
-
 	public void Show(BundleData bundleData)
 	{
-		m_bundle = bundleData;
 		m_itemsLabel.text = string.Join(", ", bundleData.itemIds);
 		gameObject.SetActive(true);
 		Debug.Log("[Modal] TimedBundle: " + bundleData.id + " (" + m_itemsLabel.text + "), " + bundleData.secondsRemaining + "s left");

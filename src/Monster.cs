@@ -10,8 +10,6 @@ public class Monster : MonoBehaviour, IComparable<Monster>
     public string FirstName = string.Empty;
     public bool Summoned;
     public string m_currentLevelID = string.Empty;
-    /// <summary>Set once the player has seen this dragon in the dragon book.</summary>
-    public bool m_seenInDragonBook;
 
     public DrawnObject DrawnObj
     {
@@ -76,13 +74,13 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         return count;
     }
 
-    /// <summary>Dragons made by merging that the player has not seen in the dragon book yet.</summary>
+    /// <summary>Dragons made by merging, not summoned.</summary>
     public static int CountMergesForDragonBookPIP()
     {
         int count = 0;
         foreach (Monster monster in Monsters)
         {
-            if (!monster.Summoned && !monster.m_seenInDragonBook)
+            if (!monster.Summoned)
             {
                 count++;
             }

@@ -8,11 +8,8 @@ public class NGUI_TomeTipDialog : MonoBehaviour
 	public UILabel m_titleLabel;
 	public UILabel m_textLabel;
 
-	private TomeTip m_tip;
-
 	public void Show(TomeTip tip)
 	{
-		m_tip = tip;
 		m_titleLabel.text = tip.Title;
 		m_textLabel.text = tip.Text;
 		gameObject.SetActive(true);

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Checks player-entered text (camp names) against the word list in Resources/ProfanityList.txt,
-/// one word a line. Matches whole words only and ignores case: "Ass Camp" is profane, "Classic
-/// Camp" is not.
+/// Checks player-entered text (camp names) against the word list in Resources/ProfanityList.txt:
+/// whole words, any case.
 /// </summary>
 public static class ProfanityCheck
 {

@@ -1,9 +1,8 @@
 using System;
 
 /// <summary>
-/// The player's data for one live event or competition (m_eventType "" or "competition"; filled
-/// and read by GGEventManager). m_eventEndTime is in unix seconds; m_timeOfLastFreeGacha is a UTC
-/// file time.
+/// The player's data for one live event or competition (m_eventType "" or "competition").
+/// m_eventEndTime is in unix seconds; m_timeOfLastFreeGacha is a UTC file time.
 /// </summary>
 [Serializable]
 public class SaveData_Event

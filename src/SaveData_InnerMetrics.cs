@@ -8,5 +8,4 @@ public class SaveData_InnerMetrics
 {
 	public int m_sessionCount;
 	public long m_firstSessionTime;
-	public long m_lastSessionTime;
 }

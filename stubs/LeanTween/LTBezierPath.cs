@@ -4,22 +4,17 @@ using UnityEngine;
 
 public class LTBezierPath
 {
-    public Vector3[] pts;
+    private readonly Vector3[] pts;
 
     public LTBezierPath(Vector3[] pts)
     {
         this.pts = pts;
     }
 
-    private int CurveCount
-    {
-        get { return pts.Length / 4; }
-    }
-
     // The point at ratio 0..1 along the whole path (each curve takes an equal share of the ratio).
     public Vector3 point(float ratio)
     {
-        int count = CurveCount;
+        int count = pts.Length / 4;
         float scaled = Mathf.Clamp01(ratio) * count;
         int i = Mathf.Min((int)scaled, count - 1);
         float t = scaled - i;

@@ -1,5 +1,4 @@
 // Stand-in for LeanTween's LTDescr: one tween, moved on by the engine stand-in's frame loop.
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -13,20 +12,18 @@ public class LTDescr
         Scale
     }
 
-    internal readonly GameObject m_target;
-    internal readonly Kind m_kind;
-    internal readonly Vector3 m_to;
-    internal readonly LTBezierPath m_path;
-    internal readonly float m_time;
+    private readonly GameObject m_target;
+    private readonly Kind m_kind;
+    private readonly Vector3 m_to;
+    private readonly LTBezierPath m_path;
+    private readonly float m_time;
     private Vector3 m_from;
     private float m_passed;
     private float m_delay;
     private bool m_begun;
     private bool m_orientToPath2d;
     private LeanTweenType m_ease = LeanTweenType.linear;
-    private Action m_onComplete;
-
-    internal bool m_finished;
+    private bool m_finished;
 
     internal LTDescr(GameObject target, Kind kind, Vector3 to, LTBezierPath path, float time)
     {
@@ -40,12 +37,6 @@ public class LTDescr
     public LTDescr setEase(LeanTweenType easeType)
     {
         m_ease = easeType;
-        return this;
-    }
-
-    public LTDescr setOnComplete(Action onComplete)
-    {
-        m_onComplete = onComplete;
         return this;
     }
 
@@ -144,14 +135,7 @@ public class LTDescr
         m_passed += dt;
         float ratio = m_time <= 0f ? 1f : Mathf.Clamp01(m_passed / m_time);
         Apply(Ease(m_ease, ratio));
-        if (ratio >= 1f)
-        {
-            m_finished = true;
-            if (m_onComplete != null)
-            {
-                m_onComplete();
-            }
-        }
+        m_finished = ratio >= 1f;
         return m_finished;
     }
 
@@ -164,22 +148,8 @@ public class LTDescr
                 return t * t;
             case LeanTweenType.easeOutQuad:
                 return t * (2f - t);
-            case LeanTweenType.easeInOutQuad:
-                return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-            case LeanTweenType.easeInCubic:
-                return t * t * t;
-            case LeanTweenType.easeOutCubic:
-                return 1f + (t - 1f) * (t - 1f) * (t - 1f);
-            case LeanTweenType.easeInOutCubic:
-                return t < 0.5f ? 4f * t * t * t : 1f + 4f * (t - 1f) * (t - 1f) * (t - 1f);
-            case LeanTweenType.easeInSine:
-                return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
-            case LeanTweenType.easeOutSine:
-                return Mathf.Sin(t * Mathf.PI * 0.5f);
             case LeanTweenType.easeInOutSine:
                 return 0.5f * (1f - Mathf.Cos(Mathf.PI * t));
-            case LeanTweenType.easeInBack:
-                return t * t * ((back + 1f) * t - back);
             case LeanTweenType.easeOutBack:
                 t -= 1f;
                 return t * t * ((back + 1f) * t + back) + 1f;

@@ -3,33 +3,18 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject();
-        if (parent != null)
-        {
-            go.transform.SetParent(parent.transform, false);
-            go.transform.localPosition = Vector3.zero;
-            go.transform.localScale = Vector3.one;
-        }
-        return go;
-    }
-
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab, parent != null ? parent.transform : null);
+        GameObject go = Object.Instantiate(prefab, parent.transform);
         go.name = prefab.name;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
         return go;
     }
 
+    // Unparented at once, as NGUI does, so a Reposition right after no longer counts it.
     public static void Destroy(Object obj)
     {
-        if (obj == null)
-        {
-            return;
-        }
         GameObject go = obj as GameObject;
         if (go != null)
         {

@@ -1,11 +1,6 @@
-// Stand-in for NGUI's UIButton: a clickable widget that can be switched off.
+// Stand-in for NGUI's UIButton: a clickable widget.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    public bool isEnabled
-    {
-        get { return enabled; }
-        set { enabled = value; }
-    }
 }

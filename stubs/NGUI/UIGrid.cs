@@ -1,13 +1,10 @@
-// Stand-in for NGUI's UIGrid: lays its active children out in cells, row by row (maxPerLine per row, 0 = one row).
-// As in NGUI it lays out on Start and on the Update after it is enabled, then switches itself off.
-using System.Collections.Generic;
+// Stand-in for NGUI's UIGrid: lays its active children out in one row of cells, on Start and on the Update
+// after it is enabled (then switches itself off), as NGUI does.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
 
     private void Start()
     {
@@ -23,19 +20,13 @@ public class UIGrid : MonoBehaviour
 
     public void Reposition()
     {
-        List<Transform> children = new List<Transform>();
+        int column = 0;
         foreach (Transform child in transform)
         {
             if (child.gameObject.activeSelf)
             {
-                children.Add(child);
+                child.localPosition = new Vector3(column++ * cellWidth, 0f, child.localPosition.z);
             }
-        }
-        for (int i = 0; i < children.Count; i++)
-        {
-            int column = maxPerLine > 0 ? i % maxPerLine : i;
-            int row = maxPerLine > 0 ? i / maxPerLine : 0;
-            children[i].localPosition = new Vector3(column * cellWidth, -row * cellHeight, children[i].localPosition.z);
         }
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for the GramFramework SDK namespace, which the game names only in a using line.
-// A namespace is only seen from another assembly when a type lives in it, hence the empty marker class.
+// Stand-in for the GramFramework SDK: only a using line names it; the marker makes it exist.
 namespace GramFramework
 {
-    internal static class GramFrameworkNamespace
+    internal static class NamespaceMarker
     {
     }
 }

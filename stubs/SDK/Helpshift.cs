@@ -1,27 +1,19 @@
-// Stand-in for the Helpshift SDK (in-app customer support). install() sets the SDK up for the
-// app; here it records that it was installed and logs it.
+// Stand-in for the Helpshift SDK (in-app customer support): install() sets it up; here it logs that.
 using UnityEngine;
 
 namespace Helpshift
 {
 	public class HelpshiftSdk
 	{
-		private static HelpshiftSdk s_instance;
-
-		public bool IsInstalled { get; private set; }
+		private static readonly HelpshiftSdk s_instance = new HelpshiftSdk();
 
 		public static HelpshiftSdk getInstance()
 		{
-			if (s_instance == null)
-			{
-				s_instance = new HelpshiftSdk();
-			}
 			return s_instance;
 		}
 
 		public void install()
 		{
-			IsInstalled = true;
 			Debug.Log("[Helpshift] SDK installed");
 		}
 	}

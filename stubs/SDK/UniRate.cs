@@ -1,7 +1,6 @@
-// Stand-in for the UniRate plugin (asks the player to rate the app in the store). Plain rules: each
-// launch counts a use; once usesUntilPrompt uses are reached the player is due a prompt, unless
-// this version was rated or declined or the player asked to be reminded later. State is kept in
-// PlayerPrefs as the plugin does. NetworkAvailable lets a test or run take the network away.
+// Stand-in for the UniRate plugin (asks the player to rate the app): each launch counts a use; from
+// usesUntilPrompt uses a prompt is due unless this version was rated or declined or the player asked to be
+// reminded later. State is kept in PlayerPrefs; NetworkAvailable lets a test or run take the network away.
 using UnityEngine;
 
 public class UniRate : MonoBehaviour
@@ -101,9 +100,7 @@ public class UniRate : MonoBehaviour
 		PromptForRating();
 	}
 
-	/// <summary>
-	/// The game's own prompt when it set one (OnPromptedForRating), else the plugin's dialog.
-	/// </summary>
+	// The game's own prompt when it set one (OnPromptedForRating), else the plugin's dialog.
 	public void PromptForRating()
 	{
 		if (OnPromptedForRating != null)
@@ -116,9 +113,7 @@ public class UniRate : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Opens the store's rating page; this version counts as rated.
-	/// </summary>
+	// Opens the store's rating page; this version counts as rated.
 	public void OpenRatePage()
 	{
 		Debug.Log("[UniRate] Opening rate page for version " + Application.version);

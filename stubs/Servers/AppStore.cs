@@ -1,6 +1,5 @@
-// Stand-in for the platform app store (in-app purchases). Static and in memory. A purchase is
-// answered "failed" (not paid) unless a test's own call to SetPurchase marked that product paid;
-// paid products are owned from then on. Reset() forgets every purchase.
+// Stand-in for the platform app store (in-app purchases), in memory: a purchase fails (not paid) unless a
+// test's own call to SetPurchase paid for that product; a paid product is owned from then on.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -19,27 +18,20 @@ public static class AppStore
 		s_initialized = false;
 	}
 
-	/// <summary>
-	/// Test-only: the player pays for i_productId, so its next Purchase goes through.
-	/// </summary>
+	// Test-only: the player pays for i_productId, so its next Purchase goes through.
 	public static void SetPurchase(string i_productId)
 	{
 		s_paidProducts.Add(i_productId);
 	}
 
-	/// <summary>
-	/// Connects the app to the store; {"success":true}.
-	/// </summary>
+	// Connects the app to the store; {"success":true}.
 	public static string Initialize()
 	{
 		s_initialized = true;
 		return new JObject { { "success", true } }.ToString(Formatting.None);
 	}
 
-	/// <summary>
-	/// {"productId":id,"status":"purchased"} when the product was paid for, else
-	/// {"productId":id,"status":"failed","error":"not_paid"} (or "not_initialized").
-	/// </summary>
+	// {"productId","status":"purchased"}, or "status":"failed" with "error":"not_paid" or "not_initialized".
 	public static string Purchase(string i_productId)
 	{
 		JObject result = new JObject { { "productId", i_productId } };
@@ -61,9 +53,7 @@ public static class AppStore
 		return result.ToString(Formatting.None);
 	}
 
-	/// <summary>
-	/// JSON array of the product ids bought so far (for restoring purchases).
-	/// </summary>
+	// JSON array of the product ids bought so far (for restoring purchases).
 	public static string GetPurchases()
 	{
 		return JsonConvert.SerializeObject(s_ownedProducts.ToArray());

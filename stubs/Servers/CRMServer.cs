@@ -1,10 +1,6 @@
-// Stand-in for the CRM server (promo codes and gifts sent to players). Static and in memory; JSON
-// and plain values in and out. A run or test puts promo codes and gifts in through AddPromoCode and
-// AddGift; Reset() empties it.
-//   - A promo code grants gift entries ([{"Product":"...","Amount":n}, ...]) and can be redeemed
-//     once; codes match without regard to case.
-//   - Redeeming a code puts its entries among the player's gifts, each with a new ID and Status
-//     "WAITING"; ConsumeGifts turns them "REDEEMED".
+// Stand-in for the CRM server (promo codes and gifts sent to players), in memory, JSON in and out; filled
+// through AddPromoCode and AddGift. A code (any case) is redeemed once and puts its gifts among the
+// player's, "WAITING" until ConsumeGifts turns them "REDEEMED".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,18 +30,14 @@ public static class CRMServer
 		s_nextGiftId = 1;
 	}
 
-	/// <summary>
-	/// Adds a promo code granting i_giftsJson: an array of {"Product": string, "Amount": int}.
-	/// </summary>
+	// i_giftsJson: [{"Product": string, "Amount": int}, ...].
 	public static void AddPromoCode(string i_code, string i_giftsJson)
 	{
 		s_promoCodes[i_code] = JArray.Parse(i_giftsJson);
 		s_redeemedCodes.Remove(i_code);
 	}
 
-	/// <summary>
-	/// Puts a gift waiting for the player; returns its ID.
-	/// </summary>
+	// Puts a gift waiting for the player; returns its ID.
 	public static string AddGift(string i_playerId, string i_product, int i_amount)
 	{
 		Gift gift = new Gift { ID = "gift-" + s_nextGiftId++, Product = i_product, Amount = i_amount, Status = "WAITING" };
@@ -53,26 +45,18 @@ public static class CRMServer
 		return gift.ID;
 	}
 
-	/// <summary>
-	/// Makes the player known to the server (the app does this when its CRM service starts).
-	/// </summary>
+	// The app makes its player known when its CRM service starts.
 	public static void RegisterPlayer(string i_playerId)
 	{
 		giftsOf(i_playerId);
 	}
 
-	/// <summary>
-	/// JSON array of the ids of the players the server knows.
-	/// </summary>
 	public static string GetPlayerIds()
 	{
 		return JsonConvert.SerializeObject(s_gifts.Keys.ToArray());
 	}
 
-	/// <summary>
-	/// {"success":true,"gifts":[ids]} after putting the code's gifts among the player's, or
-	/// {"success":false,"error":"unknown_code"|"already_redeemed"}.
-	/// </summary>
+	// {"success":true,"gifts":[ids]}, or {"success":false,"error":"unknown_code"|"already_redeemed"}.
 	public static string RedeemPromoCode(string i_playerId, string i_code)
 	{
 		if (i_code == null || !s_promoCodes.ContainsKey(i_code))
@@ -93,19 +77,14 @@ public static class CRMServer
 		return new JObject { { "success", true }, { "gifts", new JArray(ids) } }.ToString(Formatting.None);
 	}
 
-	/// <summary>
-	/// {"success":true,"gifts":[{"ID","Product","Amount","Status":"WAITING"}, ...]}.
-	/// </summary>
+	// {"success":true,"gifts":[{"ID","Product","Amount","Status":"WAITING"}, ...]}.
 	public static string GetWaitingGifts(string i_playerId)
 	{
 		List<Gift> waiting = giftsOf(i_playerId).Where(g => g.Status == "WAITING").ToList();
 		return new JObject { { "success", true }, { "gifts", JArray.FromObject(waiting) } }.ToString(Formatting.None);
 	}
 
-	/// <summary>
-	/// Marks the player's waiting gifts named in i_giftIdsJson (a JSON array of IDs) "REDEEMED";
-	/// {"success":true,"consumed":n}.
-	/// </summary>
+	// Marks the waiting gifts named in i_giftIdsJson (an array of IDs) "REDEEMED"; {"success":true,"consumed":n}.
 	public static string ConsumeGifts(string i_playerId, string i_giftIdsJson)
 	{
 		HashSet<string> ids = new HashSet<string>(JArray.Parse(i_giftIdsJson).Select(t => (string)t));
@@ -121,9 +100,6 @@ public static class CRMServer
 		return new JObject { { "success", true }, { "consumed", consumed } }.ToString(Formatting.None);
 	}
 
-	/// <summary>
-	/// JSON array of all the player's gifts, waiting and redeemed.
-	/// </summary>
 	public static string GetAllGifts(string i_playerId)
 	{
 		return JsonConvert.SerializeObject(giftsOf(i_playerId));

@@ -1,7 +1,6 @@
-// Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend requests,
-// gifts, blocks, camp data), the live event, the registered A/B test, app settings and server time.
-// Static and in memory, JSON in and out. A run or test fills it through AddPlayer, MakeFriends and the
-// Set* calls, and may act as any player through Send. Errors answer {"Error": "...", "Code": n}.
+// Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend requests, gifts,
+// blocks, camp data), the live event, the registered A/B test, app settings and server time. In memory, JSON
+// in and out, filled through AddPlayer, MakeFriends and the Set* calls. Errors answer {"Error", "Code"}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,9 +12,9 @@ namespace Stubs.Servers
 	public static class GameBackendServer
 	{
 		// Friend request / gift status; a response type of 1 accepts, anything else declines.
-		public const int k_pending = 0, k_accepted = 1, k_declined = 2;
-		// Friend list entry status; ProfileType of a profile seen by the player asking: 0 other, 1 friend.
-		public const int k_friendActive = 1, k_friendBlocked = 3;
+		private const int k_pending = 0, k_accepted = 1, k_declined = 2;
+		// Friend list entry status.
+		private const int k_friendActive = 1, k_friendBlocked = 3;
 
 		private class Player
 		{
@@ -41,11 +40,8 @@ namespace Stubs.Servers
 		private static int s_nextId;
 		private static Random s_random = new Random(0);
 
-		/// <summary>False simulates the backend being down: every call then answers error 503.</summary>
+		// False simulates the backend being down: every call then answers error 503.
 		public static bool Available = true;
-
-		/// <summary>Server time minus real time, in seconds.</summary>
-		public static double ServerTimeOffsetSeconds;
 
 		public static void Reset()
 		{
@@ -59,14 +55,9 @@ namespace Stubs.Servers
 			s_nextId = 0;
 			s_random = new Random(0);
 			Available = true;
-			ServerTimeOffsetSeconds = 0;
 		}
 
-		/// <summary>
-		/// Adds a player from JSON with any of PlayerId, PlayerTag, PlayerName, CampName, ProfilePictureURL,
-		/// MetaProfile {StarCount, DragonPower, Score, DragonsDiscovered, BestLevelId}, HomeSaveData,
-		/// MonstersSaveData, SocialEnabled (default true). Returns the player id.
-		/// </summary>
+		// Adds a player from JSON (any of the fields read below; MetaProfile as a profile shows it); returns its id.
 		public static string AddPlayer(string i_playerJson)
 		{
 			JObject json = JObject.Parse(i_playerJson);
@@ -91,25 +82,25 @@ namespace Stubs.Servers
 			s_friendships.Add(PairKey(i_playerA, i_playerB));
 		}
 
-		/// <summary>The current live event (the game's LiveEventRO as JSON); null for none.</summary>
+		// The current live event (the game's LiveEventRO as JSON); null for none.
 		public static void SetCurrentLiveEvent(string i_json)
 		{
 			s_liveEvent = i_json;
 		}
 
-		/// <summary>The registered A/B test: {"TestName", "VariantName", "VariantData": {key: value}}; null for none.</summary>
+		// {"TestName", "VariantName", "VariantData": {key: value}}; null for none.
 		public static void SetRegisteredABTest(string i_json)
 		{
 			s_abTest = i_json;
 		}
 
-		/// <summary>An application's settings: {"CurrentVersion", "ForceUpdate"}.</summary>
+		// {"CurrentVersion", "ForceUpdate"}.
 		public static void SetAppSettings(string i_appId, string i_json)
 		{
 			s_appSettings[i_appId] = i_json;
 		}
 
-		/// <summary>Signs in the device's player, created on its first sign-in. Answers {"PlayerId", "PlayerTag"}.</summary>
+		// Signs in the device's player, created on its first sign-in; {"PlayerId", "PlayerTag"}.
 		public static string SignIn(string i_deviceId)
 		{
 			if (!Available)
@@ -125,10 +116,7 @@ namespace Stubs.Servers
 			return Answer("PlayerId", player.Id, "PlayerTag", player.Tag);
 		}
 
-		/// <summary>
-		/// Answers one call of i_playerId. GetServerTime, GetApplicationSettings, GetCurrentLiveEvent and
-		/// GetRegisteredABTest need no player; the social calls answer 401 for an unknown one.
-		/// </summary>
+		// Answers one call of i_playerId; the social calls answer 401 for an unknown player.
 		public static string Send(string i_operation, string i_playerId, string i_requestJson)
 		{
 			if (!Available)
@@ -139,7 +127,7 @@ namespace Stubs.Servers
 			switch (i_operation)
 			{
 				case "GetServerTime":
-					return Answer("ServerTime", DateTimeOffset.UtcNow.AddSeconds(ServerTimeOffsetSeconds).ToUnixTimeMilliseconds());
+					return Answer("ServerTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 				case "GetApplicationSettings":
 					string settings;
 					string appId = (string)request["AppId"] ?? "";

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaClass: a Java class by name; static fields are plain stand-in objects.
+// Stand-in for UnityEngine.AndroidJavaClass: a Java class by name; its static fields are stand-in objects.
 namespace UnityEngine
 {
     public class AndroidJavaClass : AndroidJavaObject
@@ -9,11 +9,7 @@ namespace UnityEngine
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            if (typeof(FieldType) == typeof(AndroidJavaObject))
-            {
-                return (FieldType)(object)new AndroidJavaObject(m_className + "." + fieldName);
-            }
-            return default(FieldType);
+            return (FieldType)(object)new AndroidJavaObject(m_className + "." + fieldName);
         }
     }
 }

@@ -1,11 +1,11 @@
 // Stand-in for UnityEngine.AndroidJavaObject: no Java here; calls are logged and answer the type's default.
 namespace UnityEngine
 {
-    public class AndroidJavaObject : System.IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string m_className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             m_className = className;
         }
@@ -14,10 +14,6 @@ namespace UnityEngine
         {
             Debug.Log("[Android] " + m_className + "." + methodName + "(" + string.Join(", ", args) + ")");
             return default(ReturnType);
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

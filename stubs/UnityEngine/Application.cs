@@ -7,8 +7,8 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static string version { get; set; } = "1.0.0";
-        public static string identifier { get; set; } = "com.example.game";
+        public static string version { get; } = "1.0.0";
+        public static string identifier { get; } = "com.example.game";
 
         public static string persistentDataPath
         {

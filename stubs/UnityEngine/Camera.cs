@@ -16,7 +16,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (cam.tag == "MainCamera" || cam.name == "MainCamera")
+                    if (cam.name == "MainCamera")
                     {
                         return cam;
                     }
@@ -29,23 +29,11 @@ namespace UnityEngine
             }
         }
 
-        private float WorldUnitsPerPixel
-        {
-            get { return 2f * orthographicSize / Screen.height; }
-        }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float k = WorldUnitsPerPixel;
+            float k = 2f * orthographicSize / Screen.height;
             Vector3 c = transform.position;
             return new Vector3(c.x + (position.x - Screen.width * 0.5f) * k, c.y + (position.y - Screen.height * 0.5f) * k, c.z + position.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            float k = WorldUnitsPerPixel;
-            Vector3 c = transform.position;
-            return new Vector3((position.x - c.x) / k + Screen.width * 0.5f, (position.y - c.y) / k + Screen.height * 0.5f, position.z - c.z);
         }
     }
 }

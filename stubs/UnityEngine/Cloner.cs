@@ -1,6 +1,6 @@
 // Part of the engine stand-in (Unity's Instantiate): clones a GameObject with its children and components, copying the
-// serialized fields (public or [SerializeField]; every field of the stand-in's own components) and pointing references to
-// parts of the original hierarchy at the clone's own parts.
+// serialized fields (public ones; every field of the stand-in's own components) and pointing references to parts of the
+// original hierarchy at the clone's own parts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +70,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name);
             go.m_activeSelf = source.m_activeSelf;
-            go.tag = source.tag;
             created.Add(go);
             map[source] = go;
             map[source.transform] = go.transform;
@@ -118,7 +117,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!ownStandIn && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+                    if (!ownStandIn && !f.IsPublic)
                     {
                         continue;
                     }

@@ -8,20 +8,12 @@ namespace UnityEngine
         public float b;
         public float a;
 
-        public Color(float r, float g, float b, float a)
+        public Color(float r, float g, float b)
         {
             this.r = r;
             this.g = g;
             this.b = b;
-            this.a = a;
+            this.a = 1f;
         }
-
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
-        }
-
-        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-
-        public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
     }
 }

@@ -25,12 +25,6 @@ namespace UnityEngine
             m_gameObject.name = value;
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
@@ -41,19 +35,9 @@ namespace UnityEngine
             return m_gameObject.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
-            return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
+            return m_gameObject.GetComponentInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -61,19 +45,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName)
         {
             m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
         }
     }
 }

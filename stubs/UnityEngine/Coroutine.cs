@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Coroutine: the handle StartCoroutine returns; yielding it waits until it ends.
+// Stand-in for UnityEngine.Coroutine: the handle StartCoroutine returns; the engine stand-in runs it.
 using System.Collections;
 using System.Collections.Generic;
 

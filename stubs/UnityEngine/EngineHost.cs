@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private static string s_persistentDataPath;
 
-        public static float FrameStep = 1f / 30f;
+        internal const float FrameStep = 1f / 30f;
 
         public static string PersistentDataPath
         {

@@ -12,10 +12,6 @@ namespace UnityEngine
         private readonly Transform m_transform;
         private string m_goName;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             m_goName = name;
@@ -23,14 +19,6 @@ namespace UnityEngine
             m_transform.m_gameObject = this;
             m_components.Add(m_transform);
             Engine.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal override string GetName()
@@ -52,8 +40,6 @@ namespace UnityEngine
         {
             get { return this; }
         }
-
-        public string tag { get; set; } = "Untagged";
 
         public bool activeSelf
         {
@@ -137,11 +123,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
@@ -175,28 +156,11 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, false);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, true);
-        }
-
-        private void SendMessage(string methodName, object value, bool hasValue)
-        {
             foreach (Component c in m_components.ToArray())
             {
                 if (c is MonoBehaviour)
                 {
-                    if (hasValue)
-                    {
-                        Engine.Send(c, methodName, value);
-                    }
-                    else
-                    {
-                        Engine.Send(c, methodName);
-                    }
+                    Engine.Send(c, methodName);
                 }
             }
         }

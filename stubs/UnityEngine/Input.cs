@@ -6,8 +6,6 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly HashSet<KeyCode> s_keyUp = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keyDown = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keyHeld = new HashSet<KeyCode>();
         private static readonly HashSet<int> s_mouseDown = new HashSet<int>();
         private static readonly HashSet<int> s_mouseUp = new HashSet<int>();
         private static readonly HashSet<int> s_mouseHeld = new HashSet<int>();
@@ -17,8 +15,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetKeyUp(KeyCode key) { return s_keyUp.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_keyDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_keyHeld.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
         public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
@@ -26,11 +22,6 @@ namespace UnityEngine
         public static void SimulateKeyUp(KeyCode key)
         {
             s_pending.Add(() => s_keyUp.Add(key));
-        }
-
-        public static void SimulateKeyDown(KeyCode key)
-        {
-            s_pending.Add(() => { s_keyDown.Add(key); s_keyHeld.Add(key); });
         }
 
         public static void SimulateMouseButtonDown(int button, Vector3 screenPosition)
@@ -57,8 +48,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             s_keyUp.Clear();
-            s_keyDown.Clear();
-            s_keyHeld.Clear();
             s_mouseDown.Clear();
             s_mouseUp.Clear();
             s_mouseHeld.Clear();

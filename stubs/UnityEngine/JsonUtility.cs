@@ -9,10 +9,5 @@ namespace UnityEngine
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
-
-        public static string ToJson(object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
     }
 }

@@ -12,32 +12,12 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine)
         {
-            Engine.StopCoroutine(this, routine, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutine(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopAllCoroutines(this);
+            Engine.StopCoroutine(this, routine);
         }
 
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvoke(this, methodName);
         }
     }
 }

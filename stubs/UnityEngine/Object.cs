@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object: names, Unity's "== null" for destroyed objects, Instantiate, Destroy, Find.
 using System;
-using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -74,15 +74,7 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
-        }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent);
-        }
 
         public static void Destroy(Object obj)
         {
@@ -119,26 +111,17 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (Object o in Engine.FindLive(type))
-            {
-                return o;
-            }
-            return null;
+            return Engine.FindLive(type).FirstOrDefault();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            List<T> found = new List<T>();
-            foreach (Object o in Engine.FindLive(typeof(T)))
-            {
-                found.Add((T)o);
-            }
-            return found.ToArray();
+            return Engine.FindLive(typeof(T)).Cast<T>().ToArray();
         }
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return new List<Object>(Engine.FindLive(type)).ToArray();
+            return Engine.FindLive(type).ToArray();
         }
     }
 }

@@ -57,17 +57,11 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 
         public static void SetInt(string key, int value) { Values[key] = new JValue(value); }
-        public static void SetFloat(string key, float value) { Values[key] = new JValue(value); }
         public static void SetString(string key, string value) { Values[key] = new JValue(value); }
 
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
         }
 
         public static void DeleteAll()

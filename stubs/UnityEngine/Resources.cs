@@ -45,7 +45,7 @@ namespace UnityEngine
                 Texture2D tex = Texture2D.FromImageBytes(data, name);
                 if (type == typeof(Sprite))
                 {
-                    asset = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+                    asset = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
                 }
                 else
                 {
@@ -74,7 +74,7 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        private static Object Load(string path, Type systemTypeInstance)
         {
             if (string.IsNullOrEmpty(path))
             {

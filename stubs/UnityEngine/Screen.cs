@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.Screen: a fixed screen size the host may change.
+// Stand-in for UnityEngine.Screen: a fixed screen size.
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1024;
-        public static int height { get; set; } = 768;
+        public static int width { get; } = 1024;
+        public static int height { get; } = 768;
     }
 }

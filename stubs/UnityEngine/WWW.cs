@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: reads a file:// URL, a local path or an http://localhost address at once.
+// Stand-in for UnityEngine.WWW: reads a file:// URL or a local path at once.
 using System;
 using System.IO;
 
@@ -6,30 +6,18 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        private readonly byte[] m_bytes;
+        private readonly byte[] m_bytes = new byte[0];
 
         private readonly string m_url;
 
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string url)
         {
             m_url = url;
             try
             {
-                if (url.StartsWith("http://localhost", StringComparison.OrdinalIgnoreCase) || url.StartsWith("http://127.0.0.1", StringComparison.Ordinal))
-                {
-                    using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
-                    {
-                        m_bytes = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
-                    }
-                }
-                else
-                {
-                    string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url;
-                    m_bytes = File.ReadAllBytes(path);
-                }
+                m_bytes = File.ReadAllBytes(url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url);
             }
             catch (Exception e)
             {
@@ -38,14 +26,9 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
-        {
-            get { return m_bytes ?? new byte[0]; }
-        }
-
         public string text
         {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
+            get { return System.Text.Encoding.UTF8.GetString(m_bytes); }
         }
 
         public Texture2D texture

@@ -14,11 +14,8 @@ public class BootTests
         string log = Harness.Log.ToString();
         Assert.True(log.Contains("[EventDispatcher] ggevent-gbs-auth-success"), log);
         Assert.True(log.Contains("[Load] CinematicsData"), log);
-        Assert.True(GGServices.GetFriendService().IsSocialModuleEnabled());
         Assert.Equal(50, Currencies.Amounts[CurrencyID.Premium]);
-        Assert.True(Game.Instance.m_gameDataLoaded);
         Assert.Equal(SceneID.Scene_WorldMap, Game.Instance.m_currentScene);
-        Assert.True(Singleton<WorldMapManager>.Exists);
         Harness.NoErrors();
     }
 

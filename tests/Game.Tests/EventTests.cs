@@ -42,11 +42,6 @@ public class EventTests
         GGEventManager.Instance.Init();
     }
 
-    static int Count(string text)
-    {
-        return Harness.Log.ToString().Split(text).Length - 1;
-    }
-
     static void EnterEventLevel()
     {
         Harness.Run("call Component_NGUI_ModalLiveEvent OnOkayPressed");
@@ -58,10 +53,10 @@ public class EventTests
     {
         StartWith(LiveEvent(3600 * 50, 3600 * 100));
         Harness.Run("seconds 3");
-        Assert.Equal(1, Count("[Modal] EventEntry: Space Dust (teaser) starts in 2 days, 1 hours"));
+        Assert.Equal(1, Harness.Count("[Modal] EventEntry: Space Dust (teaser) starts in 2 days, 1 hours"));
 
         Singleton<WorldMap_UIEventHandler>.Instance.EventButtonClicked();
-        Assert.Equal(2, Count("(teaser)"));
+        Assert.Equal(2, Harness.Count("(teaser)"));
         Assert.True(GGEventManager.Instance.HasEventBeenTeased("Level_Event_1"));
         Harness.NoErrors();
     }
@@ -84,6 +79,8 @@ public class EventTests
         Assert.Equal(gachaOn, hud.GachaButton.activeSelf);
         Assert.Equal(shopOn, hud.UberShopButton.gameObject.activeSelf);
         Assert.True(hud.EventTimedOfferButton.activeSelf);
+        hud.OpenEventTimedOffer();
+        Assert.Contains("[Modal] EventTimedOffer: event_timed_offer (150 gems) for $2.99", Harness.Log.ToString());
         Assert.Contains("[HUD] EventCountdown: 4 hours, 59 minutes", Harness.Log.ToString());
         Harness.NoErrors();
     }
@@ -110,7 +107,7 @@ public class EventTests
         Harness.Run("seconds 3");
 
         WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
-        Assert.Equal(finished ? 1 : 0, Count("[Modal] LiveEvent_EventOver: space_dust ended with 0 points"));
+        Assert.Equal(finished ? 1 : 0, Harness.Count("[Modal] LiveEvent_EventOver: space_dust ended with 0 points"));
         Assert.Equal(!finished, map.EventButton.GetIsOffline());
         GameBackendServer.Available = true;
         Harness.Run("seconds 2");
@@ -157,7 +154,7 @@ public class EventTests
 
         Switch(Competition(-1));
         Harness.Run("seconds 3");
-        Assert.Equal(1, Count("[Modal] CompetitionOver: games_board"));
+        Assert.Equal(1, Harness.Count("[Modal] CompetitionOver: games_board"));
         Harness.NoErrors();
     }
 
@@ -169,8 +166,8 @@ public class EventTests
         Switch(LiveEvent(-60, -1));
         Harness.Run("seconds 2\ncall Game LoadLevel Level_Home\nseconds 3\ncall Game LoadLevel Level_Home\nseconds 3");
 
-        Assert.Equal(1, Count("[Modal] LiveEvent_EventOver: space_dust ended with 12 points"));
-        Assert.Equal(1, Count("[Modal] LiveEvent_DoubleItems: space_dust, progress 12, rewards Dragon_Tribal_0, Life_Orb_3_Root"));
+        Assert.Equal(1, Harness.Count("[Modal] LiveEvent_EventOver: space_dust ended with 12 points"));
+        Assert.Equal(1, Harness.Count("[Modal] LiveEvent_DoubleItems: space_dust, progress 12, rewards Dragon_Tribal_0, Life_Orb_3_Root"));
         Harness.NoErrors();
     }
 
@@ -178,7 +175,7 @@ public class EventTests
     [InlineData(-5, "0 seconds", "0s")]
     [InlineData(5 * 60 + 3, "5 minutes, 3 seconds", "5m 3s")]
     [InlineData(27 * 3600 + 600, "1 days, 3 hours", "27h 10m")]
-    [InlineData(24 * 3600 + 600, "1 days, 0 hours", "24h 10m")]
+    [InlineData(2 * 3600 + 300, "2 hours, 5 minutes", "2h 5m")]
     public void TimeTextsShowTheTwoLargestUnits(int seconds, string text, string withUnits)
     {
         Assert.Equal(text, GGEventDefinition.FormatTimeSpan(TimeSpan.FromSeconds(seconds)));

@@ -83,13 +83,13 @@ public static class Harness
         }
     }
 
-    public static void RunUntil(Func<bool> condition, int maxFrames = 3000)
+    public static void RunUntil(Func<bool> condition)
     {
-        for (int i = 0; i < maxFrames && !condition(); i++)
+        for (int i = 0; i < 3000 && !condition(); i++)
         {
             EngineHost.Frame();
         }
-        Assert.True(condition(), "not reached in " + maxFrames + " frames; log:\n" + Log);
+        Assert.True(condition(), "not reached in 3000 frames; log:\n" + Log);
     }
 
     public static void Run(string script)
@@ -98,6 +98,12 @@ public static class Harness
         {
             Program.Run(line);
         }
+    }
+
+    // How often the log holds this text.
+    public static int Count(string text)
+    {
+        return Log.ToString().Split(text).Length - 1;
     }
 
     public static void NoErrors()

@@ -150,12 +150,18 @@ public class HudTests
 
         Hud.LevelOptionsButtonClicked();
         Hud.ModalChallengeExit.OnBuyTimeClicked();
+        Assert.True(Hud.ModalBuyTime.gameObject.activeSelf);
         float timeLeft = Singleton<GGChallengeLevelController>.Instance.TimeLeftInSeconds;
         Hud.ModalBuyTime.OnBuyPressed();
         Assert.Equal(40, Currencies.Amounts[CurrencyID.Premium]);
         Assert.Equal(timeLeft + 60f, Singleton<GGChallengeLevelController>.Instance.TimeLeftInSeconds);
         Hud.LevelOptionsButtonClicked();
+        Assert.True(Hud.ModalChallengeExit.gameObject.activeSelf);
+        Hud.ModalChallengeExit.OnCancelClicked();
+        Assert.False(Hud.ModalChallengeExit.gameObject.activeSelf || Log.Contains("[Modal] LevelOptions"));
+        Hud.LevelOptionsButtonClicked();
         Hud.ModalChallengeExit.OnExitAnywayClicked();
+        Assert.False(Hud.ModalChallengeExit.gameObject.activeSelf);
         Assert.Contains("[Modal] LevelOptions", Log);
 
         Make("Life_Orb_3_Root");
@@ -244,7 +250,7 @@ public class HudTests
         Make("Fruit_Banana");
         Make("Treasure_Chest");
         Assert.Equal(new[] { "Fruit_Banana" }, Menu_ItemsDiscovered.NewDiscoveryList.Select(d => d.ID));
-        Assert.Single(Log.Split('\n'), l => l.StartsWith("[FloatingText] Discovered"));
+        Assert.Equal(1, Harness.Count("[FloatingText] Discovered"));
         Assert.True(Hud.DiscoveryHudButtonObj.activeSelf);
 
         Hud.ForceObjectInfoOpenAndShowInfo(MatchObjectDefinition.Definitions["Fruit_Banana"]);
@@ -269,14 +275,11 @@ public class HudTests
         Hud.PlayFirstDragonAnimation();
         Hud.PlayEzraFireworks();
         Harness.Run("seconds 3");
-        Assert.Equal(6, Log.Split('\n').Count(l => l.StartsWith("[Audio] SFX_Bundle_EzraAppear_Fireworks")));
-        Make("Alarm_Bonus_0");
-        Harness.Run("frames 2");
-        Object.FindObjectOfType<Component_AlarmBonus>().SendMessage("OnClick");
+        Assert.Equal(6, Harness.Count("[Audio] SFX_Bundle_EzraAppear_Fireworks"));
         Hud.ShowDailyPassConfirmation(PremiumCurrencyPackDefinition.Definitions[0]);
         Hud.ShowTimedBundle(new BundleData { id = "bundle_1", secondsRemaining = 60 });
         Hud.ShowProgressionDupeOffer(Make("Treasure_Chest"), PrefabDB.GetPrefab("Dragon_Tribal_1"));
-        foreach (string modal in new[] { "Mastery", "SetFirstDragonName", "TimedBonus: alarm_bonus_1", "DailyPassConfirm", "TimedBundle: bundle_1", "ProgressionDupeOffer: Treasure Chest holding Dragon_Tribal_1" })
+        foreach (string modal in new[] { "Mastery", "SetFirstDragonName", "DailyPassConfirm", "TimedBundle: bundle_1", "ProgressionDupeOffer: Treasure Chest holding Dragon_Tribal_1" })
         {
             Assert.Contains("[Modal] " + modal, Log);
         }

@@ -56,6 +56,9 @@ public class LevelTests
 
         Enter("Level_Grasslands_1");
         Assert.Equal(39, Energy);
+        Harness.Run("pause\nresume");
+        Assert.Equal(2, LevelDataManager.LevelData["Level_Grasslands_1"].TimesExitedWithoutEnd);
+        Assert.NotNull(GGSaveLoad.LoadLevel("Level_Grasslands_1"));
         Harness.Run("key Escape");
         ToMap();
 
@@ -84,7 +87,7 @@ public class LevelTests
             Assert.Contains("Camp had an unexpected version number: 7", Harness.Log.ToString());
             Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
             Assert.Equal(120, Game.Instance.CurrentLevel.Points);
-            }
+        }
         else
         {
             Assert.Equal("Level Updated", GuiManager.CurrentDialog.Title);
@@ -125,7 +128,7 @@ public class LevelTests
 
         Assert.Equal(win ? LevelStateID.Complete : LevelStateID.Defeat, Game.Instance.CurrentLevel.State);
         Assert.True(Game.IsSimulationPaused());
-        Assert.Single(Harness.Log.ToString().Split('\n'), l => l.Contains("End Level_Grasslands_4"));
+        Assert.Equal(1, Harness.Count("End Level_Grasslands_4"));
         ToMap();
         Assert.Equal(win ? 1 : 0, LevelDataManager.LevelData["Level_Grasslands_4"].TimesWon);
         Assert.Null(GGSaveLoad.LoadLevel("Level_Grasslands_4"));
@@ -224,9 +227,6 @@ public class LevelTests
     public void UniRateErrorsAreTrackedByName()
     {
         Start();
-        UniRate.NetworkAvailable = false;
-        UniRate.Instance.PromptIfNetworkAvailable();
-        UniRate.NetworkAvailable = true;
         foreach (UniRate.Error error in System.Enum.GetValues<UniRate.Error>())
             Game.Instance.Event_UniRateFailDetected(error);
         foreach (string name in new[] { "Network", "BundleIdDoesNotMatchAppStore", "AppStoreIDNotFound", "AppNotFoundOnAppStore", "NotTheLatestVersion" })

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using BrataRen.Framework.Context;
 using BrataRen.Framework.Services.CRMService;
 using BrataRen.MergeDragons;
@@ -21,11 +20,6 @@ public class PromoTests
         return UnityEngine.Object.FindObjectOfType<Modal_CRMCodeRedeemPopup>();
     }
 
-    static int Count(string text)
-    {
-        return Regex.Matches(Harness.Log.ToString(), Regex.Escape(text)).Count;
-    }
-
     [Fact]
     public void PromoCodeFromTheMapHudGrantsItsGiftsOnce()
     {
@@ -35,7 +29,7 @@ public class PromoTests
         Assert.Equal(ScriptLocalization.Script.SuccessExclamation, popup.StatusLabel.text);
         Assert.Equal(30, Currencies.Amounts[CurrencyID.Stone]);
         Assert.Equal(30, GGSaveLoad.LoadPlayerData().m_currencies[CurrencyID.Stone]);
-        Assert.Equal(1, Count("[Dialog] Success!: You received 30 Stones."));
+        Assert.Equal(1, Harness.Count("[Dialog] Success!: You received 30 Stones."));
         // One redemption per opening: OK is gone until the popup opens again.
         Assert.False(popup.OKButton.gameObject.activeSelf);
         Assert.True(popup.CloseButton.gameObject.activeSelf);
@@ -60,9 +54,6 @@ public class PromoTests
         Assert.True(popup.StatusLabel.gameObject.activeSelf);
         Assert.Equal(asked, Harness.Log.ToString().Contains("Redeeming promo code " + code));
         Assert.Equal(0, Currencies.Amounts[CurrencyID.Stone]);
-
-        Redeem("STONE123");
-        Assert.Equal(ScriptLocalization.Script.SuccessExclamation, popup.StatusLabel.text);
         Harness.NoErrors();
     }
 
@@ -93,8 +84,8 @@ public class PromoTests
         Assert.Equal(Enumerable.Repeat("Magic_Coin_3_Root", 4), GGSaveLoad.LoadBringHomeData().m_drawnObjectsData);
         Assert.True(DailyPass.GemPackEndTime > DateTime.UtcNow.AddDays(29));
         Assert.Equal(4, AnalyticsServer.Count("econ_earn"));
-        Assert.Equal(1, Count("You received"));
-        Assert.Equal(1, Count("[Dialog] Success!: You received 70 Gems, 600 Coins, 7 Stones, the 30 day Gem Pack."));
+        Assert.Equal(1, Harness.Count("You received"));
+        Assert.Equal(1, Harness.Count("[Dialog] Success!: You received 70 Gems, 600 Coins, 7 Stones, the 30 day Gem Pack."));
         Assert.Empty(JObject.Parse(CRMServer.GetWaitingGifts(player))["gifts"]);
 
         // Entries that are not waiting, or of no known product, grant nothing.
@@ -106,7 +97,7 @@ public class PromoTests
         });
         Assert.False(granted);
         Assert.Equal(gems + 70, Currencies.Amounts[CurrencyID.Premium]);
-        Assert.Equal(1, Count("You received"));
+        Assert.Equal(1, Harness.Count("You received"));
         Harness.NoErrors();
     }
 

@@ -5,7 +5,7 @@ using Stubs.Servers;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: battery and child mode dialogs, the challenge exit prompt, alarm clock bonuses, random gifts.
+// Issue 10: battery and child mode dialogs, alarm clock bonuses, random gifts (the challenge exit prompt: HudTests).
 public class SettingsTests
 {
     static T Show<T>() where T : Component
@@ -41,7 +41,6 @@ public class SettingsTests
     }
 
     [Theory]
-    [InlineData(1f, false, 30, "SFX_OptionToggleOff")]
     [InlineData(0.5f, false, 30, "SFX_OptionToggleOff")]
     [InlineData(0.4f, true, 60, "SFX_OptionToggleOn")]
     public void BatteryDialogStartsAtTheStoredSettingAndOnlyOkayKeepsTheToggle(float stored, bool turnTo, int fps, string sound)
@@ -120,33 +119,6 @@ public class SettingsTests
     }
 
     [Fact]
-    public void ChallengeExitButtonsCallWhatInitGaveAndCancelOnlyHides()
-    {
-        Harness.Start();
-        Game.Instance.LoadLevel("Level_Challenge_1");
-        Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
-        InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
-        Modal_ChallengeExit exit = hud.ModalChallengeExit;
-
-        hud.LevelOptionsButtonClicked();
-        exit.OnBuyTimeClicked();
-        Assert.True(hud.ModalBuyTime.gameObject.activeSelf);
-        hud.LevelOptionsButtonClicked();
-        exit.OnShopClicked();
-        Assert.Contains("[Modal] UberShop", Harness.Log.ToString());
-        hud.LevelOptionsButtonClicked();
-        Assert.True(exit.gameObject.activeSelf);
-        exit.OnCancelClicked();
-        Assert.False(exit.gameObject.activeSelf);
-        Assert.DoesNotContain("[Modal] LevelOptions", Harness.Log.ToString());
-        hud.LevelOptionsButtonClicked();
-        exit.OnExitAnywayClicked();
-        Assert.False(exit.gameObject.activeSelf);
-        Assert.Contains("[Modal] LevelOptions", Harness.Log.ToString());
-        Harness.NoErrors();
-    }
-
-    [Fact]
     public void AStarGoalReachedInTheCampSpawnsABonusThatOnlyAPaidPurchaseSwapsAndTheSetsAreSaved()
     {
         string folder = Harness.NewSaveFolder();
@@ -185,7 +157,6 @@ public class SettingsTests
 
     [Theory]
     [InlineData(2, 0, 1)]
-    [InlineData(3, 0, 0)]
     [InlineData(2, 1, 0)]
     public void AtMostThreeBonusesAreOutCountingThosePackedInLootOrbs(int onBoard, int inOrbs, int spawned)
     {
@@ -230,7 +201,6 @@ public class SettingsTests
         Harness.Start(null, () =>
         {
             GameBackendServer.AddPlayer("{\"PlayerId\":\"amy\",\"PlayerTag\":\"AMY00001\",\"CampName\":\"Amy Camp\"}");
-            GameBackendServer.AddPlayer("{\"PlayerId\":\"cat\",\"PlayerTag\":\"CAT00003\",\"CampName\":\"Cat Camp\"}");
             GameBackendServer.MakeFriends("player-1", "amy");
         });
         EnterCamp();

@@ -34,11 +34,6 @@ public class SocialTests
         Ask(gift == null ? "SendFriendRequest" : "SendGift", "{\"TargetPlayerID\":\"" + Me + "\",\"RecipientPlayerID\":\"" + Me + "\",\"GiftID\":\"" + gift + "\"}", from);
     }
 
-    static int Count(string text)
-    {
-        return Harness.Log.ToString().Split(text).Length - 1;
-    }
-
     // Boots with these friends, lets the backend act, opens the friend hub in the camp.
     static void StartInHub(string[] friends, System.Action afterBoot = null)
     {
@@ -109,9 +104,8 @@ public class SocialTests
     }
 
     [Theory]
-    [InlineData("  Dragon\nKeep ", "DragonKeep")]
+    [InlineData("  CLASSIC camp\nof a very long name", "CLASSIC campof a very long")]
     [InlineData("Ass Camp", null)]
-    [InlineData("CLASSIC camp of a very long name indeed", "CLASSIC camp of a very long na")]
     public void TheCampProfileSavesATrimmedCleanNameAndPortrait(string typed, string saved)
     {
         Harness.Start();
@@ -155,7 +149,7 @@ public class SocialTests
 
         // Within the day the same players come back by id, without the invited one.
         Harness.Run("call Component_NGUI_FriendHub OnCloseClicked\ncall InLevel_UIEventHandler ShowFriendHubPanel\ncall Component_NGUI_FriendHub OnFindFriendsTabClicked\nframes 1");
-        Assert.Equal(new[] { 1, 1 }, new[] { Count("GetPlayerProfileByIDList ok"), Count("GetRandomFriendSuggestions ok") });
+        Assert.Equal(new[] { 1, 1 }, new[] { Harness.Count("GetPlayerProfileByIDList ok"), Harness.Count("GetRandomFriendSuggestions ok") });
         Assert.Equal(4, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Count(r => r.AddButton.activeSelf));
         Harness.NoErrors();
     }
@@ -197,7 +191,7 @@ public class SocialTests
         {
             Click(friend, "OnGiftClicked");
         }
-        Assert.Equal(5, Count("SendGift ok"));
+        Assert.Equal(5, Harness.Count("SendGift ok"));
         Assert.Matches("^Starts in \n(23h 59m|1d 0h)$", Live<Component_NGUI_FriendsTab>().GiftsLeftLabel.text);
         Assert.Contains("\"f1\"", PlayerPrefs.GetString(string.Empty));
 

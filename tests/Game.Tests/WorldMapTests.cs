@@ -49,11 +49,14 @@ public class WorldMapTests
         Map.OnEzraHudTap();
         Assert.Equal("1/3", Hud.ezraHud.genericBubbleProgress.text);
 
-        // A pulsed tower stays live, with its arrow, when the map loads again.
+        // A pulsed tower stays live, with its arrow, when the map loads again; a pawn left on the camp moves off it.
         Map.ShootZomblinTowerPulse("star");
         Harness.Run("seconds 4");
+        Map.mostRecentLevelId = "Level_Home";
         Game.Instance.Request_LoadWorldMap();
         ToMap();
+        Harness.Run("seconds 2");
+        Assert.Equal(At("Level_Grasslands_3"), (Vector2)Map.markerPawn.transform.position);
         Assert.False(Map.starZomblinTowers[0].gameObject.activeSelf);
         Assert.True(Map.starZomblinTowers[1].isActive && Map.starZomblinTowers[1].arrow != null && !Map.starZomblinTowers[2].isActive);
         Harness.NoErrors();
@@ -115,20 +118,24 @@ public class WorldMapTests
         Assert.Equal(saved.m_cameraData.m_x, Camera.main.transform.position.x, 3);
         Assert.Equal("Level_Start_2", Map.mostRecentLevelId);
         Assert.Equal(At("Level_Start_2"), (Vector2)Map.markerPawn.transform.position);
+        Hud.DeleteSavesButtonClicked();
+        Assert.Null(GGSaveLoad.LoadWorldMap());
         Harness.NoErrors();
     }
 
+    // On the V2 map a first win of a tower level also pulses its tower live.
     [Theory]
-    [InlineData("Level_Start_3", "Level_Home", "Level Reward")]
-    [InlineData("Level_Grasslands_3", "Level_Grasslands_4", null)]
-    public void AFirstWinRevealsTheChildrenButNotTheSecretOnes(string levelID, string firstChild, string dialog)
+    [InlineData("Level_Start_3", "Level_Home", "Level Reward", false)]
+    [InlineData("Level_Grasslands_3", "Level_Grasslands_4", null, false)]
+    [InlineData("Level_Grasslands_2", "Level_Grasslands_3", null, true)]
+    public void AFirstWinRevealsTheChildrenButNotTheSecretOnes(string levelID, string firstChild, string dialog, bool v2)
     {
-        Start(false, levelID);
+        Start(v2, levelID);
         Assert.True(WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(levelID, true));
         Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
         Game.Instance.LevelCompleted();
         ToMap();
-        Harness.Run("seconds 3");
+        Harness.Run("seconds 4");
 
         Assert.Equal(dialog, GuiManager.CurrentDialog?.Title);
         Assert.All(Map.GetLocationForLevelID(levelID).m_unlocks, l => Assert.Equal(!l.IsSecret, l.gameObject.activeSelf));
@@ -137,20 +144,7 @@ public class WorldMapTests
         Assert.Equal(tip, Harness.Log.ToString().Contains("[Modal] TomeTip Tip_CampUnlocked"));
         Assert.Equal(!tip, Hud.LevelInfoPanelScript.IsShowingFor(firstChild));
         Assert.Equal(tip, Hud.CampLevelArrow.activeSelf);
-        Harness.NoErrors();
-    }
-
-    [Fact]
-    public void AFirstWinOfATowerLevelOnTheV2MapPulsesItsTowerLive()
-    {
-        Start(true, "Level_Grasslands_2");
-        Assert.True(WorldMapManager.TryEnterLevelAndChargeProperEnergyCost("Level_Grasslands_2", true));
-        Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
-        Game.Instance.LevelCompleted();
-        ToMap();
-        Harness.Run("seconds 4");
-
-        Assert.True(Map.starZomblinTowers[0].isActive && !Map.starZomblinTowers[1].isActive);
+        Assert.Equal(v2, Map.starZomblinTowers[0].isActive && !Map.starZomblinTowers[1].isActive);
         Harness.NoErrors();
     }
 

@@ -5,15 +5,13 @@ namespace BrataRen.MergeDragons
     /// <summary>A friend's camp built from the camp map and the friend's saved camp.</summary>
     public class GGCamp : MonoBehaviour
     {
-        public const string k_campLevelID = "Level_Home";
+        private const string k_campLevelID = "Level_Home";
 
         public GGUserModel Owner;
-        public GGFriendCamp CampData;
 
         public void LoadCamp(GGUserModel user, GGFriendCamp campData)
         {
             Owner = user;
-            CampData = campData;
 
             LevelMap map = LevelMap.Load(k_campLevelID);
             Board board = Singleton<Board>.Instance;

@@ -6,10 +6,8 @@ using UnityEngine;
 namespace BrataRen.MergeDragons
 {
 	/// <summary>
-	/// Keeps the save files in the cloud save service of the account the device is signed in to.
-	/// The whole save directory goes up as one JSON document; a cloud save that this device did not
-	/// make (or last fetch) is held as a mismatch, and nothing is uploaded over it until the player
-	/// chooses which save to keep.
+	/// Keeps the save directory in the account's cloud save as one JSON document. A cloud save this
+	/// device did not last sync is a mismatch: nothing goes up over it until the player chooses.
 	/// </summary>
 	public class GGCloudSaveManager
 	{

@@ -172,15 +172,7 @@ namespace BrataRen.MergeDragons
         /// <summary>The backend is down while an event the player knows of has not ended.</summary>
         public bool ShouldShowEventButtonOffline()
         {
-            if (BackendAvailable)
-            {
-                return false;
-            }
-            if (m_currentEvent != null)
-            {
-                return m_currentEvent.GetEventState() != GGEventDefinition.EventState.Finished;
-            }
-            return HasUnfinishedSaveData(string.Empty);
+            return !BackendAvailable && (m_currentEvent != null ? m_currentEvent.GetEventState() != GGEventDefinition.EventState.Finished : HasUnfinishedSaveData(string.Empty));
         }
 
         public int GetCurrentEventCurrency()
@@ -190,20 +182,23 @@ namespace BrataRen.MergeDragons
 
         public void EnterEvent()
         {
-            if (m_currentEvent == null)
+            if (m_currentEvent != null)
             {
-                return;
+                Enter(GetEventSaveDataForCurrentEvent(), m_currentEvent.GetLevelId());
             }
-            GetEventSaveDataForCurrentEvent().m_entered = true;
+        }
+
+        static void Enter(SaveData_Event save, string levelId)
+        {
+            save.m_entered = true;
             Save();
-            GGAnalyticsHelper.SendEventFunnelEvent(m_currentEvent.GetEventName(), "confirm");
-            WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(m_currentEvent.GetLevelId(), true);
+            GGAnalyticsHelper.SendEventFunnelEvent(save.m_eventId, "confirm");
+            WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(levelId, true);
         }
 
         public bool HasEventBeenTeased(string levelId)
         {
-            SaveData_Event save = FindSaveDataForLevel(levelId);
-            return save != null && save.m_teaserShown;
+            return HasFlag(levelId, s => s.m_teaserShown);
         }
 
         public void SetLevelToTeaserShown(string levelId)
@@ -213,8 +208,7 @@ namespace BrataRen.MergeDragons
 
         public bool HasEventStartPromoBeenShown(string levelId)
         {
-            SaveData_Event save = FindSaveDataForLevel(levelId);
-            return save != null && save.m_startPromoShown;
+            return HasFlag(levelId, s => s.m_startPromoShown);
         }
 
         public void SetEventStartPromoShown(string levelId)
@@ -224,13 +218,18 @@ namespace BrataRen.MergeDragons
 
         public bool HasEventBeenStarted(string levelId)
         {
-            SaveData_Event save = FindSaveDataForLevel(levelId);
-            return save != null && save.m_levelStarted;
+            return HasFlag(levelId, s => s.m_levelStarted);
         }
 
         public void AddLevelToStartedList(string levelId)
         {
             SetFlag(levelId, s => s.m_levelStarted = true);
+        }
+
+        bool HasFlag(string levelId, Predicate<SaveData_Event> flag)
+        {
+            SaveData_Event save = FindSaveDataForLevel(levelId);
+            return save != null && flag(save);
         }
 
         void SetFlag(string levelId, Action<SaveData_Event> set)
@@ -315,14 +314,13 @@ namespace BrataRen.MergeDragons
             save.m_eventOverPopupShown = true;
             Save();
             string leaderboardId = m_currentCompetition.GetEventData().leaderboard_key;
-            Action onSuccess = () => Debug.Log("[Event] Competition " + save.m_eventId + " rewards collected");
             if (onMap)
             {
-                Singleton<WorldMap_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, onSuccess);
+                Singleton<WorldMap_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, null);
             }
             else
             {
-                Singleton<InLevel_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, onSuccess);
+                Singleton<InLevel_UIEventHandler>.Instance.ShowChallengeEventOverPopup(leaderboardId, m_currentCompetition.CustomData, null);
             }
             return true;
         }
@@ -365,27 +363,15 @@ namespace BrataRen.MergeDragons
 
         public bool ShouldShowCompetitionEventButtonOffline()
         {
-            if (BackendAvailable)
-            {
-                return false;
-            }
-            if (m_currentCompetition != null)
-            {
-                return m_currentCompetition.GetCompetitionState() != GGCompetitionDefinition.CompetitionState.Finished;
-            }
-            return HasUnfinishedSaveData(GGCompetitionDefinition.k_eventType);
+            return !BackendAvailable && (m_currentCompetition != null ? m_currentCompetition.GetCompetitionState() != GGCompetitionDefinition.CompetitionState.Finished : HasUnfinishedSaveData(GGCompetitionDefinition.k_eventType));
         }
 
         public void EnterCompetition()
         {
-            if (m_currentCompetition == null)
+            if (m_currentCompetition != null)
             {
-                return;
+                Enter(GetSaveDataForCompetition(), m_currentCompetition.GetLevelId());
             }
-            GetSaveDataForCompetition().m_entered = true;
-            Save();
-            GGAnalyticsHelper.SendEventFunnelEvent(m_currentCompetition.GetEventName(), "confirm");
-            WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(m_currentCompetition.GetLevelId(), true);
         }
 
         public bool HasPlayerEnteredCurrentCompetitionEvent()

@@ -8,12 +8,9 @@ namespace BrataRen.MergeDragons
 	/// </summary>
 	public static class GGIAPStoreHelper
 	{
-		public static bool IsInitialized { get; private set; }
-
 		public static void Init()
 		{
-			IsInitialized = (bool)JObject.Parse(AppStore.Initialize())["success"];
-			Debug.Log("[IAP] Store initialized: " + IsInitialized);
+			Debug.Log("[IAP] Store initialized: " + (bool)JObject.Parse(AppStore.Initialize())["success"]);
 		}
 	}
 }

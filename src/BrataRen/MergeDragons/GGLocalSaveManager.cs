@@ -41,16 +41,12 @@ namespace BrataRen.MergeDragons
 			return File.Exists(path) ? File.ReadAllText(path) : null;
 		}
 
-		public bool Exists(string i_fileName)
-		{
-			return File.Exists(FullPath(i_fileName));
-		}
-
 		public void Delete(string i_fileName)
 		{
-			if (Exists(i_fileName))
+			string path = FullPath(i_fileName);
+			if (File.Exists(path))
 			{
-				File.Delete(FullPath(i_fileName));
+				File.Delete(path);
 			}
 		}
 

@@ -15,12 +15,10 @@ namespace BrataRen.MergeDragons
 
 		private static GGSaveDirectory s_current;
 
-		public readonly string Name;
 		public readonly string FullPath;
 
-		private GGSaveDirectory(string i_name, string i_fullPath)
+		private GGSaveDirectory(string i_fullPath)
 		{
-			Name = i_name;
 			FullPath = i_fullPath;
 			Directory.CreateDirectory(FullPath);
 		}
@@ -40,16 +38,15 @@ namespace BrataRen.MergeDragons
 						PlayerPrefs.Save();
 						Debug.Log("[Save] New save directory " + name);
 					}
-					s_current = new GGSaveDirectory(name, PlayerPrefs.GetString(k_prefsKey_FullPath, Path.Combine(Application.persistentDataPath, name)));
+					s_current = new GGSaveDirectory(PlayerPrefs.GetString(k_prefsKey_FullPath, Path.Combine(Application.persistentDataPath, name)));
 				}
 				return s_current;
 			}
 		}
 
 		/// <summary>
-		/// The persisted full path can point at an older app data folder (the data path can change
-		/// between installs); it is moved back under the current persistentDataPath, keeping the
-		/// folder name, so the same save folder is used rather than a new one.
+		/// Points the persisted full path (which may name an older app data folder) back under the
+		/// current persistentDataPath, keeping the folder name.
 		/// </summary>
 		public static void FixPersistedSaveDirectoryFullPaths()
 		{

@@ -6,9 +6,8 @@ using UnityEngine;
 namespace BrataRen.MergeDragons
 {
 	/// <summary>
-	/// The game's saves: one JSON file per part in the save directory (GGSaveDirectory.current),
-	/// levels and the camp under Levels/. Each Load* gives null when that part was never saved.
-	/// Every save marks the local files as changed for the cloud save.
+	/// The game's saves: a JSON file per part in the save directory, levels under Levels/ (null when
+	/// never saved). Every save marks the local files as changed for the cloud save.
 	/// </summary>
 	public static class GGSaveLoad
 	{
@@ -101,16 +100,19 @@ namespace BrataRen.MergeDragons
 
 		public static void SaveLevel(Level i_level)
 		{
-			Save(LevelFile(i_level.ID), i_level.GetSaveDataObject());
-			SaveEssentials();
-			Debug.Log("[Save] Level " + i_level.ID + " saved");
+			SaveScene(i_level, "Level");
 		}
 
 		public static void SaveCamp(Level i_camp)
 		{
-			Save(LevelFile(i_camp.ID), i_camp.GetSaveDataObject());
+			SaveScene(i_camp, "Camp");
+		}
+
+		private static void SaveScene(Level i_level, string i_kind)
+		{
+			Save(LevelFile(i_level.ID), i_level.GetSaveDataObject());
 			SaveEssentials();
-			Debug.Log("[Save] Camp " + i_camp.ID + " saved");
+			Debug.Log("[Save] " + i_kind + " " + i_level.ID + " saved");
 		}
 
 		public static void DeleteLevelData(string i_levelID)
@@ -140,9 +142,8 @@ namespace BrataRen.MergeDragons
 		}
 
 		/// <summary>
-		/// Sends the local save files to the cloud save now; on a waiting mismatch the world map
-		/// shows the cloud-save-found dialog instead. i_onComplete (may be null) gets whether an
-		/// upload was made.
+		/// Sends the local save files to the cloud save now (on a waiting mismatch the world map shows
+		/// the cloud-save-found dialog instead); i_onComplete gets whether an upload was made.
 		/// </summary>
 		public static void CloudSavePending(Action<bool> i_onComplete)
 		{

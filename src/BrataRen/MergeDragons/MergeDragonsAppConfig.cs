@@ -1,9 +1,8 @@
 namespace BrataRen.MergeDragons
 {
 	/// <summary>
-	/// Feature switches of the A/B test settings, read from the "mdsettingsctx" context that
-	/// GGABTestUtils fills (from the registered test, or from the persisted values at launch).
-	/// A value that was never put reads as the baseline: false, or variant 0.
+	/// Feature switches of the A/B test settings in the "mdsettingsctx" context that GGABTestUtils
+	/// fills; a value never put reads as the baseline (false, or variant 0).
 	/// </summary>
 	public static class MergeDragonsAppConfig
 	{

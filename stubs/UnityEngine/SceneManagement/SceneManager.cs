@@ -8,16 +8,10 @@ namespace UnityEngine.SceneManagement
             Engine.RequestSceneLoad(sceneName);
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Engine.RequestSceneLoad(Engine.SceneName(sceneBuildIndex));
-        }
-
         public static Scene GetActiveScene()
         {
             Scene scene = new Scene();
             scene.name = Engine.ActiveSceneName;
-            scene.buildIndex = Engine.SceneIndex(Engine.ActiveSceneName);
             return scene;
         }
     }

@@ -10,12 +10,10 @@ namespace BrataRen.Framework.Services
 	{
 		protected LogWriter logger;
 
-		public string ServiceName { get; private set; }
-
+		/// <summary>i_serviceName tags the service's log lines; null takes the class name.</summary>
 		protected AbstractService(string i_serviceName)
 		{
-			ServiceName = string.IsNullOrEmpty(i_serviceName) ? GetType().Name : i_serviceName;
-			logger = GGLogger.GetLogWriter(GetType(), false);
+			logger = new LogWriter(i_serviceName ?? GetType().Name);
 		}
 
 		public virtual void Awake()

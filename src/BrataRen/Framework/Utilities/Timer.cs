@@ -6,9 +6,8 @@ namespace BrataRen.Framework.Utilities
 	public static class Timer
 	{
 		/// <summary>
-		/// Seconds as a short time text. Negative times show as "0s". The short form gives the two
-		/// largest units from the first non-zero one (90061 s gives "1d 1h", 3725 s gives "1h 2m",
-		/// 45 s gives "45s"); i_showAllUnits adds every smaller unit ("1d 1h 1m 1s").
+		/// Seconds as the two largest units from the first non-zero one ("1d 1h", "1h 2m", "45s", "0s"
+		/// when negative); i_showAllUnits adds every smaller unit ("1d 1h 1m 1s").
 		/// </summary>
 		public static string GetDisplayString(float i_seconds, bool i_showAllUnits)
 		{

@@ -3,9 +3,8 @@ using UnityEngine;
 namespace BrataRen.MergeDragons.Components
 {
 	/// <summary>
-	/// An enemy tower on the world map. Its type names the group it belongs to ("camp", "star",
-	/// "levelrewards", "kala"); once active it takes three taps to fall, each tap changing its
-	/// prompt text.
+	/// An enemy tower on the world map of a group (type: "camp", "star", "levelrewards", "kala");
+	/// once active, each tap changes its prompt text.
 	/// </summary>
 	public class Component_ZomblinTower : MonoBehaviour
 	{

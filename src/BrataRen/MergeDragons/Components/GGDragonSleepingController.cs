@@ -8,15 +8,12 @@ namespace BrataRen.MergeDragons.Components
 	/// </summary>
 	public class GGDragonSleepingController : MonoBehaviour
 	{
-		private bool m_inHome;
-		private int m_workCapacity;
 		private string m_bestHomeLevelId = string.Empty;
 
 		public void Init(bool inHome)
 		{
-			m_inHome = inHome;
-			m_workCapacity = SleepingTimeData.GetBaseWorkCapacityAtStarCount(LevelDataManager.TotalStarsEarned, MergeDragonsAppConfig.GetWorkCapacityVariant());
-			Debug.Log("[Sleep] " + (inHome ? "camp " + m_bestHomeLevelId : "world map") + ": work capacity " + m_workCapacity);
+			int workCapacity = SleepingTimeData.GetBaseWorkCapacityAtStarCount(LevelDataManager.TotalStarsEarned, MergeDragonsAppConfig.GetWorkCapacityVariant());
+			Debug.Log("[Sleep] " + (inHome ? "camp " + m_bestHomeLevelId : "world map") + ": work capacity " + workCapacity);
 		}
 
 		/// <summary>

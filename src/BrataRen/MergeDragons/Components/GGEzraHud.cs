@@ -10,7 +10,6 @@ namespace BrataRen.MergeDragons.Components
 	{
 		public enum Expression
 		{
-			Neutral,
 			Happy
 		}
 

@@ -6,8 +6,7 @@ namespace BrataRen.Framework.Core.EventSystem
 	public delegate void EventListener(string i_eventType, Dictionary<string, object> i_eventPayload);
 
 	/// <summary>
-	/// App-wide events by name. Listeners get the event name and its payload: the dictionary that
-	/// was dispatched, or a dictionary holding any other data under "data".
+	/// App-wide events by name; listeners get the event name and the dispatched payload.
 	/// </summary>
 	public static class EventDispatcher
 	{
@@ -36,14 +35,8 @@ namespace BrataRen.Framework.Core.EventSystem
 		/// <summary>
 		/// Calls the listeners registered when the dispatch starts, so one may remove itself.
 		/// </summary>
-		public static void DispatchEvent(string i_eventType, object i_data = null)
+		public static void DispatchEvent(string i_eventType, Dictionary<string, object> i_payload = null)
 		{
-			Dictionary<string, object> payload = i_data as Dictionary<string, object>;
-			if (payload == null && i_data != null)
-			{
-				payload = new Dictionary<string, object> { { "data", i_data } };
-			}
-
 			List<EventListener> listeners;
 			int count = s_listeners.TryGetValue(i_eventType, out listeners) ? listeners.Count : 0;
 			Debug.Log("[EventDispatcher] " + i_eventType + " -> " + count + " listener(s)");
@@ -53,7 +46,7 @@ namespace BrataRen.Framework.Core.EventSystem
 			}
 			foreach (EventListener listener in listeners.ToArray())
 			{
-				listener(i_eventType, payload);
+				listener(i_eventType, i_payload);
 			}
 		}
 	}

@@ -8,10 +8,8 @@ using Newtonsoft.Json.Linq;
 namespace BrataRen.Framework.Services.CRMService
 {
 	/// <summary>
-	/// Talks to the CRM server: promo codes and gifts waiting for the player. The player is known
-	/// to the server by an id kept in the database under "crm/userid" (made on first start).
-	/// Granting is left to the game's ICRMServiceRedeemGiftImpl; gifts it granted are then marked
-	/// redeemed on the server.
+	/// Promo codes and gifts of the CRM server for the player's id (made on first start). The game's
+	/// ICRMServiceRedeemGiftImpl grants the gifts; those it granted are marked redeemed.
 	/// </summary>
 	public class GGCRMService : AbstractService, ICRMService
 	{

@@ -4,7 +4,6 @@ using UnityEngine;
 using BrataRen.Framework.Core.EventSystem;
 using BrataRen.Framework.Services.GameBackend.Common;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
-using BrataRen.MergeDragons.Server;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
@@ -20,7 +19,6 @@ namespace BrataRen.Framework.Services.GameBackend
 		{
 			m_modules[typeof(CommonGBSModule)] = new CommonGBSModule();
 			m_modules[typeof(LiveEventGBSModule)] = new LiveEventGBSModule();
-			m_modules[typeof(MDSocialGBSModule)] = GameBackend.MDSocialModule;
 		}
 
 		public bool IsAvailable

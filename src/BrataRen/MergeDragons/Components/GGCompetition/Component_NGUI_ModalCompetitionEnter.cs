@@ -12,19 +12,5 @@ namespace BrataRen.MergeDragons.Components.GGCompetition
 			gameObject.SetActive(true);
 			Debug.Log("[Modal] CompetitionEnter");
 		}
-
-		/// <summary>
-		/// Plays the competition's level again.
-		/// </summary>
-		public void PlayPressed()
-		{
-			gameObject.SetActive(false);
-			WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(Singleton<GGEventManager>.Instance.GetCompetitionDefinition().GetLevelId(), true);
-		}
-
-		public void ClosePressed()
-		{
-			gameObject.SetActive(false);
-		}
 	}
 }

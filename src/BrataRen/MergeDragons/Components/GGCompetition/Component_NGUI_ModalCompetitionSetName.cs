@@ -12,10 +12,5 @@ namespace BrataRen.MergeDragons.Components.GGCompetition
 			gameObject.SetActive(true);
 			Debug.Log("[Modal] CompetitionSetName");
 		}
-
-		public void ClosePressed()
-		{
-			gameObject.SetActive(false);
-		}
 	}
 }

@@ -7,18 +7,10 @@ namespace BrataRen.MergeDragons.Components.GGCompetition
 	/// </summary>
 	public class GGCompetitionLeaderboardModal : MonoBehaviour
 	{
-		private string m_leaderboardId;
-
 		public void Show(string leaderboardId)
 		{
-			m_leaderboardId = leaderboardId;
 			gameObject.SetActive(true);
 			Debug.Log("[Modal] CompetitionLeaderboard: " + leaderboardId);
-		}
-
-		public void ClosePressed()
-		{
-			gameObject.SetActive(false);
 		}
 	}
 }
