@@ -45,7 +45,7 @@ public class Board : Singleton<Board>
         }
     }
 
-    /// <summary>Puts back a saved board: healed cells, cleared fog, the objects and their dragons' names.</summary>
+    /// <summary>Puts back a saved board: healed cells, cleared fog, the objects, their loot and their dragons' names.</summary>
     public void RestoreFromSaveData(SaveData_Level save)
     {
         foreach (BoardCell cell in AllCells)
@@ -67,7 +67,13 @@ public class Board : Singleton<Board>
             {
                 continue;
             }
-            Monster monster = DrawnObject.Create(PrefabDB.GetPrefab(saved.m_prefabName), cell).GetComponent<Monster>();
+            DrawnObject obj = DrawnObject.Create(PrefabDB.GetPrefab(saved.m_prefabName), cell);
+            if (saved.m_loot.Count > 0)
+            {
+                obj.CustomLootBundle = new LootBundle();
+                saved.m_loot.ForEach(name => obj.CustomLootBundle.AddLoot(PrefabDB.GetPrefab(name)));
+            }
+            Monster monster = obj.GetComponent<Monster>();
             if (monster != null)
             {
                 monster.FirstName = saved.m_firstName;

@@ -1,4 +1,5 @@
 using System.Linq;
+using BrataRen.MergeDragons;
 using UnityEngine;
 
 /// <summary>
@@ -126,6 +127,16 @@ public class DrawnObject : MonoBehaviour
         obj.transform.localPosition = Vector3.zero;
         icon.DrawnObj = obj;
         return obj;
+    }
+
+    // Tapped on the board: a pickup of the event's currency is credited and goes, a frame later, as the tap
+    // handler still reads the tapped cell.
+    void OnClick()
+    {
+        if (GGEventManager.Instance.CollectCurrencyPickup(m_prefabName))
+        {
+            Invoke("DestroyDrawnObject", 0f);
+        }
     }
 
     public void DestroyDrawnObject()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BrataRen.MergeDragons;
 using UnityEngine;
 
@@ -128,6 +129,7 @@ public class Level
                 m_y = obj.Cell.Y,
                 m_firstName = monster != null ? monster.FirstName : string.Empty,
                 m_summoned = monster != null && monster.Summoned,
+                m_loot = Enumerable.Range(0, obj.HasCustomLoot ? obj.CustomLootBundle.Count : 0).Select(i => obj.CustomLootBundle.GetPrefabAtIndex(i).name).ToList(),
             });
         }
         return save;

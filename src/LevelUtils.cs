@@ -1,3 +1,5 @@
+using BrataRen.MergeDragons;
+using BrataRen.Framework.Services.GameBackend.LiveEvent;
 using UnityEngine;
 
 /// <summary>Ends levels and keeps the statistics of the level being played.</summary>
@@ -24,7 +26,8 @@ public static class LevelUtils
 
     public static readonly LevelStats Stats = new LevelStats();
 
-    /// <summary>Records a level's end; a win counts in its data, sends its progress reward home and marks a first win for the map.</summary>
+    /// <summary>Records a level's end; a win counts in its data, sends its progress reward home and marks a first win for the map;
+    /// a score puzzle of an entered competition posts its points.</summary>
     public static void EndLevel(Level level, EnumLevelEndStatus status)
     {
         if (status == EnumLevelEndStatus.WIN)
@@ -44,6 +47,12 @@ public static class LevelUtils
             {
                 SaveLoad.AddItemToSavedBringHomeRewards(level.Data.RewardPrefabNameEarned);
             }
+        }
+        // A score puzzle's points go to the leaderboard of the competition the player entered.
+        GGCompetitionDefinition competition = GGEventManager.Instance.GetCompetitionDefinition();
+        if (level.Data.IsEventLevel_Type2_ScorePuzzle && GGEventManager.Instance.HasPlayerEnteredCurrentCompetitionEvent() && competition.GetLevelId() == level.ID)
+        {
+            GGServices.GetGameBackendService().GetModule<LiveEventGBSModule>().PostLeaderboardScore(competition.GetEventData().leaderboard_key, level.Points);
         }
         Debug.Log("[Level] End " + level.ID + ": " + status + ", " + level.Points + " points, " + Stats);
     }

@@ -22,4 +22,6 @@ public class SaveData_LevelObject
     public int m_y;
     public string m_firstName = string.Empty;
     public bool m_summoned;
+    /// <summary>The prefab names of the loot packed inside (a loot orb's).</summary>
+    public List<string> m_loot = new List<string>();
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend requests, gifts,
-// blocks, camp data), the live event, the registered A/B test, app settings and server time. In memory, JSON
-// in and out, filled through AddPlayer, MakeFriends and the Set* calls. Errors answer {"Error", "Code"}.
+// blocks, camp data), the live event and its leaderboards, the registered A/B test, app settings and server
+// time. In memory, JSON in and out, filled through AddPlayer, MakeFriends and the Set* calls. Errors answer
+// {"Error", "Code"}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +37,7 @@ namespace Stubs.Servers
 		private static readonly List<Request> s_friendRequests = new List<Request>();
 		private static readonly List<Request> s_gifts = new List<Request>();
 		private static readonly Dictionary<string, string> s_appSettings = new Dictionary<string, string>();
+		private static readonly Dictionary<string, Dictionary<string, int>> s_leaderboards = new Dictionary<string, Dictionary<string, int>>();	// key: player: best score
 		private static string s_liveEvent, s_abTest;
 		private static int s_nextId;
 		private static Random s_random = new Random(0);
@@ -51,6 +53,7 @@ namespace Stubs.Servers
 			s_friendRequests.Clear();
 			s_gifts.Clear();
 			s_appSettings.Clear();
+			s_leaderboards.Clear();
 			s_liveEvent = s_abTest = null;
 			s_nextId = 0;
 			s_random = new Random(0);
@@ -86,6 +89,17 @@ namespace Stubs.Servers
 		public static void SetCurrentLiveEvent(string i_json)
 		{
 			s_liveEvent = i_json;
+		}
+
+		// Keeps the player's best score on the leaderboard.
+		public static void SetLeaderboardScore(string i_leaderboardKey, string i_playerId, int i_score)
+		{
+			if (!s_leaderboards.ContainsKey(i_leaderboardKey))
+			{
+				s_leaderboards[i_leaderboardKey] = new Dictionary<string, int>();
+			}
+			Dictionary<string, int> board = s_leaderboards[i_leaderboardKey];
+			board[i_playerId] = board.ContainsKey(i_playerId) ? Math.Max(board[i_playerId], i_score) : i_score;
 		}
 
 		// {"TestName", "VariantName", "VariantData": {key: value}}; null for none.
@@ -196,6 +210,22 @@ namespace Stubs.Servers
 					return SendFriendRequest(me, other, (string)request["FriendSource"]);
 				case "RespondFriendRequest":
 					return RespondFriendRequest(me, (string)request["RequestKey"], Response(request));
+				case "PostLeaderboardScore":
+					SetLeaderboardScore((string)request["LeaderboardKey"], me.Id, (int?)request["Score"] ?? 0);
+					return "{}";
+				case "GetLeaderboard":
+				{
+					// Ranked by score, best first: {"Entries": [{"Rank", "PlayerId", "PlayerName", "Score"}]}.
+					Dictionary<string, int> board;
+					s_leaderboards.TryGetValue((string)request["LeaderboardKey"] ?? "", out board);
+					return Answer("Entries", new JArray((board ?? new Dictionary<string, int>()).OrderByDescending(e => e.Value).Select((e, i) => new JObject
+						{
+							["Rank"] = i + 1,
+							["PlayerId"] = e.Key,
+							["PlayerName"] = Find(e.Key)?.Name ?? "",
+							["Score"] = e.Value
+						})));
+				}
 				case "GetPlayerProfileByTag":
 					string tag = ((string)request["PlayerTag"] ?? "").ToUpperInvariant();
 					Player tagged = s_players.Values.FirstOrDefault(p => p.Tag == tag && p.SocialEnabled);

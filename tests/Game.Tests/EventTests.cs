@@ -31,9 +31,9 @@ public class EventTests
         return LiveEvent(-60, end, name: "games", custom: new { event_type = "competition", level_name = "Level_Event_ScorePuzzle_1", leaderboard_key = "games_board", leaderboard_rewards = new[] { "Dragon_Tribal_0" } });
     }
 
-    static void StartWith(string liveEvent)
+    static void StartWith(string liveEvent, string folder = null)
     {
-        Harness.Start(null, () => GameBackendServer.SetCurrentLiveEvent(liveEvent));
+        Harness.Start(folder, () => GameBackendServer.SetCurrentLiveEvent(liveEvent));
     }
 
     static void Switch(string liveEvent)
@@ -137,6 +137,74 @@ public class EventTests
         GGGachaManager.TryPurchaseGacha(GGGachaManager.GachaLevel.Large, Assert.False);
         Assert.Equal("Not Enough Gems", GuiManager.CurrentDialog.Title);
         Assert.Equal(30, Currencies.Amounts[CurrencyID.Premium]);
+    }
+
+    [Fact]
+    public void ATappedGachaChestReleasesItsLootAlsoAfterARestart()
+    {
+        string folder = Harness.NewSaveFolder();
+        StartWith(LiveEvent(-60, 3600), folder);
+        EnterEventLevel();
+        Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed");
+        EngineHost.Quit();
+
+        StartWith(LiveEvent(-60, 3600), folder);
+        Singleton<WorldMap_UIEventHandler>.Instance.EventButtonClicked();
+        EnterEventLevel();
+        Harness.Run("click Event_Space_Chest_1\nframes 1");
+        Assert.Equal("Dragon_Tribal_0 Dragon_Tribal_0 Event_SpaceDust_1_Root Event_SpaceDust_1_Root Event_SpaceDust_1_Root Event_SpaceDust_1_Root Event_SpaceDust_2_Root",
+            string.Join(" ", Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName).OrderBy(n => n)));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void TappedEventPickupsAddTheirWorthToTheEventCurrencyAndTheModalProgress()
+    {
+        StartWith(LiveEvent(-60, 3600));
+        EnterEventLevel();
+        Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed\nclick Event_Space_Chest_1\nframes 1\n" +
+            "click Event_SpaceDust_2_Root\nframes 1\nclick Event_SpaceDust_1_Root\nframes 1\nclick Dragon_Tribal_0\nframes 1");
+
+        Assert.Equal(5, GGEventManager.Instance.GetCurrentEventCurrency());
+        Assert.Equal("5/10", Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
+        Assert.DoesNotContain(Singleton<Board>.Instance.GetAllObjects(), o => o.m_prefabName == "Event_SpaceDust_2_Root");
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ABackendDownAtStartSignsInWhenBackAndTheEventButtonComesOnline()
+    {
+        string folder = Harness.NewSaveFolder();
+        StartWith(LiveEvent(-60, 3600), folder);
+        EngineHost.Quit();
+        Harness.Start(folder, () => { GameBackendServer.SetCurrentLiveEvent(LiveEvent(-60, 3600)); GameBackendServer.Available = false; });
+        EventButton button = Singleton<WorldMap_UIEventHandler>.Instance.EventButton;
+        Assert.True(button.GetIsOffline());
+
+        GameBackendServer.Available = true;
+        Harness.Run("seconds 2");
+        Assert.False(button.GetIsOffline());
+        Assert.Equal(1, Harness.Count("[EventDispatcher] ggevent-gbs-auth-success"));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void TheLeaderboardRanksTheBackendsEntriesWithTheScorePuzzlePointsPosted()
+    {
+        StartWith(Competition(3600));
+        foreach ((string id, int score) in new[] { ("ann", 300), ("bob", 80) })
+        {
+            GameBackendServer.AddPlayer("{\"PlayerId\":\"" + id + "\",\"PlayerName\":\"" + id + "\"}");
+            GameBackendServer.SetLeaderboardScore("games_board", id, score);
+        }
+        Harness.Run("call WorldMap_UIEventHandler CompetitionEventButtonClicked\ncall Component_NGUI_ModalChallengeWelcome EnterPressed");
+        Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
+        Game.Instance.CurrentLevel.Points = 120; // as merges on the board would earn
+        Harness.Run("call InLevel_UIEventHandler Event_WorldMapButtonClicked");
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+
+        Assert.Equal("1. ann 300, 2. You 120, 3. bob 80; your rank 2", Singleton<WorldMap_UIEventHandler>.Instance.CompetitionLeaderboardModal.m_entriesLabel.text);
+        Harness.NoErrors();
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BrataRen.Framework.Services.GameBackend;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
 using UnityEngine;
@@ -178,6 +179,22 @@ namespace BrataRen.MergeDragons
         public int GetCurrentEventCurrency()
         {
             return GetEventSaveDataForCurrentEvent().m_eventCurrency;
+        }
+
+        /// <summary>In the event's level, a tapped pickup of its currency adds its worth (its key in currencyToPrefabNameDict); false for any other.</summary>
+        public bool CollectCurrencyPickup(string prefabName)
+        {
+            Dictionary<int, string> worths = m_currentEvent != null && global::Game.Instance.CurrentLevel.ID == m_currentEvent.GetLevelId() ? m_currentEvent.currencyToPrefabNameDict : null;
+            if (worths == null || !worths.ContainsValue(prefabName))
+            {
+                return false;
+            }
+            SaveData_Event save = GetEventSaveDataForCurrentEvent();
+            save.m_eventCurrency += worths.First(p => p.Value == prefabName).Key;
+            Debug.Log("[Event] Collected " + prefabName + ", event currency " + save.m_eventCurrency);
+            Save();
+            RefreshEventUI();
+            return true;
         }
 
         public void EnterEvent()

@@ -4,10 +4,11 @@ using UnityEngine;
 using BrataRen.Framework.Core.EventSystem;
 using BrataRen.Framework.Services.GameBackend.Common;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
+using Stubs.Servers;
 
 namespace BrataRen.Framework.Services.GameBackend
 {
-	/// <summary>Signs the device's player in when it starts, then dispatches "ggevent-gbs-auth-success"; hands out the modules.</summary>
+	/// <summary>Signs the device's player in when it starts (again once the backend is back), then dispatches "ggevent-gbs-auth-success"; hands out the modules.</summary>
 	public class GameBackendService : AbstractService
 	{
 		// The device's id, kept locally so the same player signs in on every launch.
@@ -21,9 +22,17 @@ namespace BrataRen.Framework.Services.GameBackend
 			m_modules[typeof(LiveEventGBSModule)] = new LiveEventGBSModule();
 		}
 
+		/// <summary>Signed in and reachable; after a failed sign-in it signs in again once the backend answers.</summary>
 		public bool IsAvailable
 		{
-			get { return GameBackend.IsAvailable; }
+			get
+			{
+				if (GameBackend.PlayerId == null && GameBackendServer.Available)
+				{
+					Start();
+				}
+				return GameBackend.IsAvailable;
+			}
 		}
 
 		public T GetModule<T>() where T : class

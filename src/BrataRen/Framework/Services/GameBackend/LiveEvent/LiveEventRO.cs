@@ -53,4 +53,13 @@ namespace BrataRen.Framework.Services.GameBackend.LiveEvent
 		public int Quantity;
 		public int Weight;
 	}
+
+	/// <summary>One place on a competition leaderboard.</summary>
+	public class LeaderboardEntryRO
+	{
+		public int Rank;
+		public string PlayerId;
+		public string PlayerName;
+		public int Score;
+	}
 }
