@@ -7,6 +7,7 @@
 //   frames N | seconds S            run the frame loop
 //   key Escape                      a key released in the next frame
 //   click NAME                      a mouse click on the object named NAME, through the main camera
+//   drag FROM TO                    a press on FROM, a move to TO and the release there; each an object's NAME or a board cell X,Y
 //   call TYPE METHOD [ARGS...]      a method of the live TYPE object, or a static one (game or stand-in);
 //                                   a FIELD instead of METHOD shows its value; TYPE:NAME is the object named NAME (shown or hidden)
 //   set TYPE FIELD VALUE            a field or property of the live TYPE object, or a static one
@@ -72,6 +73,7 @@ public static class Program
             case "seconds": EngineHost.RunSeconds(float.Parse(words[1])); break;
             case "key": Input.SimulateKeyUp((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineHost.Frame(); break;
             case "click": Click(words[1]); break;
+            case "drag": Drag(words[1], words[2]); break;
             case "call": Debug.Log("= " + Show(Call(words[1], words[2], words.Skip(3).ToArray()))); break;
             case "set": Set(words[1], words[2], words[3]); break;
             case "pause": EngineHost.Pause(true); break;
@@ -84,16 +86,33 @@ public static class Program
 
     public static void Click(string name)
     {
-        GameObject target = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).First(go => go.name == name);
-        Camera camera = Camera.main;
-        Vector3 world = target.transform.position;
-        float unitsPerPixel = camera.orthographicSize * 2f / Screen.height;
-        Vector3 screen = new Vector3((world.x - camera.transform.position.x) / unitsPerPixel + Screen.width / 2f,
-                                     (world.y - camera.transform.position.y) / unitsPerPixel + Screen.height / 2f, 0f);
+        Vector3 screen = ScreenPoint(name);
         Input.SimulateMouseButtonDown(0, screen);
         EngineHost.Frame();
         Input.SimulateMouseButtonUp(0, screen);
         EngineHost.Frame();
+    }
+
+    public static void Drag(string from, string to)
+    {
+        Input.SimulateMouseButtonDown(0, ScreenPoint(from));
+        EngineHost.Frame();
+        Input.SimulateMouseMove(ScreenPoint(to));
+        EngineHost.Frame();
+        Input.SimulateMouseButtonUp(0, ScreenPoint(to));
+        EngineHost.Frame();
+    }
+
+    // Where the main camera shows the object named NAME, or the board cell X,Y, on the screen.
+    static Vector3 ScreenPoint(string place)
+    {
+        string[] cell = place.Split(',');
+        Vector3 world = cell.Length == 2 ? new Vector3(float.Parse(cell[0]), float.Parse(cell[1]), 0f)
+            : UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).First(go => go.name == place).transform.position;
+        Camera camera = Camera.main;
+        float unitsPerPixel = camera.orthographicSize * 2f / Screen.height;
+        return new Vector3((world.x - camera.transform.position.x) / unitsPerPixel + Screen.width / 2f,
+                           (world.y - camera.transform.position.y) / unitsPerPixel + Screen.height / 2f, 0f);
     }
 
     public static object Call(string typeName, string methodName, params string[] args)

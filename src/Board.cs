@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BrataRen.MergeDragons;
 using UnityEngine;
 
 /// <summary>
@@ -182,6 +183,106 @@ public class Board : Singleton<Board>
         cell.Occupant = obj;
         obj.Cell = cell;
         obj.transform.position = cell.WorldPosition;
+    }
+
+    /// <summary>
+    /// A carried object let go over a cell: it lands there if the cell is free and merges with its like neighbours
+    /// (in the camp only when dropped onto them, if a merge requires overlap), or merges with the like objects it
+    /// is dropped onto; else it goes back to its cell.
+    /// </summary>
+    public void Drop(DrawnObject obj, BoardCell cell)
+    {
+        if (cell != null && (cell.IsFree || cell.Occupant == obj))
+        {
+            Place(obj, cell);
+            if (!Game.InAHomeArea || !Game.CampMergeRequiresOverlapToInitiate)
+            {
+                TryMerge(obj, cell);
+            }
+        }
+        else if (cell == null || cell.Occupant == null || cell.Occupant.m_prefabName != obj.m_prefabName || !TryMerge(obj, cell))
+        {
+            obj.transform.position = obj.Cell.WorldPosition;
+            Debug.Log("[Board] " + obj.m_prefabName + " back to (" + obj.Cell.X + "," + obj.Cell.Y + ")");
+        }
+    }
+
+    /// <summary>
+    /// The object and the like objects connected to the cell, three or more with a recipe, leave the board; the
+    /// recipe's output is made in the cell, one per three merged, and adds its creation points. Made objects merge on
+    /// with their own neighbours (in the camp as CampAllowChainReactions says). True when they merged.
+    /// </summary>
+    public bool TryMerge(DrawnObject obj, BoardCell cell)
+    {
+        MatchRecipe recipe;
+        if (!MatchRecipe.Recipes.TryGetValue(obj.m_prefabName, out recipe))
+        {
+            return false;
+        }
+        List<DrawnObject> like = new List<DrawnObject> { obj };
+        List<BoardCell> open = new List<BoardCell> { cell };
+        for (int i = 0; i < open.Count; i++)
+        {
+            DrawnObject occupant = open[i].Occupant;
+            if (open[i] != cell && (occupant == null || occupant == obj || occupant.m_prefabName != obj.m_prefabName))
+            {
+                continue;
+            }
+            if (occupant != null && occupant != obj)
+            {
+                like.Add(occupant);
+            }
+            foreach (BoardCell next in new[] { GetCell(open[i].X + 1, open[i].Y), GetCell(open[i].X - 1, open[i].Y), GetCell(open[i].X, open[i].Y + 1), GetCell(open[i].X, open[i].Y - 1) })
+            {
+                if (next != null && !open.Contains(next))
+                {
+                    open.Add(next);
+                }
+            }
+        }
+        if (like.Count < 3)
+        {
+            return false;
+        }
+        bool alarms = obj.GetComponent<Component_AlarmBonus>() != null;
+        List<BoardCell> freed = new List<BoardCell> { cell };
+        foreach (DrawnObject merged in like.GetRange(0, like.Count / 3 * 3))
+        {
+            if (merged.Cell != null && merged.Cell != cell)
+            {
+                freed.Add(merged.Cell);
+            }
+            merged.DestroyDrawnObject();
+        }
+        Debug.Log("[Board] " + like.Count / 3 * 3 + " " + obj.m_prefabName + " merged into " + like.Count / 3 + " " + recipe.OutputID);
+        List<DrawnObject> made = new List<DrawnObject>();
+        for (int i = 0; i < like.Count / 3; i++)
+        {
+            made.Add(DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(recipe.OutputID), null, true, true, true, freed[i]));
+            AddCreationPoints(made[i].Definition);
+        }
+        if (alarms)
+        {
+            GGAlarmClockManager.OnAlarmsMerge();
+        }
+        if (!Game.InAHomeArea || Game.CampAllowChainReactions)
+        {
+            made.FindAll(m => m.Cell != null).ForEach(m => TryMerge(m, m.Cell));
+        }
+        return true;
+    }
+
+    // Creation points grow with the made object's chain position; the chance of bonus points (doubled) grows with it too.
+    static void AddCreationPoints(MatchObjectDefinition made)
+    {
+        int depth = Mathf.Max(0, made.ChainPosition - 1);
+        int points = Mathf.RoundToInt(3 * (1f + Game.k_additionalMultiplierPerChainDepthForCreationPoints * depth));
+        if (Random.value < Game.k_chanceForBonusPointsOnMatch + Game.k_chanceIncreasePerChainDepth * depth)
+        {
+            points *= 2;
+        }
+        Game.Instance.CurrentLevel.Points += points;
+        Debug.Log("[Board] +" + points + " points, " + Game.Instance.CurrentLevel.Points + " in all");
     }
 
     public void Remove(DrawnObject obj)

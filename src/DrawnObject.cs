@@ -46,10 +46,10 @@ public class DrawnObject : MonoBehaviour
         get { return m_customLootBundle != null && m_customLootBundle.Count > 0; }
     }
 
-    /// <summary>Makes an object in a free cell with the impact particle on it; null when the board is full.</summary>
-    public static DrawnObject CreateInFreeCell(GameObject prefab, GameObject impactParticlePrefab = null, bool playImpactParticle = true, bool nearCameraCenter = true, bool countAsDiscovery = true)
+    /// <summary>Makes an object in a free cell (the one given, or else one found) with the impact particle on it; null when the board is full.</summary>
+    public static DrawnObject CreateInFreeCell(GameObject prefab, GameObject impactParticlePrefab = null, bool playImpactParticle = true, bool nearCameraCenter = true, bool countAsDiscovery = true, BoardCell freeCell = null)
     {
-        BoardCell cell = Singleton<Board>.Instance.GetFreeCell(nearCameraCenter);
+        BoardCell cell = freeCell ?? Singleton<Board>.Instance.GetFreeCell(nearCameraCenter);
         if (cell == null)
         {
             GuiManager.ErrorMessage("No free cell on the board for " + prefab.name);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Touches: a drag pans the camera, a tap sends OnClick on the map or picks a board object.</summary>
+/// <summary>Touches: a drag carries the board object pressed or else pans the camera, a tap sends OnClick on the map or picks a board object.</summary>
 public static class InputManager
 {
     /// <summary>Screen pixels a touch must move before it is a drag rather than a tap.</summary>
@@ -12,9 +12,15 @@ public static class InputManager
     static Vector3 s_pressPosition;
     static bool s_pressed;
     static bool s_dragging;
+    static DrawnObject s_carried;
 
     public static void LateUpdate_PlayingState()
     {
+        if (Input.GetMouseButtonDown(0) && Camera.main != null && Singleton<Board>.Exists)
+        {
+            BoardCell pressed = Singleton<Board>.Instance.GetCellAtWorldPosition(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+            s_carried = pressed != null ? pressed.Occupant : null;
+        }
         Vector3 tap;
         if (!UpdateTouch(out tap))
         {
@@ -84,7 +90,12 @@ public static class InputManager
             {
                 s_dragging = true;
             }
-            if (s_dragging && allowDrag && Game.IsChangingScenes == false)
+            if (s_dragging && s_carried != null)
+            {
+                Vector3 world = Camera.main.ScreenToWorldPoint(mouse);
+                s_carried.transform.position = new Vector3(world.x, world.y, 0f);
+            }
+            else if (s_dragging && allowDrag && Game.IsChangingScenes == false)
             {
                 Camera camera = Camera.main;
                 if (camera != null)
@@ -99,10 +110,15 @@ public static class InputManager
         if (Input.GetMouseButtonUp(0))
         {
             bool wasTap = !s_dragging;
-            if (s_dragging)
+            if (s_dragging && s_carried != null)
+            {
+                Singleton<Board>.Instance.Drop(s_carried, Singleton<Board>.Instance.GetCellAtWorldPosition(Camera.main.ScreenToWorldPoint(mouse)));
+            }
+            else if (s_dragging)
             {
                 CameraManager.Instance.ReleaseDrag();
             }
+            s_carried = null;
             s_pressed = false;
             s_dragging = false;
             if (wasTap && !Game.IsChangingScenes)

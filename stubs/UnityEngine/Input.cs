@@ -34,6 +34,12 @@ namespace UnityEngine
             s_pending.Add(() => { s_mouseUp.Add(button); mousePosition = screenPosition; });
         }
 
+        // The pointer moves (a held button stays held, as in a drag).
+        public static void SimulateMouseMove(Vector3 screenPosition)
+        {
+            s_pending.Add(() => mousePosition = screenPosition);
+        }
+
         // Called by the frame loop at the start of a frame: the inputs given since the last frame apply now.
         internal static void BeginFrame()
         {
@@ -44,18 +50,19 @@ namespace UnityEngine
             s_pending.Clear();
         }
 
-        // Called by the frame loop at the end of a frame: one-frame inputs are over.
+        // Called by the frame loop at the end of a frame: one-frame inputs are over; a button is held until it goes up.
         internal static void EndFrame()
         {
             s_keyUp.Clear();
             s_mouseDown.Clear();
+            s_mouseHeld.ExceptWith(s_mouseUp);
             s_mouseUp.Clear();
-            s_mouseHeld.Clear();
         }
 
         internal static void Clear()
         {
             EndFrame();
+            s_mouseHeld.Clear();
             s_pending.Clear();
             mousePosition = Vector3.zero;
         }
