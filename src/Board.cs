@@ -267,7 +267,13 @@ public class Board : Singleton<Board>
         }
         if (!Game.InAHomeArea || Game.CampAllowChainReactions)
         {
-            made.FindAll(m => m.Cell != null).ForEach(m => TryMerge(m, m.Cell));
+            foreach (DrawnObject m in made)
+            {
+                if (m.Cell != null)
+                {
+                    TryMerge(m, m.Cell);
+                }
+            }
         }
         return true;
     }
