@@ -192,18 +192,19 @@ public class EventTests
     public void TheLeaderboardRanksTheBackendsEntriesWithTheScorePuzzlePointsPosted()
     {
         StartWith(Competition(3600));
-        foreach ((string id, int score) in new[] { ("ann", 300), ("bob", 80) })
+        foreach ((string id, int score) in new[] { ("ann", 300), ("bob", 0) })
         {
             GameBackendServer.AddPlayer("{\"PlayerId\":\"" + id + "\",\"PlayerName\":\"" + id + "\"}");
             GameBackendServer.SetLeaderboardScore("games_board", id, score);
         }
         Harness.Run("call WorldMap_UIEventHandler CompetitionEventButtonClicked\ncall Component_NGUI_ModalChallengeWelcome EnterPressed");
         Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
-        Game.Instance.CurrentLevel.Points = 120; // as merges on the board would earn
+        Harness.Run("drag 2,3 1,2");
+        int points = Game.Instance.CurrentLevel.Points;
         Harness.Run("call InLevel_UIEventHandler Event_WorldMapButtonClicked");
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
 
-        Assert.Equal("1. ann 300, 2. You 120, 3. bob 80; your rank 2", Singleton<WorldMap_UIEventHandler>.Instance.CompetitionLeaderboardModal.m_entriesLabel.text);
+        Assert.Equal("1. ann 300, 2. You " + points + ", 3. bob 0; your rank 2", Singleton<WorldMap_UIEventHandler>.Instance.CompetitionLeaderboardModal.m_entriesLabel.text);
         Harness.NoErrors();
     }
 
