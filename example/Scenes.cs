@@ -60,6 +60,8 @@ public static class Scenes
         hud.CampLevelArrow.SetActive(false);
         hud.ModalEditCamp.ProfilePics = Enumerable.Range(0, 10).Select(i => Build<Component_NGUI_CampProfilePic>(hud.ModalEditCamp.transform)).ToArray();
         hud.ModalEditCamp.gameObject.SetActive(false);
+        // The map's gem bar.
+        Build<Component_CurrencyBar>(hud.transform, "Bar_Premium");
         BuildSettingsDialogs();
 
         WorldMapManager map = Build<WorldMapManager>(null, null, manager =>

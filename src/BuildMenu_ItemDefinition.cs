@@ -1,10 +1,12 @@
-using UnityEngine;
+using System.Collections.Generic;
 
-/// <summary>The camp build menu's items (_Data_BuildMenu): nothing in this port reads their rows, so loading counts them.</summary>
+/// <summary>The camp build menu's items (_Data_BuildMenu).</summary>
 public class BuildMenu_ItemDefinition
 {
+    public static List<ShopMenu_ItemDefinition> Definitions;
+
     public static void Init_LoadDefinitions()
     {
-        Debug.Log("[BuildMenu_ItemDefinition] " + new ExcelTextDatabase("_Data_BuildMenu").NumRows + " build menu items");
+        Definitions = ShopMenu_ItemDefinition.Load("_Data_BuildMenu", (db, row) => new ShopMenu_ItemDefinition());
     }
 }

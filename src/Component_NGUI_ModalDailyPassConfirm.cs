@@ -1,3 +1,4 @@
+using BrataRen.MergeDragons;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,18 @@ public class Component_NGUI_ModalDailyPassConfirm : MonoBehaviour
 
 	public void ClosePressed()
 	{
+		gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The buy asks the store; once paid, the gem pack runs 30 days more.
+	/// </summary>
+	public void BuyPressed()
+	{
+		if (Billing.Purchase(m_definition.ProductID))
+		{
+			DailyPass.CRM_CreditDailyGemPack();
+		}
 		gameObject.SetActive(false);
 	}
 }

@@ -4,4 +4,6 @@
 public enum EnumEconEarnType
 {
 	CRM_CODE_REDEEM,
+	STORE_PURCHASE,
+	DAILY_PASS,
 }

@@ -844,6 +844,7 @@ public class Game : MonoBehaviour
 
                 GGAlarmClockManager.OnEnterHome();
                 DailyQuestManager.OnEnterCamp();
+                DailyPass.CreditDailyGems();
 
                 if(GGServices.GetFriendService().HasCampProfileBeenSet())
                 {
@@ -948,6 +949,7 @@ public class Game : MonoBehaviour
         }
 
         Singleton<WorldMapManager>.Instance.OnWorldFinishedLoading();
+        DailyPass.CreditDailyGems();
     }
     
     void OnLevelWasLoaded( int scene )

@@ -7,8 +7,11 @@ public class Modal_TimedBundle : MonoBehaviour
 {
 	public UILabel m_itemsLabel;
 
+	private BundleData m_bundle;
+
 	public void Show(BundleData bundleData)
 	{
+		m_bundle = bundleData;
 		m_itemsLabel.text = string.Join(", ", bundleData.itemIds);
 		gameObject.SetActive(true);
 		Debug.Log("[Modal] TimedBundle: " + bundleData.id + " (" + m_itemsLabel.text + "), " + bundleData.secondsRemaining + "s left");
@@ -17,5 +20,13 @@ public class Modal_TimedBundle : MonoBehaviour
 	public void ClosePressed()
 	{
 		gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The buy asks the store for the bundle's product.
+	/// </summary>
+	public void BuyPressed()
+	{
+		Billing.Purchase(m_bundle.productId);
 	}
 }

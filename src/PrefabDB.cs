@@ -14,6 +14,9 @@ public static class PrefabDB
     {
         { "NGUI_DragonBook_ScrollItem", new Type[] { typeof(ScrollItem_DragonBookDragon), typeof(UIButton) } },
         { "NGUI_ItemDiscovered_Scroll_Item", new Type[] { typeof(ScrollItem_ItemDiscovered) } },
+        { "NGUI_ShopMenu_Item", new Type[] { typeof(Component_NGUI_ShopMenu) } },
+        { "NGUI_PremiumCurrencyMenu", new Type[] { typeof(Component_NGUI_PremiumCurrencyMenu) } },
+        { "NGUI_PremiumPurchaseButton", new Type[] { typeof(Component_NGUI_PremiumPurchaseButton) } },
     };
 
     public static GameObject GetPrefab(string name)

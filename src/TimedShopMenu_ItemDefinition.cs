@@ -1,10 +1,16 @@
-using UnityEngine;
+using System.Collections.Generic;
 
-/// <summary>Timed shop offers (_Data_TimedShopMenu): nothing in this port reads their rows, so loading counts them.</summary>
-public class TimedShopMenu_ItemDefinition
+/// <summary>Timed shop items (_Data_TimedShopMenu): each sells Quantity times and is offered for
+/// DurationHours.</summary>
+public class TimedShopMenu_ItemDefinition : ShopMenu_ItemDefinition
 {
-    public static void Init_LoadDefinitions()
+    public static new List<TimedShopMenu_ItemDefinition> Definitions;
+
+    public int Quantity;
+    public int DurationHours;
+
+    public static new void Init_LoadDefinitions()
     {
-        Debug.Log("[TimedShopMenu_ItemDefinition] " + new ExcelTextDatabase("_Data_TimedShopMenu").NumRows + " timed offers");
+        Definitions = Load("_Data_TimedShopMenu", (db, row) => new TimedShopMenu_ItemDefinition { Quantity = db.GetInt(row, "Quantity"), DurationHours = db.GetInt(row, "DurationHours") });
     }
 }

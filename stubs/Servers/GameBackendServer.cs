@@ -1,6 +1,7 @@
 // Stand-in for the game backend (GBS): sign-in, the social module (profiles, friends, friend requests, gifts,
-// blocks, camp data), the live event, the registered A/B test, app settings and server time. In memory, JSON
-// in and out, filled through AddPlayer, MakeFriends and the Set* calls. Errors answer {"Error", "Code"}.
+// blocks, camp data), the live event, the timed bundle offer, the registered A/B test, app settings and server
+// time. In memory, JSON in and out, filled through AddPlayer, MakeFriends, AddHours and the Set* calls. Errors
+// answer {"Error", "Code"}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +37,8 @@ namespace Stubs.Servers
 		private static readonly List<Request> s_friendRequests = new List<Request>();
 		private static readonly List<Request> s_gifts = new List<Request>();
 		private static readonly Dictionary<string, string> s_appSettings = new Dictionary<string, string>();
-		private static string s_liveEvent, s_abTest;
+		private static string s_liveEvent, s_bundleOffer, s_abTest;
+		private static double s_clockHours;
 		private static int s_nextId;
 		private static Random s_random = new Random(0);
 
@@ -51,7 +53,8 @@ namespace Stubs.Servers
 			s_friendRequests.Clear();
 			s_gifts.Clear();
 			s_appSettings.Clear();
-			s_liveEvent = s_abTest = null;
+			s_liveEvent = s_bundleOffer = s_abTest = null;
+			s_clockHours = 0;
 			s_nextId = 0;
 			s_random = new Random(0);
 			Available = true;
@@ -86,6 +89,18 @@ namespace Stubs.Servers
 		public static void SetCurrentLiveEvent(string i_json)
 		{
 			s_liveEvent = i_json;
+		}
+
+		// The running timed bundle offer (the game's BundleData as JSON); null for none.
+		public static void SetCurrentBundleOffer(string i_json)
+		{
+			s_bundleOffer = i_json;
+		}
+
+		// Moves the server's clock i_hours on.
+		public static void AddHours(double i_hours)
+		{
+			s_clockHours += i_hours;
 		}
 
 		// {"TestName", "VariantName", "VariantData": {key: value}}; null for none.
@@ -127,13 +142,15 @@ namespace Stubs.Servers
 			switch (i_operation)
 			{
 				case "GetServerTime":
-					return Answer("ServerTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+					return Answer("ServerTime", DateTimeOffset.UtcNow.AddHours(s_clockHours).ToUnixTimeMilliseconds());
 				case "GetApplicationSettings":
 					string settings;
 					string appId = (string)request["AppId"] ?? "";
 					return s_appSettings.TryGetValue(appId, out settings) ? settings : Error("No settings for application " + appId, 404);
 				case "GetCurrentLiveEvent":
 					return Answer("LiveEvent", s_liveEvent != null ? JToken.Parse(s_liveEvent) : null);
+				case "GetCurrentBundleOffer":
+					return Answer("BundleOffer", s_bundleOffer != null ? JToken.Parse(s_bundleOffer) : null);
 				case "GetRegisteredABTest":
 					return Answer("Test", s_abTest != null ? JToken.Parse(s_abTest) : null);
 			}

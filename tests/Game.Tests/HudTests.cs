@@ -285,4 +285,114 @@ public class HudTests
         }
         Harness.NoErrors();
     }
+
+    static string[] Names(UIGrid grid) => grid.GetComponentsInChildren<Component_NGUI_ShopMenu>().Select(i => i.name).ToArray();
+
+    static Component_NGUI_ShopMenu Item(string name) => new[] { Hud.ShopMenu_Grid, Hud.BuildMenu_Grid, Hud.TimedShopMenu_Grid }
+        .SelectMany(g => g.GetComponentsInChildren<Component_NGUI_ShopMenu>()).First(i => i.name == name);
+
+    static int OnBoard(string prefabName) => Singleton<Board>.Instance.GetAllObjects().Count(o => o.m_prefabName == prefabName);
+
+    [Fact]
+    public void ShopTabsListTheirTablesWithPipsThatDropOnceSeen()
+    {
+        string save = Harness.NewSaveFolder();
+        Harness.Start(save);
+        Load("Level_Home");
+        Hud.ShowUberShop();
+        Assert.Equal(new[] { "Magic_Coin_1_Root", "Life_Orb_2_Root", "Treasure_Chest" }, Names(Hud.ShopMenu_Grid));
+        Assert.Equal(new[] { "Egg_Tribal_0" }, Names(Hud.EggMenu_Grid));
+        Assert.Equal(new[] { "Life_Orb_1_Root", "Dreamflower_1", "Fruit_Grapes" }, Names(Hud.BuildMenu_Grid));
+        Assert.Equal(new[] { "Dragon_Friend_0", "Magic_Coin_3_Root" }, Names(Hud.TimedShopMenu_Grid));
+        Assert.Equal("9", Hud.UberShopButton.m_pipLabel.text);
+        Hud.UberShop.TabPressed(Hud.ShopMenu_Grid);
+        Assert.False(Hud.UberShop.m_shopPip.gameObject.activeSelf);
+        Assert.Equal("6", Hud.UberShopButton.m_pipLabel.text);
+
+        Harness.Start(save);
+        Load("Level_Home");
+        Hud.ShowUberShop();
+        Assert.Equal("0 1 3 2", string.Join(" ", Hud.UberShop.m_shopPip.text, Hud.UberShop.m_eggShopPip.text, Hud.UberShop.m_buildShopPip.text, Hud.UberShop.m_timedShopPip.text));
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData("Magic_Coin_1_Root", 0, 45, null)]
+    [InlineData("Treasure_Chest", 25, 25, "Not Enough Gems")]
+    [InlineData("Life_Orb_1_Root", 0, 50, "Not Enough Stone")]
+    public void ShopItemIsChargedAndPlacedOrTheNotEnoughDialogShows(string item, int spentBefore, int gemsLeft, string dialog)
+    {
+        Harness.Start();
+        Load("Level_Home");
+        Currencies.Charge(CurrencyID.Premium, spentBefore);
+        Hud.ShowUberShop();
+        int before = OnBoard(item);
+        Item(item).OnClick();
+        Assert.Equal(gemsLeft, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal(0, Currencies.Amounts[CurrencyID.Stone]);
+        Assert.Equal(before + (dialog == null ? 1 : 0), OnBoard(item));
+        Assert.Equal(dialog, GuiManager.CurrentDialog?.Title);
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(2, 0, false)]
+    [InlineData(1, 11, true)]
+    [InlineData(0, 13, false)]
+    public void TimedItemLeavesWhenSoldOutOrItsHoursAreOver(int bought, double hoursLater, bool offered)
+    {
+        string save = Harness.NewSaveFolder();
+        Harness.Start(save);
+        Load("Level_Home");
+        Hud.ShowUberShop();
+        for (int i = 0; i < bought; i++)
+        {
+            Item("Magic_Coin_3_Root").OnClick();
+        }
+
+        Harness.Start(save, () => GameBackendServer.AddHours(hoursLater));
+        Load("Level_Home");
+        Hud.ShowUberShop();
+        Assert.Equal(offered ? new[] { "Dragon_Friend_0", "Magic_Coin_3_Root" } : new[] { "Dragon_Friend_0" }, Names(Hud.TimedShopMenu_Grid));
+        Harness.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(false, 50)]
+    [InlineData(true, 100)]
+    public void GemShopFromTheGemBarBuysThroughTheStoreAndOpensTheDailyPass(bool paid, int gems)
+    {
+        Harness.Start(null, () => { if (paid) AppStore.SetPurchase("gems_small"); });
+        Object.FindObjectOfType<Component_CurrencyBar>().OnClick();
+        Component_NGUI_PremiumPurchaseButton[] packs = Component_NGUI_PremiumCurrencyMenu.s_menu.GetComponentsInChildren<Component_NGUI_PremiumPurchaseButton>();
+        Assert.Equal(new[] { "gems_small", "gems_medium", "gems_large", "daily_pass" }, packs.Select(p => p.name));
+        packs[0].OnClick();
+        Assert.Equal(gems, Currencies.Amounts[CurrencyID.Premium]);
+        packs[3].OnClick();
+        Singleton<WorldMap_UIEventHandler>.Instance.Modal_DailyPassConfirm.BuyPressed();
+        Assert.Contains("[Billing] Purchase daily_pass: failed not_paid", Log);
+        Assert.Equal(System.DateTime.MinValue, DailyPass.GemPackEndTime);
+
+        Load("Level_Home");
+        Hud.Bar_Premium.OnClick();
+        Component_NGUI_PremiumCurrencyMenu.s_menu.GetComponentsInChildren<Component_NGUI_PremiumPurchaseButton>()[3].OnClick();
+        Assert.Equal(2, Harness.Count("[Modal] DailyPassConfirm: $4.99"));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void TimedBundleButtonShowsWhileTheBackendRunsAnOfferAndOpensIt()
+    {
+        Harness.Start(null, () => GameBackendServer.SetCurrentBundleOffer("{\"id\":\"b1\",\"productId\":\"b1\",\"itemIds\":[\"Dragon_Friend_0\"],\"secondsRemaining\":60}"));
+        WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
+        Assert.True(map.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
+        map.Component_NGUI_ManualTimedOffer.OnPressed();
+        Assert.Contains("[Modal] TimedBundle: b1 (Dragon_Friend_0), 60s left", Log);
+        map.ModalTimedBundle.BuyPressed();
+        Assert.Contains("[Billing] Purchase b1: failed not_paid", Log);
+
+        Harness.Start();
+        Assert.False(Singleton<WorldMap_UIEventHandler>.Instance.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
+        Harness.NoErrors();
+    }
 }

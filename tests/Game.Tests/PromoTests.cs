@@ -74,11 +74,12 @@ public class PromoTests
             CRMServer.AddGift(player, "merge_dragons_gempack30day", 1);
         });
 
-        Assert.Equal(gems + 70, Currencies.Amounts[CurrencyID.Premium]);
+        // 70 gifted, 30 the gem pack's first day.
+        Assert.Equal(gems + 100, Currencies.Amounts[CurrencyID.Premium]);
         Assert.Equal(500, Currencies.Amounts[CurrencyID.Emblems]);
         Assert.Equal(7, Currencies.Amounts[CurrencyID.Stone]);
         SaveData_PlayerData saved = GGSaveLoad.LoadPlayerData();
-        Assert.Equal(gems + 70, saved.m_currencies[CurrencyID.Premium]);
+        Assert.Equal(gems + 100, saved.m_currencies[CurrencyID.Premium]);
         Assert.Equal(500, saved.m_currencies[CurrencyID.Emblems]);
         // The 100 coins over the cap wait in the camp.
         Assert.Equal(Enumerable.Repeat("Magic_Coin_3_Root", 4), GGSaveLoad.LoadBringHomeData().m_drawnObjectsData);
@@ -96,8 +97,31 @@ public class PromoTests
             new RedeemGiftData { ID = "c", Product = "merge_dragons_ruby", Amount = 10, Status = "WAITING" },
         });
         Assert.False(granted);
-        Assert.Equal(gems + 70, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal(gems + 100, Currencies.Amounts[CurrencyID.Premium]);
         Assert.Equal(1, Harness.Count("You received"));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void GemPackFromACrmGiftCreditsItsDailyGemsOnceADayWhileItRuns()
+    {
+        string folder = Harness.NewSaveFolder();
+        Harness.Start(folder, () =>
+        {
+            UnityEngine.PlayerPrefs.SetString("crm/userid", "player-1");
+            CRMServer.AddGift("player-1", "merge_dragons_gempack30day", 1);
+        });
+        Assert.Equal(80, Currencies.Amounts[CurrencyID.Premium]);
+        Game.Instance.LoadLevel("Level_Home");
+        Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
+        Assert.Equal(80, Currencies.Amounts[CurrencyID.Premium]);
+
+        Harness.Start(folder);
+        Assert.Equal(80, Currencies.Amounts[CurrencyID.Premium]);
+        Harness.Start(folder, () => GameBackendServer.AddHours(24));
+        Assert.Equal(110, Currencies.Amounts[CurrencyID.Premium]);
+        Harness.Start(folder, () => GameBackendServer.AddHours(24 * 31));
+        Assert.Equal(110, Currencies.Amounts[CurrencyID.Premium]);
         Harness.NoErrors();
     }
 

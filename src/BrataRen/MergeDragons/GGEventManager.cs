@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BrataRen.Framework.Services.GameBackend;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace BrataRen.MergeDragons
@@ -29,6 +30,8 @@ namespace BrataRen.MergeDragons
             m_eventLoaded = false;
             m_loading = true;
             GGServices.GetGameBackendService().GetModule<LiveEventGBSModule>().GetCurrentLiveEvent(OnLiveEventLoaded, OnLiveEventError);
+            // The backend keeps the running timed bundle offer beside the live event.
+            GameBackend.Call("GetCurrentBundleOffer", null, (JObject i_answer) => Component_NGUI_ManualTimedOffer.CurrentOffer = i_answer["BundleOffer"].ToObject<BundleData>(), null);
         }
 
         public bool IsEventLoaded()
