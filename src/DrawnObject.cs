@@ -129,13 +129,12 @@ public class DrawnObject : MonoBehaviour
         return obj;
     }
 
-    // Tapped on the board: a pickup of the event's currency is credited and goes, a frame later, as the tap
-    // handler still reads the tapped cell.
+    // Tapped on the board: a pickup of the event's currency is credited and goes.
     void OnClick()
     {
         if (GGEventManager.Instance.CollectCurrencyPickup(m_prefabName))
         {
-            Invoke("DestroyDrawnObject", 0f);
+            DestroyDrawnObject();
         }
     }
 

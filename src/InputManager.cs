@@ -36,11 +36,12 @@ public static class InputManager
         {
             return;
         }
-        Debug.Log("[Input] Tapped " + cell.Occupant.m_prefabName + " at (" + cell.X + "," + cell.Y + ")");
-        cell.Occupant.SendMessage("OnClick");
-        if (Singleton<InLevel_UIEventHandler>.Exists && cell.Occupant.Definition != null)
+        DrawnObject tapped = cell.Occupant;
+        Debug.Log("[Input] Tapped " + tapped.m_prefabName + " at (" + cell.X + "," + cell.Y + ")");
+        tapped.SendMessage("OnClick");
+        if (Singleton<InLevel_UIEventHandler>.Exists && tapped.Definition != null)
         {
-            Singleton<InLevel_UIEventHandler>.Instance.ForceObjectInfoOpenAndShowInfo(cell.Occupant.Definition);
+            Singleton<InLevel_UIEventHandler>.Instance.ForceObjectInfoOpenAndShowInfo(tapped.Definition);
         }
     }
 

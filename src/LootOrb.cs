@@ -3,8 +3,7 @@ using UnityEngine;
 /// <summary>Marks a drawn object holding loot (its DrawnObject.CustomLootBundle) packed inside it; a tap opens it.</summary>
 public class LootOrb : MonoBehaviour
 {
-    // Tapped on the board: the loot comes out into free cells and the orb goes, a frame later, as the tap
-    // handler still reads the tapped cell.
+    // Tapped on the board: the loot comes out into free cells and the orb goes.
     void OnClick()
     {
         DrawnObject orb = GetComponent<DrawnObject>();
@@ -17,6 +16,6 @@ public class LootOrb : MonoBehaviour
             DrawnObject.CreateInFreeCell(orb.CustomLootBundle.GetPrefabAtIndex(i));
         }
         orb.CustomLootBundle = null;
-        orb.Invoke("DestroyDrawnObject", 0f);
+        orb.DestroyDrawnObject();
     }
 }
