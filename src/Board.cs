@@ -73,6 +73,7 @@ public class Board : Singleton<Board>
             {
                 monster.FirstName = saved.m_firstName;
                 monster.Summoned = saved.m_summoned;
+                monster.SeenInDragonBook = saved.m_seenInDragonBook;
             }
         }
     }

@@ -9,9 +9,23 @@ public class Component_NGUI_BringHomeMenu : MonoBehaviour
 {
 	private static List<DrawnObject> s_selected = new List<DrawnObject>();
 
+	/// <summary>On an item of the menu's grid: the level's object it picks.</summary>
+	public DrawnObject m_drawnObject;
+
+	/// <summary>
+	/// Opens the menu with one grid item per object of the won level.
+	/// </summary>
 	public static void TriggerBringHomeMenu()
 	{
 		s_selected.Clear();
+		UIGrid grid = Singleton<InLevel_UIEventHandler>.Instance.BringHomeMenu_Grid;
+		foreach (DrawnObject drawnObject in Singleton<Board>.Instance.GetAllObjects())
+		{
+			GameObject item = new GameObject(drawnObject.m_prefabName);
+			item.transform.SetParent(grid.transform);
+			item.AddComponent<Component_NGUI_BringHomeMenu>().m_drawnObject = drawnObject;
+		}
+		grid.Reposition();
 		Singleton<InLevel_UIEventHandler>.Instance.BringHomeMenu_Container.gameObject.SetActive(true);
 		UpdateSelectedCount();
 		Debug.Log("[Modal] BringHomeMenu: choose what to bring home");
@@ -27,6 +41,12 @@ public class Component_NGUI_BringHomeMenu : MonoBehaviour
 			s_selected.Add(drawnObject);
 		}
 		UpdateSelectedCount();
+	}
+
+	// NGUI's press on a grid item.
+	private void OnClick()
+	{
+		ToggleSelected(m_drawnObject);
 	}
 
 	/// <summary>

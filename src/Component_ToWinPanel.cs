@@ -10,7 +10,9 @@ public class Component_ToWinPanel : MonoBehaviour
 	public void Show()
 	{
 		LevelData levelData = Game.Instance.CurrentLevel.Data;
-		m_goalLabel.text = levelData.LevelCompletion_PrefabAmount + " x " + levelData.LevelCompletion_PrefabName;
+		// The object's name from the data; a level without a win object (the camp) has none.
+		string winObject = levelData.HasWinCondition ? MatchObjectDefinition.Definitions[levelData.LevelCompletion_PrefabName].Name : string.Empty;
+		m_goalLabel.text = levelData.LevelCompletion_PrefabAmount + " x " + winObject;
 		gameObject.SetActive(true);
 		Debug.Log("[HUD] ToWinPanel: " + m_goalLabel.text);
 	}

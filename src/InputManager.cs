@@ -34,6 +34,16 @@ public static class InputManager
         BoardCell cell = Singleton<Board>.Instance.GetCellAtWorldPosition(camera.ScreenToWorldPoint(tap));
         if (cell == null || cell.Occupant == null)
         {
+            // A tap on a premium land opens its panel; on fog with a goal, the goal's panel.
+            Component_FogArea fog = cell != null && cell.IsFogged ? cell.FogArea : null;
+            if (fog != null && fog.m_premiumIndex > 0)
+            {
+                Singleton<InLevel_UIEventHandler>.Instance.TryShowPremiumLandFogGoalInfoPanel(false, fog.m_areaID);
+            }
+            else if (fog != null && fog.m_fogGoal != null)
+            {
+                Singleton<InLevel_UIEventHandler>.Instance.TryShowFogGoalInfoPanel(fog);
+            }
             return;
         }
         Debug.Log("[Input] Tapped " + cell.Occupant.m_prefabName + " at (" + cell.X + "," + cell.Y + ")");

@@ -128,6 +128,7 @@ public class Level
                 m_y = obj.Cell.Y,
                 m_firstName = monster != null ? monster.FirstName : string.Empty,
                 m_summoned = monster != null && monster.Summoned,
+                m_seenInDragonBook = monster != null && monster.SeenInDragonBook,
             });
         }
         return save;
@@ -156,8 +157,19 @@ public class Level
         Debug.Log("[Level] Save of " + levelID + " deleted");
     }
 
+    /// <summary>Each goal button shows empty or full from the level's goals; the unused ones (all on a score puzzle) hide.</summary>
     public void LoadComplete_StartPlaying()
     {
+        InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
+        string shown = string.Empty;
+        for (int i = 0; i < hud.GoalButtons_Empty.Length; i++)
+        {
+            bool used = i < Data.ActiveStarGoals.Count && !Data.IsEventLevel_Type2_ScorePuzzle;
+            hud.GoalButtons_Empty[i].SetActive(used && !Data.ActiveStarGoals[i].Complete);
+            hud.GoalButtons_Full[i].SetActive(used && Data.ActiveStarGoals[i].Complete);
+            shown += !used ? " hidden" : Data.ActiveStarGoals[i].Complete ? " full" : " empty";
+        }
+        Debug.Log("[HUD] Goal buttons:" + shown);
         SetState(LevelStateID.Playing);
     }
 

@@ -89,6 +89,9 @@ public class Menu_DragonBook : MonoBehaviour
 		}).ToList() );
 
 		m_transitioner.Show();
+		// The dragons shown leave the badge's count.
+		Monster.Monsters.ForEach( m => m.SeenInDragonBook = true );
+		ForceUpdatePIPCount();
 
 		BouncingArrow.Disable( HelpArrowTypeID.DragonBook );
 	}

@@ -9,6 +9,8 @@ public class Monster : MonoBehaviour, IComparable<Monster>
 
     public string FirstName = string.Empty;
     public bool Summoned;
+    /// <summary>Shown by the dragon book: no longer counted on its badge.</summary>
+    public bool SeenInDragonBook;
     public string m_currentLevelID = string.Empty;
 
     public DrawnObject DrawnObj
@@ -74,13 +76,13 @@ public class Monster : MonoBehaviour, IComparable<Monster>
         return count;
     }
 
-    /// <summary>Dragons made by merging, not summoned.</summary>
+    /// <summary>Dragons made by merging, not summoned, that the dragon book has not shown yet.</summary>
     public static int CountMergesForDragonBookPIP()
     {
         int count = 0;
         foreach (Monster monster in Monsters)
         {
-            if (!monster.Summoned)
+            if (!monster.Summoned && !monster.SeenInDragonBook)
             {
                 count++;
             }

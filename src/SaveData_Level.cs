@@ -22,4 +22,5 @@ public class SaveData_LevelObject
     public int m_y;
     public string m_firstName = string.Empty;
     public bool m_summoned;
+    public bool m_seenInDragonBook;
 }

@@ -19,13 +19,17 @@ public class HudTests
 
     static DrawnObject Make(string prefabName) => DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(prefabName));
 
+    static void ChallengeOn() => GameBackendServer.SetRegisteredABTest("{\"TestName\":\"Hud\",\"VariantName\":\"A\",\"VariantData\":{\"challenge_levels_enabled\":\"true\"}}");
+
+    // Goal buttons: F full, E empty, - hidden.
     [Theory]
-    [InlineData("Level_Grasslands_1", "Grasslands 1", false)]
-    [InlineData("Level_Start_1", "Heal the land!", true)]
-    public void LevelReadyBeforeTheFirstWin(string levelID, string banner, bool startTip)
+    [InlineData("Level_Grasslands_1", "Grasslands 1", false, "FEE", "1 x Big Life Orb")]
+    [InlineData("Level_Start_1", "Heal the land!", true, "---", "1 x Life Orb Cluster")]
+    public void LevelReadyBeforeTheFirstWin(string levelID, string banner, bool startTip, string goalButtons, string toWin)
     {
         Harness.Start();
         Load(levelID);
+        Assert.Equal(goalButtons, string.Concat(Enumerable.Range(0, 3).Select(i => Hud.GoalButtons_Full[i].activeSelf ? 'F' : Hud.GoalButtons_Empty[i].activeSelf ? 'E' : '-')));
         Assert.True(Hud.Obj_NormalLevel_ExitButton.activeSelf && Hud.ToWinGoalStar.activeSelf);
         Assert.False(Hud.Obj_HomeArea_ExitToWorldButton.activeSelf || Hud.UberShopButton.gameObject.activeSelf || Hud.FriendHubButton.activeSelf);
         Assert.False(Hud.Obj_DragonBookButton.activeSelf || Hud.StarTally_Obj.activeSelf || Hud.ObjectInfoBar_ShowHideButton.activeSelf);
@@ -34,7 +38,7 @@ public class HudTests
         Assert.Equal(!startTip, Log.Contains("[Ezra] Goal:"));
 
         Hud.OnEzraButtonTapped();
-        Assert.True(Hud.ToWinPanel.gameObject.activeSelf);
+        Assert.Equal(toWin, Hud.ToWinPanel.m_goalLabel.text);
         Hud.DevConsoleButtonClicked();
         Assert.True(DeveloperConsole.ShowConsoleButtonPressed);
         Hud.Event_WorldMapButtonClicked();
@@ -108,34 +112,50 @@ public class HudTests
     }
 
     [Fact]
-    public void FogPanelGoalAndPremiumLands()
+    public void FogTapsOpenTheGoalPanelAndItsGoalClearsIt()
     {
         Harness.Start();
         Load("Level_Home");
         FogMap fog = Singleton<Board>.Instance.m_fogMap;
-        Hud.TryShowFogGoalInfoPanel(fog.GetArea("2"));
+        Harness.Run("click 7,1");
         Assert.Equal("Have 2 bananas.", Hud.FogGoals_GoalText.text);
         Make("Fruit_Banana");
-        Hud.TryShowFogGoalInfoPanel(fog.GetArea("2"));
+        Harness.Run("click 7,1");
         Assert.Equal("0/2", Hud.FogGoals_ObjectiveCount.text);
-        Hud.TryShowFogGoalInfoPanel(fog.GetArea("1"));
+        Harness.Run("click 0,1");
         Assert.Equal("0/1", Hud.FogGoals_ObjectiveCount.text);
         Make("Life_Orb_2_Root");
         Assert.False(fog.GetArea("1").IsFogged);
+        Harness.NoErrors();
+    }
 
-        Hud.CompletePremiumLandPurchase2();
-        Assert.Equal(new[] { true, true, false, true }, new[] { "2", "A", "B", "C" }.Select(id => fog.GetArea(id).IsFogged));
-        Hud.CompletePremiumLandPurchase();
-        Hud.CompletePremiumLandPurchase3();
-        Assert.False(fog.GetArea("A").IsFogged || fog.GetArea("C").IsFogged);
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PremiumLandTapAndBuyOpensItOnlyWhenPaid(bool paid)
+    {
+        Harness.Start();
+        Load("Level_Home");
+        if (paid)
+        {
+            AppStore.SetPurchase("premium_land_2");
+        }
+        Harness.Run("click 6,5");
+        Component_NGUI_PremiumLand panel = Hud.FogGoals_PremiumLand_InfoPanel.GetComponent<Component_NGUI_PremiumLand>();
+        Assert.True(panel.gameObject.activeSelf);
+        panel.BuyPressed();
+        Assert.Equal(new[] { true, !paid, true }, new[] { "A", "B", "C" }.Select(id => Singleton<Board>.Instance.m_fogMap.GetArea(id).IsFogged));
+        Assert.Equal(!paid, panel.gameObject.activeSelf);
         Harness.NoErrors();
     }
 
     [Fact]
     public void ChallengeExitChoicesShopTutorialAndVictory()
     {
-        Harness.Start(null, () => GameBackendServer.SetRegisteredABTest("{\"TestName\":\"Hud\",\"VariantName\":\"A\",\"VariantData\":{\"challenge_levels_enabled\":\"true\"}}"));
+        Harness.Start(null, ChallengeOn);
         Load("Level_Challenge_1");
+        Harness.Run("seconds 1.5");
+        Assert.Equal("9:59", Hud.LevelTimer.m_timeLeftLabel.text);
         Assert.True(Hud.Component_NGUI_ModalChallengeIntro.gameObject.activeSelf && Hud.UberShopButton.gameObject.activeSelf);
         Singleton<GGChallengeLevelController>.Instance.ShopTutorialState = GGChallengeLevelController.TutorialState.ShowShopButton;
         Hud.ShowChallengeLevelsShopTutorialBackground();
@@ -172,6 +192,19 @@ public class HudTests
     }
 
     [Fact]
+    public void ChallengeTimeUpWithTooFewGemsLosesTheLevel()
+    {
+        Harness.Start(null, ChallengeOn);
+        Load("Level_Challenge_1");
+        Currencies.Charge(CurrencyID.Premium, 45);
+        Singleton<GGChallengeLevelController>.Instance.Init(1f);
+        Harness.RunUntil(() => Hud.ModalBuyTime.gameObject.activeSelf);
+        Hud.ModalBuyTime.OnBuyPressed();
+        Assert.Equal(LevelStateID.Defeat, Game.Instance.CurrentLevel.State);
+        Harness.NoErrors();
+    }
+
+    [Fact]
     public void ScorePuzzleThresholdAndBoostersDoNotCarryOver()
     {
         Harness.Start();
@@ -202,7 +235,13 @@ public class HudTests
         Assert.Equal(hasMenu, Game.GameState == GameStateID.InLevel);
         if (hasMenu)
         {
-            Component_NGUI_BringHomeMenu.ToggleSelected(Singleton<Board>.Instance.GetAllObjects().First(o => o.m_prefabName == "Life_Orb_3_Root"));
+            Component_NGUI_BringHomeMenu[] items = Hud.BringHomeMenu_Grid.GetComponentsInChildren<Component_NGUI_BringHomeMenu>();
+            Assert.Equal(new[] { "Life_Orb_2_Root", "Life_Orb_2_Root", "Life_Orb_2_Root", "Life_Orb_3_Root" }, items.Select(i => i.m_drawnObject.m_prefabName).OrderBy(n => n));
+            for (int press = 0; press < 3; press++)
+            {
+                items.First(i => i.m_drawnObject.m_prefabName == "Life_Orb_3_Root").SendMessage("OnClick");
+                Assert.Equal(press == 1 ? "0" : "1", Hud.BringHomeMenu_SelectedObjectCount.text);
+            }
             Hud.DoneWithBringHomeMenuClicked();
             Assert.Equal(1, Component_NGUI_LevelLootWorldButton.CurrentLevelRewardCount);
             Assert.True(Game.Instance.CurrentLevel.RewardsSavedToFile);
@@ -238,6 +277,44 @@ public class HudTests
 
         book.Show(new List<GGDragonInfo> { new GGDragonInfo { prefabName = "Dragon_Tribal_1" }, null }, 3, 1);
         Assert.Single(book.m_grid.GetComponentsInChildren<ScrollItem_DragonBookDragon>());
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void DragonBookBadgeClearsOnceShownAndStaysClearedAfterARestart()
+    {
+        string folder = Harness.NewSaveFolder();
+        Harness.Start(folder);
+        Load("Level_Home");
+        Make("Dragon_Tribal_1");
+        Make("Dragon_Friend_0");
+        Menu_DragonBook.DragonBookButtonPressed();
+        Assert.False(Hud.DragonBook_Pip.activeSelf);
+        Make("Dragon_Tribal_0");
+        Assert.Equal("1", Hud.Label_DragonBook_PipCount.text);
+        EngineHost.Quit();
+
+        Harness.Start(folder);
+        Load("Level_Home");
+        Assert.Equal("1", Hud.Label_DragonBook_PipCount.text);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void DiscoveriesButtonOpensEachNewChainThenHides()
+    {
+        Harness.Start();
+        Load("Level_Grasslands_1");
+        Make("Fruit_Banana");
+        Make("Magic_Coin_1_Root");
+        Hud.DiscoveryHudButton.SendMessage("OnClick");
+        Assert.True(Hud.DiscoveryMenu.gameObject.activeSelf && Hud.DiscoveryHudButtonObj.activeSelf);
+        Assert.Equal("Fruit", Hud.DiscoveryMenu.m_labelChain.text);
+        Harness.Run("key Escape\nframes 2");
+        Hud.DiscoveryHudButton.SendMessage("OnClick");
+        Assert.Equal("Magic Coins", Hud.DiscoveryMenu.m_labelChain.text);
+        Assert.False(Hud.DiscoveryHudButtonObj.activeSelf);
+        Assert.Empty(Menu_ItemsDiscovered.NewDiscoveryList);
         Harness.NoErrors();
     }
 

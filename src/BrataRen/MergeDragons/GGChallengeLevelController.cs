@@ -48,12 +48,13 @@ namespace BrataRen.MergeDragons
             return k_timeAwardedSeconds;
         }
 
-        /// <summary>The player bought more time: the gems are charged and the clock runs again.</summary>
+        /// <summary>The player bought more time: the gems are charged and the clock runs again; too few gems turn it down.</summary>
         public void OnExtraTimePurchased()
         {
             if (!Currencies.CanAfford(CurrencyID.Premium, k_timeBoostCostGems))
             {
                 Currencies.ShowNotEnoughPremiumCurrency();
+                OnExtraTimeCancelled();
                 return;
             }
             Currencies.Charge(CurrencyID.Premium, k_timeBoostCostGems);
