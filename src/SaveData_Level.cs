@@ -24,4 +24,5 @@ public class SaveData_LevelObject
     public bool m_summoned;
     /// <summary>The prefab names of the loot packed inside (a loot orb's).</summary>
     public List<string> m_loot = new List<string>();
+    public bool m_seenInDragonBook;
 }
