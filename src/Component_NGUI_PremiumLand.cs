@@ -1,4 +1,3 @@
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -27,9 +26,7 @@ public class Component_NGUI_PremiumLand : MonoBehaviour
 	public void BuyPressed()
 	{
 		int index = m_premiumLandId[0] - 'A';
-		JObject answer = JObject.Parse(AppStore.Purchase("premium_land_" + (index + 1)));
-		Debug.Log("[HUD] PremiumLand: purchase of " + answer["productId"] + " " + answer["status"] + " " + answer["error"]);
-		if ((string)answer["status"] == "purchased")
+		if (Billing.Purchase("premium_land_" + (index + 1)))
 		{
 			InLevel_UIEventHandler hud = Singleton<InLevel_UIEventHandler>.Instance;
 			new System.Action[] { hud.CompletePremiumLandPurchase, hud.CompletePremiumLandPurchase2, hud.CompletePremiumLandPurchase3 }[index]();
