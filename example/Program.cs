@@ -124,10 +124,11 @@ public static class Program
         property.SetValue(property.GetMethod.IsStatic ? null : Live(type, typeName), Convert(value, property.PropertyType));
     }
 
-    // Data (collections, save data) shows as JSON.
+    // Data (collections, save data) shows as JSON; an object, whether it is shown.
     static object Show(object value)
     {
         Type type = value == null ? typeof(string) : value.GetType();
+        if (value is GameObject go) return go + (go.activeSelf ? " shown" : " hidden");
         return Attribute.IsDefined(type, typeof(SerializableAttribute)) && !type.IsPrimitive && !type.IsEnum && type != typeof(string) ? Newtonsoft.Json.JsonConvert.SerializeObject(value) : value;
     }
 

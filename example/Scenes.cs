@@ -54,12 +54,14 @@ public static class Scenes
         {
             handler.Location_Home = locations.Values.First(l => l.IsCamp);
             handler.EzrasLevel = locations.Values.First();
-            handler.CampLevelMarker = handler.Location_Home.gameObject;
+            handler.CampLevelMarker = handler.Location_Home.m_unlockedObj;
         });
         hud.ezraHud.genericBubble.gameObject.SetActive(false);
         hud.CampLevelArrow.SetActive(false);
         hud.ModalEditCamp.ProfilePics = Enumerable.Range(0, 10).Select(i => Build<Component_NGUI_CampProfilePic>(hud.ModalEditCamp.transform)).ToArray();
         hud.ModalEditCamp.gameObject.SetActive(false);
+        hud.CRMCodeRedeemPopup.m_transitioner = hud.CRMCodeRedeemPopup.gameObject.AddComponent<Component_NGUI_UITransition>();
+        hud.CRMCodeRedeemPopup.gameObject.SetActive(false);
         BuildSettingsDialogs();
 
         WorldMapManager map = Build<WorldMapManager>(null, null, manager =>
@@ -122,7 +124,7 @@ public static class Scenes
         Wire(hud.FogGoals_PremiumLand_InfoPanel.AddComponent<Component_NGUI_PremiumLand>(), 1);
         foreach (GameObject part in new[] { hud.UberShop.gameObject, hud.ToWinPanel.gameObject, hud.ModalBuyTime.gameObject, hud.ModalChallengeExit.gameObject,
             hud.ChallengeVictory.gameObject, hud.Component_NGUI_ModalChallengeIntro.gameObject, hud.BringHomeMenu_Container.gameObject, hud.Modal_BoosterShop.gameObject,
-            hud.Universal_Goals_InfoPanel, hud.FogGoals_InfoPanel, hud.FogGoals_PremiumLand_InfoPanel, hud.TimeUpBanner, hud.Headline_LevelCompleteBanner, hud.Headline_Defeat })
+            hud.Universal_Goals_InfoPanel, hud.FogGoals_InfoPanel, hud.FogGoals_PremiumLand_InfoPanel, hud.TimeUpBanner, hud.Headline_LevelCompleteBanner, hud.Headline_Defeat, hud.LiveEventModal.gameObject })
         {
             part.SetActive(false);
         }

@@ -14,6 +14,7 @@ public class Component_NGUI_EditCampProfile : MonoBehaviour
 
 	private Dictionary<string, Component_NGUI_CampProfilePic> urlToPictureDictionary;
 	private string _pictureUrl;
+	private string _campNameBeforeSave;
 
 	public void Init(string campName, List<string> pictureOptions, string pictureUrl, bool isFirstShowing)
 	{
@@ -93,6 +94,7 @@ public class Component_NGUI_EditCampProfile : MonoBehaviour
 			GuiManager.ShowModal_1Button(I2.Loc.ScriptLocalization.Script.Setting_Edit_Profile_Title, I2.Loc.ScriptLocalization.Script.String_Not_Valid, I2.Loc.ScriptLocalization.Script.Button_Okay, true, null);
 			return;
 		}
+		_campNameBeforeSave = BrataRen.MergeDragons.GGServices.GetFriendService().GetMyUserModel()?.CampName;
 		BrataRen.MergeDragons.GGServices.GetFriendService().SetProfileInfo(CampNameInput.value, _pictureUrl, _setProfileInfoSuccessHandler, _setProfileInfoErrorHandler);
 	}
 
@@ -100,9 +102,9 @@ public class Component_NGUI_EditCampProfile : MonoBehaviour
 	{
 		GuiManager.ShowModal_1Button(I2.Loc.ScriptLocalization.Script.Setting_Edit_Profile_Title, string.Format(I2.Loc.ScriptLocalization.Script.Settings_Change_Confirmation, BrataRen.MergeDragons.GGServices.GetFriendService().GetMyUserModel().CampName), I2.Loc.ScriptLocalization.Script.Button_Okay, true, OnExitClicked);
 		
-		// Compares the saved name with the service's current model; it is sent to analytics only
+		// Compares the saved name with the name held before the save; it is sent to analytics only
 		// when they differ.
-		bool needToUpdateCampName = !BrataRen.MergeDragons.GGServices.GetFriendService().GetMyUserModel().CampName.Equals(CampNameInput.value);
+		bool needToUpdateCampName = !CampNameInput.value.Equals(_campNameBeforeSave);
 		if (needToUpdateCampName)
 		{
 			BrataRen.MergeDragons.GGAnalyticsHelper.SendProfileEvent(CampNameInput.value);

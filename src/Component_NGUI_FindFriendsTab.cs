@@ -188,7 +188,8 @@ public class Component_NGUI_FindFriendsTab : MonoBehaviour
 
 	void CheckForFindFriendListDepleted()
 	{
-		if (_friendScrollItems == null)
+		// A search hides the rows without using them up.
+		if (_friendScrollItems == null || SearchResultsLabel.activeSelf)
 		{
 			return;
 		}

@@ -14,7 +14,7 @@ public class Component_NGUI_FriendScrollItem : MonoBehaviour
 	public GameObject InviteSentLabel;
 
 	private GGUserModel _user;
-	// The row's buttons: add (or accept), gift, visit, block; a missing action leaves its button dead.
+	// The row's buttons: add (or accept), gift, visit, block (or decline); a missing action leaves its button dead.
 	private System.Action<GGUserModel>[] _actions;
 
 	public void Init(GGUserModel user, bool hasInviteBeenSent = false, params System.Action<GGUserModel>[] actions)

@@ -16,6 +16,7 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 	public Component_NGUI_FriendScrollItem FriendScrollItemPrefab;
 
 	private const int k_accept = 1;
+	private const int k_decline = 2;
 
 	private List<Component_NGUI_FriendScrollItem> _requestScrollItems = new List<Component_NGUI_FriendScrollItem>();
 	private List<GGGiftRequestModel> _gifts = new List<GGGiftRequestModel>();
@@ -50,7 +51,7 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 			{
 				Debug.Log("[InboxTab] Friend request from " + friendRequest.From.CampName);
 				GGFriendRequestModel request = friendRequest;
-				AddRow(friendRequest.From, user => GGServices.GetFriendService().RespondFriendRequest(request, k_accept, key => Debug.Log("[InboxTab] Now friends with " + user.CampName), Component_NGUI_FriendsTab.ShowError));
+				AddRow(friendRequest.From, (user, response) => GGServices.GetFriendService().RespondFriendRequest(request, response, key => Debug.Log("[InboxTab] " + (response == k_accept ? "Now friends with " : "Declined ") + user.CampName), Component_NGUI_FriendsTab.ShowError));
 			}
 		}
 		foreach (GGGiftRequestModel giftRequest in giftRequests)
@@ -59,7 +60,7 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 			{
 				Debug.Log("[InboxTab] Gift " + giftRequest.GiftID + " from " + giftRequest.From.CampName);
 				GGGiftRequestModel gift = giftRequest;
-				AddRow(giftRequest.From, user => GGServices.GetFriendService().RespondGiftRequest(new GGGiftModel(user.PlayerID, gift.GiftID, gift.RequestKey), k_accept, (key, type) => Collect(gift), Component_NGUI_FriendsTab.ShowError));
+				AddRow(giftRequest.From, (user, response) => GGServices.GetFriendService().RespondGiftRequest(new GGGiftModel(user.PlayerID, gift.GiftID, gift.RequestKey), response, (key, type) => { if (type == k_accept) Collect(gift); else Debug.Log("[InboxTab] Declined " + gift.GiftID); }, Component_NGUI_FriendsTab.ShowError));
 				_gifts.Add(gift);
 			}
 		}
@@ -81,13 +82,14 @@ public class Component_NGUI_InboxTab : MonoBehaviour
 		DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(i_gift.GiftID), null);
 	}
 
-	private void AddRow(GGUserModel sender, System.Action<GGUserModel> accept)
+	// The row's add button accepts, its block button declines.
+	private void AddRow(GGUserModel sender, System.Action<GGUserModel, int> respond)
 	{
 		Component_NGUI_FriendScrollItem scrollItem = Instantiate(FriendScrollItemPrefab);
 		scrollItem.gameObject.transform.parent = ScrollView.transform;
 		scrollItem.transform.localPosition = new Vector3(0, 155 - (_requestScrollItems.Count * 114), 0);
 		scrollItem.transform.localScale = 0.8f * Vector3.one;
-		scrollItem.Init(sender, false, accept);
+		scrollItem.Init(sender, false, user => respond(user, k_accept), null, null, user => respond(user, k_decline));
 		_requestScrollItems.Add(scrollItem);
 	}
 }

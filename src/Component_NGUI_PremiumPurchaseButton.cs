@@ -8,6 +8,11 @@ public class Component_NGUI_PremiumPurchaseButton : MonoBehaviour
 	public UIButton m_button;
 	public GameObject m_lockedIcon;
 
+	void Start()
+	{
+		UpdateStatusForCurrentChildMode();
+	}
+
 	public void UpdateStatusForCurrentChildMode()
 	{
 		m_button.enabled = !Game.ChildModeOn;

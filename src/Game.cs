@@ -341,7 +341,7 @@ public class Game : MonoBehaviour
 
     void Update_AndroidBackButtonPress()
     {
-        if(GameState == GameStateID.InLevel || GameState == GameStateID.WorldMap)
+        if(GameState == GameStateID.InLevel || GameState == GameStateID.WorldMap || GameState == GameStateID.InFriendCamp)
         {
             if(AndroidBackButtonOrESCPressed())
             {
@@ -691,6 +691,7 @@ public class Game : MonoBehaviour
 
         StartCoroutine(LoadScene("Scene_Camp", () => {
             Object.FindObjectOfType<GGCamp>().LoadCamp(i_user, i_campData);
+            IsChangingScenes = false;
         }));
     }
 

@@ -118,7 +118,7 @@ public class GuiManager : Singleton<GuiManager>
 
     static ModalDialog Open(ModalDialog dialog)
     {
-        dialog.OpenedDuringSceneChange = Game.IsChangingScenes;
+        dialog.OpenedDuringSceneChange = Game.IsChangingScenes || Game.GameState == GameStateID.InitializingLoad;
         s_dialogs.Add(dialog);
         if (Game.InWorld)
         {

@@ -63,6 +63,7 @@ public class Modal_Battery : MonoBehaviour
 		BrataRen.MergeDragons.GGAnalyticsHelper.SendUIEvent("ModalBattery", "X");
 		
 		m_performanceToggle.Turn( Modal_Battery.IsHighPerformance );
+		SetLabelFills();
 
 		m_transitioner.Hide();
 	}

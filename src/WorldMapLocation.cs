@@ -10,6 +10,7 @@ public class WorldMapLocation : MonoBehaviour
 	public List<WorldMapLocation> m_unlocks = new List<WorldMapLocation>();
 
 	public GameObject m_lockedObj;
+	public GameObject m_unlockedObj;
 	public GameObject m_completedObj;
 	public GameObject m_goalStarsObj;
 	public UILabel m_inProgressLabel;
@@ -92,6 +93,7 @@ public class WorldMapLocation : MonoBehaviour
 	{
 		gameObject.SetActive(Unlocked || (IsCamp && m_locked));
 		m_lockedObj.SetActive(m_locked);
+		m_unlockedObj.SetActive(Unlocked);
 		m_completedObj.SetActive(ActiveLevelData.EverCompleted);
 		m_goalStarsObj.SetActive(!Game.WorldMapV2 || Singleton<WorldMapManager>.Instance.AreAllTowersDestroyed("star"));
 		m_inProgressLabel.gameObject.SetActive(!IsCamp && Level.LevelSaveFileExists(ActiveLevelID));
@@ -101,6 +103,7 @@ public class WorldMapLocation : MonoBehaviour
 	{
 		m_locked = locked;
 		m_lockedObj.SetActive(locked);
+		m_unlockedObj.SetActive(Unlocked);
 		Debug.Log("[Map] " + m_levelID + (locked ? " locked" : " unlocked"));
 	}
 

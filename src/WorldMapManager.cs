@@ -891,8 +891,7 @@ public class WorldMapManager : Singleton<WorldMapManager>
 	{
 		LevelClicked_HandleSpecialCases(levelID);
 
-		// A second click on the level already shown within 0.6 s starts it. lastClickTime is set
-		// only when a different level is first selected, so the window runs from that click.
+		// A second click on the level already shown within 0.6 s starts it; any other click starts the window.
 		if (Singleton<WorldMap_UIEventHandler>.Instance.LevelInfoPanelScript.IsShowingFor(levelID))
 		{
 			// click speed for double-click detection
@@ -901,6 +900,7 @@ public class WorldMapManager : Singleton<WorldMapManager>
 			{
 				Singleton<WorldMap_UIEventHandler>.Instance.LevelInfoPanelScript.PlayLevelButtonClicked();
 			}
+			else lastClickTime = Time.time;
 		}
 		else
 		{

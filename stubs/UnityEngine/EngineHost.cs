@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private static string s_persistentDataPath;
 
-        internal const float FrameStep = 1f / 30f;
+        internal static float FrameStep { get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30); } }
 
         public static string PersistentDataPath
         {

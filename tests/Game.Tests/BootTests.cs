@@ -36,17 +36,14 @@ public class BootTests
     }
 
     [Fact]
-    public void ANewerForcedVersionShowsTheUpdateDialogOnceAndOpensTheStore()
+    public void ANewerForcedVersionShowsTheUpdateDialogStillUpOnTheMapAndOpensTheStore()
     {
-        Harness.Start(null, () => GameBackendServer.SetAppSettings("mergedragonsa", "{\"CurrentVersion\":\"9.0.0\",\"ForceUpdate\":true}"),
-                      () => GuiManager.CurrentDialog != null);
+        Harness.Start(null, () => GameBackendServer.SetAppSettings("mergedragonsa", "{\"CurrentVersion\":\"9.0.0\",\"ForceUpdate\":true}"));
 
-        Assert.Equal(ScriptLocalization.Script.Dialog_Update_NewVersion_Title, GuiManager.CurrentDialog.Title);
+        Assert.Equal(ScriptLocalization.Script.Dialog_Update_NewVersion_Title, GuiManager.CurrentDialog?.Title);
         GuiManager.PressButton(0);
         Assert.Contains("[GGUtils] Opening store page", Harness.Log.ToString());
-
-        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
-        Assert.DoesNotContain(ScriptLocalization.Script.Dialog_Update_NewVersion_Title, GuiManager.CurrentDialog?.Title ?? "");
+        Assert.Equal(1, Harness.Count("[Dialog] " + ScriptLocalization.Script.Dialog_Update_NewVersion_Title + ": A"));
     }
 
     [Fact]

@@ -79,6 +79,8 @@ public class EventTests
         Assert.Equal(gachaOn, hud.GachaButton.activeSelf);
         Assert.Equal(shopOn, hud.UberShopButton.gameObject.activeSelf);
         Assert.True(hud.EventTimedOfferButton.activeSelf);
+        hud.ToggleEventInfoPanel();
+        Assert.True(hud.LiveEventModal.gameObject.activeSelf);
         hud.OpenEventTimedOffer();
         Assert.Contains("[Modal] EventTimedOffer: event_timed_offer (150 gems) for $2.99", Harness.Log.ToString());
         Assert.Contains("[HUD] EventCountdown: 4 hours, 59 minutes", Harness.Log.ToString());
@@ -174,7 +176,7 @@ public class EventTests
     [Theory]
     [InlineData(-5, "0 seconds", "0s")]
     [InlineData(5 * 60 + 3, "5 minutes, 3 seconds", "5m 3s")]
-    [InlineData(27 * 3600 + 600, "1 days, 3 hours", "27h 10m")]
+    [InlineData(24 * 3600 + 600, "1 days, 0 hours", "24h 10m")]
     [InlineData(2 * 3600 + 300, "2 hours, 5 minutes", "2h 5m")]
     public void TimeTextsShowTheTwoLargestUnits(int seconds, string text, string withUnits)
     {

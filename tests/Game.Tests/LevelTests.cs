@@ -219,6 +219,7 @@ public class LevelTests
             GuiManager.PressButton(button);
             Assert.Contains("prerating_popup {\"answer\":\"" + answer + "\"}", Harness.Log.ToString());
             Assert.Equal(button == 1, UniRate.Instance.declinedThisVersion);
+            Assert.Equal(button == 0, Harness.Log.ToString().Contains("[Modal] RateApp"));
             Assert.Equal(button == 1, GuiManager.CurrentDialog?.Title == "Send Feedback");
         }
     }

@@ -24,6 +24,7 @@ public class PromoTests
     public void PromoCodeFromTheMapHudGrantsItsGiftsOnce()
     {
         Harness.Start(null, () => CRMServer.AddPromoCode("STONE123", k_stones));
+        Assert.False(Singleton<WorldMap_UIEventHandler>.Instance.CRMCodeRedeemPopup.gameObject.activeSelf);
 
         Modal_CRMCodeRedeemPopup popup = Redeem("stone123");
         Assert.Equal(ScriptLocalization.Script.SuccessExclamation, popup.StatusLabel.text);
@@ -33,6 +34,8 @@ public class PromoTests
         // One redemption per opening: OK is gone until the popup opens again.
         Assert.False(popup.OKButton.gameObject.activeSelf);
         Assert.True(popup.CloseButton.gameObject.activeSelf);
+        popup.OnClick_CloseButton();
+        Assert.False(popup.gameObject.activeSelf);
 
         Redeem("STONE123");
         Assert.Equal(ScriptLocalization.Script.Dialog_Purchase_Fail_Title, popup.StatusLabel.text);

@@ -57,10 +57,13 @@ public class SettingsTests
         Assert.Equal(turnTo ? Modal_Battery.FillHigh : Modal_Battery.FillLow, battery.FPS_Label.text);
         battery.Event_XPressed();
         Assert.Equal(!turnTo, battery.m_performanceToggle.isOn);
+        Assert.Equal(turnTo ? Modal_Battery.FillHigh : Modal_Battery.FillLow, battery.Battery_Label.text);
 
         Show<Modal_Battery>().m_performanceToggle.Turn(turnTo);
         battery.Event_OkayPressed();
         Assert.Equal(fps, Application.targetFrameRate);
+        Harness.Run("frames 1");
+        Assert.Equal(1f / fps, Time.deltaTime);
         EngineHost.Quit();
 
         Harness.Start(folder);
@@ -109,6 +112,7 @@ public class SettingsTests
 
         Harness.Start(folder);
         Assert.True(Game.ChildModeOn);
+        Assert.False(Object.FindObjectOfType<Component_NGUI_PremiumPurchaseButton>().m_button.enabled);
         dialog = OpenCodeDialog("On");
         dialog.m_input.value = Code(dialog);
         dialog.TryEnterValidCode();

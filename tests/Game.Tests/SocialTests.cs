@@ -115,6 +115,7 @@ public class SocialTests
 
         Assert.Equal(saved != null, Service.HasCampProfileBeenSet());
         Assert.Contains(saved != null ? "Your camp is now called " + saved : "That name is not allowed", GuiManager.CurrentDialog.Text);
+        Assert.Equal(saved != null, Harness.Log.ToString().Contains("profile {\"camp_name\":\"" + saved + "\"}"));
         Assert.Equal(saved != null, Ask("GetPlayerProfileByIDList", "{\"PlayerIDs\":[\"" + Me + "\"]}").Contains("\"CampName\":\"" + saved + "\",\"ProfilePictureURL\":\"Profile_picture_3\""));
         Harness.NoErrors();
     }
@@ -168,6 +169,8 @@ public class SocialTests
 
         Assert.Equal(!found, tab.FriendNotFoundLabel.activeSelf);
         Assert.Equal(canAdd, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Any(r => r.transform.parent == tab.transform && r.AddButton.activeSelf));
+        Harness.Run("seconds 2\ncall Component_NGUI_FindFriendsTab OnClearClicked\nseconds 1");
+        Assert.False(tab.ComebackSoonContainer.activeSelf);
         Harness.NoErrors();
     }
 
@@ -195,12 +198,12 @@ public class SocialTests
         Assert.Matches("^Starts in \n(23h 59m|1d 0h)$", Live<Component_NGUI_FriendsTab>().GiftsLeftLabel.text);
         Assert.Contains("\"f1\"", PlayerPrefs.GetString(string.Empty));
 
-        // The inbox: Dan is accepted, Eve declined, both gifts collected into the camp.
-        Harness.Run("call Component_NGUI_FriendHub OnInboxTabClicked\ncall Component_NGUI_FriendScrollItem:DAN0000 OnAddClicked\ncall Component_NGUI_InboxTab OnCollectAllClicked");
-        Service.GetFriendsRequestsList(list => Service.RespondFriendRequest(list.Single(), 2, key => { }, null), null);
+        // The inbox: Dan is accepted, Eve and f2's gift declined on their rows, the other gift collected into the camp.
+        Harness.Run("call Component_NGUI_FriendHub OnInboxTabClicked\ncall Component_NGUI_FriendScrollItem:DAN0000 OnAddClicked\ncall Component_NGUI_FriendScrollItem:EVE0000 OnBlockClicked\n"
+            + "call Component_NGUI_FriendScrollItem:F20000 OnBlockClicked\ncall Component_NGUI_InboxTab OnCollectAllClicked");
         string lists = Ask("GetFriendLists", "{\"FetchActiveFriends\":true}");
         Assert.True(lists.Contains("dan camp") && !lists.Contains("eve camp"));
-        Assert.Equal(new[] { "Magic_Coin_1_Root", "Magic_Coin_2_Root" }, Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName).Where(n => n.StartsWith("Magic_Coin")).OrderBy(n => n));
+        Assert.Equal(new[] { "Magic_Coin_1_Root" }, Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName).Where(n => n.StartsWith("Magic_Coin")));
 
         // Block from the friends tab, then unblock.
         Harness.Run("call Component_NGUI_FriendHub OnFriendsTabClicked");
@@ -265,6 +268,8 @@ public class SocialTests
         Harness.RunUntil(() => Object.FindObjectsOfType<GGCamp>().Any(c => c.Owner != null));
         Assert.Equal("amy camp", Live<GGCamp>().Owner.CampName);
         Assert.Equal(new[] { "Dragon_Tribal_0" }, Singleton<Board>.Instance.GetAllObjects().Select(o => o.m_prefabName));
+        Harness.Run("key Escape");
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Harness.NoErrors();
     }
 }

@@ -70,6 +70,9 @@ public class WorldMapTests
     public void ThirdTapFellsATowerAndTheLastOfItsTypeBringsItsReward(string type, string header, string line)
     {
         Start(true);
+        Hud.CampButtonClicked();
+        Assert.Equal("Camp Locked", GuiManager.CurrentDialog?.Title);
+        GuiManager.PressButton(0);
         Component_ZomblinTower[] towers = Object.FindObjectsOfType<Component_ZomblinTower>().Where(t => t.type == type).OrderBy(t => t.name).ToArray();
         foreach (Component_ZomblinTower tower in towers)
         {
@@ -108,8 +111,9 @@ public class WorldMapTests
         Harness.Run("click Level_Secret_1\nseconds 2");
         Assert.Contains("SFX_SelectSecretLevel", Harness.Log.ToString());
 
-        // Playing saves the camera and level; coming back puts them back, the pawn without a tween.
-        Harness.Run("click Level_Start_1\nseconds 2\nclick Level_Start_2\nclick Level_Start_2");
+        // A late click starts the window again. Playing saves the camera and level; coming back puts them back, the pawn
+        // without a tween.
+        Harness.Run("click Level_Start_2\nseconds 2\nclick Level_Start_2\nclick Level_Start_2");
         SaveData_Map_World saved = GGSaveLoad.LoadWorldMap();
         Assert.Equal("Level_Start_2", saved.m_mostRecentLevelID);
         Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
