@@ -10,6 +10,11 @@ public class Component_NGUI_PremiumPurchaseButton : MonoBehaviour
 	public GameObject m_lockedIcon;
 	public PremiumCurrencyPackDefinition m_definition;
 
+	void Start()
+	{
+		UpdateStatusForCurrentChildMode();
+	}
+
 	public void UpdateStatusForCurrentChildMode()
 	{
 		m_button.enabled = !Game.ChildModeOn;
