@@ -900,7 +900,10 @@ public class WorldMapManager : Singleton<WorldMapManager>
 			{
 				Singleton<WorldMap_UIEventHandler>.Instance.LevelInfoPanelScript.PlayLevelButtonClicked();
 			}
-			else lastClickTime = Time.time;
+			else
+			{
+				lastClickTime = Time.time;
+			}
 		}
 		else
 		{
