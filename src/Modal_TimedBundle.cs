@@ -23,10 +23,14 @@ public class Modal_TimedBundle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The buy asks the store for the bundle's product.
+	/// The buy asks the store for the bundle's product; once paid, its items go to the camp.
 	/// </summary>
 	public void BuyPressed()
 	{
-		Billing.Purchase(m_bundle.productId);
+		if (Billing.Purchase(m_bundle.productId))
+		{
+			m_bundle.itemIds.ForEach(SaveLoad.AddItemToSavedBringHomeRewards);
+			gameObject.SetActive(false);
+		}
 	}
 }

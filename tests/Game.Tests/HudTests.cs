@@ -467,6 +467,9 @@ public class HudTests
         Assert.Contains("[Modal] TimedBundle: b1 (Dragon_Friend_0), 60s left", Log);
         map.ModalTimedBundle.BuyPressed();
         Assert.Contains("[Billing] Purchase b1: failed not_paid", Log);
+        AppStore.SetPurchase("b1");
+        map.ModalTimedBundle.BuyPressed();
+        Assert.Equal(new[] { "Dragon_Friend_0" }, GGSaveLoad.LoadBringHomeData().m_drawnObjectsData);
 
         Harness.Start();
         Assert.False(Singleton<WorldMap_UIEventHandler>.Instance.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
