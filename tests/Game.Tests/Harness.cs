@@ -80,6 +80,11 @@ public static class Harness
                 ((dynamic)value).Clear();
                 Array.ForEach(items, item => ((dynamic)value).Add((dynamic)item));
             }
+            else if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(Stack<>))
+            {
+                ((dynamic)value).Clear();
+                Array.ForEach(items.Reverse().ToArray(), item => ((dynamic)value).Push((dynamic)item));
+            }
         }
     }
 
