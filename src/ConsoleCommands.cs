@@ -1,6 +1,3 @@
-using Newtonsoft.Json.Linq;
-using UnityEngine;
-
 /// <summary>Debug console commands: a simulated back button press and a test purchase through the store.</summary>
 public class ConsoleCommands : Singleton<ConsoleCommands>
 {
@@ -8,8 +5,6 @@ public class ConsoleCommands : Singleton<ConsoleCommands>
 
     public void TestPurchase()
     {
-        string productID = PremiumCurrencyPackDefinition.Definitions[0].ProductID;
-        JObject answer = JObject.Parse(AppStore.Purchase(productID));
-        Debug.Log("[ConsoleCommands] Test purchase of " + productID + ": " + answer["status"] + " " + answer["error"]);
+        Billing.Purchase(PremiumCurrencyPackDefinition.Definitions[0].ProductID);
     }
 }
