@@ -111,13 +111,9 @@ public class CameraManager : Singleton<CameraManager>
                 return;
             }
             MoveTo(Vector3.Lerp(cam.position, m_swoopTarget, Mathf.Clamp01(Time.deltaTime * k_swoopSpeed)));
-            if (m_swoopZoom > 0f)
+            if (m_swoopZoom > 0f && mainCamera != null)
             {
-                Camera camera = Camera.main;
-                if (camera != null)
-                {
-                    camera.orthographicSize = Mathf.Clamp(Mathf.Lerp(camera.orthographicSize, m_swoopZoom, Mathf.Clamp01(Time.deltaTime * k_swoopSpeed)), zoomMin, zoomMax);
-                }
+                mainCamera.orthographicSize = Mathf.Clamp(Mathf.Lerp(mainCamera.orthographicSize, m_swoopZoom, Mathf.Clamp01(Time.deltaTime * k_swoopSpeed)), zoomMin, zoomMax);
             }
             if ((cam.position - m_swoopTarget).magnitude < 0.01f)
             {
