@@ -22,8 +22,8 @@ public static class Harness
         return folder;
     }
 
-    // Boots to the world map (or until a condition of the test's own); a test that fills the stand-ins first passes that as prepare, and a second start passes the first's folder.
-    public static void Start(string saveFolder = null, Action prepare = null, Func<bool> until = null)
+    // Boots to the world map; a test that fills the stand-ins first passes that as prepare, and a second start passes the first's folder.
+    public static void Start(string saveFolder = null, Action prepare = null)
     {
         EngineHost.Reset();
         ResetStatics();
@@ -41,7 +41,7 @@ public static class Harness
             prepare();
         }
         Program.Boot();
-        RunUntil(until ?? (() => Game.GameState == GameStateID.WorldMap));
+        RunUntil(() => Game.GameState == GameStateID.WorldMap);
     }
 
     // Each start is a fresh process to the game: its static fields (and the collections they hold) go back to
