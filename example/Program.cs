@@ -37,6 +37,8 @@ public static class Program
         return 0;
     }
 
+    const BindingFlags k_anyMember = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
     static bool s_booted;
 
     public static void Boot()
@@ -118,11 +120,11 @@ public static class Program
     public static object Call(string typeName, string methodName, params string[] args)
     {
         Type type = FindType(typeName);
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+        MethodInfo method = type.GetMethods(k_anyMember)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
         if (method == null)
         {
-            FieldInfo field = type.GetField(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            FieldInfo field = type.GetField(methodName, k_anyMember);
             return field.GetValue(field.IsStatic ? null : Live(type, typeName));
         }
         object[] values = method.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
@@ -132,14 +134,13 @@ public static class Program
     public static void Set(string typeName, string memberName, string value)
     {
         Type type = FindType(typeName);
-        const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        FieldInfo field = type.GetField(memberName, flags);
+        FieldInfo field = type.GetField(memberName, k_anyMember);
         if (field != null)
         {
             field.SetValue(field.IsStatic ? null : Live(type, typeName), Convert(value, field.FieldType));
             return;
         }
-        PropertyInfo property = type.GetProperty(memberName, flags);
+        PropertyInfo property = type.GetProperty(memberName, k_anyMember);
         property.SetValue(property.GetMethod.IsStatic ? null : Live(type, typeName), Convert(value, property.PropertyType));
     }
 
