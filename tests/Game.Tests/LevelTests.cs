@@ -5,12 +5,6 @@ using Xunit;
 
 public class LevelTests
 {
-    static void Start()
-    {
-        Harness.Start();
-        Harness.Run("pause\nresume"); // a resume starts the static back path afresh
-    }
-
     static void Enter(string levelID)
     {
         Assert.True(WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(levelID, true));
@@ -43,7 +37,7 @@ public class LevelTests
     [Fact]
     public void EnteringChargesEnergyResumingChargesEachExitUpToTheCapAndLeavingSaves()
     {
-        Start();
+        Harness.Start();
         Enter("Level_Grasslands_1");
         Assert.Equal(45, Energy);
         Assert.Equal(LevelStateID.Playing, Game.Instance.CurrentLevel.State);
@@ -75,7 +69,7 @@ public class LevelTests
     [InlineData("Level_Home")]
     public void AnOldMapVersionDeletesALevelSaveButACampIsKeptAndEntered(string levelID)
     {
-        Start();
+        Harness.Start();
         WriteSave(levelID, 7);
         bool camp = levelID == "Level_Home";
 
@@ -100,7 +94,7 @@ public class LevelTests
     [InlineData("Home")]
     public void ALevelThatFailsToLoadReturnsToTheMapAndLosesItsSaveUnlessACamp(string type)
     {
-        Start();
+        Harness.Start();
         LevelDataManager.LevelData["Level_NoMap"] = new LevelData { LevelID = "Level_NoMap", Type = type, Saves = true };
         WriteSave("Level_NoMap", 0);
 
@@ -117,7 +111,7 @@ public class LevelTests
     [InlineData(false)]
     public void AWinOrADefeatEndsTheLevelOnceAndPausesIt(bool win)
     {
-        Start();
+        Harness.Start();
         Enter("Level_Grasslands_4");
         Assert.False(Game.IsSimulationPaused());
 
@@ -138,7 +132,7 @@ public class LevelTests
     [Fact]
     public void TheCampIsSavedOnPauseNeverDeletedAndRaisesTheSocialHighScore()
     {
-        Start();
+        Harness.Start();
         Game.Instance.Request_LoadHome(true);
         ToMap();
         Assert.Contains("Cannot load camp, defaulting to world map", Harness.Log.ToString());
@@ -174,7 +168,7 @@ public class LevelTests
     [Fact]
     public void TheBackButtonWalksBackIntoALevelOutToTheMapAndAsksBeforeQuittingOnAndroid()
     {
-        Start();
+        Harness.Start();
         Enter("Level_Grasslands_3");
         Game.Instance.Request_LoadWorldMap();
         ToMap();
@@ -210,7 +204,7 @@ public class LevelTests
     [InlineData(30, 1, "meh")]
     public void TheRatingPromptNeeds24LevelsWonAndItsAnswersAreTracked(int wonBefore, int button, string answer)
     {
-        Start();
+        Harness.Start();
         UniRate.Instance.usesUntilPrompt = 1;
         WinAfter(wonBefore);
         Assert.Equal(button >= 0, GuiManager.CurrentDialog?.Title == "Enjoying the game?");
@@ -227,7 +221,7 @@ public class LevelTests
     [Fact]
     public void UniRateErrorsAreTrackedByName()
     {
-        Start();
+        Harness.Start();
         foreach (UniRate.Error error in System.Enum.GetValues<UniRate.Error>())
             Game.Instance.Event_UniRateFailDetected(error);
         foreach (string name in new[] { "Network", "BundleIdDoesNotMatchAppStore", "AppStoreIDNotFound", "AppNotFoundOnAppStore", "NotTheLatestVersion" })
@@ -239,7 +233,7 @@ public class LevelTests
     [Fact]
     public void NotificationPromptsComeAfter25And40LevelsWonEachOnce()
     {
-        Start();
+        Harness.Start();
         WinAfter(23);
         Assert.Null(GuiManager.CurrentDialog);
         WinAfter(24);
