@@ -24,7 +24,7 @@ namespace BrataRen.Framework.Services.ABTest
 			GGABTestUtils.ReadPersistedABTestConfigToContext();
 			GameBackend.GameBackend.Call("GetRegisteredABTest", null,
 				(JObject i_answer) => {
-					m_registeredTest = i_answer["Test"].Type == JTokenType.Null ? null : i_answer["Test"].ToObject<RegisteredABTest>();
+					m_registeredTest = i_answer["Test"].ToObject<RegisteredABTest>();
 					m_loading = false;
 					m_loaded = true;
 					if (m_registeredTest != null)

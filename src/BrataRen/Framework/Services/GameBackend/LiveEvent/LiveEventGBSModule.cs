@@ -10,7 +10,7 @@ namespace BrataRen.Framework.Services.GameBackend.LiveEvent
 		public void GetCurrentLiveEvent(Action<LiveEventRO> i_onSuccess, Action<GameBackendServiceException> i_onError)
 		{
 			GameBackend.Call("GetCurrentLiveEvent", null,
-				(JObject i_answer) => i_onSuccess(i_answer["LiveEvent"].Type == JTokenType.Null ? null : i_answer["LiveEvent"].ToObject<LiveEventRO>()),
+				(JObject i_answer) => i_onSuccess(i_answer["LiveEvent"].ToObject<LiveEventRO>()),
 				i_onError);
 		}
 
