@@ -1,4 +1,3 @@
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using BrataRen.MergeDragons;
 
@@ -29,9 +28,7 @@ public class Modal_TimedBonus : MonoBehaviour
 	/// </summary>
 	public void BuyPressed()
 	{
-		JObject answer = JObject.Parse(AppStore.Purchase(m_alarmClock.iapId));
-		Debug.Log("[Modal] TimedBonus: purchase of " + m_alarmClock.iapId + " " + answer["status"] + " " + answer["error"]);
-		if ((string)answer["status"] == "purchased")
+		if (Billing.Purchase(m_alarmClock.iapId))
 		{
 			GGAlarmClockManager.OnPurchaseAlarm(m_alarmClock.iapId);
 		}
