@@ -246,7 +246,7 @@ public class Level
     // Won when the board holds the amount of the completion object the level data asks for.
     bool IsWinConditionMet()
     {
-        if (!Data.HasWinCondition || string.IsNullOrEmpty(Data.LevelCompletion_PrefabName))
+        if (!Data.HasWinCondition)
         {
             return false;
         }

@@ -42,7 +42,7 @@ public static class LevelUtils
             level.Data.TimesExitedWithoutEnd = 0;
 
             // The level's progress reward goes to the camp; the world map tells the player.
-            level.Data.RewardPrefabNameEarned = level.Data.ProgressRewardPrefabName ?? string.Empty;
+            level.Data.RewardPrefabNameEarned = level.Data.ProgressRewardPrefabName;
             if (level.Data.RewardPrefabNameEarned != string.Empty)
             {
                 SaveLoad.AddItemToSavedBringHomeRewards(level.Data.RewardPrefabNameEarned);
