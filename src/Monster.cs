@@ -93,7 +93,6 @@ public class Monster : MonoBehaviour, IComparable<Monster>
     /// <summary>Every dragon of the loaded level now belongs to it.</summary>
     public static void LevelLoadComplete()
     {
-        Monsters.RemoveAll(m => m == null);
         foreach (Monster monster in Monsters)
         {
             monster.m_currentLevelID = Game.Instance.CurrentLevel.ID;
