@@ -140,15 +140,15 @@ public static class LevelDataManager
         }
     }
 
-    /// <summary>After the camp was saved: it is marked saved, and the progress is saved.</summary>
+    /// <summary>After the camp was saved: the first time, it is marked saved and the progress is saved again with the mark.</summary>
     public static void SaveFileJustUpdated()
     {
         Level level = Game.Instance.CurrentLevel;
-        if (level != null && level.Data.IsAHomeArea)
+        if (level != null && level.Data.IsAHomeArea && level.Data.HomeStats == null)
         {
             level.Data.HomeStats = new LevelHomeStats();
+            GGSaveLoad.SaveLevelProgress(GetSaveDataObject());
         }
-        GGSaveLoad.SaveLevelProgress(GetSaveDataObject());
     }
 
     /// <summary>Level rewards open once every level hitting a "levelrewards" tower is completed.</summary>
