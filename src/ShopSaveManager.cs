@@ -19,6 +19,11 @@ public static class ShopSaveManager
 		return GGServices.GetDB().GetBool(k_key_EventTimedOfferPurchased + i_uniqueEventId, false);
 	}
 
+	public static void SetEventTimedOfferPurchased(string i_uniqueEventId)
+	{
+		GGServices.GetDB().SetBool(k_key_EventTimedOfferPurchased + i_uniqueEventId, true);
+	}
+
 	public static bool IsShopItemSeen(string i_object)
 	{
 		return GGServices.GetDB().GetBool(k_key_ShopItemSeen + i_object, false);

@@ -88,6 +88,21 @@ public class EventTests
     }
 
     [Theory]
+    [InlineData(false, 50)]
+    [InlineData(true, 200)]
+    public void TheEventTimedOfferBoughtCreditsItsGemsAndItsButtonGoes(bool paid, int gems)
+    {
+        StartWith(LiveEvent(-60, 3600 * 5));
+        Singleton<WorldMap_UIEventHandler>.Instance.EventButtonClicked();
+        EnterEventLevel();
+        if (paid) AppStore.SetPurchase("event_timed_offer");
+        Harness.Run("call InLevel_UIEventHandler OpenEventTimedOffer\ncall Component_NGUI_ModalEventTimedOffer BuyPressed");
+        Assert.Equal(gems, Currencies.Amounts[CurrencyID.Premium]);
+        Assert.Equal(!paid, Singleton<InLevel_UIEventHandler>.Instance.EventTimedOfferButton.activeSelf);
+        Harness.NoErrors();
+    }
+
+    [Theory]
     [InlineData(true, "This event is over. Thanks for playing!")]
     [InlineData(false, "The event needs a connection. Please try again later.")]
     public void EventLevelEndsOnAFinishedEventOrALostBackendAndGoesBackToTheMap(bool finished, string text)
