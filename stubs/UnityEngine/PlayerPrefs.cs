@@ -53,7 +53,6 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 
         public static void SetInt(string key, int value) { Values[key] = new JValue(value); }
@@ -62,11 +61,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
         }
 
         public static void Save()
