@@ -42,11 +42,9 @@ namespace UnityEngine
                 clone.transform.m_parent = parent;
                 parent.m_children.Add(clone.transform);
             }
-            Transform srcT = sourceGo.transform;
-            if (parent == null)
+            else
             {
-                clone.transform.localPosition = srcT.position;
-                clone.transform.localScale = srcT.localScale;
+                clone.transform.localPosition = sourceGo.transform.position;
             }
 
             foreach (GameObject go in created)
