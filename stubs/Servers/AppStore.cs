@@ -1,7 +1,6 @@
 // Stand-in for the platform app store (in-app purchases), in memory: a purchase fails (not paid) unless a
 // test's own call to SetPurchase paid for that product; a paid product is owned from then on.
 using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -74,8 +74,6 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent);
         }
 
-
-
         public static void Destroy(Object obj)
         {
             Engine.ScheduleDestroy(obj, 0f);
