@@ -8,7 +8,6 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly HashSet<string> s_imageExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".gif", ".bmp" };
-        private static readonly HashSet<string> s_audioExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
 
         private static string Root
         {
@@ -51,10 +50,6 @@ namespace UnityEngine
                 {
                     asset = tex;
                 }
-            }
-            else if (s_audioExtensions.Contains(ext))
-            {
-                asset = AudioClip.Create(name, 0, 1, 44100, false);
             }
             else
             {
