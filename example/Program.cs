@@ -167,9 +167,10 @@ public static class Program
         return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => !c.gameObject.activeSelf);
     }
 
+    // The app store stand-in is not among them: only a test's own call may pay it.
     static Type FindType(string name)
     {
-        return new[] { typeof(Game).Assembly, typeof(EngineHost).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == name.Split(':')[0]);
+        return new[] { typeof(Game).Assembly, typeof(EngineHost).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == name.Split(':')[0] && t != typeof(AppStore));
     }
 
     static object Convert(string value, Type type)
