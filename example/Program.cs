@@ -179,6 +179,10 @@ public static class Program
         {
             return Enum.Parse(type, value);
         }
+        if (type.IsArray)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject(value, type);
+        }
         if (typeof(UnityEngine.Object).IsAssignableFrom(type))
         {
             // An object argument names a live object, or else a prefab.
