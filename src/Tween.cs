@@ -10,9 +10,7 @@ public static class Tween
     /// <summary>Moves an object to (x, y) in the given seconds, easing in and out or at an even speed.</summary>
     public static LTDescr MoveTo(GameObject obj, string tweenName, bool easeInOut, float time, float x, float y)
     {
-        LTDescr tween = LeanTween.move(obj, new Vector3(x, y, obj.transform.position.z), time)
-            .setEase(easeInOut ? LeanTweenType.easeInOutSine : LeanTweenType.linear);
-        return tween;
+        return LeanTween.move(obj, new Vector2(x, y), time).setEase(easeInOut ? LeanTweenType.easeInOutSine : LeanTweenType.linear);
     }
 
     /// <summary>Makes an object swell and settle back to its scale, after a delay.</summary>
