@@ -22,13 +22,13 @@ public class LevelTests
             + ",\"m_points\":120,\"m_objects\":[{\"m_prefabName\":\"Life_Orb_2_Root\",\"m_x\":3,\"m_y\":3}]}");
     }
 
-    // Marks other levels won, then wins Level_Start_1 through the level's flow.
+    // Marks other levels won, then wins Level_Start_1 by merging its three orbs.
     static void WinAfter(int wonBefore)
     {
         LevelDataManager.LevelData.Values.Where(l => l.IsALevel && l.LevelID != "Level_Start_1").Take(wonBefore).ToList().ForEach(l => l.TimesWon = 1);
         LevelDataManager.LevelData["Level_Start_1"].TimesWon = 0;
         Enter("Level_Start_1");
-        Game.Instance.LevelCompleted();
+        Harness.Run("drag 2,2 3,1");
         ToMap();
     }
 
@@ -115,8 +115,9 @@ public class LevelTests
         Enter("Level_Grasslands_4");
         Assert.False(Game.IsSimulationPaused());
 
+        // Its orbs merged win it; a normal level has no defeat by play, so the defeat case calls it.
         if (win)
-            Game.Instance.LevelCompleted();
+            Harness.Run("drag 2,2 3,1\nframes 1");
         Game.Instance.Defeated();
         Game.Instance.LevelCompleted();
 
