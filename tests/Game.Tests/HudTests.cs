@@ -19,6 +19,12 @@ public class HudTests
 
     static DrawnObject Make(string prefabName) => DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(prefabName));
 
+    // A save of the level's own, written before it loads: "prefab,x,y;...".
+    internal static void Save(string levelID, string objects) => GGSaveLoad.localManager.Write("Levels/" + levelID + ".json", "{\"m_mapVersion\":" + LevelDataManager.LevelData[levelID].MapVersion
+        + ",\"m_objects\":[" + string.Join(",", objects.Split(';').Select(o => o.Split(',')).Select(o => "{\"m_prefabName\":\"" + o[0] + "\",\"m_x\":" + o[1] + ",\"m_y\":" + o[2] + "}")) + "]}");
+
+    static string Three(string prefab, int y) => prefab + ",2," + y + ";" + prefab + ",3," + y + ";" + prefab + ",5," + y;
+
     static void ChallengeOn() => GameBackendServer.SetRegisteredABTest("{\"TestName\":\"Hud\",\"VariantName\":\"A\",\"VariantData\":{\"challenge_levels_enabled\":\"true\"}}");
 
     // Goal buttons: F full, E empty, - hidden.
@@ -70,12 +76,12 @@ public class HudTests
     public void GoalPanelsAndProgressFeedbackAfterTheirWaits()
     {
         Harness.Start();
+        Save("Level_Home", Three("Fruit_Banana", 3) + ";" + Three("Dragon_Tribal_0", 1));
         Load("Level_Home");
         Hud.Goal1_InfoPanelToggle();
         Hud.Goal2_InfoPanelToggle();
         Assert.Equal("Fruit Grower", Hud.Universal_Goals_GoalTitle.text);
-        Make("Fruit_Pear");
-        Harness.Run("seconds 1");
+        Harness.Run("drag 5,3 4,3\nseconds 1");
         Assert.DoesNotContain("[HUD] GoalProgress", Log);
         Harness.Run("seconds 1");
         Assert.Contains("[HUD] GoalProgress: 1/2", Log);
@@ -83,8 +89,7 @@ public class HudTests
         Hud.Goal2_InfoPanelToggle();
         Assert.False(Hud.Universal_Goals_InfoPanel.activeSelf);
 
-        Make("Dragon_Tribal_1");
-        Harness.Run("seconds 1");
+        Harness.Run("drag 5,1 4,1\nseconds 1");
         Assert.True(Hud.GoalButtons_Full[0].activeSelf);
         Assert.False(Hud.GoalButtons_Empty[0].activeSelf || Log.Contains("Reward dropped"));
         Harness.Run("seconds 4");
@@ -115,6 +120,7 @@ public class HudTests
     public void FogTapsOpenTheGoalPanelAndItsGoalClearsIt()
     {
         Harness.Start();
+        Save("Level_Home", Three("Life_Orb_1_Root", 1));
         Load("Level_Home");
         FogMap fog = Singleton<Board>.Instance.m_fogMap;
         Harness.Run("click 7,1");
@@ -124,7 +130,7 @@ public class HudTests
         Assert.Equal("0/2", Hud.FogGoals_ObjectiveCount.text);
         Harness.Run("click 0,1");
         Assert.Equal("0/1", Hud.FogGoals_ObjectiveCount.text);
-        Make("Life_Orb_2_Root");
+        Harness.Run("drag 5,1 4,1");
         Assert.False(fog.GetArea("1").IsFogged);
         Harness.NoErrors();
     }
@@ -226,9 +232,9 @@ public class HudTests
     public void LevelEndBringHomeMenu(string levelID, bool hasMenu)
     {
         Harness.Start();
+        Save(levelID, "Life_Orb_2_Root,2,2;Life_Orb_2_Root,3,2;Life_Orb_2_Root,4,2;" + Three("Life_Orb_2_Root", 0));
         Load(levelID);
-        Make("Life_Orb_3_Root");
-        Harness.Run("seconds 1");
+        Harness.Run("drag 5,0 4,0\nseconds 1");
         Assert.True(Hud.Headline_LevelCompleteBanner.activeSelf);
         Assert.False(Hud.UberShopButton.gameObject.activeSelf || Hud.Obj_NormalLevel_ExitButton.activeSelf || Hud.GoalButtons_Empty.Any(b => b.activeSelf));
         Harness.RunUntil(() => Game.GameState != GameStateID.InLevel || Hud.BringHomeMenu_Container.gameObject.activeSelf);
