@@ -19,13 +19,21 @@ public class SettingsTests
         Context.GetInstance().PutData("mdsettingsctx", "sttg/alarmbonusenabled", true);
     }
 
+    // A camp of the test's own: bricks (one "have N bricks" star goal each) and three dragon whelps, whose merge by
+    // drag reaches one more star goal.
+    static void EnterCamp(int bricks)
+    {
+        HudTests.Save("Level_Home", string.Concat(Enumerable.Range(0, bricks).Select(i => "Stone_Brick_1_Root," + i % 8 + "," + (2 + i / 8) + ";")) + "Dragon_Tribal_0,2,1;Dragon_Tribal_0,3,1;Dragon_Tribal_0,5,1");
+        EnterCamp();
+    }
+
     static void EnterCamp()
     {
         Game.Instance.LoadLevel("Level_Home");
         Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
     }
 
-    // Each brick is one more "have N bricks" star goal of the camp.
+    // Objects placed as input (bonuses already out).
     static void Create(string prefab, int count = 1)
     {
         for (int i = 0; i < count; i++)
@@ -128,10 +136,9 @@ public class SettingsTests
         string folder = Harness.NewSaveFolder();
         Harness.Start(folder);
         AlarmsOn();
-        EnterCamp();
-        Create("Stone_Brick_1_Root", 9);
+        EnterCamp(9);
         Assert.Empty(Bonuses());
-        Create("Stone_Brick_1_Root");
+        Harness.Run("drag 5,1 4,1\nframes 1");
         Assert.Single(Bonuses());
 
         Harness.Run("click Alarm_Bonus_0");
@@ -166,7 +173,7 @@ public class SettingsTests
     {
         Harness.Start();
         AlarmsOn();
-        EnterCamp();
+        EnterCamp(9);
         Create("Alarm_Bonus_0", onBoard);
         for (int i = 0; i < inOrbs; i++)
         {
@@ -174,7 +181,7 @@ public class SettingsTests
             loot.AddLoot(PrefabDB.GetPrefab("Alarm_Bonus_0"));
             DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab("Treasure_Chest")).CustomLootBundle = loot;
         }
-        Create("Stone_Brick_1_Root", 10);
+        Harness.Run("drag 5,1 4,1\nframes 1");
         Assert.Equal(onBoard + spawned, Bonuses().Length);
         Harness.NoErrors();
     }
@@ -183,8 +190,7 @@ public class SettingsTests
     public void EnteringTheCampMarksReachedGoalsWithoutSpawningAndTheyNeverSpawnLater()
     {
         Harness.Start();
-        EnterCamp();
-        Create("Stone_Brick_1_Root", 10);
+        EnterCamp(10);
         Assert.Empty(Bonuses());
         Game.Instance.Request_LoadWorldMap();
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
@@ -192,7 +198,7 @@ public class SettingsTests
         AlarmsOn();
         EnterCamp();
         Assert.Empty(Bonuses());
-        Create("Dragon_Tribal_1");
+        Harness.Run("drag 5,1 4,1\nframes 1");
         Assert.Equal(11, Game.Instance.CurrentLevel.Data.GoalsCompleteInAllChains);
         Assert.Empty(Bonuses());
         Assert.Contains(10, SaveData_PlayerData.GetSaveDataObject().spawnedStarGoals);
