@@ -310,9 +310,9 @@ public class HudTests
     public void DiscoveriesButtonOpensEachNewChainThenHides()
     {
         Harness.Start();
+        Save("Level_Grasslands_1", Three("Fruit_Raspberry", 0) + ";" + Three("Magic_Coin_1_Root", 3));
         Load("Level_Grasslands_1");
-        Make("Fruit_Banana");
-        Make("Magic_Coin_1_Root");
+        Harness.Run("drag 5,0 4,0\ndrag 5,3 4,3");
         Hud.DiscoveryHudButton.SendMessage("OnClick");
         Assert.True(Hud.DiscoveryMenu.gameObject.activeSelf && Hud.DiscoveryHudButtonObj.activeSelf);
         Assert.Equal("Fruit", Hud.DiscoveryMenu.m_labelChain.text);
@@ -328,9 +328,9 @@ public class HudTests
     public void FirstDiscoveryOnceAndItsChainMenuCentred()
     {
         Harness.Start();
+        Save("Level_Grasslands_1", Three("Fruit_Raspberry", 0) + ";" + Three("Fruit_Raspberry", 3));
         Load("Level_Grasslands_1");
-        Make("Fruit_Banana");
-        Make("Fruit_Banana");
+        Harness.Run("drag 5,0 4,0\ndrag 5,3 4,3");
         Make("Treasure_Chest");
         Assert.Equal(new[] { "Fruit_Banana" }, Menu_ItemsDiscovered.NewDiscoveryList.Select(d => d.ID));
         Assert.Equal(1, Harness.Count("[FloatingText] Discovered"));
