@@ -145,6 +145,8 @@ public class DrawnObject : MonoBehaviour
             Singleton<Board>.Instance.Remove(this);
             LevelUtils.Stats.ObjectsDestroyed++;
         }
+        // The engine destroys at the frame's end; a dragon leaves the level's dragons at once.
+        Monster.Monsters.Remove(GetComponent<Monster>());
         Destroy(gameObject);
         UpdateGoals(this, false);
     }

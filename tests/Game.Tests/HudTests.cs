@@ -261,8 +261,9 @@ public class HudTests
     public void DragonBookFromPower5SortedReopensNearTheLastViewed()
     {
         Harness.Start();
+        Save("Level_Home", "Dragon_Tribal_0,3,3;" + Three("Dragon_Tribal_0", 1));
         Load("Level_Home");
-        Make("Dragon_Tribal_1");
+        Harness.Run("drag 5,1 4,1");
         Assert.False(Hud.Obj_DragonBookButton.activeSelf);
         Make("Dragon_Friend_0");
         Assert.True(Hud.Obj_DragonBookButton.activeSelf);
