@@ -190,8 +190,8 @@ public class HudTests
         Assert.False(Hud.ModalChallengeExit.gameObject.activeSelf);
         Assert.Contains("[Modal] LevelOptions", Log);
 
-        Make("Life_Orb_3_Root");
-        Make("Life_Orb_3_Root");
+        Hud.Modal_LevelOptions.ClosePressed();
+        Harness.Run("drag 2,2 3,2");
         Harness.RunUntil(() => Hud.ChallengeVictory.gameObject.activeSelf);
         Assert.False(Hud.BringHomeMenu_Container.gameObject.activeSelf);
         Harness.NoErrors();
