@@ -137,11 +137,8 @@ public class WorldMapTests
         Start(v2, levelID);
         Assert.True(WorldMapManager.TryEnterLevelAndChargeProperEnergyCost(levelID, true));
         Harness.RunUntil(() => Game.GameState == GameStateID.InLevel);
-        // Three orbs merged win it; Level_Start_3 starts empty, so no play can win it.
-        if (levelID == "Level_Start_3")
-            Game.Instance.LevelCompleted();
-        else
-            Harness.Run("drag 2,2 3,1");
+        // Three of its objects merged win it.
+        Harness.Run("drag 2,2 3,1");
         ToMap();
         Harness.Run("seconds 4");
 
