@@ -11,7 +11,7 @@ public class EventTests
 {
     static readonly long Now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
-    static string LiveEvent(long start, long end, int gachaThreshold = 40, int shopThreshold = 70, string name = "space_dust", object custom = null)
+    static string LiveEvent(long start, long end, int gachaThreshold = 40, int shopThreshold = 70, string name = "space_dust", object custom = null, int[] tiers = null)
     {
         object tier = new { PrefabName = "Event_Space_Chest_1", Cost = 20, MinResource = 7, MaxResource = 7, MinRewards = 1, MaxRewards = 1,
             Items = new[] { new { RewardId = "Life_Orb_3_Root", Quantity = 1, Weight = 0 }, new { RewardId = "Dragon_Tribal_0", Quantity = 2, Weight = 1 } } };
@@ -20,7 +20,7 @@ public class EventTests
             Name = name, StartDateTimestamp = Now + start, EndDateTimestamp = Now + end,
             CustomData = JsonConvert.SerializeObject(custom ?? new { level_name = "Level_Event_1", event_localized_name_key = "Event_Name_SpaceDust",
                 gacha_unlock_threshold = gachaThreshold, shop_unlock_threshold = shopThreshold }),
-            RewardData = new { Tiers = new[] { new { Tier = 10, RewardObjectID = "Dragon_Tribal_0" }, new { Tier = 25, RewardObjectID = "Life_Orb_3_Root" } } },
+            RewardData = new { Tiers = (tiers ?? new[] { 10, 25 }).Select((t, i) => new { Tier = t, RewardObjectID = new[] { "Dragon_Tribal_0", "Life_Orb_3_Root", "Fruit_Pear" }[i] }) },
             GachaData = new { GachaTierMap = new { small = tier, medium = tier, large = new { Cost = 500 } } },
             CurrencyToPrefabNameDict = new Dictionary<int, string> { { 1, "Event_SpaceDust_1_Root" }, { 4, "Event_SpaceDust_2_Root" } }
         });
@@ -174,17 +174,26 @@ public class EventTests
         Harness.NoErrors();
     }
 
+    static int OnBoard(string prefabName) => Singleton<Board>.Instance.GetAllObjects().Count(o => o.m_prefabName == prefabName);
+
     [Fact]
-    public void TappedEventPickupsAddTheirWorthToTheEventCurrencyAndTheModalProgress()
+    public void TappedEventPickupsAddTheirWorthToTheModalProgressAndGiveTheRewardsOfTheTiersTheyReach()
     {
-        StartWith(LiveEvent(-60, 3600));
+        StartWith(LiveEvent(-60, 3600, tiers: new[] { 2, 4, 25 }));
         EnterEventLevel();
         Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed\nclick Event_Space_Chest_1\nframes 1\n" +
-            "click Event_SpaceDust_2_Root\nframes 1\nclick Event_SpaceDust_1_Root\nframes 1\nclick Dragon_Tribal_0\nframes 1");
+            "click Event_SpaceDust_1_Root\nframes 1\nclick Dragon_Tribal_0\nframes 1");
+        Assert.Equal(2, OnBoard("Dragon_Tribal_0"));
+        Assert.Equal(0, OnBoard("Life_Orb_3_Root"));
 
+        Harness.Run("click Event_SpaceDust_2_Root\nframes 1");
         Assert.Equal(5, GGEventManager.Instance.GetCurrentEventCurrency());
-        Assert.Equal("5/10", Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
-        Assert.DoesNotContain(Singleton<Board>.Instance.GetAllObjects(), o => o.m_prefabName == "Event_SpaceDust_2_Root");
+        Assert.Equal("1/21", Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
+        Assert.Equal(0, OnBoard("Event_SpaceDust_2_Root"));
+        Assert.Equal((3, 1, 0), (OnBoard("Dragon_Tribal_0"), OnBoard("Life_Orb_3_Root"), OnBoard("Fruit_Pear")));
+        Harness.Run("call InLevel_UIEventHandler Event_WorldMapButtonClicked");
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Assert.Single(GGSaveLoad.LoadLevel("Level_Event_1").m_objects, o => o.m_prefabName == "Life_Orb_3_Root");
         Harness.NoErrors();
     }
 
@@ -237,6 +246,11 @@ public class EventTests
         Game.Instance.Request_LoadWorldMap();
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Assert.Contains("[Modal] CompetitionEnter\n[Modal] CompetitionLeaderboard: games_board", Harness.Log.ToString());
+        Harness.Run("call Component_NGUI_ModalCompetitionEnter EnterPressed");
+        Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
+        Game.Instance.Request_LoadWorldMap();
+        Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
+        Assert.Equal(2, Harness.Count("PostLeaderboardScore ok"));
 
         Switch(Competition(-1));
         Harness.Run("seconds 3");

@@ -184,7 +184,10 @@ namespace BrataRen.MergeDragons
             return GetEventSaveDataForCurrentEvent().m_eventCurrency;
         }
 
-        /// <summary>In the event's level, a tapped pickup of its currency adds its worth (its key in currencyToPrefabNameDict); false for any other.</summary>
+        /// <summary>
+        /// In the event's level, a tapped pickup of its currency adds its worth (its key in currencyToPrefabNameDict) and
+        /// the reward of each tier it reaches comes out on the board; false for any other.
+        /// </summary>
         public bool CollectCurrencyPickup(string prefabName)
         {
             Dictionary<int, string> worths = m_currentEvent != null && global::Game.Instance.CurrentLevel.ID == m_currentEvent.GetLevelId() ? m_currentEvent.currencyToPrefabNameDict : null;
@@ -193,7 +196,9 @@ namespace BrataRen.MergeDragons
                 return false;
             }
             SaveData_Event save = GetEventSaveDataForCurrentEvent();
+            int levelBefore = m_currentEvent.GetEventProgress(save.m_eventCurrency).level;
             save.m_eventCurrency += worths.First(p => p.Value == prefabName).Key;
+            m_currentEvent.GetRewardIdsBetween(levelBefore, m_currentEvent.GetEventProgress(save.m_eventCurrency).level).ForEach(id => DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(id)));
             Debug.Log("[Event] Collected " + prefabName + ", event currency " + save.m_eventCurrency);
             Save();
             RefreshEventUI();

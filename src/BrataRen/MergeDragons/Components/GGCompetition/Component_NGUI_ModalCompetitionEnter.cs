@@ -3,7 +3,8 @@ using UnityEngine;
 namespace BrataRen.MergeDragons.Components.GGCompetition
 {
 	/// <summary>
-	/// Dialog of a competition the player has entered, shown beside its leaderboard.
+	/// Dialog of a competition the player has entered, shown beside its leaderboard; Enter starts
+	/// its level again.
 	/// </summary>
 	public class Component_NGUI_ModalCompetitionEnter : MonoBehaviour
 	{
@@ -11,6 +12,17 @@ namespace BrataRen.MergeDragons.Components.GGCompetition
 		{
 			gameObject.SetActive(true);
 			Debug.Log("[Modal] CompetitionEnter");
+		}
+
+		public void EnterPressed()
+		{
+			gameObject.SetActive(false);
+			Singleton<GGEventManager>.Instance.EnterCompetition();
+		}
+
+		public void ClosePressed()
+		{
+			gameObject.SetActive(false);
 		}
 	}
 }
