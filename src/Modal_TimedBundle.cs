@@ -6,6 +6,7 @@ using UnityEngine;
 public class Modal_TimedBundle : MonoBehaviour
 {
 	public UILabel m_itemsLabel;
+	public UILabel m_timeRemainingLabel;
 
 	private BundleData m_bundle;
 
@@ -13,8 +14,9 @@ public class Modal_TimedBundle : MonoBehaviour
 	{
 		m_bundle = bundleData;
 		m_itemsLabel.text = string.Join(", ", bundleData.itemIds);
+		m_timeRemainingLabel.text = BrataRen.MergeDragons.GGEventDefinition.FormatTimeSpan(System.TimeSpan.FromSeconds(bundleData.secondsRemaining));
 		gameObject.SetActive(true);
-		Debug.Log("[Modal] TimedBundle: " + bundleData.id + " (" + m_itemsLabel.text + "), " + bundleData.secondsRemaining + "s left");
+		Debug.Log("[Modal] TimedBundle: " + bundleData.id + " (" + m_itemsLabel.text + "), " + bundleData.secondsRemaining + "s left: " + m_timeRemainingLabel.text);
 	}
 
 	public void ClosePressed()

@@ -38,7 +38,9 @@ namespace Stubs.Servers
 		private static readonly List<Request> s_gifts = new List<Request>();
 		private static readonly Dictionary<string, string> s_appSettings = new Dictionary<string, string>();
 		private static readonly Dictionary<string, Dictionary<string, int>> s_leaderboards = new Dictionary<string, Dictionary<string, int>>();	// key: player: best score
-		private static string s_liveEvent, s_bundleOffer, s_abTest;
+		private static string s_liveEvent, s_abTest;
+		private static JObject s_bundleOffer;
+		private static DateTimeOffset s_bundleOfferEnd;	// on the server's clock
 		private static double s_clockHours;
 		private static int s_nextId;
 		private static Random s_random = new Random(0);
@@ -55,7 +57,8 @@ namespace Stubs.Servers
 			s_gifts.Clear();
 			s_appSettings.Clear();
 			s_leaderboards.Clear();
-			s_liveEvent = s_bundleOffer = s_abTest = null;
+			s_liveEvent = s_abTest = null;
+			s_bundleOffer = null;
 			s_clockHours = 0;
 			s_nextId = 0;
 			s_random = new Random(0);
@@ -104,10 +107,11 @@ namespace Stubs.Servers
 			board[i_playerId] = board.ContainsKey(i_playerId) ? Math.Max(board[i_playerId], i_score) : i_score;
 		}
 
-		// The running timed bundle offer (the game's BundleData as JSON); null for none.
+		// The running timed bundle offer (the game's BundleData as JSON, secondsRemaining from now on the server's clock); null for none.
 		public static void SetCurrentBundleOffer(string i_json)
 		{
-			s_bundleOffer = i_json;
+			s_bundleOffer = i_json != null ? JObject.Parse(i_json) : null;
+			s_bundleOfferEnd = Now().AddSeconds(s_bundleOffer != null ? (int)s_bundleOffer["secondsRemaining"] : 0);
 		}
 
 		// Moves the server's clock i_hours on.
@@ -155,7 +159,7 @@ namespace Stubs.Servers
 			switch (i_operation)
 			{
 				case "GetServerTime":
-					return Answer("ServerTime", DateTimeOffset.UtcNow.AddHours(s_clockHours).ToUnixTimeMilliseconds());
+					return Answer("ServerTime", Now().ToUnixTimeMilliseconds());
 				case "GetApplicationSettings":
 					string settings;
 					string appId = (string)request["AppId"] ?? "";
@@ -163,7 +167,12 @@ namespace Stubs.Servers
 				case "GetCurrentLiveEvent":
 					return Answer("LiveEvent", s_liveEvent != null ? JToken.Parse(s_liveEvent) : null);
 				case "GetCurrentBundleOffer":
-					return Answer("BundleOffer", s_bundleOffer != null ? JToken.Parse(s_bundleOffer) : null);
+					int secondsLeft = (int)Math.Round((s_bundleOfferEnd - Now()).TotalSeconds);
+					if (s_bundleOffer != null)
+					{
+						s_bundleOffer["secondsRemaining"] = secondsLeft;
+					}
+					return Answer("BundleOffer", secondsLeft > 0 ? s_bundleOffer : null);
 				case "GetRegisteredABTest":
 					return Answer("Test", s_abTest != null ? JToken.Parse(s_abTest) : null);
 			}
@@ -413,6 +422,11 @@ namespace Stubs.Servers
 		private static int Response(JObject i_request)
 		{
 			return (int?)i_request["ResponseType"] ?? 0;
+		}
+
+		private static DateTimeOffset Now()
+		{
+			return DateTimeOffset.UtcNow.AddHours(s_clockHours);
 		}
 
 		private static Player Find(string i_id)
