@@ -64,6 +64,10 @@ public static class Scenes
         Build<Component_CurrencyBar>(hud.transform, "Bar_Premium");
         hud.CRMCodeRedeemPopup.m_transitioner = hud.CRMCodeRedeemPopup.gameObject.AddComponent<Component_NGUI_UITransition>();
         hud.CRMCodeRedeemPopup.gameObject.SetActive(false);
+        foreach (Component dialog in new Component[] { hud.CloudSaveFoundDialog, hud.CloudSaveUploadChoiceDialog, hud.CloudSaveSettings, hud.Modal_RateApp, hud.LevelInfoPanelScript })
+        {
+            dialog.gameObject.SetActive(false);
+        }
         BuildSettingsDialogs();
 
         WorldMapManager map = Build<WorldMapManager>(null, null, manager =>
@@ -138,7 +142,7 @@ public static class Scenes
     {
         GameObject dialogs = new GameObject("Dialogs");
         dialogs.SetActive(false);
-        Build<Component_NGUI_PremiumPurchaseButton>(null);
+        Build<Component_NGUI_PremiumPurchaseButton>(dialogs.transform);
         Modal_ChildModeToggle code = Dialog<Modal_ChildModeToggle>(dialogs.transform);
         Dialog<Modal_ChildModeEntry>(dialogs.transform).m_childModeToggleTransitioner = code.m_transitioner;
         Dialog<Modal_Battery>(dialogs.transform);

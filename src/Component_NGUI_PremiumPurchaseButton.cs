@@ -2,7 +2,8 @@ using BrataRen.MergeDragons;
 using UnityEngine;
 
 /// <summary>
-/// Gem purchase button of a pack of the gem shop; locked while child mode is on.
+/// Gem purchase button of a pack of the gem shop; locked while child mode is on, as it is each
+/// time it shows.
 /// </summary>
 public class Component_NGUI_PremiumPurchaseButton : MonoBehaviour
 {
@@ -10,7 +11,7 @@ public class Component_NGUI_PremiumPurchaseButton : MonoBehaviour
 	public GameObject m_lockedIcon;
 	public PremiumCurrencyPackDefinition m_definition;
 
-	void Start()
+	void OnEnable()
 	{
 		UpdateStatusForCurrentChildMode();
 	}

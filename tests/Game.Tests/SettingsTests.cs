@@ -87,6 +87,15 @@ public class SettingsTests
         return string.Concat(dialog.m_codeLabel.text.Split(' ').Select(word => Enumerable.Range(0, 10).First(d => I2.Loc.ScriptLocalization.Get("Number_" + d) == word)));
     }
 
+    // The gem shop opened from the map's gem bar and closed again: whether each pack shows locked.
+    static bool[] GemShopLocks()
+    {
+        Object.FindObjectOfType<Component_CurrencyBar>().OnClick();
+        bool[] locks = Component_NGUI_PremiumCurrencyMenu.s_menu.GetComponentsInChildren<Component_NGUI_PremiumPurchaseButton>().Select(b => b.m_lockedIcon.activeSelf).ToArray();
+        Component_NGUI_PremiumCurrencyMenu.s_menu.GetComponent<Component_NGUI_PremiumCurrencyMenu>().ClosePressed();
+        return locks;
+    }
+
     static Modal_ChildModeToggle OpenCodeDialog(string setting)
     {
         Modal_ChildModeEntry entry = Show<Modal_ChildModeEntry>();
@@ -100,6 +109,7 @@ public class SettingsTests
     {
         string folder = Harness.NewSaveFolder();
         Harness.Start(folder);
+        Assert.Equal(new[] { false, false, false, false }, GemShopLocks());
         Modal_ChildModeToggle dialog = OpenCodeDialog("Off");
         string code = Code(dialog);
         dialog.m_input.value = ((int.Parse(code) + 1) % 10000).ToString("0000");
@@ -116,6 +126,7 @@ public class SettingsTests
         Assert.Equal("Child Mode On", GuiManager.CurrentDialog.Title);
         Assert.Contains("setting_changed {\"setting\":\"Child Mode\",\"on\":true}", Harness.Log.ToString());
         GuiManager.PressButton(0);
+        Assert.Equal(new[] { true, true, true, true }, GemShopLocks());
         EngineHost.Quit();
 
         Harness.Start(folder);
@@ -127,6 +138,8 @@ public class SettingsTests
         Assert.False(Game.ChildModeOn);
         Assert.False(Object.FindObjectOfType<Component_NGUI_PremiumPurchaseButton>().m_lockedIcon.activeSelf);
         Assert.Equal("Child Mode Off", GuiManager.CurrentDialog.Title);
+        GuiManager.PressButton(0);
+        Assert.Equal(new[] { false, false, false, false }, GemShopLocks());
         Harness.NoErrors();
     }
 
@@ -220,6 +233,27 @@ public class SettingsTests
         string[] picks = Enumerable.Range(0, 20000).Select(i => GGGiftManager.GetRandomGift().rewardId).ToArray();
         Assert.Equal(new[] { "Dragon_Friend_0_Fragment", "Fruit_Banana", "Fruit_Grapes", "Fruit_Raspberry", "Magic_Coin_1_Root", "Magic_Coin_2_Root", "Magic_Coin_3_Root" }, picks.Distinct().OrderBy(p => p));
         Assert.InRange(picks.Count(p => p == "Magic_Coin_1_Root") / 20000f, 0.48f, 0.52f);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void TheScrollLockButtonLetsADragFromEmptyGroundPanTheCameraAndASecondStartKeepsTheSetting()
+    {
+        string folder = Harness.NewSaveFolder();
+        Harness.Start(folder);
+        LevelDataManager.LevelData["Level_Start_1"].TimesWon = 1;
+        EnterCamp();
+        Vector3 camera = Camera.main.transform.position;
+        Harness.Run("drag -4,-4 -2,-2");
+        Assert.Equal(camera, Camera.main.transform.position);
+        Singleton<InLevel_UIEventHandler>.Instance.ScrollLockButton.OnClick();
+        Harness.Run("drag -4,-4 -2,-2");
+        Assert.NotEqual(camera, Camera.main.transform.position);
+        EngineHost.Quit();
+
+        Harness.Start(folder);
+        EnterCamp();
+        Assert.False(Game.Instance.ScrollLockActive || CameraManager.Instance.isLocked);
         Harness.NoErrors();
     }
 }
