@@ -255,7 +255,7 @@ public class Board : Singleton<Board>
         List<BoardCell> freed = new List<BoardCell> { cell };
         foreach (DrawnObject merged in like.GetRange(0, like.Count / 3 * 3))
         {
-            if (merged.Cell != null && merged.Cell != cell)
+            if (merged.Cell != null && merged.Cell != cell && merged != obj)
             {
                 freed.Add(merged.Cell);
             }

@@ -32,8 +32,9 @@ public class Component_NGUI_ShopMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A press buys the item: with enough of its currency it is charged, made in the camp and
-	/// counted bought; with too little the not-enough dialog shows.
+	/// A press buys the item: with enough of its currency it is made in the camp, charged and
+	/// counted bought (nothing when the camp has no free cell); with too little the not-enough
+	/// dialog shows.
 	/// </summary>
 	public void OnClick()
 	{
@@ -49,8 +50,11 @@ public class Component_NGUI_ShopMenu : MonoBehaviour
 			}
 			return;
 		}
+		if (DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(m_definition.Object), PrefabDB.GetPrefab("ParticleRoot_ShopBuyImpact")) == null)
+		{
+			return;
+		}
 		Currencies.Charge(m_definition.Currency, m_definition.Cost);
-		DrawnObject.CreateInFreeCell(PrefabDB.GetPrefab(m_definition.Object), PrefabDB.GetPrefab("ParticleRoot_ShopBuyImpact"));
 		ShopSaveManager.AddShopItemBought(m_definition.Object);
 		Singleton<InLevel_UIEventHandler>.Instance.UberShop.Fill();
 	}

@@ -266,6 +266,7 @@ public class InLevel_UIEventHandler
 		Obj_NormalLevel_ExitButton    .SetActive(!isAHomeArea );
 		Singleton<HUDButtonSpotManager>.Instance.UpdateButtonVisibility();
 		UberShopButton.gameObject.SetActive(isAHomeArea);
+		if (isAHomeArea) UberShop.Fill();
 		Component_NGUI_MasteryHUD.gameObject.SetActive(isAHomeArea && MergeDragonsAppConfig.IS_NEW_DRAGON_SLEEPING_ACTIVE);
 		Component_NGUI_ManualTimedOffer.gameObject.SetActive(isAHomeArea);
 		Component_NGUI_ManualTimedOffer.Init();

@@ -197,16 +197,20 @@ public class HudTests
         Harness.NoErrors();
     }
 
-    [Fact]
-    public void ChallengeTimeUpWithTooFewGemsLosesTheLevel()
+    [Theory]
+    [InlineData(45, LevelStateID.Defeat)]
+    [InlineData(0, LevelStateID.Playing)]
+    public void ChallengeTimeUpWithTooFewGemsLosesTheLevelAndBoughtTimeTakesTheBannerDown(int spentBefore, LevelStateID state)
     {
         Harness.Start(null, ChallengeOn);
         Load("Level_Challenge_1");
-        Currencies.Charge(CurrencyID.Premium, 45);
+        Currencies.Charge(CurrencyID.Premium, spentBefore);
         Singleton<GGChallengeLevelController>.Instance.Init(1f);
         Harness.RunUntil(() => Hud.ModalBuyTime.gameObject.activeSelf);
+        Assert.True(Hud.TimeUpBanner.activeSelf);
         Hud.ModalBuyTime.OnBuyPressed();
-        Assert.Equal(LevelStateID.Defeat, Game.Instance.CurrentLevel.State);
+        Assert.Equal(state, Game.Instance.CurrentLevel.State);
+        Assert.Equal(state == LevelStateID.Defeat, Hud.TimeUpBanner.activeSelf);
         Harness.NoErrors();
     }
 
@@ -383,12 +387,12 @@ public class HudTests
         string save = Harness.NewSaveFolder();
         Harness.Start(save);
         Load("Level_Home");
+        Assert.Equal("9", Hud.UberShopButton.m_pipLabel.text);
         Hud.ShowUberShop();
         Assert.Equal(new[] { "Magic_Coin_1_Root", "Life_Orb_2_Root", "Treasure_Chest" }, Names(Hud.ShopMenu_Grid));
         Assert.Equal(new[] { "Egg_Tribal_0" }, Names(Hud.EggMenu_Grid));
         Assert.Equal(new[] { "Life_Orb_1_Root", "Dreamflower_1", "Fruit_Grapes" }, Names(Hud.BuildMenu_Grid));
         Assert.Equal(new[] { "Dragon_Friend_0", "Magic_Coin_3_Root" }, Names(Hud.TimedShopMenu_Grid));
-        Assert.Equal("9", Hud.UberShopButton.m_pipLabel.text);
         Hud.UberShop.TabPressed(Hud.ShopMenu_Grid);
         Assert.False(Hud.UberShop.m_shopPip.gameObject.activeSelf);
         Assert.Equal("6", Hud.UberShopButton.m_pipLabel.text);
@@ -401,20 +405,23 @@ public class HudTests
     }
 
     [Theory]
-    [InlineData("Magic_Coin_1_Root", 0, 45, null)]
-    [InlineData("Treasure_Chest", 25, 25, "Not Enough Gems")]
-    [InlineData("Life_Orb_1_Root", 0, 50, "Not Enough Stone")]
-    public void ShopItemIsChargedAndPlacedOrTheNotEnoughDialogShows(string item, int spentBefore, int gemsLeft, string dialog)
+    [InlineData("Magic_Coin_1_Root", 0, 45, null, false)]
+    [InlineData("Treasure_Chest", 25, 25, "Not Enough Gems", false)]
+    [InlineData("Life_Orb_1_Root", 0, 50, "Not Enough Stone", false)]
+    [InlineData("Magic_Coin_1_Root", 0, 50, null, true)]
+    public void ShopItemIsChargedAndPlacedOrTheNotEnoughDialogShowsAndAFullCampIsNotCharged(string item, int spentBefore, int gemsLeft, string dialog, bool full)
     {
         Harness.Start();
         Load("Level_Home");
         Currencies.Charge(CurrencyID.Premium, spentBefore);
+        while (full && Make("Stone_Brick_1_Root") != null) { }
         Hud.ShowUberShop();
         int before = OnBoard(item);
         Item(item).OnClick();
         Assert.Equal(gemsLeft, Currencies.Amounts[CurrencyID.Premium]);
         Assert.Equal(0, Currencies.Amounts[CurrencyID.Stone]);
-        Assert.Equal(before + (dialog == null ? 1 : 0), OnBoard(item));
+        Assert.Equal(before + (dialog == null && !full ? 1 : 0), OnBoard(item));
+        Assert.Equal(dialog == null && !full ? 1 : 0, GGServices.GetDB().GetInt("ShopItemBought_" + item));
         Assert.Equal(dialog, GuiManager.CurrentDialog?.Title);
         Harness.NoErrors();
     }
@@ -464,21 +471,25 @@ public class HudTests
         Harness.NoErrors();
     }
 
+    static void Offer(int seconds) => GameBackendServer.SetCurrentBundleOffer("{\"id\":\"b1\",\"productId\":\"b1\",\"itemIds\":[\"Dragon_Friend_0\"],\"secondsRemaining\":" + seconds + "}");
+
     [Fact]
-    public void TimedBundleButtonShowsWhileTheBackendRunsAnOfferAndOpensIt()
+    public void TimedBundleButtonShowsWhileTheBackendsClockLeavesTheOfferTimeAndOpensIt()
     {
-        Harness.Start(null, () => GameBackendServer.SetCurrentBundleOffer("{\"id\":\"b1\",\"productId\":\"b1\",\"itemIds\":[\"Dragon_Friend_0\"],\"secondsRemaining\":60}"));
+        Harness.Start(null, () => { Offer(5400); GameBackendServer.AddHours(0.5); });
         WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
         Assert.True(map.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
         map.Component_NGUI_ManualTimedOffer.OnPressed();
-        Assert.Contains("[Modal] TimedBundle: b1 (Dragon_Friend_0), 60s left", Log);
+        Assert.InRange(Component_NGUI_ManualTimedOffer.CurrentOffer.secondsRemaining, 3590, 3600);
+        Assert.Equal(GGEventDefinition.FormatTimeSpan(System.TimeSpan.FromSeconds(Component_NGUI_ManualTimedOffer.CurrentOffer.secondsRemaining)), map.ModalTimedBundle.m_timeRemainingLabel.text);
+        Assert.Contains("[Modal] TimedBundle: b1 (Dragon_Friend_0)", Log);
         map.ModalTimedBundle.BuyPressed();
         Assert.Contains("[Billing] Purchase b1: failed not_paid", Log);
         AppStore.SetPurchase("b1");
         map.ModalTimedBundle.BuyPressed();
         Assert.Equal(new[] { "Dragon_Friend_0" }, GGSaveLoad.LoadBringHomeData().m_drawnObjectsData);
 
-        Harness.Start();
+        Harness.Start(null, () => { Offer(1000); GameBackendServer.AddHours(0.5); });
         Assert.False(Singleton<WorldMap_UIEventHandler>.Instance.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
         Harness.NoErrors();
     }

@@ -50,6 +50,8 @@ public class MergeTests
     // A made raspberry merges on with two raspberries, unless the camp's chain reactions are off.
     [InlineData("Fruit_Raspberry@2,2;Fruit_Raspberry@3,2;Fruit_Grapes@4,3;Fruit_Grapes@5,3;Fruit_Grapes@5,4", "5,4 4,2", true, false, "Fruit_Banana@4,2")]
     [InlineData("Fruit_Raspberry@2,2;Fruit_Raspberry@3,2;Fruit_Grapes@4,3;Fruit_Grapes@5,3;Fruit_Grapes@5,4", "5,4 4,2", false, false, "Fruit_Raspberry@2,2;Fruit_Raspberry@3,2;Fruit_Raspberry@4,2")]
+    // Six dropped onto one of them: both outputs land in the group's cells, the drop cell first.
+    [InlineData("Fruit_Grapes@2,3;Fruit_Grapes@3,3;Fruit_Grapes@4,3;Fruit_Grapes@5,3;Fruit_Grapes@6,3;Fruit_Grapes@3,0", "3,0 6,3", false, false, "Fruit_Raspberry@5,3;Fruit_Raspberry@6,3")]
     // With overlap required, a drop beside them lands without merging; a drop onto one merges.
     [InlineData("Fruit_Grapes@2,3;Fruit_Grapes@3,3;Fruit_Grapes@5,3", "5,3 4,3", true, true, "Fruit_Grapes@2,3;Fruit_Grapes@3,3;Fruit_Grapes@4,3")]
     [InlineData("Fruit_Grapes@2,3;Fruit_Grapes@3,3;Fruit_Grapes@5,3", "5,3 3,3", true, true, "Fruit_Raspberry@3,3")]

@@ -48,7 +48,7 @@ namespace BrataRen.MergeDragons
             return k_timeAwardedSeconds;
         }
 
-        /// <summary>The player bought more time: the gems are charged and the clock runs again; too few gems turn it down.</summary>
+        /// <summary>The player bought more time: the gems are charged, the time-up banner goes and the clock runs again; too few gems turn it down.</summary>
         public void OnExtraTimePurchased()
         {
             if (!Currencies.CanAfford(CurrencyID.Premium, k_timeBoostCostGems))
@@ -60,6 +60,7 @@ namespace BrataRen.MergeDragons
             Currencies.Charge(CurrencyID.Premium, k_timeBoostCostGems);
             m_timeLeft += k_timeAwardedSeconds;
             m_running = true;
+            Singleton<InLevel_UIEventHandler>.Instance.TimeUpBanner.SetActive(false);
             Debug.Log("[Challenge] +" + k_timeAwardedSeconds + " seconds");
         }
 
