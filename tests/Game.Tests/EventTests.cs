@@ -174,8 +174,6 @@ public class EventTests
         Harness.NoErrors();
     }
 
-    static int OnBoard(string prefabName) => Singleton<Board>.Instance.GetAllObjects().Count(o => o.m_prefabName == prefabName);
-
     [Fact]
     public void TappedEventPickupsAddTheirWorthToTheModalProgressAndGiveTheRewardsOfTheTiersTheyReach()
     {
@@ -183,14 +181,14 @@ public class EventTests
         EnterEventLevel();
         Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed\nclick Event_Space_Chest_1\nframes 1\n" +
             "click Event_SpaceDust_1_Root\nframes 1\nclick Dragon_Tribal_0\nframes 1");
-        Assert.Equal(2, OnBoard("Dragon_Tribal_0"));
-        Assert.Equal(0, OnBoard("Life_Orb_3_Root"));
+        Assert.Equal(2, HudTests.OnBoard("Dragon_Tribal_0"));
+        Assert.Equal(0, HudTests.OnBoard("Life_Orb_3_Root"));
 
         Harness.Run("click Event_SpaceDust_2_Root\nframes 1");
         Assert.Equal(5, GGEventManager.Instance.GetCurrentEventCurrency());
         Assert.Equal("1/21", Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
-        Assert.Equal(0, OnBoard("Event_SpaceDust_2_Root"));
-        Assert.Equal((3, 1, 0), (OnBoard("Dragon_Tribal_0"), OnBoard("Life_Orb_3_Root"), OnBoard("Fruit_Pear")));
+        Assert.Equal(0, HudTests.OnBoard("Event_SpaceDust_2_Root"));
+        Assert.Equal((3, 1, 0), (HudTests.OnBoard("Dragon_Tribal_0"), HudTests.OnBoard("Life_Orb_3_Root"), HudTests.OnBoard("Fruit_Pear")));
         Harness.Run("call InLevel_UIEventHandler Event_WorldMapButtonClicked");
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Assert.Single(GGSaveLoad.LoadLevel("Level_Event_1").m_objects, o => o.m_prefabName == "Life_Orb_3_Root");

@@ -379,7 +379,7 @@ public class HudTests
     static Component_NGUI_ShopMenu Item(string name) => new[] { Hud.ShopMenu_Grid, Hud.BuildMenu_Grid, Hud.TimedShopMenu_Grid }
         .SelectMany(g => g.GetComponentsInChildren<Component_NGUI_ShopMenu>()).First(i => i.name == name);
 
-    static int OnBoard(string prefabName) => Singleton<Board>.Instance.GetAllObjects().Count(o => o.m_prefabName == prefabName);
+    internal static int OnBoard(string prefabName) => Singleton<Board>.Instance.GetAllObjects().Count(o => o.m_prefabName == prefabName);
 
     [Fact]
     public void ShopTabsListTheirTablesWithPipsThatDropOnceSeen()
