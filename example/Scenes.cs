@@ -64,7 +64,7 @@ public static class Scenes
         Build<Component_CurrencyBar>(hud.transform, "Bar_Premium");
         hud.CRMCodeRedeemPopup.m_transitioner = hud.CRMCodeRedeemPopup.gameObject.AddComponent<Component_NGUI_UITransition>();
         hud.CRMCodeRedeemPopup.gameObject.SetActive(false);
-        foreach (Component dialog in new Component[] { hud.CloudSaveFoundDialog, hud.CloudSaveUploadChoiceDialog, hud.CloudSaveSettings, hud.Modal_RateApp, hud.LevelInfoPanelScript })
+        foreach (Component dialog in new Component[] { hud.CloudSaveFoundDialog, hud.CloudSaveUploadChoiceDialog, hud.CloudSaveSettings, hud.Modal_RateApp, hud.LevelInfoPanelScript, hud.CompetitionEnterModal, hud.CompetitionLeaderboardModal })
         {
             dialog.gameObject.SetActive(false);
         }
@@ -130,7 +130,8 @@ public static class Scenes
         Wire(hud.FogGoals_PremiumLand_InfoPanel.AddComponent<Component_NGUI_PremiumLand>(), 1);
         foreach (GameObject part in new[] { hud.UberShop.gameObject, hud.ToWinPanel.gameObject, hud.ModalBuyTime.gameObject, hud.ModalChallengeExit.gameObject,
             hud.ChallengeVictory.gameObject, hud.Component_NGUI_ModalChallengeIntro.gameObject, hud.BringHomeMenu_Container.gameObject, hud.Modal_BoosterShop.gameObject,
-            hud.Universal_Goals_InfoPanel, hud.FogGoals_InfoPanel, hud.FogGoals_PremiumLand_InfoPanel, hud.TimeUpBanner, hud.Headline_LevelCompleteBanner, hud.Headline_Defeat, hud.LiveEventModal.gameObject })
+            hud.Universal_Goals_InfoPanel, hud.FogGoals_InfoPanel, hud.FogGoals_PremiumLand_InfoPanel, hud.TimeUpBanner, hud.Headline_LevelCompleteBanner, hud.Headline_Defeat, hud.LiveEventModal.gameObject,
+            hud.CompetitionEnterModal.gameObject, hud.CompetitionLeaderboardModal.gameObject })
         {
             part.SetActive(false);
         }

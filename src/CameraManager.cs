@@ -84,10 +84,10 @@ public class CameraManager : Singleton<CameraManager>
         m_dragVelocity = Time.deltaTime > 0f ? worldDelta / Time.deltaTime : Vector3.zero;
     }
 
-    /// <summary>The drag ended: the camera carries on for the scene's residual drag time.</summary>
+    /// <summary>The drag ended: unless locked, the camera carries on for the scene's residual drag time.</summary>
     public void ReleaseDrag()
     {
-        m_residualTimeLeft = residualDragTime;
+        m_residualTimeLeft = isLocked ? 0f : residualDragTime;
     }
 
     public void LateUpdate_Custom()

@@ -8,7 +8,7 @@ public class Component_NGUI_Button_ScrollLock : MonoBehaviour
 {
 	public void OnClick()
 	{
-		Game.Instance.ScrollLockActive = !Game.Instance.ScrollLockActive;
+		Game.Instance.ScrollLockActive = !Game.Instance.ScrollLock_SavedState;
 		CameraManager.Instance.isLocked = Game.Instance.ScrollLockActive;
 		Debug.Log("[UI] ScrollLock: " + (Game.Instance.ScrollLockActive ? "on" : "off"));
 	}

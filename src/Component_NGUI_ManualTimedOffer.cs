@@ -10,15 +10,21 @@ public class Component_NGUI_ManualTimedOffer : MonoBehaviour
 	/// </summary>
 	public static BundleData CurrentOffer = null;
 
+	/// <summary>
+	/// When the running offer ends: the moment it was fetched plus its seconds remaining.
+	/// </summary>
+	public static System.DateTime CurrentOfferEnd;
+
 	public GameObject m_button;
 
 	public void Init()
 	{
-		m_button.SetActive(CurrentOffer != null);
+		m_button.SetActive(CurrentOffer != null && CurrentOfferEnd > System.DateTime.UtcNow);
 	}
 
 	public void OnPressed()
 	{
+		CurrentOffer.secondsRemaining = (int)System.Math.Round((CurrentOfferEnd - System.DateTime.UtcNow).TotalSeconds);
 		if (Game.InWorld)
 		{
 			Singleton<WorldMap_UIEventHandler>.Instance.ShowTimedBundle(CurrentOffer);

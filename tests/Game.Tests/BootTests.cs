@@ -17,7 +17,7 @@ public class BootTests
         Assert.Equal(50, Currencies.Amounts[CurrencyID.Premium]);
         Assert.Equal(SceneID.Scene_WorldMap, Game.Instance.m_currentScene);
         WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
-        Assert.All(new Component[] { map.CloudSaveFoundDialog, map.CloudSaveUploadChoiceDialog, map.CloudSaveSettings, map.Modal_RateApp, map.LevelInfoPanelScript }, d => Assert.False(d.gameObject.activeSelf));
+        Assert.All(new Component[] { map.CloudSaveFoundDialog, map.CloudSaveUploadChoiceDialog, map.CloudSaveSettings, map.Modal_RateApp, map.LevelInfoPanelScript, map.CompetitionEnterModal, map.CompetitionLeaderboardModal }, d => Assert.False(d.gameObject.activeSelf));
         Harness.NoErrors();
     }
 

@@ -26,7 +26,7 @@ public class EventTests
         });
     }
 
-    static string Competition(long end)
+    internal static string Competition(long end)
     {
         return LiveEvent(-60, end, name: "games", custom: new { event_type = "competition", level_name = "Level_Event_ScorePuzzle_1", leaderboard_key = "games_board", leaderboard_rewards = new[] { "Dragon_Tribal_0" } });
     }
@@ -241,6 +241,7 @@ public class EventTests
 
         Harness.Run("call Component_NGUI_ModalChallengeWelcome EnterPressed");
         Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
+        Assert.False(Singleton<InLevel_UIEventHandler>.Instance.CompetitionEnterModal.gameObject.activeSelf || Singleton<InLevel_UIEventHandler>.Instance.CompetitionLeaderboardModal.gameObject.activeSelf);
         Game.Instance.Request_LoadWorldMap();
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Assert.Contains("[Modal] CompetitionEnter\n[Modal] CompetitionLeaderboard: games_board", Harness.Log.ToString());
@@ -249,6 +250,10 @@ public class EventTests
         Game.Instance.Request_LoadWorldMap();
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Assert.Equal(2, Harness.Count("PostLeaderboardScore ok"));
+        WorldMap_UIEventHandler map = Singleton<WorldMap_UIEventHandler>.Instance;
+        Assert.True(map.CompetitionEnterModal.gameObject.activeSelf && map.CompetitionLeaderboardModal.gameObject.activeSelf);
+        Harness.Run("call WorldMap_UIEventHandler CloseCompetitionModal");
+        Assert.False(map.CompetitionEnterModal.gameObject.activeSelf || map.CompetitionLeaderboardModal.gameObject.activeSelf);
 
         Switch(Competition(-1));
         Harness.Run("seconds 3");

@@ -489,8 +489,14 @@ public class HudTests
         map.ModalTimedBundle.BuyPressed();
         Assert.Equal(new[] { "Dragon_Friend_0" }, GGSaveLoad.LoadBringHomeData().m_drawnObjectsData);
 
-        Harness.Start(null, () => { Offer(1000); GameBackendServer.AddHours(0.5); });
-        Assert.False(Singleton<WorldMap_UIEventHandler>.Instance.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
+        // A short offer: opened later, it counts its time left from then; over, the next scene shows no button.
+        Harness.Start(null, () => Offer(4));
+        System.Threading.Thread.Sleep(2000);
+        Singleton<WorldMap_UIEventHandler>.Instance.Component_NGUI_ManualTimedOffer.OnPressed();
+        Assert.InRange(Component_NGUI_ManualTimedOffer.CurrentOffer.secondsRemaining, 0, 2);
+        System.Threading.Thread.Sleep(2100);
+        Load("Level_Home");
+        Assert.False(Hud.Component_NGUI_ManualTimedOffer.m_button.activeSelf);
         Harness.NoErrors();
     }
 }

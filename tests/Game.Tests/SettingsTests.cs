@@ -249,11 +249,22 @@ public class SettingsTests
         Singleton<InLevel_UIEventHandler>.Instance.ScrollLockButton.OnClick();
         Harness.Run("drag -4,-4 -2,-2");
         Assert.NotEqual(camera, Camera.main.transform.position);
+        // Locked again, a drag leaves the camera where it is.
+        Harness.Run("seconds 1\ncall Component_NGUI_Button_ScrollLock OnClick");
+        camera = Camera.main.transform.position;
+        Harness.Run("drag -4,-4 -2,-2\nseconds 1");
+        Assert.Equal(camera, Camera.main.transform.position);
+        Singleton<InLevel_UIEventHandler>.Instance.ScrollLockButton.OnClick();
         EngineHost.Quit();
 
-        Harness.Start(folder);
+        Harness.Start(folder, () => GameBackendServer.SetCurrentLiveEvent(EventTests.Competition(3600)));
         EnterCamp();
         Assert.False(Game.Instance.ScrollLockActive || CameraManager.Instance.isLocked);
+        // In a score puzzle the camera is always locked; the press turns the player's own setting on.
+        Harness.Run("call InLevel_UIEventHandler CompetitionEventButtonClicked\ncall Component_NGUI_ModalChallengeWelcome EnterPressed");
+        Harness.RunUntil(() => Game.InAnEventArea_Type2_ScorePuzzle);
+        Singleton<InLevel_UIEventHandler>.Instance.ScrollLockButton.OnClick();
+        Assert.True(Game.Instance.ScrollLock_SavedState);
         Harness.NoErrors();
     }
 }

@@ -32,7 +32,11 @@ namespace BrataRen.MergeDragons
             m_loading = true;
             GGServices.GetGameBackendService().GetModule<LiveEventGBSModule>().GetCurrentLiveEvent(OnLiveEventLoaded, OnLiveEventError);
             // The backend keeps the running timed bundle offer beside the live event.
-            GameBackend.Call("GetCurrentBundleOffer", null, (JObject i_answer) => Component_NGUI_ManualTimedOffer.CurrentOffer = i_answer["BundleOffer"].ToObject<BundleData>(), null);
+            GameBackend.Call("GetCurrentBundleOffer", null, (JObject i_answer) =>
+            {
+                Component_NGUI_ManualTimedOffer.CurrentOffer = i_answer["BundleOffer"].ToObject<BundleData>();
+                Component_NGUI_ManualTimedOffer.CurrentOfferEnd = DateTime.UtcNow.AddSeconds(Component_NGUI_ManualTimedOffer.CurrentOffer != null ? Component_NGUI_ManualTimedOffer.CurrentOffer.secondsRemaining : 0);
+            }, null);
         }
 
         public bool IsEventLoaded()

@@ -19,10 +19,5 @@ namespace BrataRen.MergeDragons.Components.GGCompetition
 			gameObject.SetActive(false);
 			Singleton<GGEventManager>.Instance.EnterCompetition();
 		}
-
-		public void ClosePressed()
-		{
-			gameObject.SetActive(false);
-		}
 	}
 }
