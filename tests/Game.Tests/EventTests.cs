@@ -174,10 +174,12 @@ public class EventTests
         Harness.NoErrors();
     }
 
-    [Fact]
-    public void TappedEventPickupsAddTheirWorthToTheModalProgressAndGiveTheRewardsOfTheTiersTheyReach()
+    [Theory]
+    [InlineData(25, "1/21", 0)]
+    [InlineData(5, "1/1", 1)]
+    public void TappedEventPickupsAddTheirWorthToTheModalProgressAndGiveTheRewardsOfTheTiersTheyReach(int lastTier, string progress, int pears)
     {
-        StartWith(LiveEvent(-60, 3600, tiers: new[] { 2, 4, 25 }));
+        StartWith(LiveEvent(-60, 3600, tiers: new[] { 2, 4, lastTier }));
         EnterEventLevel();
         Harness.Run("call InLevel_UIEventHandler OpenGacha\ncall Component_NGUI_Gacha OnSmallPressed\nclick Event_Space_Chest_1\nframes 1\n" +
             "click Event_SpaceDust_1_Root\nframes 1\nclick Dragon_Tribal_0\nframes 1");
@@ -186,9 +188,9 @@ public class EventTests
 
         Harness.Run("click Event_SpaceDust_2_Root\nframes 1");
         Assert.Equal(5, GGEventManager.Instance.GetCurrentEventCurrency());
-        Assert.Equal("1/21", Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
+        Assert.Equal(progress, Singleton<InLevel_UIEventHandler>.Instance.LiveEventModal.m_progressLabel.text);
         Assert.Equal(0, HudTests.OnBoard("Event_SpaceDust_2_Root"));
-        Assert.Equal((3, 1, 0), (HudTests.OnBoard("Dragon_Tribal_0"), HudTests.OnBoard("Life_Orb_3_Root"), HudTests.OnBoard("Fruit_Pear")));
+        Assert.Equal((3, 1, pears), (HudTests.OnBoard("Dragon_Tribal_0"), HudTests.OnBoard("Life_Orb_3_Root"), HudTests.OnBoard("Fruit_Pear")));
         Harness.Run("call InLevel_UIEventHandler Event_WorldMapButtonClicked");
         Harness.RunUntil(() => Game.GameState == GameStateID.WorldMap);
         Assert.Single(GGSaveLoad.LoadLevel("Level_Event_1").m_objects, o => o.m_prefabName == "Life_Orb_3_Root");

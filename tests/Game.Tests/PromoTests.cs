@@ -145,7 +145,7 @@ public class PromoTests
     {
         string folder = Harness.NewSaveFolder();
         Harness.Start(folder, () => GameBackendServer.SetRegisteredABTest("{\"TestName\":\"Sleep\",\"VariantName\":\"B\",\"VariantData\":" +
-            "{\"abonus_enabled\":true,\"challenge_levels_enabled\":\" True \",\"dragon_sleeping_variant\":2,\"chalice_data\":{\"Cost\":5},\"initial_gem_amount\":\"many\"}}"));
+            "{\"sp_enabled\":\"yes\",\"premium_shop_2_state\":\"two\",\"rv_enabled\":null,\"abonus_enabled\":true,\"challenge_levels_enabled\":\" True \",\"dragon_sleeping_variant\":2,\"chalice_data\":{\"Cost\":5},\"initial_gem_amount\":\"many\"}}"));
         AssertSettings(2);
         Assert.False(GGServices.GetDB().HasKey("sttg/initialgemamount"));
 

@@ -35,30 +35,30 @@ namespace BrataRen.MergeDragons {
                                 case "sp_enabled":
                                     // Each feature switch is parsed from the value's text form
                                     // with bool.TryParse, so "True", "false" and " true " are
-                                    // accepted and any other text stores false in the database.
-                                    // The context receives its own bool.Parse of the same text.
+                                    // accepted and any other text, or none, stores false in the
+                                    // database and the context.
                                     bool e1 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e1);
+                                    bool.TryParse(entry.Value?.ToString(), out e1);
                                     db.SetBool("sttg/starterpackenabled", e1);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/starterpackenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/starterpackenabled", e1);
                                     break;
                                 case "pl_enabled":
                                     bool e2 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e2);
+                                    bool.TryParse(entry.Value?.ToString(), out e2);
                                     db.SetBool("sttg/premiumlandenabled", e2);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumlandenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumlandenabled", e2);
                                     break;
                                 case "ln_enabled":
                                     bool e3 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e3);
+                                    bool.TryParse(entry.Value?.ToString(), out e3);
                                     db.SetBool("sttg/localnotifenabled", e3);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/localnotifenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/localnotifenabled", e3);
                                     break;
                                 case "rv_enabled":
                                     bool e4 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e4);
+                                    bool.TryParse(entry.Value?.ToString(), out e4);
                                     db.SetBool("sttg/rewardedenabled", e4);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/rewardedenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/rewardedenabled", e4);
                                     break;
                                 // The chalice value goes to ChaliceTestManager untouched and is
                                 // not converted to text. The context then receives whatever the
@@ -69,80 +69,78 @@ namespace BrataRen.MergeDragons {
                                     break;
                                 case "abonus_enabled":
                                     bool e5 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e5);
+                                    bool.TryParse(entry.Value?.ToString(), out e5);
                                     db.SetBool("sttg/alarmbonusenabled", e5);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/alarmbonusenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/alarmbonusenabled", e5);
                                     break;
                                 case "retention_chests_enabled":
                                     bool e6 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e6);
+                                    bool.TryParse(entry.Value?.ToString(), out e6);
                                     db.SetBool("sttg/retentionchestsenabled", e6);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/retentionchestsenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/retentionchestsenabled", e6);
                                     break;
                                 case "dq_enabled":
                                     bool e7 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e7);
+                                    bool.TryParse(entry.Value?.ToString(), out e7);
                                     db.SetBool("sttg/questenabled", e7);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/questenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/questenabled", e7);
                                     break;
                                 case "timed_bundle_chests_enabled":
                                     bool e8 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e8);
+                                    bool.TryParse(entry.Value?.ToString(), out e8);
                                     db.SetBool("sttg/timedchestbundlesenabled", e8);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/timedchestbundlesenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/timedchestbundlesenabled", e8);
                                     break;
                                 case "premium_timed_bundle_chests_state":
                                     // Variant states are stored as integers parsed from text. A
                                     // value that does not parse stores 0, which matches the
                                     // default the load path uses when nothing is stored.
                                     int sdts1 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sdts1);
+                                    int.TryParse(entry.Value?.ToString(), out sdts1);
                                     db.SetInt("sttg/premiumtimedbundlecheststate", sdts1);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumtimedbundlecheststate", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumtimedbundlecheststate", sdts1);
                                     break;
                                 case "challenge_levels_enabled":
                                     bool e9 = false;
-                                    bool.TryParse(entry.Value.ToString(), out e9);
+                                    bool.TryParse(entry.Value?.ToString(), out e9);
                                     db.SetBool("sttg/challengelevelsenabled", e9);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/challengelevelsenabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/challengelevelsenabled", e9);
                                     break;
                                 case "premium_land_2_state":
                                     int sd1 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd1);
+                                    int.TryParse(entry.Value?.ToString(), out sd1);
                                     db.SetInt("sttg/premiumland2state", sd1);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumland2state", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumland2state", sd1);
                                     break;
                                 case "premium_shop_2_state": 
                                     int sd2 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd2);
+                                    int.TryParse(entry.Value?.ToString(), out sd2);
                                     db.SetInt("sttg/premiumshop2state", sd2);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumshop2state", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/premiumshop2state", sd2);
                                     break;
                                 case "challenge_version_2":
                                     int sd3 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd3);
+                                    int.TryParse(entry.Value?.ToString(), out sd3);
                                     db.SetInt("sttg/challengeversion2", sd3);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/challengeversion2", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/challengeversion2", sd3);
                                     break;
-                                // For this key the database value comes from int.Parse directly,
-                                // not from the TryParse result held in sd4.
                                 case "dragon_sleeping_variant":
                                     int sd4 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd4);
-                                    db.SetInt("sttg/dragonsleepingversion", int.Parse(entry.Value.ToString()));
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/dragonsleepingversion", int.Parse(entry.Value.ToString()));
+                                    int.TryParse(entry.Value?.ToString(), out sd4);
+                                    db.SetInt("sttg/dragonsleepingversion", sd4);
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/dragonsleepingversion", sd4);
                                     break;
                                 case "local_chest_merge_variant":
                                     int sd5 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd5);
+                                    int.TryParse(entry.Value?.ToString(), out sd5);
                                     db.SetInt("sttg/lockedchestmerge", sd5);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/lockedchestmerge", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/lockedchestmerge", sd5);
                                     break;
                                 case "purple_star_drop_rate":
                                     int sd6 = 0;
-                                    int.TryParse(entry.Value.ToString(), out sd6);
+                                    int.TryParse(entry.Value?.ToString(), out sd6);
                                     db.SetInt("sttg/purplestardroprate", sd6);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/purplestardroprate", int.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "sttg/purplestardroprate", sd6);
                                     break;
                                 // Unlike the other keys, this one is skipped entirely when the
                                 // value is null or not an integer. Nothing is stored, so an
@@ -161,9 +159,9 @@ namespace BrataRen.MergeDragons {
                                 // restart the context lacks it until registration runs again.
                                 case "remote_bundles_enabled":
                                     bool isRemoteEnabled = false;
-                                    bool.TryParse(entry.Value.ToString(), out isRemoteEnabled);
+                                    bool.TryParse(entry.Value?.ToString(), out isRemoteEnabled);
                                     db.SetBool("remote_bundles_enabled", isRemoteEnabled);
-                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "remote_bundles_enabled", bool.Parse(entry.Value.ToString()));
+                                    Framework.Context.Context.GetInstance().PutData("mdsettingsctx", "remote_bundles_enabled", isRemoteEnabled);
                                     break;
                             }
                             // This runs once for every entry with a non-empty key, whether or not

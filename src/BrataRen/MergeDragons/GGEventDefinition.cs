@@ -230,10 +230,10 @@ namespace BrataRen.MergeDragons
                     int levelIndex = rewardTier.level;
                     int levelThreshold = rewardTier.scoreThreshold - currentTier.scoreThreshold;
                     int progress = eventCurrency - currentTier.scoreThreshold;
-                    // Only reachable on the last tier, where currency can exceed the span; the
-                    // level is pushed one past the last index to mark completion and the bar is
+                    // Only reachable on the last tier, where currency can reach or exceed the span;
+                    // the level is pushed one past the last index to mark completion and the bar is
                     // shown full.
-                    if (progress > levelThreshold) {
+                    if (progress >= levelThreshold) {
                         levelIndex++;
                         progress = levelThreshold;
                     }
