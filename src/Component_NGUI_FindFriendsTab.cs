@@ -32,11 +32,15 @@ public class Component_NGUI_FindFriendsTab : MonoBehaviour
 		SearchResultsLabel.SetActive(false);
 		// Tag search input is capped at 8 characters.
 		FriendTagInput.characterLimit = 8;
-		// Runs for the object's lifetime, refreshing the cooldown label and depletion check once a
-		// second.
-		StartCoroutine(RefreshDisplayTimeCoroutine());
 
 		FriendNotFoundLabel.SetActive(false);
+	}
+
+	private void OnEnable()
+	{
+		// Runs while the tab is shown, refreshing the cooldown label and depletion check once a
+		// second; hiding the tab stops it, so each showing starts it again.
+		StartCoroutine(RefreshDisplayTimeCoroutine());
 	}
 
 	public void ShowSpinner()
@@ -84,7 +88,11 @@ public class Component_NGUI_FindFriendsTab : MonoBehaviour
 			_friendScrollItems.Add(scrollItem);
 		}
 		
-		// Tuck this under the first item
+		// Tuck this under the first item; the last Init's search result row goes with the old rows.
+		if (InvitedFriendScrollItem != null)
+		{
+			Destroy(InvitedFriendScrollItem.gameObject);
+		}
 		InvitedFriendScrollItem = Instantiate(FriendScrollItemPrefab);
 		
 		InvitedFriendScrollItem.gameObject.transform.parent = ScrollView.transform;
@@ -154,9 +162,13 @@ public class Component_NGUI_FindFriendsTab : MonoBehaviour
 
 	void SetNormalScrollItemsActive(bool isActive)
 	{
-		foreach (Component_NGUI_FriendScrollItem scrollItem in _friendScrollItems)
+		// Before the first suggestions reply there are no rows to show or hide.
+		if (_friendScrollItems != null)
 		{
-			scrollItem.gameObject.SetActive(isActive);
+			foreach (Component_NGUI_FriendScrollItem scrollItem in _friendScrollItems)
+			{
+				scrollItem.gameObject.SetActive(isActive);
+			}
 		}
 
 		SuggestedFriendsLabel.SetActive(isActive);

@@ -55,8 +55,7 @@ public class Component_NGUI_FriendHub : MonoBehaviour
                 if (friendRequestsFetched)
                 {
                     InboxTab.Init(receivedGiftRequestsArr, receivedFriendRequestsArr);
-                    // Only the gift callback refreshes the gifts-left label, and only when it is
-                    // the second reply to arrive.
+                    // The gifts-left label is refreshed with the inbox, whichever reply is second.
                     FriendsTab.RefreshGiftsLeftLabel();
                 }
             },
@@ -71,6 +70,7 @@ public class Component_NGUI_FriendHub : MonoBehaviour
                 if (giftRequestsFetched)
                 {
                     InboxTab.Init(receivedGiftRequestsArr, receivedFriendRequestsArr);
+                    FriendsTab.RefreshGiftsLeftLabel();
                 }
             },
             () => {InboxTab.ShowErrorMessage();});

@@ -43,6 +43,8 @@ public class Component_NGUI_SocialDragonProgress : MonoBehaviour
         // Label
         _rewardId = rewardId;
         RewardIcon.gameObject.SetActive(true);
+        // Set before the cooldown coroutine starts, so its first check sees the current state.
+        _isInCooldown = isInCooldown;
         if (isInCooldown)
         {
             ProgressLabel.text = GGServices.GetFriendService().GetFormattedInviteCooldown();
@@ -52,10 +54,6 @@ public class Component_NGUI_SocialDragonProgress : MonoBehaviour
         {
             ProgressLabel.text = _inviteFriendsLoc;
         }
-        // Set before the claim attempt so the cooldown coroutine sees the current state on its
-        // first check.
-        _isInCooldown = isInCooldown;
-
         // A successful claim re-enters Init with zero days, which runs this check once more
         // against the backend.
         TryClaimDragon();

@@ -152,6 +152,9 @@ public class SocialTests
         Harness.Run("call Component_NGUI_FriendHub OnCloseClicked\ncall InLevel_UIEventHandler ShowFriendHubPanel\ncall Component_NGUI_FriendHub OnFindFriendsTabClicked\nframes 1");
         Assert.Equal(new[] { 1, 1 }, new[] { Harness.Count("GetPlayerProfileByIDList ok"), Harness.Count("GetRandomFriendSuggestions ok") });
         Assert.Equal(4, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Count(r => r.AddButton.activeSelf));
+        Game.Instance.player.findFriendsResetTime -= System.TimeSpan.TicksPerHour;
+        Harness.Run("seconds 1");
+        Assert.StartsWith("New suggestions in 22 hours", hub.FindFriendsTab.RefreshLabel.text);
         Harness.NoErrors();
     }
 
@@ -169,8 +172,20 @@ public class SocialTests
 
         Assert.Equal(!found, tab.FriendNotFoundLabel.activeSelf);
         Assert.Equal(canAdd, Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>().Any(r => r.transform.parent == tab.transform && r.AddButton.activeSelf));
+        Harness.Run("call Component_NGUI_FriendHub Refresh\nframes 1\ncall Component_NGUI_FriendHub OnFindFriendsTabClicked");
+        Assert.DoesNotContain(Object.FindObjectsOfType<Component_NGUI_FriendScrollItem>(), r => r.transform.parent == tab.transform);
         Harness.Run("seconds 2\ncall Component_NGUI_FindFriendsTab OnClearClicked\nseconds 1");
         Assert.False(tab.ComebackSoonContainer.activeSelf);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void ASearchBeforeAnySuggestionsCameAnswersNotFound()
+    {
+        StartInHub(new string[0], () => GameBackendServer.Available = false);
+        GameBackendServer.Available = true;
+        Harness.Run("call Component_NGUI_FriendHub OnFindFriendsTabClicked\nset UIInput value nobody00\ncall Component_NGUI_FindFriendsTab OnSearchClicked");
+        Assert.True(Live<Component_NGUI_FindFriendsTab>().FriendNotFoundLabel.activeSelf);
         Harness.NoErrors();
     }
 
@@ -229,12 +244,18 @@ public class SocialTests
     public void FourInvitesOnSeparateDaysClaimTheSocialDragonUpToNine()
     {
         StartInHub(new string[0]);
-        Harness.Run("call Component_NGUI_FriendHub OnSendInviteClicked\nseconds 6\ncall Component_NGUI_FriendHub OnSendInviteClicked\nseconds 6");
+        Component_NGUI_SocialDragonProgress progress = Live<Component_NGUI_SocialDragonProgress>();
+        // The cooldown's countdown runs from the invite, an hour later it reads an hour less.
+        Harness.Run("call Component_NGUI_FriendHub OnSendInviteClicked\nseconds 6");
+        Assert.StartsWith("Come back in 22 hours", progress.ProgressLabel.text);
+        Game.Instance.player.inviteResetTime -= System.TimeSpan.TicksPerHour;
+        Harness.Run("seconds 1");
+        Assert.StartsWith("Come back in 21 hours", progress.ProgressLabel.text);
+        Harness.Run("call Component_NGUI_FriendHub OnSendInviteClicked\nseconds 6");
         Assert.Contains("[Share] Play with me! My friend tag is " + Service.GetMyUserModel().PlayerTag, Harness.Log.ToString());
         Assert.Equal(1, Game.Instance.player.invitesSent);
-        Component_NGUI_SocialDragonProgress progress = Live<Component_NGUI_SocialDragonProgress>();
         Assert.Equal(0.25f, progress.ProgressFill.fillAmount);
-        Assert.StartsWith("Come back in 22 hours", progress.ProgressLabel.text);
+        Assert.StartsWith("Come back in 21 hours", progress.ProgressLabel.text);
 
         // The fourth counted invite (a day later) claims the dragon into a free camp cell.
         Game.Instance.player.invitesSent = 3;

@@ -40,7 +40,7 @@ namespace BrataRen.MergeDragons
 
         private List<GGUserModel> blockedPlayersListLocalCopy = null;               // Local list of blocked sparkle players for the user
 
-        private List<GGGiftRequestModel> sentGiftRequestListLocalCopy = null;		// Local list of sent gift requests
+        private List<GGGiftRequestModel> sentGiftRequestListLocalCopy = new List<GGGiftRequestModel>();		// Local list of sent gift requests
 
 		private List<GGGiftRequestModel> receivedGiftRequestListLocalCopy = null;	// Local list of received gift requests
 
@@ -402,7 +402,7 @@ namespace BrataRen.MergeDragons
 			{
 				// reset it
 				_giftsSent = 0;
-                ownPlayer.GiftRecipients.Clear();
+                ownPlayer?.GiftRecipients.Clear();
                 if (giftSentDuringCooldownUserIDLocalPersistedList == null)
                 {
                     giftSentDuringCooldownUserIDLocalPersistedList = new List<string>();
@@ -604,6 +604,10 @@ namespace BrataRen.MergeDragons
 
                     i_successCallback (userModel);
                 }
+                else
+                {
+                    i_errorCallback ();
+                }
 			},
 			(GameBackendServiceException i_error) => {
                 i_errorCallback ();
@@ -714,7 +718,7 @@ namespace BrataRen.MergeDragons
                 {
                     foreach (GGGiftRequestModel giftRequest in sentGiftRequestListLocalCopy)
                     {
-                        if (giftRequest != null && giftRequest.To != null && !string.IsNullOrEmpty(giftRequest.To.PlayerID))
+                        if (giftRequest != null && giftRequest.From != null && !string.IsNullOrEmpty(giftRequest.From.PlayerID))
                         {
                             if (giftRequest.From.PlayerID == i_user.PlayerID)
                             {
