@@ -184,12 +184,13 @@ public class Menu_DragonBook : MonoBehaviour
 		m_centerOnChild.enabled = true;
 
 		var closestValue = float.MaxValue;
-		// With no items this stays int.MaxValue, and the next open centres on whatever is closest
-		// to that.
+		// With no drawn items this stays int.MaxValue, and the next open centres on whatever is
+		// closest to that.
 		int sortOrder = int.MaxValue;
 		foreach( var scrollItem in GridChildren )
 		{
-			if( scrollItem.DeltaXFromCenter < closestValue )
+			// Only items with a drawn icon have a sort order to keep.
+			if( scrollItem.DeltaXFromCenter < closestValue && scrollItem.m_drawnIcon_dragon.DrawnObj != null )
 			{
 				closestValue = scrollItem.DeltaXFromCenter;
 				sortOrder = scrollItem.m_drawnIcon_dragon.DrawnObj.Definition.CollectionBookSortOrder;
@@ -202,7 +203,7 @@ public class Menu_DragonBook : MonoBehaviour
 	private void TryReposition()
 	{
 		ScrollItem_DragonBookDragon closestSorted = null;
-		var closestSort = int.MaxValue;
+		var closestSort = long.MaxValue;
 
 		foreach( var scrollItem in GridChildren )
 		{
@@ -213,8 +214,8 @@ public class Menu_DragonBook : MonoBehaviour
 
 			var matchDef = drawn.Definition;
 			// Example: saved order 12, candidates 10 and 15 give distances 2 and 3, so the 10
-			// entry wins.
-			var sortDist = Mathf.Abs( matchDef.CollectionBookSortOrder - m_repositionSortOrder );
+			// entry wins. Taken in long, so the unset Int32.MinValue centres on the lowest order.
+			var sortDist = Math.Abs( (long)matchDef.CollectionBookSortOrder - m_repositionSortOrder );
 			if( sortDist < closestSort )
 			{
 				closestSort = sortDist;
@@ -238,7 +239,7 @@ public class Menu_DragonBook : MonoBehaviour
 			// Unparented first so the grid no longer counts it while destruction is pending.
 			c.gameObject.transform.parent = null;
 
-			c.m_drawnIcon_dragon.DrawnObj.DestroyDrawnObject_UI_Icon();
+			if( c.m_drawnIcon_dragon.DrawnObj != null ) c.m_drawnIcon_dragon.DrawnObj.DestroyDrawnObject_UI_Icon();
 			NGUITools.Destroy(c.gameObject);
 		}
 		GridChildren.Clear();

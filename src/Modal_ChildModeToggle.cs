@@ -113,7 +113,7 @@ public class Modal_ChildModeToggle : MonoBehaviour
 		Track.SettingChanged( "Child Mode", false );
 		
 		// Play sound
-		Singleton<AudioManager>.Instance.Play( Singleton<AudioManager>.Instance.SFX_OptionToggleOn, 1.0f );
+		Singleton<AudioManager>.Instance.Play( Singleton<AudioManager>.Instance.SFX_OptionToggleOff, 1.0f );
 	}
 
 	private void EnableChildMode()
@@ -124,7 +124,7 @@ public class Modal_ChildModeToggle : MonoBehaviour
 		Track.SettingChanged( "Child Mode", true );
 		
 		// Play sound
-		Singleton<AudioManager>.Instance.Play( Singleton<AudioManager>.Instance.SFX_OptionToggleOff, 1.0f );
+		Singleton<AudioManager>.Instance.Play( Singleton<AudioManager>.Instance.SFX_OptionToggleOn, 1.0f );
 	}
 
 	private void InvalidCodeEntered()

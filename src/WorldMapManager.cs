@@ -441,7 +441,7 @@ public class WorldMapManager : Singleton<WorldMapManager>
 
 		// The first camp tower shows a tip instead of jumping the pawn. Otherwise, if this tower
 		// unlocked nothing, the pawn and camera jump to the furthest unlocked level.
-		if (zomblinTowersDestroyedByType["camp"] == 1)
+		if (tower.type == "camp" && destroyedTowers == 1)
         {
 			TomeTip.ShowDialog("PEPPE_CampTower1_Destroyed");
 		}

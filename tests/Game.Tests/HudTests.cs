@@ -277,6 +277,7 @@ public class HudTests
         Menu_DragonBook.DragonBookButtonPressed();
         Harness.Run("frames 2");
         Assert.Equal(new[] { "Dragon_Tribal_0", "Dragon_Tribal_1", "Dragon_Friend_0" }, book.m_grid.GetComponentsInChildren<ScrollItem_DragonBookDragon>().Select(i => i.m_drawnIcon_dragon.DrawnObj.m_prefabName));
+        Assert.Equal("Dragon_Tribal_0", book.m_centerOnChild.centeredObject.GetComponent<ScrollItem_DragonBookDragon>().m_drawnIcon_dragon.DrawnObj.m_prefabName);
         book.m_grid.transform.localPosition = new Vector3(-book.m_grid.cellWidth, 0f, 0f);
         Harness.Run("key Escape\nframes 2");
         Assert.False(book.gameObject.activeSelf);
